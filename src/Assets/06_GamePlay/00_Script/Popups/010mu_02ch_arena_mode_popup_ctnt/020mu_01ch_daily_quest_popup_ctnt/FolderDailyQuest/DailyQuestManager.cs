@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class QuestManager : MonoBehaviour {
+	
+	void Start ()
+    {
+	
+	}
+	
+	void Update ()
+    {
+	
+	}
+}

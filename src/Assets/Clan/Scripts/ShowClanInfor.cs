@@ -1,0 +1,92 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Clan;
+
+public class ShowClanInfor : MonoBehaviour
+{
+    public Image avatar;
+    public Text name;
+    public Text memberCount;
+    public Text clanGold;
+    public Text clanPoint;
+    public Text joinFee;
+    public Text reqLevel;
+    public Text joinOrLeaveClan;
+    public Text top;
+    int clanid;
+    int feeJoin;
+    ClanInfo  clanInfor;
+    _2dxFX_Shiny_Reflect effect;
+    private void Awake()
+    {
+        effect = avatar.gameObject.GetComponent<_2dxFX_Shiny_Reflect>();
+    }
+    public void ShowUi(ClanInfo clanInfor, int _top)
+    {
+        this.clanInfor = clanInfor;
+        clanid = clanInfor.clanId;
+        feeJoin = clanInfor.joinFee;
+        avatar.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(clanInfor.avatar, clanInfor.avatarVip);
+        if (clanInfor.avatarVip == 0)
+        {
+            if (effect != null)
+            {
+                effect.enabled = false;
+            }
+        }
+        else
+        {
+            if (effect != null)
+            {
+                effect.enabled = true;
+            }
+        }
+        name.text = clanInfor.name;
+        memberCount.text = clanInfor.memberCount + "/" + clanInfor.maxSize;
+        if (clanGold != null)
+        {
+            clanGold.text = clanInfor.clanGold.ToString("N0");
+        }
+        clanPoint.text = clanInfor.clanPoint.ToString("N0");
+        if (joinFee != null)
+        {
+            joinFee.text = clanInfor.joinFee.ToString("N0");
+        }
+        if (reqLevel != null)
+        {
+            reqLevel.text = clanInfor.reqLevel.ToString();
+        }
+        if (joinOrLeaveClan != null)
+        {
+            if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId&& GAMESTATE.idLeader==GAMESTATE.user_id)
+            {
+                joinOrLeaveClan.text = "Leave";
+            }
+            else
+            {
+                joinOrLeaveClan.text = "Join";
+            }
+        }
+        if (top != null)
+        {
+            top.text = (_top + 1).ToString();
+        }
+    }
+    public void JoinOrLeaveClan()
+    {
+        if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId)
+        {
+            Singleton<ClanHomeManager>.Instance.LeaveClan();
+        }
+        else
+        {
+            Singleton<ClanHomeManager>.Instance.JoinClan(feeJoin,clanid);
+            gameObject.SetActive(false);
+        }
+    }
+    public void ClickAvatarClan()
+    {
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Singleton<ClanHomeManager>.Instance.ReadMemeberOtherClan(clanInfor);
+    }
+}

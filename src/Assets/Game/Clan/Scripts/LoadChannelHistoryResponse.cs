@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Clan
+{
+    public class LoadChannelHistoryResponse : ClanBaseResponse
+    {      
+        public List<ChannelMsg> records { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Clan
+{
+    public class ReadHistoryTopClanRequest : ClanBaseRequest
+    {
+        public ReadHistoryTopClanRequest() : base(ClanRequestType.READ_HISTORY_TOP_CLAN)
+        {
+        }
+        public int clanId { get; set; }
+        public int size { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Clan
+{
+    public class ReadTopClanResponse : SearchClanResponse
+    {
+        public string rank { get; set; }
+    }
+}

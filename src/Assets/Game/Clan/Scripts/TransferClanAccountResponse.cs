@@ -1,0 +1,9 @@
+using ExitGames.Client.Photon;
+
+namespace Clan
+{
+    public class TransferClanAccountResponse : ClanBaseResponse
+    {
+        
+    }
+}

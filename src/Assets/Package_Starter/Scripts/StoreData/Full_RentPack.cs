@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Full_RentPack
+{
+	public string _name;
+	public string _reference;
+	public Sprite _avatar;
+
+}

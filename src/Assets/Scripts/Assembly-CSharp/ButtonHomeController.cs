@@ -1,0 +1,27 @@
+using Facebook.Unity;
+using UnityEngine;
+
+public class ButtonHomeController : MonoBehaviour {
+
+    public void StartGame()
+    {
+        Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
+
+        
+    }
+
+    public void Setting()
+    {
+    }
+
+    public void LeaderBoard()
+    {
+    }
+
+    public void InviteFB()
+    {
+        FB.Mobile.AppInvite(new System.Uri("https://fb.me/" + FB.AppId), null, null);
+    }
+
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace BallClient
+{
+    public class PushLeaderboardResponse: BallResponse
+    {
+        public PushLeaderboardResponse()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChatterItem
+{
+    public string nickName;
+    public string onlineStatus;
+}

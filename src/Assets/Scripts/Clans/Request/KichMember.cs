@@ -1,0 +1,44 @@
+using System;
+using Clan;
+using UnityEngine;
+
+public class KichMember : ClanRequestBehaviour<KickMemberRequest, KickMemberResponse>
+{
+    private Action<bool> result;
+    private Action<string> resultString;
+    public void Request(string kichUserId,Action<bool> result,Action<string> resultString )
+    {
+        this.result = result;
+        this.resultString = resultString;
+        KickMemberRequest request = new KickMemberRequest();
+        request.userId = GAMESTATE.user_id;
+        request.kickUserId = kichUserId;
+        this.PostRequest(request, 10);
+
+    }
+    public override void OnError(string error)
+    {
+        base.OnError(error);
+        this.result(false);
+        this.resultString(error);
+    }
+    public override void Process(KickMemberResponse data)
+    {
+        if (data == null)
+        {
+            this.result(false);
+            this.resultString("Error");
+        }
+        else if (data.status == (int)ClanStt.ACTION_OK)
+        {
+            this.result(true);
+        }
+        else
+        {
+            ClanStt clantt = (ClanStt)data.status;
+            string error = DungRequestBehaviour.Instance.ConverClanSttToString(clantt);
+            this.result(false);
+            this.resultString(error);
+        }
+    }
+}

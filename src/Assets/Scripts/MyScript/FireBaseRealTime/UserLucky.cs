@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class UserLucky
+{
+    public string id;
+    public string name;
+    public int idLukyReward;
+}

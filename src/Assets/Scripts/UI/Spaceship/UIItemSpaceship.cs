@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIItemSpaceship : MonoBehaviour {
+
+    public int indexItem;
+    public Image imgItem;
+    public System.Collections.Generic.List<Sprite> sprSelect;
+    public System.Collections.Generic.List<Sprite> sprUnSelect;
+    private Button btnSelect;
+
+    public void Init()
+    {
+        btnSelect = GetComponent<Button>();
+        btnSelect.onClick.AddListener(ClickSelect);
+    }
+
+    private void ClickSelect()
+    {
+        imgItem.sprite = sprSelect[indexItem]; 
+    }
+
+    public void SetData(int index)
+    {
+        indexItem = index;
+        imgItem.sprite = sprUnSelect[index];
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using ABIPlugins;
+using Localization;
+
+public class UIMenuIpad : MonoBehaviour
+{
+    public Transform btnEvent;
+    public Transform btnVip;
+    public Transform btnSetting;
+    public Transform btnAchieve;
+    public Transform btnFirstTime;
+    public Transform btnRank;
+    public Transform btnSpin;
+    public Transform btnCard;
+
+	void Start () {
+	    
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DontDesTroyObject : MonoBehaviour
+{
+    // Use this for initialization
+    private void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

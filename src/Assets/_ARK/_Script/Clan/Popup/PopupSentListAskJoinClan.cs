@@ -1,0 +1,57 @@
+using Clan;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PopupSentListAskJoinClan : PopupClan
+{
+    public List<JoinClanRequets> listJoinClanRequest = new List<JoinClanRequets>();
+    public GameObject noReq;
+    static Action<bool> tl;
+    void OnEnable()
+    {
+        int length = listJoinClanRequest.Count;
+        for (int i = 0; i < length; i++)
+        {
+            listJoinClanRequest[i].gameObject.SetActive(false);
+        }
+    }
+    public void Show(List<JoinClanReq> joinClanReqs)
+    {
+        int length = listJoinClanRequest.Count;
+        int requestJoinClanLength = joinClanReqs.Count;
+        if (requestJoinClanLength <= 0)
+        {
+            noReq.SetActive(true);
+        }
+        else
+        {
+            noReq.SetActive(false);
+        }
+        for (int i = 0; i < length; i++)
+        {
+            listJoinClanRequest[i].gameObject.SetActive(false);
+        }
+        int refundsSum = 0;
+        for (int i = 0; i < requestJoinClanLength; i++)
+        {
+            if ((int)joinClanReqs[i].status == 0)
+            {
+                listJoinClanRequest[i].gameObject.SetActive(true);
+                listJoinClanRequest[i].ShowInfor(joinClanReqs[i]);
+            }
+            else
+            {
+                DungRequestBehaviour.mCancelSentJoin.Request(joinClanReqs[i].reqId, delegate (bool callback){ return; });
+                refundsSum += joinClanReqs[i].fee;
+            }
+        }
+        base.Show();
+        if (refundsSum > 0)
+        {
+            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + refundsSum + " Gold are refunded!", null, null, string.Empty);
+        }
+    }
+
+
+}

@@ -1,0 +1,14 @@
+using Clan;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PopupTopMember : PopupClan
+{
+    public HandleListMemberInfor listMember;
+
+    public void Show(List<MemberInfo> listMemberInfor)
+    {
+        listMember.ShowList(listMemberInfor);
+        base.Show();
+    }
+}

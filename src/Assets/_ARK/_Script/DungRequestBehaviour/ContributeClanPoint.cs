@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+using Clan;
+using Newtonsoft.Json;
+
+public class ContributeClanPoint : ClanRequestBehaviour<ContributeClanPointRequest, ContributeClanPointResponse>
+{
+    private Action<bool> result;
+    private Action<string> resultString;
+
+    public void Request(ClanPointSupply supply, int point, Action<bool> result, Action<string> resultString)
+    {
+        this.result = result;
+        this.resultString = resultString;
+        ContributeClanPointRequest request = new ContributeClanPointRequest();
+        request.userId = GAMESTATE.user_id;
+        request.point = point;
+        request.supply = supply;
+
+        PostRequest(request, 10);
+    }
+
+    public override void OnError(string error)
+    {
+        base.OnError(error);
+        result(false);
+        resultString(error);
+    }
+
+    public override void Process(ContributeClanPointResponse data)
+    {
+        if (data != null)
+        {
+            if (data.status == 0)
+            {
+                result(true);
+            }
+            else
+            {
+                string s = Singleton<DungRequestBehaviour>.Instance.ConverClanSttToString((ClanStt)data.status);
+                result(false);
+                resultString(s);
+            }
+        }
+        else
+        {
+            result(false);
+            resultString("Error");
+        }
+    }
+
+}

@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+using Clan;
+using Newtonsoft.Json;
+
+public class EditClan : ClanRequestBehaviour<EditClanRequest, EditClanResponse>
+{
+    private Action<bool> result;
+    private Action<string> resultString;
+
+    public void Request(ClanInfo clan, Action<bool> result, Action<string> resultString)
+    {
+        this.result = result;
+        this.resultString = resultString;
+        EditClanRequest request = new EditClanRequest();
+        request.clan = clan;
+        Debug.Log("kkkkk Edit Clan" + clan.joinFee);
+        request.name = GAMESTATE.name;
+        request.userId = GAMESTATE.user_id;
+        PostRequest(request, 10);
+    }
+
+    public override void OnError(string error)
+    {
+        base.OnError(error);
+        result(false);
+        resultString(error);
+    }
+
+    public override void Process(EditClanResponse data)
+    {
+        if (data != null)
+        {
+            if (data.status == 0)
+            {
+                result(true);
+            }
+            else
+            {
+                string s = Singleton<DungRequestBehaviour>.Instance.ConverClanSttToString((ClanStt)data.status);
+                result(false);
+                resultString(s);
+            }
+        }
+        else
+        {
+            result(false);
+            resultString("Error"); 
+        }
+    }
+
+}

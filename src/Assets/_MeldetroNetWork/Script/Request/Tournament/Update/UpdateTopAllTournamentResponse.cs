@@ -1,0 +1,9 @@
+using GameDevWare.Serialization;
+
+namespace BraroTo.Message.Impl.Tournament
+{
+    public class UpdateTopAllTournamentResponse: BaseResponse
+    {
+        public UpdateTopAllTournamentResponse() { }
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class AutoDisable : MonoBehaviour
+{
+	public float lifeTime = -1;
+	float currentLifeTime = -1;
+
+	protected virtual void Awake()
+	{
+
+	}
+
+	// Use this for initialization
+	protected virtual void Start()
+	{
+
+	}	
+
+	// Update is called once per frame
+	protected virtual void Update()
+	{
+		if (currentLifeTime > 0)
+			currentLifeTime -= Time.deltaTime;
+		else
+			if (currentLifeTime > -1)
+			{
+				currentLifeTime = -1;
+				gameObject.SetActive(false);
+			}
+	}
+
+	protected virtual void OnDisable()
+	{
+		currentLifeTime = -1;
+	}
+
+	protected virtual void OnEnable()
+	{
+		currentLifeTime = lifeTime;
+	}
+
+	public virtual void SetLifeTime(float lifeTime) {
+		this.lifeTime = lifeTime;
+		currentLifeTime = this.lifeTime; 
+	}
+
+}

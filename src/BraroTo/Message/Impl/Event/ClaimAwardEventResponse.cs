@@ -1,0 +1,13 @@
+using BraroTo.Data;
+
+namespace BraroTo.Message.Impl.Event
+{
+    public class ClaimAwardEventResponse : BaseResponse
+    {
+        public ClaimAwardEventResponse()
+        {
+
+        }
+
+    }
+}

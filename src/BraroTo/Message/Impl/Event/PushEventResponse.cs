@@ -1,0 +1,9 @@
+namespace BraroTo.Message.Impl.Event
+{
+    public class PushEventResponse : BaseResponse
+    {
+        public PushEventResponse()
+        {
+        }
+    }
+}

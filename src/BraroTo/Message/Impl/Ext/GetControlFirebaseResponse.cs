@@ -1,0 +1,10 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetControlFirebaseResponse : BaseResponse
+    {
+        public GetControlFirebaseResponse()
+        {
+        }
+        public ControlFirebaseDatabase data { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetLiveOpsRequest : BaseRequest
+    {
+
+        public GetLiveOpsRequest() : base(AbiRequestType.GET_LIVEOPS)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetMessageRequest : BaseRequest
+    {
+        
+        public GetMessageRequest() : base(AbiRequestType.GET_MESSAGE)
+        {
+
+        }
+    }
+}

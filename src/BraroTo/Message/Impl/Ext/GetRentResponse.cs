@@ -1,0 +1,10 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetRentResponse : BaseResponse
+    {
+        public GetRentResponse()
+        {
+        }
+        public Mini_RentPack data { get; set; }
+    }
+}

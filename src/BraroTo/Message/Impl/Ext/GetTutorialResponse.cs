@@ -1,0 +1,10 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetTutorialResponse : BaseResponse
+    {
+        public GetTutorialResponse()
+        {
+        }
+        public string json { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BraroTo.Message.Impl
+{
+    public class MarkUserHackResponse : BaseResponse
+    {
+        public MarkUserHackResponse()
+        {
+        }
+    }
+}

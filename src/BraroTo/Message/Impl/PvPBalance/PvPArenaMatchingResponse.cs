@@ -1,0 +1,9 @@
+namespace BraroTo.Message.Impl.PvPBalance
+{
+    public class PvPArenaMatchingResponse : PvPBalanceTrafficResponse
+    {
+        public PvPArenaMatchingResponse()
+        {
+        }
+    }
+}

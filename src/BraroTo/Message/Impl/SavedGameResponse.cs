@@ -1,0 +1,6 @@
+namespace BraroTo.Message.Impl
+{
+    public class SaveGameResponse : BaseResponse
+    {
+    }
+}

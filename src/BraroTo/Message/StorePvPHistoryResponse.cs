@@ -1,0 +1,9 @@
+namespace BraroTo.Message
+{
+    public class StorePvPHistoryResponse : BaseResponse
+    {
+        public StorePvPHistoryResponse()
+        {
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIChatHeadItem : UIChatUser {
+
+    public RawImage avarta;
+    public Text nickNameText;
+    public GameObject addFriendButton;
+    public RectTransform rectTransform;
+
+    Animator mAnimator;
+    public Toggle toggle;
+    public FriendNotification notification;
+    bool ForceToggleState;
+
+    void Awake () {
+        mAnimator = GetComponent<Animator> ();
+    }
+
+    void OnEnable () {
+        EventManager.AddListener (EventName.UnfriendEvent, OnUnfriendEvent);
+        EventManager.AddListener (EventName.FriendStatusUpdateEvent, OnFriendStatusUpdate);
+        EventManager.AddListener (EventName.AcceptFriendRequestSucessEvent, OnAcceptFriendRequestSucessEvent);
+        EventManager.AddListener (EventName.ActivePrivateChannel, OnActivePrivateChannel);
+        EventManager.AddListener (EventName.AddFriendSuccessEvent, OnAddFriendSuccessEvent);
+
+    }
+
+    void OnDisable () {
+        EventManager.RemoveListener (EventName.UnfriendEvent, OnUnfriendEvent);
+        EventManager.RemoveListener (EventName.FriendStatusUpdateEvent, OnFriendStatusUpdate);
+        EventManager.RemoveListener (EventName.AcceptFriendRequestSucessEvent, OnAcceptFriendRequestSucessEvent);
+        EventManager.RemoveListener (EventName.ActivePrivateChannel, OnActivePrivateChannel);
+        EventManager.RemoveListener (EventName.AddFriendSuccessEvent, OnAddFriendSuccessEvent);
+    }
+
+    public void MoveToTop (bool showNoti) {
+        rectTransform.SetAsFirstSibling ();
+        mAnimator.Play ("PopAnimation");
+        if (showNoti) {
+            notification.gameObject.SetActive (true);
+            notification.Noti ();
+        }
+    }
+
+    public void SetData (ChatUserData info, bool isFriend) {
+        this.info = info;
+        nickNameText.text = info.Nickname;
+        this.UpdateFriendState (isFriend);
+        this.ShowStatus ();
+
+        if (info.IsHaveAvatar ()) {
+            FBAvatarDownloader.Instance.LoadOrDownloadAvatar (avarta, info.fbId);
+        }
+    }
+
+    void UpdateFriendState (bool isFriend) {
+        addFriendButton.SetActive (!isFriend);
+        this.onlineStateText.gameObject.SetActive (isFriend);
+    }
+
+    public void OnDeleteConversationClick () {
+        EventManager.TriggerEvent (EventName.DeleteChatConversationEvent, ChannelData.Parse (info));
+    }
+
+    public void OnAddFriendClick () {
+        EventManager.TriggerEvent (EventName.AddFriendEvent, info);
+    }
+
+    public void OnAddFriendSuccessEvent (object user) {
+        ChatUserData userInfo = (ChatUserData) user;
+        if (userInfo.IsSameUser (this.info)) {
+            UpdateFriendState (true);
+        }
+    }
+
+    public void OnToggleClick (bool isOn) {
+        if (isOn && !ForceToggleState) {
+            HideNotification ();
+            EventManager.TriggerEvent (EventName.ChatClickEvent, ChannelData.Parse (info));
+        }
+        ForceToggleState = false;
+    }
+
+    public void HideNotification () {
+        notification.gameObject.SetActive (false);
+    }
+
+    public void OnActivePrivateChannel (object user) {
+        string userId = (string) user;
+        if (info.id.Equals (userId)) {
+            HideNotification ();
+        }
+    }
+
+    public void OnUnfriendEvent (object user) {
+        bool isFriend = ChatHandler.Instance.IsFriend (info);
+        UpdateFriendState (isFriend);
+
+    }
+
+    public void OnAcceptFriendRequestSucessEvent (object itemObj) {
+        ChatUserData requestMsg = (ChatUserData) itemObj;
+        if (requestMsg.IsSameUser (info)) {
+            UpdateFriendState (true);
+        }
+    }
+
+    public void SetToggleGroup (ToggleGroup group) {
+        toggle.group = group;
+    }
+
+    public void SetToggleState (bool isOn) {
+        ForceToggleState = true;
+        toggle.isOn = isOn;
+    }
+
+}

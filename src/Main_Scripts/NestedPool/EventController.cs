@@ -1,0 +1,217 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using Facebook.Unity;
+
+public class EventController : MonoBehaviour
+{
+	public static EventController instance;
+	public Sprite Eventstart;
+	public Sprite BeforeEvent;
+	public Sprite AfterEvent;
+	public Text txtDay;
+	public Text txtMinute;
+	public Button btnEvent;
+	public Button btnRentOrLiveOps;
+	public int Totalsecond;
+	public int minutes;
+	public int housr;
+	public int day;
+	bool IsClickEvent;
+
+	Image imgEvent;
+
+	private void Awake()
+	{
+		instance = this;
+	}
+
+	// Use this for initialization
+	void Start()
+	{
+		btnRentOrLiveOps.onClick.AddListener(ClickRentOrLiveOps);
+		imgEvent = btnEvent.GetComponent<Image>();
+		btnEvent.onClick.AddListener(ClickEvent);
+		Updateboss_V2();
+	}
+
+	public void Updateboss_V2()
+	{
+		if (PlayerPrefs.GetInt("checkupdate_v2", 0) == 0)
+		{
+			Singleton<ItemManager>.Instance.UpdateValueBoss();
+			PlayerPrefs.SetInt("checkupdate_v2", 1);
+		}
+	}
+
+	void Update()
+	{
+		if ((ItemManager.isCheckRentGun && GAMESTATE._has_rentpack == 1) || GAMESTATE.hasLiveOps == 1)
+		{
+			if (btnRentOrLiveOps.gameObject.activeInHierarchy == false)
+			{
+				btnRentOrLiveOps.gameObject.SetActive(true);
+			}
+		}
+		else
+		{
+			btnRentOrLiveOps.gameObject.SetActive(false);
+		}
+
+		if (TimeEvent.status == 0)
+		{
+			btnEvent.gameObject.SetActive(false);
+		}
+		else
+		{
+			if (btnEvent.gameObject.activeInHierarchy == false)
+			{
+				btnEvent.gameObject.SetActive(true);
+			}
+
+			if (TimeEvent.status == 1)
+			{
+				imgEvent.sprite = BeforeEvent;
+				imgEvent.SetNativeSize();
+			}
+			else if (TimeEvent.status == 2)
+			{
+				imgEvent.sprite = Eventstart;
+				imgEvent.SetNativeSize();
+				IsClickEvent = true;
+			}
+			else if (TimeEvent.status == 3)
+			{
+				imgEvent.sprite = AfterEvent;
+				imgEvent.SetNativeSize();
+				IsClickEvent = true;
+			}
+
+			Totalsecond = TimeEvent.seconds;
+
+			day = Totalsecond / (3600 * 24);
+			housr = (Totalsecond - day * 24 * 3600) / 3600;
+			minutes = (Totalsecond - (24 * 3600 * day + housr * 3600)) / 60;
+
+			if (day > 0)
+			{
+				txtDay.text = string.Format("{0} days", day.ToString());
+			}
+			else
+			{
+				txtDay.text = null;
+			}
+			if (housr >= 10)
+			{
+				if (minutes >= 10)
+				{
+					txtMinute.text = string.Format("{0}:{1}", housr.ToString(), minutes.ToString());
+				}
+				else if (minutes < 10)
+				{
+					txtMinute.text = string.Format("{0}:0{1}", housr.ToString(), minutes.ToString());
+				}
+			}
+			else if (housr < 10)
+			{
+				if (minutes >= 10)
+				{
+					txtMinute.text = string.Format("0{0}:{1}", housr.ToString(), minutes.ToString());
+				}
+				else if (minutes < 10)
+				{
+					txtMinute.text = string.Format("0{0}:0{1}", housr.ToString(), minutes.ToString());
+				}
+			}
+		}
+	}
+
+	void ClickRentOrLiveOps()
+	{
+		if (GAMESTATE._has_rentpack == 1)
+		{
+			TordeFen.SingletonPopup<UIRentGun>.Instance.Show();
+		}
+		else if (GAMESTATE.hasLiveOps == 1)
+		{
+			TordeFen.SingletonPopup<UILiveOps>.Instance.Show();
+		}
+
+		btnRentOrLiveOps.gameObject.SetActive(false);
+	}
+
+	public void ClickEvent()
+	{
+		Debug.Log("Vaof ddaay" + IsClickEvent);
+		Debug.Log(TimeEvent.status + "time status");
+		if (IsClickEvent)
+		{
+			if (GameObject.Find("SoundClick") != null)
+			{
+				GameObject.Find("SoundClick").GetComponent<SoundFollow>().PlaySound();
+			}
+			Debug.Log(TimeEvent.status + "time status");
+			ItemManager.isLoginFBInvite = false;
+
+			if (Facebook.Unity.FB.IsLoggedIn)
+			{
+				if (PlayerPrefs.GetInt("Level", 1) < 4)
+				{
+
+					TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, 3));
+					return;
+				}
+
+				if (!GAMESTATE.GetEvent)
+				{
+
+					int indexPrize = PlayerPrefs.GetInt("CheckEvent");
+					if (TimeEvent.status == 3)
+					{
+						Debug.Log("Vaof ddaay");
+						ItemManager.isHome = false;
+
+						DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(callback =>
+						{
+							DungRequestBehaviour.mGetAwardEvent.RequestAwardEvent((callback1) =>
+								{
+									GAMESTATE.CheckClamGive = callback1;
+									Singleton<WaitScene>.Instance.LoadScene("Event");
+								});
+						});
+					}
+					else
+					{
+						Debug.Log("Vaof ddaay");
+						ItemManager.isHome = false;
+						DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(callback =>
+						{
+							DungRequestBehaviour.mGetAwardEvent.RequestAwardEvent((callback1) =>
+								{
+									GAMESTATE.CheckClamGive = callback1;
+									Singleton<WaitScene>.Instance.LoadScene("Event");
+								});
+						});
+					}
+				}
+				else
+				{
+					Debug.Log("LOgin");
+					ItemManager.isHome = false;
+					DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(callback =>
+					{
+						DungRequestBehaviour.mGetAwardEvent.RequestAwardEvent((callback1) =>
+							{
+								GAMESTATE.CheckClamGive = callback1;
+								Singleton<WaitScene>.Instance.LoadScene("Event");
+							});
+					});
+				}
+			}
+			else
+			{
+				TordeFen.SingletonPopup<PopupLoginFB>.Instance.Show();
+			}
+		}
+	}
+}
