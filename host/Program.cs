@@ -1,0 +1,26 @@
+// The start: loads the first scene, "LoadStart" (or the scene named on the command line), and runs frames,
+// printing the log and each scene it loads.
+//   dotnet run --project host [-- SceneName] [--seconds N]
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string scene = "LoadStart";
+        float seconds = 10f;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
+            else scene = args[i];
+        }
+        Scenes.Install();
+        SceneManager.LoadScene(scene);
+        float end = Time.time + seconds;
+        while (Time.time < end && !Application.QuitRequested) EngineLoop.Step();
+        Console.WriteLine("[host] ran " + Time.frameCount + " frames; scenes: " + string.Join(" -> ", SceneManager.History));
+        return 0;
+    }
+}

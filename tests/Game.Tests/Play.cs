@@ -1,0 +1,30 @@
+// Test helpers: a new start of the player with the host's scene table, then scenes and frames as the player runs them.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    public static void Fresh()
+    {
+        EngineLoop.Reset();
+        Debug.Quiet = true;
+        Scenes.Install();
+    }
+
+    /// Loads the scene as the game would and runs frames until it stands.
+    public static void Scene(string name)
+    {
+        SceneManager.LoadScene(name);
+        EngineLoop.Run(2);
+        Assert.Equal(name, SceneManager.GetActiveScene().name);
+    }
+
+    public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    public static T Find<T>(string name) where T : Component =>
+        Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
+}
