@@ -1,3 +1,5 @@
+global using LocalizationKey = Localization.LocalizationKey;
+
 namespace Localization
 {
     // The keys of the language files that the code names.

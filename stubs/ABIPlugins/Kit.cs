@@ -1,0 +1,158 @@
+// Stand-in for the maker's plug-in kit (ABIPlugins; the same kit also goes by the name TordeFen, below): popups
+// that find or create themselves and keep PopupManager's stack, find-or-create singletons, and the cross-promotion
+// ads manager with its remote config (here: its defaults; there is no ads server).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace ABIPlugins
+{
+    public abstract class BasePopup : MonoBehaviour
+    {
+        // overlay: the dimmed backdrop behind the popup; with no renderer it changes nothing.
+        public virtual void Show(Action onShown = null, bool overlay = false, Action onHidden = null)
+        {
+            hidden = onHidden;
+            gameObject.SetActive(true);
+            transform.SetAsLastSibling();
+            PopupManager.Instance.Push(this);
+            onShown?.Invoke();
+        }
+
+        public virtual void Hide(Action onHidden = null)
+        {
+            PopupManager.Instance.Remove(this);
+            gameObject.SetActive(false);
+            Action then = hidden;
+            hidden = null;
+            then?.Invoke();
+            onHidden?.Invoke();
+        }
+
+        Action hidden;
+    }
+
+    public class SingletonPopup<T> : BasePopup where T : MonoBehaviour
+    {
+        static T instance;
+
+        /// The scene's popup (shown or not), else a new one made from its prefab "Popups/<T>" or blank.
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null) instance = FindObjectOfType<T>(true) ?? Create();
+                return instance;
+            }
+        }
+
+        static T Create()
+        {
+            string path = "Popups/" + typeof(T).Name;
+            if (Resources.Prefabs.ContainsKey(path)) return Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
+            var go = new GameObject(typeof(T).Name) { placeholder = true };
+            go.SetActive(false);
+            T popup = go.AddComponent<T>();
+            EngineLoop.FillInspectorFields(new[] { go });
+            return popup;
+        }
+    }
+
+    public class PopupManager
+    {
+        static PopupManager instance;
+        readonly Stack<BasePopup> stack = new Stack<BasePopup>();
+
+        public static PopupManager Instance => instance ?? (instance = new PopupManager());
+
+        /// The popups shown, the last shown on top; popups of an unloaded scene drop out.
+        public Stack<BasePopup> popupStacks
+        {
+            get
+            {
+                if (stack.Any(p => p == null))
+                {
+                    BasePopup[] live = stack.Where(p => p != null).Reverse().ToArray();
+                    stack.Clear();
+                    foreach (BasePopup p in live) stack.Push(p);
+                }
+                return stack;
+            }
+        }
+
+        internal void Push(BasePopup popup)
+        {
+            Remove(popup);
+            stack.Push(popup);
+        }
+
+        internal void Remove(BasePopup popup)
+        {
+            if (!stack.Contains(popup)) return;
+            BasePopup[] rest = stack.Where(p => p != popup).Reverse().ToArray();
+            stack.Clear();
+            foreach (BasePopup p in rest) stack.Push(p);
+        }
+
+        /// Popups are made when first asked for.
+        public void Preload() { }
+
+        /// Hides the top popup; false when none is shown.
+        public bool SequenceHidePopup()
+        {
+            if (popupStacks.Count == 0) return false;
+            stack.Peek().Hide();
+            return true;
+        }
+    }
+
+    public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        static T instance;
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<T>();
+                    if (instance == null)
+                    {
+                        var go = new GameObject(typeof(T).Name);
+                        DontDestroyOnLoad(go);
+                        instance = go.AddComponent<T>();
+                    }
+                }
+                return instance;
+            }
+        }
+    }
+
+    public class CrossAdsConfig
+    {
+        public float[] combatPowerPvPRanges = { 90000, 127000, 147000, 161000 };
+        public int bonusShipLimitMax = 3;
+        public float timeDelayVideoDoubleGold = 300f;
+        public bool offCountSaveMe;
+    }
+
+    public class CrossAdsManager : Singleton<CrossAdsManager>
+    {
+        public CrossAdsConfig Config { get; } = new CrossAdsConfig();
+        public bool FloatAdsShown { get; private set; }
+        public void ShowFloatAds() => FloatAdsShown = true;
+        public void HideFloatAds() => FloatAdsShown = false;
+    }
+
+    /// The "more games" popup of the cross-promotion: nothing to list offline.
+    public class MoreAdsControllerPopup : SingletonPopup<MoreAdsControllerPopup> { }
+}
+
+namespace TordeFen
+{
+    public class SingletonPopup<T> : ABIPlugins.SingletonPopup<T> where T : MonoBehaviour { }
+    public class Singleton<T> : ABIPlugins.Singleton<T> where T : MonoBehaviour { }
+    public class PopupManager : ABIPlugins.PopupManager { }
+    public class CrossAdsManager : ABIPlugins.CrossAdsManager { }
+}
