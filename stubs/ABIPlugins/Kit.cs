@@ -135,6 +135,7 @@ namespace ABIPlugins
         public int bonusShipLimitMax = 3;
         public float timeDelayVideoDoubleGold = 300f;
         public bool offCountSaveMe;
+        public float minDropBonusDuration = 6f;
     }
 
     public class CrossAdsManager : Singleton<CrossAdsManager>

@@ -52,7 +52,10 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isHttpError => responseCode >= 400;
 
+        readonly System.Collections.Generic.Dictionary<string, string> responseHeaders = new System.Collections.Generic.Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
         public void SetRequestHeader(string name, string value) => headers[name] = value;
+        public string GetResponseHeader(string name) => responseHeaders.TryGetValue(name, out string v) ? v : null;
 
         /// The URL this request really goes to, after the GAME_SERVER setting.
         public static string Route(string url)
@@ -79,6 +82,7 @@ namespace UnityEngine.Networking
                     using var cts = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30));
                     HttpResponseMessage res = await client.SendAsync(msg, cts.Token);
                     responseCode = (long)res.StatusCode;
+                    foreach (var h in res.Headers) responseHeaders[h.Key] = string.Join(",", h.Value);
                     byte[] body = await res.Content.ReadAsByteArrayAsync();
                     if (downloadHandler != null) downloadHandler.data = body;
                     if (!res.IsSuccessStatusCode) error = "HTTP/1.1 " + responseCode + " " + res.ReasonPhrase;

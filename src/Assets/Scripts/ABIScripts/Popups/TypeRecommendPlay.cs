@@ -1,0 +1,8 @@
+public enum TypeRecommendPlay
+{
+    Multi,
+    Clan,
+    BossWorld,
+    Event,
+    Tournament
+}

@@ -1,0 +1,46 @@
+namespace BraroTo
+{
+    // The request types of the game's server (/api1/as/pack): each request's `type`.
+    public enum AbiRequestType
+    {
+        CLAIM_AWARD_EVENT,
+        DAMAGE_WORLD_BOSS,
+        GET_AWARD_EVENT,
+        GET_CONTROL_FIREBASE,
+        GET_DATA_BEST_SALE,
+        GET_EVENT_INFO,
+        GET_GIFTCODE_AWARD,
+        GET_LIVEOPS,
+        GET_MESSAGE,
+        GET_RENT,
+        GET_TOP_EVENT,
+        GET_TUTORIAL,
+        GET_USER_SCORE,
+        JOIN_WORLD_BOSS,
+        LOAD_GAME,
+        MARK_USER_HACK,
+        PING,
+        PLAY_TOURNAMENT,
+        PUSH_EVENT,
+        PUSH_PVP_ARENA,
+        PVP_ARENA_MATCHING,
+        PVP_BALANCE_TRAFFIC,
+        QUERY_LEADERBOARD,
+        QUERY_LEADERBOARD_FRIEND,
+        QUERY_PVP_LEADERBOARD,
+        READ_TOP_ALL_TOURNAMENT,
+        READ_TOP_ENDLESS,
+        READ_TOP_PVP_ARENA,
+        READ_TOP_WORLD_BOSS,
+        READ_TOURNAMENT_CONFIG,
+        READ_TOURNAMENT_DETAIL,
+        READ_WORLD_BOSS_CONFIG,
+        SAVE_GAME,
+        STORE_PVP_HISTORY,
+        UPDATE_LEADERBOARD,
+        UPDATE_PVP_LEADERBOARD,
+        UPDATE_TOP_ALL_TOURNAMENT,
+        UPDATE_TOP_TOURNAMENT,
+        VALIDATE_PVP_PRIVILEGE
+    }
+}

@@ -1,0 +1,8 @@
+public enum AdShowAction
+{
+    Nothing,
+    AdmobShow,
+    InappPopup,
+    InAppShow,
+    InApp_Skip
+}
