@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using ABIPlugins;
 using Localization;
-using CustomQuest;
 
 public class UICustomItem : SingletonPopup<UICustomItem>
 {

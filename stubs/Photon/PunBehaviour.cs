@@ -25,8 +25,3 @@ namespace Photon
     }
 }
 
-// PUN 2's namespace, imported (and not used) by GameManager.cs.
-namespace Photon.Pun
-{
-    public static class PunNamespace { }
-}

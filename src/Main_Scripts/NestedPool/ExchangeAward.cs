@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Newtonsoft.Json;
-using TF.Lib;
 using Firebase.Database;
 
 public class ExchangeAward : MonoBehaviour

@@ -1,5 +1,4 @@
 using TordeFen;
-using Coffee.UIEffects;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

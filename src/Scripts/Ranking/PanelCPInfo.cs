@@ -1,7 +1,6 @@
 using UnityEngine;
 using TordeFen;
 using UnityEngine.UI;
-using GameManagerPaintball;
 
 public class PanelCPInfo : SingletonPopup<PanelCPInfo>
 {

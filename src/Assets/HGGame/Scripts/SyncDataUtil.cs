@@ -1,6 +1,4 @@
 using UnityEngine;
-using DataJson;
-using CALRIVAN;
 using DG.Tweening;
 
 public class SyncDataUtil

@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ABI.Common.Extension;
 using ABIPlugins;
-using ABISDK;
 using DG.Tweening;
-using Security;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;

@@ -1,4 +1,3 @@
-using DraraDex.GameLib;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;

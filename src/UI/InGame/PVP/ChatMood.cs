@@ -1,4 +1,3 @@
-using AC.PvP;
 using UnityEngine;
 using UnityEngine.UI;
 

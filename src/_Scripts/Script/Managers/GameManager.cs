@@ -7,7 +7,6 @@ using Firebase.Analytics;
 using LitJson;
 using Localization;
 using Newtonsoft.Json;
-using Photon.Pun;
 using UnityEngine;
 
 public class GameManager : PvPGameMonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Services.Analytic;
 using UnityEngine.EventSystems;
 
 public class ScrollRectMovement : MonoBehaviour, IPointerDownHandler, IPointerUpHandler

@@ -3,7 +3,6 @@ using System;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
 using ExitGames.Client.Photon.Chat;
 
 public class UIChannelManager : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System;
 using ABIPlugins;
-using Inventory;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using TordeFen;
-using Coffee.UIEffects;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

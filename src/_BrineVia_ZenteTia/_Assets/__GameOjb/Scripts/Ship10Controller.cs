@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using GameManagerPaintball;
 using System.Collections.Generic;
 
 public class Ship10Controller : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameManagerPaintball;
 using System.Collections.Generic;
 
 public class SpawnEnemyBomb : MonoBehaviour {

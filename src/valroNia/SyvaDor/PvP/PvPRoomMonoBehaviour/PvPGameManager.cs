@@ -7,7 +7,6 @@ using DG.Tweening;
 using Firebase.Analytics;
 using Facebook.Unity;
 using Newtonsoft.Json;
-using DraraDex.GameLib;
 using ABIPlugins;
 using BraroTo;
 using BraroTo.PlayerData;

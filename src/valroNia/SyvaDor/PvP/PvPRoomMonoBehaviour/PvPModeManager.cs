@@ -1,11 +1,8 @@
-using BestHTTP.SignalR;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GooglePlayGames;
 using Facebook.Unity;
 using Localization;
-using BPLib;
 using ABIPlugins;
 using BraroTo;
 using BraroTo.Data;

@@ -3,10 +3,7 @@ using TordeFen;
 using DG.Tweening;
 using LitJson;
 using UnityEngine;
-using MaskTransitions;
 using UnityEngine.UI;
-using ParticleCore;
-using I2.Loc;
 using UnityEngine.Purchasing;
 
 public class WeekyQuestManager : MonoBehaviour
