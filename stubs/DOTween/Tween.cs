@@ -37,7 +37,7 @@ namespace DG.Tweening
 
         internal Tween()
         {
-            if (!hooked) { hooked = true; EngineLoop.AfterUpdate += UpdateAll; }
+            if (!hooked) { hooked = true; EngineLoop.AfterUpdate += UpdateAll; EngineLoop.Resetting += running.Clear; }
             running.Add(this);
         }
 

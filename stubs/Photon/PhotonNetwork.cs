@@ -20,7 +20,7 @@ public static class PhotonNetwork
     static readonly List<Room> rooms = new List<Room>();
     static List<Action> queue = new List<Action>();
 
-    static PhotonNetwork() { EngineLoop.BeforeUpdate += Pump; }
+    static PhotonNetwork() { EngineLoop.BeforeUpdate += Pump; EngineLoop.Resetting += PhotonStandIn.Reset; }
 
     public static bool connected => state >= State.OnMaster;
     public static bool connectedAndReady => state == State.OnMaster || state == State.Joined;

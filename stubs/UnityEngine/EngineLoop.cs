@@ -17,6 +17,8 @@ namespace UnityEngine
         // Hooks for the other stand-ins (tweens, network) that advance with the frames.
         public static event Action BeforeUpdate;
         public static event Action AfterUpdate;
+        // For the stand-ins that keep state of their own: a new start of the player forgets it too.
+        public static event Action Resetting;
 
         internal static bool building, buildingAsset;
         static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
@@ -75,6 +77,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Time.ResetClock();
             SceneManagement.SceneManager.ResetScenes();
+            Resetting?.Invoke();
         }
 
         // ---- building scenes and clones: objects are made first, then woken together, as a scene load does

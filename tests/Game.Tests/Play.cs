@@ -1,5 +1,6 @@
 // Test helpers: a new start of the player with the host's scene table, then scenes and frames as the player runs them.
 using System.Linq;
+using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -8,9 +9,26 @@ using Xunit;
 
 public static class Play
 {
+    static GameServer server;
+
+    /// The game's server stand-in, started once for the test run; GAME_SERVER points the game at it.
+    public static GameServer Server
+    {
+        get
+        {
+            if (server == null)
+            {
+                server = GameServer.Start();
+                System.Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+            }
+            return server;
+        }
+    }
+
     public static void Fresh()
     {
         EngineLoop.Reset();
+        server?.Reset();
         Debug.Quiet = true;
         Scenes.Install();
     }
