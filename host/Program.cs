@@ -1,7 +1,9 @@
 // The start: loads the first scene, "LoadStart" (or the scene named on the command line), and runs frames,
-// printing the log and each scene it loads.
+// printing the log and each scene it loads. Unless GAME_SERVER names a server, it starts the game server's
+// stand-in on a free loopback port and points the game at it.
 //   dotnet run --project host [-- SceneName] [--seconds N]
 using System;
+using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -17,10 +19,18 @@ public static class Program
             else scene = args[i];
         }
         Scenes.Install();
+        GameServer server = null;
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
+        {
+            server = GameServer.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+            Console.WriteLine("[host] game server stand-in on " + server.Url);
+        }
         SceneManager.LoadScene(scene);
         float end = Time.time + seconds;
         while (Time.time < end && !Application.QuitRequested) EngineLoop.Step();
         Console.WriteLine("[host] ran " + Time.frameCount + " frames; scenes: " + string.Join(" -> ", SceneManager.History));
+        server?.Dispose();
         return 0;
     }
 }

@@ -13,7 +13,7 @@ public class UpdatePvPLeaderboardBehaviour : RequestBehaviour<UpdatePvPLeaderboa
         PvPUserScore oldScore = TSingleton<GameContext>.Instance.lastPvPUserScore;
         if (oldScore == null || (oldScore != null && oldScore.pvpPoint != pvpRankUser.pvpPoint))
         {
-            if (oldScore.userId.Length != 10)
+            if (pvpRankUser.userId.Length != 10)
             {
                 UpdatePvPLeaderboardRequest req = new UpdatePvPLeaderboardRequest();
                 req.score = new PvPUserScore();

@@ -17,6 +17,7 @@ public class Giftcontrol : Singleton<Giftcontrol>
         this.btnMessage.onClick.AddListener(() => ClickMessage());
         this.btnGift.onClick.AddListener(() => ClickGift());
         this.btnSubscription.onClick.AddListener(() => ClickSubs());
+        gameObject.AddComponent<GetMessage>().Request();
 
         StartCoroutine(Init());
     }

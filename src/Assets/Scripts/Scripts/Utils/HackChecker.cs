@@ -38,6 +38,7 @@ public class HackChecker : MonoBehaviour
     public void WriteDataHacker()
     {
         PlayerPrefs.SetString("GIANLAN1", "gianlan");
+        gameObject.AddComponent<MarkUserHackBehaviour>().Request(PlayerPrefs.GetString("currentID"), true);
     }
     int CountStar()
     {

@@ -1,0 +1,7 @@
+namespace BallClient
+{
+    public class BallResponse
+    {
+        public int status { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BraroTo.Data
+{
+    public enum DeviceType
+    {
+        ANDROID,
+        IOS
+    }
+}

@@ -1,0 +1,4 @@
+namespace BraroTo.Data
+{
+    public delegate void SysnDataResult(SyncData data, bool error);
+}
