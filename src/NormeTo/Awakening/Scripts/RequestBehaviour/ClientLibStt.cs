@@ -1,4 +1,4 @@
-// The server's answer status.
+// The status of an answer from the game's server (/api1/as/pack).
 public enum ClientLibStt
 {
     ACTION_OK = 0
