@@ -21,6 +21,7 @@ public class HandleAward : Singleton<HandleAward>
     }
     public void Handle(Award _Award)
     {
+        ID_Set1.Clear();
        Set1 _Set1 =JsonUtility.FromJson<Set1>(_Award.Set1);
         set1 = _Set1;
         Debug.Log("++===2"+set1);

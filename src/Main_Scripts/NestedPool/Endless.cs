@@ -26,7 +26,7 @@ public class Endless : MonoBehaviour
 
     public string ReturnTime(int second)
     {
-            System.TimeSpan t = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(second) - Singleton<TimeFromToGoogle>.Instance.Now();
+            System.TimeSpan t = System.TimeSpan.FromSeconds(second);
             var Result = string.Format("{0}:{1:D2}:{2:D2}",   t.Hours, t.Minutes, t.Seconds);
             return Result;
         
