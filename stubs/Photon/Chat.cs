@@ -9,11 +9,6 @@ namespace ExitGames.Client.Photon.Chat
 {
     public enum ChatState { Uninitialized, ConnectingToFrontEnd, ConnectedToFrontEnd, Disconnected }
 
-    public static class ChatUserStatus
-    {
-        public const int Offline = 0, Invisible = 1, Online = 2, Away = 3, DoNotDisturb = 4, LookingGame = 5, Playing = 6;
-    }
-
     public class AuthenticationValues
     {
         public string UserId { get; set; }
@@ -39,6 +34,8 @@ namespace ExitGames.Client.Photon.Chat
         readonly List<Action> pending = new List<Action>();
         internal readonly HashSet<string> channels = new HashSet<string>(), friends = new HashSet<string>();
         int status;
+        // The status values the server knows (the game names them in its own ChatUserStatus).
+        const int Offline = 0, Invisible = 1, Online = 2;
 
         public ChatClient(IChatClientListener listener) { this.listener = listener; }
 
@@ -46,7 +43,7 @@ namespace ExitGames.Client.Photon.Chat
         public ChatState State { get; private set; }
         bool On => State == ChatState.ConnectedToFrontEnd;
         // The status others see: invisible is offline.
-        int Seen => status == ChatUserStatus.Invisible ? ChatUserStatus.Offline : status;
+        int Seen => status == Invisible ? Offline : status;
 
         public bool Connect(string appId, string appVersion, AuthenticationValues authValues)
         {
@@ -60,7 +57,7 @@ namespace ExitGames.Client.Photon.Chat
                 foreach (ChatClient old in ChatServer.clients.Where(c => c.UserId == UserId).ToArray()) old.Disconnect();
                 ChatServer.clients.Add(this);
                 State = ChatState.ConnectedToFrontEnd;
-                SetStatus(ChatUserStatus.Online);
+                SetStatus(Online);
                 l.OnChatStateChange(State);
                 l.OnConnected();
             });
@@ -81,7 +78,7 @@ namespace ExitGames.Client.Photon.Chat
         public void Disconnect()
         {
             if (State == ChatState.Uninitialized || State == ChatState.Disconnected) return;
-            if (On) SetStatus(ChatUserStatus.Offline);
+            if (On) SetStatus(Offline);
             ChatServer.clients.Remove(this);
             channels.Clear();
             State = ChatState.Disconnected;
@@ -143,8 +140,8 @@ namespace ExitGames.Client.Photon.Chat
             {
                 if (!this.friends.Add(f)) continue;
                 ChatClient c = ChatServer.clients.FirstOrDefault(x => x.UserId == f);
-                int seen = c == null ? ChatUserStatus.Offline : c.Seen;
-                if (seen != ChatUserStatus.Offline) Later(l => l.OnStatusUpdate(f, seen, false, null));
+                int seen = c == null ? Offline : c.Seen;
+                if (seen != Offline) Later(l => l.OnStatusUpdate(f, seen, false, null));
             }
             return true;
         }

@@ -12,6 +12,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) => Answer<T>(className + "." + methodName);
         public void Call(string methodName, params object[] args) { }
         public T Get<T>(string fieldName) => default;
+        public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(className + "." + methodName);
         public T GetStatic<T>(string fieldName) => typeof(T) == typeof(string) ? (T)(object)fieldName : Answer<T>(className + "." + fieldName);
         public void Dispose() { }
 

@@ -41,6 +41,8 @@ namespace UnityEngine
         }
         public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
         public void Apply() { }
+        // No renderer: the screen read is blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
         public bool LoadImage(byte[] data) => data != null && data.Length > 0;
         public byte[] EncodeToPNG() => new byte[0];
     }

@@ -100,3 +100,13 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 }
+
+namespace UnityEngine
+{
+    // A form's fields and files, kept as given (FB.API takes it as a POST's body).
+    public class WWWForm
+    {
+        public readonly System.Collections.Generic.Dictionary<string, byte[]> fields = new System.Collections.Generic.Dictionary<string, byte[]>();
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => fields[fieldName] = contents;
+    }
+}
