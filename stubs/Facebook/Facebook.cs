@@ -1,6 +1,6 @@
 // Stand-in for the Facebook Unity SDK (Facebook.Unity, Facebook.MiniJSON): sign-in is not rebuilt. Init succeeds;
 // login gives a local user (settings FB_USER_ID / FB_USER_NAME); the Graph API answers as offline: the signed-in
-// user's own "me" profile (id, name), an error for anything else; dialogs (requests, shares, invites) answer cancelled.
+// user's own "me" profile (id, name) and picture (blank: no art), an error for anything else; dialogs (requests, shares, invites) answer cancelled.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +33,7 @@ namespace Facebook.Unity
         public string RawResult { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
         public bool Cancelled { get; set; }
-        public Texture2D Texture => null;
+        public Texture2D Texture { get; set; }
 
         public static FBResult Fail(string error) =>
             new FBResult { Error = error, RawResult = JsonConvert.SerializeObject(new { error = new { message = error } }) };
@@ -59,6 +59,8 @@ namespace Facebook.Unity
 
     public static class FB
     {
+        // A new start of the player (EngineLoop.Reset) signs out.
+        static FB() { EngineLoop.Resetting += () => { IsInitialized = false; AccessToken.CurrentAccessToken = null; lock (LoggedEvents) LoggedEvents.Clear(); }; }
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
         // No Facebook app is registered for this build.
@@ -117,6 +119,8 @@ namespace Facebook.Unity
         {
             int q = query.IndexOf('?');
             string path = (q < 0 ? query : query.Substring(0, q)).Trim('/');
+            if (IsLoggedIn && method == HttpMethod.GET && path == AccessToken.CurrentAccessToken.UserId + "/picture")
+                return new FBResult { RawResult = "", Texture = new Texture2D(100, 100) { name = path } };
             if (path != "me" || method != HttpMethod.GET) return FBResult.Fail("Graph API unavailable offline: " + method + " /" + path);
             if (!IsLoggedIn) return FBResult.Fail("An active access token must be used to query information about the current user.");
             // The signed-in user's own profile: the fields asked for that the local user has.

@@ -64,7 +64,7 @@ public class ChatTimeValidator
             oneMinuteSendCount = 0;
             oneMinuteLastTime = Time.realtimeSinceStartup;
         }
-        else if (oneMinuteSendCount > oneMinuteMsgLimit)
+        else if (oneMinuteSendCount >= oneMinuteMsgLimit)
         {
             waitingTimeForNextMsg = (int)(60 - (Time.realtimeSinceStartup - oneMinuteLastTime));
             return false;
@@ -80,7 +80,7 @@ public class ChatTimeValidator
             tenMinutesSendCount = 0;
             tenMinutesLastTime = Time.realtimeSinceStartup;
         }
-        else if (tenMinutesSendCount > tenMinutesMsgLimit)
+        else if (tenMinutesSendCount >= tenMinutesMsgLimit)
         {
             waitingTimeForNextMsg = (int)(600 - (Time.realtimeSinceStartup - tenMinutesLastTime));
             return false;

@@ -148,7 +148,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
         LoadLocalFriendListData();
         for (int i = 0; i < mFriendListData.friendsList.Count; i++)
         {
-            this.chatClient.AddFriends(new string[] { mFriendListData.friendsList[i].id });
+            this.chatClient.AddFriends(new string[] { mFriendListData.friendsList[i].SenderID });
         }
         this.chatClient.SetOnlineStatus(ChatUserStatus.Online);
         if (mConnectSuccessCallback != null)
@@ -266,7 +266,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
     {
         if (this.IsFriend(user))
         {
-            chatClient.RemoveFriends(new string[] { user.id });
+            chatClient.RemoveFriends(new string[] { user.SenderID });
             this.CheckRemoveWaitingRequestFriend(user);
             for (int i = 0; i < mFriendListData.friendsList.Count; i++)
             {
@@ -324,7 +324,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
 
     public void AddFriend(ChatUserData user, Action<bool, string> callback = null)
     {
-        if (mFriendListData.friendsList.Count > MAX_FRIEND_PERMISION)
+        if (mFriendListData.friendsList.Count >= MAX_FRIEND_PERMISION)
         {
             if (callback != null)
             {
@@ -350,7 +350,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
 
 
 
-        chatClient.AddFriends(new string[] { user.id });
+        chatClient.AddFriends(new string[] { user.SenderID });
         this.CheckRemoveWaitingRequestFriend(user);
         mFriendListData.friendsList.Add(user);
         SaveLocalFriendList(mFriendListData);
