@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// A ship's pictures: its default look and its three skins.
+// A ship's skins as UIFriendLeaderboard shows them.
 [Serializable]
 public class SkinSpaceShip
 {
