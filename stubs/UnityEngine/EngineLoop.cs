@@ -71,7 +71,11 @@ namespace UnityEngine
         /// Forgets every object, timer, pref and scene: a new start of the player.
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.live.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+            foreach (GameObject go in GameObject.live.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             GameObject.live.Clear();
             toStart.Clear(); toDestroy.Clear(); timers.Clear(); invokes.Clear(); Exceptions.Clear();
             PlayerPrefs.DeleteAll();
