@@ -126,7 +126,7 @@ public class UIService : ABIPlugins.SingletonPopup<UIService>
 		Singleton<AnalysticManager>.Instance.SubMenuAction(5);
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK,false);
  		Hide(()=>{
-			ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.Show();
+			ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance.Show();
 		});
 	}
 
