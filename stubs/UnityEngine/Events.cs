@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events and UnityEngine.EventSystems: UnityEvent runs its listeners; the pointer
-// interfaces and PointerEventData for the game's UI scripts.
+// interfaces, PointerEventData and EventTrigger for the game's UI scripts.
 using System;
 using System.Collections.Generic;
 
@@ -60,6 +60,23 @@ namespace UnityEngine.EventSystems
     }
 
     public class UIBehaviour : MonoBehaviour { }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+
+    // Runs its entries' callbacks for the pointer events it receives.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+
+        void Run(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(data); }
+        public void OnPointerEnter(PointerEventData eventData) => Run(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Run(EventTriggerType.PointerExit, eventData);
+        public void OnPointerDown(PointerEventData eventData) => Run(EventTriggerType.PointerDown, eventData);
+        public void OnPointerUp(PointerEventData eventData) => Run(EventTriggerType.PointerUp, eventData);
+        public void OnPointerClick(PointerEventData eventData) => Run(EventTriggerType.PointerClick, eventData);
+    }
 
     public class EventSystem : UIBehaviour
     {

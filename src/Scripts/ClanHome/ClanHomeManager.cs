@@ -6,7 +6,7 @@ using Facebook.Unity;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using Clan = JsonFx.Json.Clan;
+using Clan;
 
 public class ClanHomeManager : Singleton<ClanHomeManager>
 {
@@ -751,7 +751,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request list sent join clan event.
     /// </summary>
     /// <param name="result">Sent join requests.</param>
-    private void RequestListSentJoinClan(List<JsonFx.Json.Clan.JoinClanReq> result)
+    private void RequestListSentJoinClan(List<Clan.JoinClanReq> result)
     {
         SingletonPopup<UIWating>.Instance.Hide();
         popupSentListAskJoinClan.gameObject.SetActive(true);
@@ -971,7 +971,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request search clan event.
     /// </summary>
     /// <param name="result">Found clans.</param>
-    private void RequestSearchClan(List<JsonFx.Json.Clan.ClanInfo> result)
+    private void RequestSearchClan(List<Clan.ClanInfo> result)
     {
         Debug.Log("Count Search" + result.Count);
         if (result.Count > 0)
@@ -989,7 +989,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request top clan event.
     /// </summary>
     /// <param name="result">Top clans.</param>
-    private void RequestGetTopClan(List<JsonFx.Json.Clan.ClanInfo> result)
+    private void RequestGetTopClan(List<Clan.ClanInfo> result)
     {
         SingletonPopup<UIWating>.Instance.Hide();
         listTopClan = result;
@@ -1008,7 +1008,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request top member event.
     /// </summary>
     /// <param name="result">Top members.</param>
-    private void RequestTopMember(List<JsonFx.Json.Clan.MemberInfo> result)
+    private void RequestTopMember(List<Clan.MemberInfo> result)
     {
         SingletonPopup<UIWating>.Instance.Hide();
         Debug.Log("Total user" + result.Count);
@@ -1020,7 +1020,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request other clan event.
     /// </summary>
     /// <param name="result">Members of the other clan.</param>
-    private void RequestTopMemberOtherClan(List<JsonFx.Json.Clan.MemberInfo> result)
+    private void RequestTopMemberOtherClan(List<Clan.MemberInfo> result)
     {
         SingletonPopup<UIWating>.Instance.Hide();
         Debug.Log("Total user" + result.Count);
@@ -1039,7 +1039,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request fethJoinClan event.
     /// </summary>
     /// <param name="result">Join requests.</param>
-    private void RequestFethJoinClan(List<JsonFx.Json.Clan.JoinClanReq> result)
+    private void RequestFethJoinClan(List<Clan.JoinClanReq> result)
     {
         SingletonPopup<UIWating>.Instance.Hide();
         popupListAskJoinClan.gameObject.SetActive(true);
@@ -1049,7 +1049,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// Raises the request fetch random clan event.
     /// </summary>
     /// <param name="result">Random clans.</param>
-    private void RequesFethRandomClan(List<JsonFx.Json.Clan.ClanInfo> result)
+    private void RequesFethRandomClan(List<Clan.ClanInfo> result)
     {
         listClanFethRandom = result;
         handleListFethClanRandom.ShowList(result);
@@ -1057,7 +1057,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
     /// <summary>
     /// Raise the get gift history
     /// </summary>
-    private void RequestGetRewardHistory(List<JsonFx.Json.Clan.MemberRewardHistory> result)
+    private void RequestGetRewardHistory(List<Clan.MemberRewardHistory> result)
     {
         if (result.Count > 0)
         {

@@ -2,7 +2,7 @@ using TordeFen;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using Clan = JsonFx.Json.Clan;
+using Clan;
 
 public class PopupCreatClan : PopupClan
 {

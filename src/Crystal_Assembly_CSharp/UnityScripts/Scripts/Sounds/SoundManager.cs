@@ -92,7 +92,7 @@ public class SoundManager : Singleton<SoundManager>
         PlayerPrefs.Save();
     }
 
-    public void PlayMusic(string clipName, bool isLoop)
+    public void PlayMusic(string clipName, bool isLoop = true)
     {
         for (int i = 0; i < listMusic.Count; i++)
         {
@@ -127,7 +127,7 @@ public class SoundManager : Singleton<SoundManager>
         fxSource.Stop();
     }
 
-    public void PlaySoundUI(string clipName, bool isLoop)
+    public void PlaySoundUI(string clipName, bool isLoop = false)
     {
         for (int i = 0; i < listSoundUI.Count; i++)
         {

@@ -1,0 +1,4 @@
+// The request hub under its second name (the world boss screens use this one).
+public class RaldaRia : DungRequestBehaviour
+{
+}

@@ -1,0 +1,8 @@
+namespace Clan
+{
+    public enum MemberType
+    {
+        MEMBER,
+        LEADER
+    }
+}
