@@ -55,6 +55,7 @@ public static partial class Scenes
         m.uiNoClan.btnJoin = ClanNode<Button>(m.uiNoClan.gameObject, "Join");
         m.uiNoClan.btnJoin.onClick.AddListener(m.ButtonClans);
         m.btnRewardClan = ClanNode<Button>(ClanObj(m.myClan, "RewardClan"), "BtnRewardClan");
+        m.btnRewardClan.gameObject.AddComponent<Animator>();
         m.ListClanSearch = ClanList(tabs[1], "SearchList", 10);
         m.handleListFethClanRandom = ClanList(tabs[2], "RandomList", 10);
 

@@ -351,10 +351,8 @@ namespace UnityEngine
             if (type == typeof(GameObject)) return Placeholder(fieldName, owner);
             if (typeof(Component).IsAssignableFrom(type))
             {
-                // The engine's types get a blank of their own; only the game's types are the scene's instance.
-                Component inScene = type.Assembly == typeof(EngineLoop).Assembly ? null : scene.FirstOrDefault(type.IsInstanceOfType);
-                if (inScene != null) return inScene;
-                if (type.Assembly != typeof(EngineLoop).Assembly || type.IsAbstract) return null;
+                if (type.Assembly != typeof(EngineLoop).Assembly) return scene.FirstOrDefault(type.IsInstanceOfType);
+                if (type.IsAbstract) return null;
                 if (type == typeof(Transform) || type == typeof(RectTransform)) return Placeholder(fieldName, owner).transform;
                 return Placeholder(fieldName, owner).AddComponent(type);
             }

@@ -6,8 +6,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class ClanTests
+public class ClanTests : System.IDisposable
 {
+    // Whatever a message or a coroutine threw on the way fails the job.
+    public void Dispose() => Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
+
     const string Me = "fb-me";
 
     static GameServer Server()
@@ -17,6 +20,7 @@ public class ClanTests
         GAMESTATE.user_id = Me;
         GAMESTATE.name = "Me";
         PlayerPrefs.SetInt("Level", 40);
+        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
         return server;
     }
 
@@ -33,8 +37,11 @@ public class ClanTests
     {
         Wait(() => SceneManager.GetActiveScene().name == "ClanHome" && Play.Find<ClanHomeManager>() != null);
         ClanHomeManager home = Play.Find<ClanHomeManager>();
-        Wait(() => home.clanState == ClanState.MyClan && !GAMESTATE.isWaitting);
+        // The answers that the screen asks for as it opens: donation and sign-in state.
+        Wait(() => home.clanState == ClanState.MyClan && !GAMESTATE.isWaitting && home.donateCP.text != ""
+            && (GAMESTATE.memberInfo.clanId == 0 || home.txtRewardClan.text != ""));
         EngineLoop.Run(2);
+        Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
         return home;
     }
 
@@ -45,7 +52,14 @@ public class ClanTests
         return Loaded();
     }
 
-    static void Wait(System.Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20f));
+    // A moment of real time for answers on the way to arrive.
+    static void Settle()
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        EngineLoop.RunUntil(() => clock.ElapsedMilliseconds > 300);
+    }
+
+    static void Wait(System.Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20f), string.Join("\n", EngineLoop.Exceptions));
 
     // The message the player is shown once the request is answered.
     static string Told()
@@ -90,5 +104,469 @@ public class ClanTests
         Assert.Equal("0/100", home.donateCP.text);
         Assert.False(home.btnShowListAskJoinClan.gameObject.activeSelf);
         Assert.Equal(id + "XXXXXX", PlayerPrefs.GetString("clanId"));
+    }
+
+    [Fact]
+    public void CreateAClanChecksAndSpendsGoldAndCrystalThenOpensIt()
+    {
+        GameServer server = Server();
+        ClanHomeManager home = Enter(gold: 60000, crystal: 6);
+        home.uiNoClan.btnCreate.onClick.Invoke();
+        PopupCreatClan popup = home.popupCreatClan;
+        EngineLoop.Run(2);
+        Assert.True(popup.gameObject.activeSelf);
+
+        popup.btnCreat.onClick.Invoke();
+        Assert.Equal("You must enter your Clan's name", Told());
+
+        popup.clanName.text = "Night Owls";
+        popup.descripttion.text = "We fly at night";
+        popup.btnPhaiJoinFee.onClick.Invoke();
+        popup.ChangeAvatar(3, 0);
+        popup.btnCreat.onClick.Invoke();
+        home = Reloaded(home);
+
+        Assert.Equal(10000, Gold);
+        Assert.Equal(1, Crystal);
+        Assert.True(home.myClan.activeSelf);
+        Assert.Equal("Night Owls", home.clanName.text);
+        Assert.Equal("We fly at night", home.descriptions.text);
+        Assert.Equal("10,000", home.feeJoinInfor.text);
+        Assert.Equal(Me, GAMESTATE.idLeader);
+        Assert.Equal(3, GAMESTATE.clanInfo.avatar);
+        Assert.True(home.btnShowListAskJoinClan.gameObject.activeSelf);
+        Assert.NotEqual(0, server.ClanOf(Me));
+    }
+
+    [Fact]
+    public void CreateAClanWithoutTheGoldIsRefused()
+    {
+        GameServer server = Server();
+        ClanHomeManager home = Enter(gold: 49999, crystal: 20);
+        home.ShowCreatClan();
+        EngineLoop.Run(2);
+        home.popupCreatClan.clanName.text = "Poor";
+        home.popupCreatClan.btnCreat.onClick.Invoke();
+        Assert.Equal("Not enough gold!", Told());
+        Assert.Equal(0, server.ClanOf(Me));
+        Assert.Equal(49999, Gold);
+    }
+
+    [Fact]
+    public void TheLeaderEditsTheClanAndPaysForANewAvatar()
+    {
+        GameServer server = Server();
+        server.AddClan(Me, "Me", "Old Name", joinFee: 10000, reqLevel: 10);
+        ClanHomeManager home = Enter(gold: 30000);
+        home.btnEditClan.onClick.Invoke();
+        PopupEditClan edit = home.popupEditClan;
+        EngineLoop.Run(2);
+        Assert.Equal("Old Name", edit.clanName.text);
+        Assert.Equal("10,000", edit.feeJoint.text);
+
+        edit.descripttion.text = "Now recruiting";
+        edit.btnPhaiJoinFee.onClick.Invoke();
+        edit.btnPhaiLevel.onClick.Invoke();
+        edit.btnChangeAvatar.onClick.Invoke();
+        PopupChooseAvatar choose = home.PopupChooseAvatar;
+        EngineLoop.Run(2);
+        Assert.True(choose.gameObject.activeSelf);
+        choose.btnChooserAvatar[5].onClick.Invoke();
+        choose.Select();
+        Assert.False(choose.gameObject.activeSelf);
+        edit.btnEdit.onClick.Invoke();
+        home = Reloaded(home);
+
+        Assert.Equal(20000, Gold);
+        Assert.Equal("Now recruiting", home.descriptions.text);
+        Assert.Equal("20,000", home.feeJoinInfor.text);
+        Assert.Equal("20", home.levelRequireInfor.text);
+        Assert.Equal(5, GAMESTATE.clanInfo.avatar);
+    }
+
+    static string[] Shown(HandleListClanInfor list) =>
+        list.listClan.Where(r => r.gameObject.activeSelf).Select(r => r.name.text).ToArray();
+
+    [Fact]
+    public void FindClansByRandomListSearchAndTopThenOpenOne()
+    {
+        GameServer server = Server();
+        server.AddClan("fb-a", "Ann", "Alpha Squad", clanPoint: 500);
+        int beta = server.AddClan("fb-b", "Bob", "Beta Wing", clanPoint: 900);
+        server.AddMember(beta, "fb-c", "Cid", point: 40);
+        server.AddClan("fb-d", "Dan", "Delta Elite", reqLevel: 60);
+        ClanHomeManager home = Enter();
+
+        home.btnMainClans.onClick.Invoke();
+        Wait(() => Shown(home.handleListFethClanRandom).Length > 0);
+        Assert.Equal(new[] { "Alpha Squad", "Beta Wing" }, Shown(home.handleListFethClanRandom).OrderBy(n => n));
+        Assert.True(home.listObjectMain[2].activeSelf);
+
+        home.btnMainSearch.onClick.Invoke();
+        home.btnSearch.onClick.Invoke();
+        Assert.Equal("You haven't entered Clan's name yet!", Told());
+        home.nameSearch.text = "omega";
+        home.btnSearch.onClick.Invoke();
+        Assert.Equal("Clan not found!", Told());
+        home.nameSearch.text = "beta";
+        home.btnSearch.onClick.Invoke();
+        Wait(() => !GAMESTATE.isWaitting);
+        Assert.Equal(new[] { "Beta Wing" }, Shown(home.ListClanSearch));
+        Assert.Equal("2/20", home.ListClanSearch.listClan[0].memberCount.text);
+
+        home.btnTop.onClick.Invoke();
+        Wait(() => home.popupTopClan.gameObject.activeSelf);
+        Assert.Equal(new[] { "Beta Wing", "Alpha Squad", "Delta Elite" }, Shown(home.popupTopClan.listClan));
+        Assert.Equal("1", home.popupTopClan.listClan.listClan[0].top.text);
+
+        home.popupTopClan.listClan.listClan[0].ClickAvatarClan();
+        ShowClanDetailInfor detail = home.popupTopMemberOtherClan;
+        Wait(() => detail.gameObject.activeSelf);
+        Assert.Equal("Beta Wing", detail.nameClan.text);
+        Assert.Equal("900", detail.point.text);
+        Assert.Equal(new[] { "Cid", "Bob" }, detail.listMember.listMember.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
+    }
+
+    // Another player acts through the game's own requests, for a moment under their id.
+    static void As(string userId, System.Action<System.Action> act)
+    {
+        bool done = false;
+        GAMESTATE.user_id = userId;
+        act(() => done = true);
+        Wait(() => done);
+        GAMESTATE.user_id = Me;
+    }
+
+    [Fact]
+    public void AskToJoinListTheSentRequestsAndCancelOneForTheFee()
+    {
+        GameServer server = Server();
+        server.AddClan("fb-a", "Ann", "Alpha Squad", joinFee: 20000);
+        server.AddClan("fb-b", "Bob", "Beta Wing", joinFee: 10000);
+        ClanHomeManager home = Enter(gold: 50000);
+        home.btnMainClans.onClick.Invoke();
+        Wait(() => Shown(home.handleListFethClanRandom).Length == 2);
+        foreach (ShowClanInfor row in home.handleListFethClanRandom.listClan.Where(r => r.gameObject.activeSelf).ToList())
+        {
+            row.JoinOrLeaveClan();
+            Assert.Equal("Succesfully Sent", Told());
+            Assert.False(row.gameObject.activeSelf);
+        }
+        Assert.Equal(20000, Gold);
+
+        // Bob, Beta Wing's leader, turns the request down.
+        As("fb-b", done => DungRequestBehaviour.mFetchJoinClan.Request(ok => { }, error => { }, reqs =>
+            DungRequestBehaviour.mApproveJoinClan.Request(reqs[0].reqId, false, ok => done(), error => { })));
+
+        home.btnShowListSentAskJoinClan.onClick.Invoke();
+        Assert.Equal("Your Clan join fees of 10000 Gold are refunded!", Told());
+        JoinClanRequets[] rows = home.popupSentListAskJoinClan.listJoinClanRequest.Where(r => r.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { "Alpha Squad" }, rows.Select(r => r.name.text));
+        Assert.Equal(30000, Gold);
+
+        // The refunded request is withdrawn on the way (its answer shares the cancel request's callback).
+        Wait(() => server.Handled.Contains("CANCEL_SENT_JOIN_CLAN"));
+        Settle();
+        rows[0].btnCancelRequestJoinClan.onClick.Invoke();
+        Assert.Equal("Cancel request", Told());
+        Assert.False(rows[0].gameObject.activeSelf);
+        Assert.Equal(50000, Gold);
+    }
+
+    [Fact]
+    public void TheLeaderAcceptsOneRequestAndRejectsAnother()
+    {
+        GameServer server = Server();
+        int mine = server.AddClan(Me, "Me", "Mine");
+        server.AddJoinRequest("fb-x", "Xena", 1234, mine);
+        server.AddJoinRequest("fb-y", "Yuri", 99, mine);
+        ClanHomeManager home = Enter();
+        home.btnShowListAskJoinClan.onClick.Invoke();
+        PopupListAskJoinClan popup = home.popupListAskJoinClan;
+        Wait(() => popup.gameObject.activeSelf);
+        EngineLoop.Run(2);
+        ShowRequestJoinClan[] rows = popup.listMember.Where(r => r.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { "Xena", "Yuri" }, rows.Select(r => r.name.text));
+        Assert.Equal("1234", rows[0].cp.text);
+
+        rows[0].btnAccept.onClick.Invoke();
+        Wait(() => !rows[0].gameObject.activeSelf);
+        rows[1].btnReject.onClick.Invoke();
+        Wait(() => !rows[1].gameObject.activeSelf);
+        Assert.Equal(mine, server.ClanOf("fb-x"));
+        Assert.Equal(0, server.ClanOf("fb-y"));
+    }
+
+    [Fact]
+    public void AMemberLeavesAfterConfirming()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
+        server.AddMember(alpha, Me, "Me");
+        ClanHomeManager home = Enter();
+        home.btnLeaveClan.onClick.Invoke();
+        Assert.Equal("Are you sure you want to leave your Clan? You have to wait 7 hours to join a new Clan", Told());
+        home = Reloaded(home);
+        Assert.True(home.noClan.activeSelf);
+        Assert.Equal(0, server.ClanOf(Me));
+    }
+
+    [Fact]
+    public void TheLeaderMustTransferFirstAndDeletesTheClanAsItsLastMember()
+    {
+        GameServer server = Server();
+        int mine = server.AddClan(Me, "Me", "Mine");
+        server.AddMember(mine, "fb-x", "Xena");
+        ClanHomeManager home = Enter();
+        home.btnLeaveClan.onClick.Invoke();
+        Assert.Equal("You need to transfer the leadership of your clan before your leave", Told());
+        Assert.Equal(mine, server.ClanOf(Me));
+
+        As("fb-x", done => DungRequestBehaviour.mLeaveClan.Request(ok => done(), error => { }));
+        home.ReloadScene();
+        home = Reloaded(home);
+        Assert.Equal("1/20", home.memberInfor.text);
+        home.btnLeaveClan.onClick.Invoke();
+        Assert.Equal("Are you sure you want to leave your Clan? You have to wait 7 hours to join a new Clan", Told());
+        home = Reloaded(home);
+        Assert.True(home.noClan.activeSelf);
+        home.btnTop.onClick.Invoke();
+        Wait(() => home.popupTopClan.gameObject.activeSelf);
+        Assert.Empty(Shown(home.popupTopClan.listClan));
+    }
+
+    [Fact]
+    public void TheLeaderSeesTheMembersKicksOneAndHandsOverTheLead()
+    {
+        GameServer server = Server();
+        int mine = server.AddClan(Me, "Me", "Mine");
+        server.AddMember(mine, "fb-x", "Xena", point: 50);
+        server.AddMember(mine, "fb-y", "Yuri", point: 20);
+        ClanHomeManager home = Enter();
+        home.btnLeaderBoard.onClick.Invoke();
+        Wait(() => home.popupTopMember.gameObject.activeSelf);
+        EngineLoop.Run(2);
+        ShowMemberInfor[] rows = home.popupTopMember.listMember.listMember.Where(r => r.gameObject.activeSelf).ToArray();
+        Assert.Equal(new[] { "Xena", "Yuri", "Me" }, rows.Select(r => r.name.text));
+        Assert.Equal(new[] { false, false, true }, rows.Select(r => r.leader.gameObject.activeSelf));
+        Assert.False(rows[2].kich.gameObject.activeSelf);
+
+        rows[0].ClicKAvatar();
+        Wait(() => server.Handled.Contains("GET_USER_SCORE"));
+
+        rows[1].kich.onClick.Invoke();
+        Assert.Equal("Are you sure want to expel this member?", Told());
+        Assert.Equal("Done", Told());
+        Assert.False(rows[1].gameObject.activeSelf);
+        Assert.Equal(0, server.ClanOf("fb-y"));
+
+        rows[0].tranfer.onClick.Invoke();
+        Assert.Equal("Are you sure you want to transfer your leadership to another?", Told());
+        home = Reloaded(home);
+        Assert.Equal("fb-x", GAMESTATE.idLeader);
+        Assert.Equal("Xena", home.leaderName.text);
+        Assert.False(home.btnShowListAskJoinClan.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SignInForTheDayThenClaimTheFirstClanPointAward()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
+        server.AddMember(alpha, Me, "Me", point: 950);
+        ClanHomeManager home = Enter(gold: 0);
+        Assert.Equal("Sign In", home.txtRewardClan.text);
+        home.btnRewardClan.onClick.Invoke();
+        Assert.Equal("You've got 100 Clan Points", Told());
+        Assert.Equal("1,050", home.myClanPoint.text);
+        Assert.False(home.btnRewardClan.transform.parent.gameObject.activeSelf);
+
+        home.ReloadScene();
+        home = Reloaded(home);
+        Assert.Equal("Reward", home.txtRewardClan.text);
+        Assert.Equal("100/100", home.signInCP.text);
+        home.btnRewardClan.onClick.Invoke();
+        PopupClanPointReward awards = home.popupClanPointReward;
+        Assert.True(awards.gameObject.activeSelf);
+        Assert.True(awards.bgSelect[0].activeSelf);
+        Assert.False(awards.bgSelect[1].activeSelf);
+
+        awards.btnReceive[0].onClick.Invoke();
+        Wait(() => awards.bgReceived[0].activeSelf && !GAMESTATE.isWaitting);
+        Assert.False(awards.bgSelect[0].activeSelf);
+        Assert.Equal(1000, Gold);
+        Assert.Equal(1, ClanHomeManager.checkClaimAccum);
+    }
+
+    [Fact]
+    public void TheMonthsRewardIsTheShareOfClanGoldThatThePointsEarned()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad", clanGold: 200);
+        server.AddMember(alpha, Me, "Me", point: 300);
+        server.AddMember(alpha, "fb-x", "Xena", point: 100);
+        server.CloseMonth();
+        ClanHomeManager home = Enter();
+        Assert.Equal("Reward Clan", home.txtRewardClan.text);
+        Assert.Equal("150", home.myClanGold.text);
+        home.btnRewardClan.onClick.Invoke();
+        Wait(() => home.popupReward.gameObject.activeSelf);
+        Assert.Equal("150", home.popupReward.txtMyClanGold.text);
+        Assert.Equal("200", home.popupReward.txtTotalClanGold.text);
+        Assert.Equal("You've got 75% of total Clan's Gold", home.popupReward.txtDescriptionMyGold.text);
+
+        home.ReloadScene();
+        home = Reloaded(home);
+        Assert.Equal("Sign In", home.txtRewardClan.text);
+    }
+
+    [Fact]
+    public void DonateGoldAndCrystalOncePerDay()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad", clanPoint: 50);
+        server.AddMember(alpha, Me, "Me");
+        ClanHomeManager home = Enter(gold: 50000, crystal: 5);
+        home.btnDonate.onClick.Invoke();
+        PopupDonate donate = home.popupDonate;
+        EngineLoop.Run(2);
+        donate.rightBtnGold.onClick.Invoke();
+        Assert.Equal("20,000", donate.valueDonateGold.text);
+        Assert.Equal("4", donate.valueClanGold.text);
+        donate.Donate.onClick.Invoke();
+        Assert.Equal("You've got 100 Clan Points", Told());
+        Assert.Equal(30000, Gold);
+        Assert.Equal(4, Crystal);
+        Assert.Equal("4", home.clanGoldInfor.text);
+        Assert.Equal("100", home.myClanPoint.text);
+        Assert.Equal("150", home.clanPointInfor.text);
+        Wait(() => home.donateCP.text == "100/100");
+        Assert.False(home.btnDonate.enabled);
+    }
+
+    [Fact]
+    public void SpendMyClanGoldInTheClanShop()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad", clanGold: 100);
+        server.AddMember(alpha, Me, "Me", point: 10);
+        server.CloseMonth();
+        ClanHomeManager home = Enter(gold: 0);
+        home.btnShopClan.onClick.Invoke();
+        PopupShop shop = home.popupShop;
+        EngineLoop.Run(2);
+        Assert.Equal("100", shop.txtMyClanGold.text);
+        Assert.False(shop.exClan[2].inActice.activeSelf);
+
+        shop.exClan[0].btnBuy.onClick.Invoke();
+        Assert.Equal("Done", Told());
+        Assert.Equal(5000, Gold);
+        Assert.Equal("90", shop.txtMyClanGold.text);
+        Assert.True(shop.exClan[2].inActice.activeSelf);
+        Assert.Equal(90, GAMESTATE.memberInfo.gold);
+    }
+
+    [Fact]
+    public void TheLeaderExpandsTheClanWithClanGoldThenGoesBack()
+    {
+        GameServer server = Server();
+        server.AddClan(Me, "Me", "Mine", clanGold: 30);
+        ClanHomeManager home = Enter();
+        home.btnExpandClan.onClick.Invoke();
+        PopupExpandClan expand = home.popupExpand;
+        EngineLoop.Run(2);
+        Assert.Equal("21", expand.nexttMember.text);
+        Assert.Equal("10", expand.valueExpand.text);
+        expand.btnExpand.onClick.Invoke();
+        home = Reloaded(home);
+        Assert.Equal("1/21", home.memberInfor.text);
+        Assert.Equal("20", home.clanGoldInfor.text);
+
+        home.BackAction();
+        EngineLoop.Run(2);
+        Assert.Contains("Home", string.Join(" ", Debug.Lines.Skip(Debug.Lines.Count - 5)));
+    }
+
+    [Fact]
+    public void QuestsAndBossWorldContributeClanPointsUpToTheDailyCap()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
+        server.AddMember(alpha, Me, "Me");
+        for (int i = 0; i < 7; i++) Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.DailyQuest, 100);
+        Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
+        Wait(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 8);
+        ClanHomeManager home = Enter();
+        Assert.Equal("600/600", home.dailyQuestCP.text);
+        Assert.Equal("1500/4000", home.bossWorldCP.text);
+        Assert.Equal("2,100", home.myClanPoint.text);
+    }
+
+    [Fact]
+    public void AFriendsClanOpensFromTheirProfile()
+    {
+        GameServer server = Server();
+        int foxes = server.AddClan("fb-f", "Fred", "Foxes", reqLevel: 20, clanPoint: 300);
+        server.AddMember(foxes, "fb-g", "Gus", point: 10);
+        Enter();
+        User friend = new User { n = "Gus", k = "fb-g", clanName = "Foxes" };
+        // UIFriendLeaderboard.ClickAvatarClan, the clan avatar on the friend's profile:
+        DungRequestBehaviour.mReadFullClanInfor.Request(friend.k, TordeFen.SingletonPopup<UIClanInfor>.Instance.ShowInfor);
+        UIClanInfor clan = UIClanInfor.Instance;
+        Wait(() => clan.gameObject.activeSelf);
+        Assert.Equal("Foxes", clan.clanName.text);
+        Assert.Equal("Fred", clan.leader.text);
+        Assert.Equal("2/20", clan.member.text);
+        Assert.Equal("20", clan.reqLevel.text);
+        Assert.Equal(new[] { "Gus", "Fred" }, clan.handlerListClanInfor.listMember.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
+    }
+
+    [Fact]
+    public void AfterLeavingAClanAskingToJoinAnotherWaitsSevenHoursAndCostsNothing()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
+        server.AddMember(alpha, Me, "Me");
+        server.AddClan("fb-b", "Bob", "Beta Wing", joinFee: 10000);
+        ClanHomeManager home = Enter(gold: 50000);
+        home.btnLeaveClan.onClick.Invoke();
+        Told();
+        home = Reloaded(home);
+        home.btnMainClans.onClick.Invoke();
+        Wait(() => Shown(home.handleListFethClanRandom).Length > 0);
+        home.handleListFethClanRandom.listClan.First(r => r.name.text == "Beta Wing").JoinOrLeaveClan();
+        Assert.Equal("You have to wait 7 hours after leaving a Clan to join a new one", Told());
+        Assert.Equal(50000, Gold);
+    }
+
+    [Fact]
+    public void TheClanShopRefusesAPackBeyondMyClanGold()
+    {
+        GameServer server = Server();
+        int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
+        server.AddMember(alpha, Me, "Me");
+        ClanHomeManager home = Enter(gold: 0);
+        home.btnShopClan.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.True(home.popupShop.exClan[0].inActice.activeSelf);
+        home.popupShop.exClan[0].btnBuy.onClick.Invoke();
+        Assert.Equal("Not enough Clan Gold", Told());
+        Assert.Equal(0, Gold);
+    }
+
+    [Fact]
+    public void WithTheServerDownTheClanButtonShowsTheErrorAndStays()
+    {
+        Server();
+        string url = System.Environment.GetEnvironmentVariable("GAME_SERVER");
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        try
+        {
+            Singleton<DungRequestBehaviour>.Instance.InitClan();
+            Assert.NotEmpty(Told());
+            EngineLoop.Run(5);
+            Assert.Empty(SceneManager.History);
+        }
+        finally { System.Environment.SetEnvironmentVariable("GAME_SERVER", url); }
     }
 }

@@ -141,6 +141,7 @@ public class ClanHomeManager : Singleton<ClanHomeManager>
 
     void Start()
     {
+        popup.Clear();
 
         Init();
         SoundManager.instance.PlayMusic(GAMESTATE.MUSIC_CLAN, true);
