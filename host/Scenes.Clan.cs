@@ -17,9 +17,9 @@ public static partial class Scenes
     // The clan shop's packs (PopupShop.AddItem) and their prices in the member's clan gold.
     static readonly int[] clanShopPrices = { 10, 20, 100, 100, 100, 100, 100, 100, 100, 100, 150, 150, 150, 150, 150, 150, 50, 50, 50, 50 };
 
-    static readonly bool clanPrefabs = RegisterClanPrefabs();
-
-    static bool RegisterClanPrefabs()
+    // A friend's clan (UIClanInfor) opens from the profile popup in any scene: its member list is part of it.
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void RegisterClanPrefabs()
     {
         Resources.Prefabs["Popups/UIClanInfor"] = () =>
         {
@@ -30,7 +30,6 @@ public static partial class Scenes
             popup.handlerListClanInfor.listMember = ClanRows<ShowMemberInfor>(popup.handlerListClanInfor.gameObject, 20);
             return root;
         };
-        return true;
     }
 
     static List<GameObject> ClanHome()

@@ -403,7 +403,8 @@ namespace GameServerStandIn
             {
                 MemberRec m = Find(call, "fromId");
                 string toId = call.Str("toId");
-                if (m == null || string.IsNullOrEmpty(toId) || members.ContainsKey(toId)) return Reply(101);
+                if (m == null) return Reply(101);
+                if (string.IsNullOrEmpty(toId) || members.ContainsKey(toId)) return Reply(102);
                 members.Remove(m.userId);
                 foreach (ClanRec c in clans.Values.Where(c => c.leaderId == m.userId)) c.leaderId = toId;
                 foreach (JoinReq r in joinReqs.Where(r => r.userId == m.userId)) { r.userId = toId; r.name = call.Str("toName"); }

@@ -29,6 +29,7 @@ public class ClanTests : System.IDisposable
     {
         PlayerPrefs.SetInt("Gold", gold);
         PlayerPrefs.SetInt("TotalCrystal", crystal);
+        ClanHomeManager.checkClaimAccum = -1;
         Singleton<DungRequestBehaviour>.Instance.InitClan();
         return Loaded();
     }
@@ -37,9 +38,9 @@ public class ClanTests : System.IDisposable
     {
         Wait(() => SceneManager.GetActiveScene().name == "ClanHome" && Play.Find<ClanHomeManager>() != null);
         ClanHomeManager home = Play.Find<ClanHomeManager>();
-        // The answers that the screen asks for as it opens: donation and sign-in state.
+        // The answers that the screen asks for as it opens: donation, claimed awards and sign-in state.
         Wait(() => home.clanState == ClanState.MyClan && !GAMESTATE.isWaitting && home.donateCP.text != ""
-            && (GAMESTATE.memberInfo.clanId == 0 || home.txtRewardClan.text != ""));
+            && ClanHomeManager.checkClaimAccum != -1 && (GAMESTATE.memberInfo.clanId == 0 || home.txtRewardClan.text != ""));
         EngineLoop.Run(2);
         Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
         return home;
@@ -49,6 +50,7 @@ public class ClanTests : System.IDisposable
     static ClanHomeManager Reloaded(ClanHomeManager old)
     {
         Wait(() => old == null);
+        ClanHomeManager.checkClaimAccum = -1;
         return Loaded();
     }
 
@@ -61,12 +63,12 @@ public class ClanTests : System.IDisposable
 
     static void Wait(System.Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20f), string.Join("\n", EngineLoop.Exceptions));
 
-    // The message the player is shown once the request is answered.
-    static string Told()
+    // The message the player is shown once the request is answered; they press OK (or close it).
+    static string Told(bool ok = true)
     {
         Wait(() => !GAMESTATE.isWaitting && DialogConfirm.Instance.gameObject.activeSelf);
         string text = DialogConfirm.Instance.txtMessage.text;
-        DialogConfirm.Instance.btnYes.onClick.Invoke();
+        (ok ? DialogConfirm.Instance.btnYes : DialogConfirm.Instance.btnNo).onClick.Invoke();
         return text;
     }
 
@@ -147,7 +149,7 @@ public class ClanTests : System.IDisposable
         EngineLoop.Run(2);
         home.popupCreatClan.clanName.text = "Poor";
         home.popupCreatClan.btnCreat.onClick.Invoke();
-        Assert.Equal("Not enough gold!", Told());
+        Assert.Equal("Not enough gold!", Told(ok: false));
         Assert.Equal(0, server.ClanOf(Me));
         Assert.Equal(49999, Gold);
     }
@@ -342,6 +344,10 @@ public class ClanTests : System.IDisposable
         int mine = server.AddClan(Me, "Me", "Mine");
         server.AddMember(mine, "fb-x", "Xena", point: 50);
         server.AddMember(mine, "fb-y", "Yuri", point: 20);
+        // Xena's game has sent her leaderboard score, which her profile shows.
+        new GameObject("Xena's game").AddComponent<UpdateLeaderboardBehaviour>()
+            .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Xena", k = "fb-x", c = 33, h = 2 });
+        Wait(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
         ClanHomeManager home = Enter();
         home.btnLeaderBoard.onClick.Invoke();
         Wait(() => home.popupTopMember.gameObject.activeSelf);
@@ -352,7 +358,8 @@ public class ClanTests : System.IDisposable
         Assert.False(rows[2].kich.gameObject.activeSelf);
 
         rows[0].ClicKAvatar();
-        Wait(() => server.Handled.Contains("GET_USER_SCORE"));
+        Wait(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
+        Assert.Equal("Xena", UIFriendLeaderboard.Instance.txtName.text);
 
         rows[1].kich.onClick.Invoke();
         Assert.Equal("Are you sure want to expel this member?", Told());

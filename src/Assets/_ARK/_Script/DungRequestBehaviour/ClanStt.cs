@@ -2,7 +2,6 @@
 public enum ClanStt
 {
     ACTION_OK = 0,
-    ERROR = 1,
     INVALID_PARAM = 100,
     NOT_IN_CLAN = 101,
     ALREADY_IN_CLAN = 102,
@@ -12,7 +11,6 @@ public enum ClanStt
     REWARD_TIME = 106,
     NOT_ENOUGH_CLAN_GOLD = 107,
     CLAN_NAME_EXISTED = 108,
-    LEVEL_NOT_ENOUGH = 109,
     LIMIT_REACHED = 110,
     REQUEST_NOT_FOUND = 111,
     WAIT_TO_JOIN = 112,

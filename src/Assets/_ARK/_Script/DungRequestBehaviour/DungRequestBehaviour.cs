@@ -122,7 +122,6 @@ public partial class DungRequestBehaviour : Singleton<DungRequestBehaviour>
             case ClanStt.REWARD_TIME: return "The Clan rewards of this month are being given";
             case ClanStt.NOT_ENOUGH_CLAN_GOLD: return "Not enough Clan Gold";
             case ClanStt.CLAN_NAME_EXISTED: return "This Clan name is already taken";
-            case ClanStt.LEVEL_NOT_ENOUGH: return "Your level is too low for this Clan";
             case ClanStt.LIMIT_REACHED: return "You have reached today's limit";
             case ClanStt.REQUEST_NOT_FOUND: return "This request no longer exists";
             case ClanStt.WAIT_TO_JOIN: return "You have to wait 7 hours after leaving a Clan to join a new one";
