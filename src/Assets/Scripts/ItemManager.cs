@@ -1073,7 +1073,7 @@ public class ItemManager : Singleton<ItemManager> {
         return index;
     }
 
-    public void CheckButtonHaveNotice(int typeShip, bool isAction)
+    public void CheckButtonHaveNotice(int typeShip, bool isAction = true)
     {
         if (isAction)
         {

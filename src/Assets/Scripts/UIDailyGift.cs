@@ -233,7 +233,7 @@ public class UIDailyGiftNew : SingletonPopup<UIDailyGiftNew>
             x = ItemManager.vip;         
         }
     }
-    public void Show(int dayReturn,bool isShowClose)
+    public void Show(int dayReturn,bool isShowClose = false)
     {
         int a = 0;
         if (!isShowClose)

@@ -157,7 +157,7 @@ public class CheckNotiUpgrade : MonoBehaviour
             {
                 power = PlayerPrefs.GetInt("PowerUpShip" + i, 0);
                 //POWER
-                if (PlayerPrefs.GetInt("Level", 1) > conditionPower[(i - 1) * 3 + power] && power < 10)
+                if (PlayerPrefs.GetInt("Level", 1) > conditionPower[(i - 1) * 10 + power] && power < 10)
                 {
                     //ship10
                     if (i == 10)//piece

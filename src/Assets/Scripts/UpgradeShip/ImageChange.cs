@@ -35,4 +35,10 @@ public class ImageChange : MonoBehaviour
             change.ChangeImage(index);
         }
     }
+
+    // The ship's picture in the skin it uses (PlayerPrefs "SkinActive" + ship).
+    public void UpdateSkinSpaceship(int typeSpaceship)
+    {
+        ChangeImage(PlayerPrefs.GetInt("SkinActive" + typeSpaceship, 0));
+    }
 }

@@ -1,0 +1,6 @@
+// The two chests of the chest tab.
+public enum TypeChest
+{
+    NormalChest,
+    EpicChest
+}
