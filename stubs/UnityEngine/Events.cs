@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events and UnityEngine.EventSystems: UnityEvent runs its listeners; the pointer
+// Stand-in for UnityEngine.Events and UnityEngine.EventSystems: UnityEvent runs its listeners (those wired while a
+// scene or prefab is made count as the inspector's: a copy keeps them); the pointer
 // interfaces, PointerEventData and EventTrigger for the game's UI scripts.
 using System;
 using System.Collections.Generic;
@@ -12,26 +13,44 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public int GetPersistentEventCount() => 0;
+
+        // A copy (Instantiate) keeps the listeners wired when the scene or prefab was made, as the inspector's are,
+        // each on the copy's own object; those added at run time stay with the original.
+        internal abstract UnityEventBase Copy(Func<Delegate, Delegate> remap);
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
+        readonly List<UnityAction> wired = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); if (EngineLoop.building) wired.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); wired.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); listeners.AddRange(wired); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        internal override UnityEventBase Copy(Func<Delegate, Delegate> remap)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            foreach (UnityAction a in wired) { copy.listeners.Add((UnityAction)remap(a)); copy.wired.Add((UnityAction)remap(a)); }
+            return copy;
+        }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
+        readonly List<UnityAction<T0>> wired = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); if (EngineLoop.building) wired.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); wired.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); listeners.AddRange(wired); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+        internal override UnityEventBase Copy(Func<Delegate, Delegate> remap)
+        {
+            var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
+            foreach (UnityAction<T0> a in wired) { copy.listeners.Add((UnityAction<T0>)remap(a)); copy.wired.Add((UnityAction<T0>)remap(a)); }
+            return copy;
+        }
     }
 }
 
