@@ -31,7 +31,7 @@ public class UIBestSale : SingletonPopup<UIBestSale>
 		if (countTime.TotalSeconds > 0 && countTime.TotalSeconds < 86400 * GAMESTATE.dataBestSale.totalDaySale)
 		{
 			countTimeNew = startTime - TimeFromToGoogle.Instance.UtcNow();
-			txtTimeSale.text = string.Format("{0:D2}:{1:D2}:{2:D2}",countTimeNew.Hours,countTimeNew.Minutes,countTimeNew.Seconds);
+			txtTimeSale.text = string.Format("{0:D2}:{1:D2}:{2:D2}",(int)countTimeNew.TotalHours,countTimeNew.Minutes,countTimeNew.Seconds);
 		}
 	}
     void OnDestroy()
