@@ -1,0 +1,373 @@
+// Shop and purchases (issue 10): each job from its start, through the game's own classes as the scene table joins them.
+using System;
+using System.Linq;
+using ABIPlugins;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShopTests
+{
+    // A shop scene (it holds the store) with the store open, for a player at this level.
+    static void Start(string scene = "Vip", int level = 10, int gold = 0, int crystal = 0)
+    {
+        Play.Fresh();
+        TimeFromToGoogle.offset = TimeSpan.Zero;
+        Time.timeScale = 1f;
+        ItemManager.vip = 0;
+        ItemManager.isHome = false;
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetInt("Gold", gold);
+        PlayerPrefs.SetInt("TotalCrystal", crystal);
+        Assert.True(EngineLoop.RunUntil(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady()));
+        Play.Scene(scene);
+        Assert.True(EngineLoop.RunUntil(() => Singleton<InAppManager>.Instance.GetPrice(Scenes.ShopScenes.Skus[0]) != null));
+    }
+
+    static string Message()
+    {
+        DialogConfirm dialog = DialogConfirm.Instance;
+        return dialog.gameObject.activeSelf ? dialog.txtMessage.text : null;
+    }
+
+    [Fact]
+    public void ShopPopupShowsStorePricesAndAnUnpaidPurchaseFails()
+    {
+        Start();
+        PlayerPrefs.SetInt("PointVip", 1);   // VIP 1, one point short of VIP 2
+        Singleton<ItemManager>.Instance.SetVip(1, 12);
+        SingletonPopup<DialogInapp>.Instance.Show(1);
+        EngineLoop.Run(2);
+        DialogInapp shop = SingletonPopup<DialogInapp>.Instance;
+        Assert.True(shop.groupPacks.activeSelf);
+        Assert.False(shop.groupCoins.activeSelf);
+        Assert.Equal("You need 1 VIP points for VIP 2", shop.txtSecondBanner.text);
+
+        UIElementStartpack pack = shop.groupPacks.GetComponentsInChildren<UIElementStartpack>().First();
+        Assert.Equal("$0.99", pack.txtPrice.text);
+
+        pack.btnBuy.onClick.Invoke();
+        EngineLoop.Run(2);
+
+        Assert.Equal("Payment failed!", Message());
+        Assert.Equal(0, PlayerPrefs.GetInt("StartPackNew1"));
+        shop.btnGold.onClick.Invoke();
+        EngineLoop.Run(1);
+        Assert.Equal("$0.99", shop.groupCoins.GetComponentInChildren<UIElementSale>().textTrue.text);
+    }
+
+    [Fact]
+    public void APaidPurchaseWhoseReceiptIsRefusedGrantsNothing()
+    {
+        Start();
+        SingletonPopup<DialogInapp>.Instance.Show(1);
+        EngineLoop.Run(2);
+        UIElementStartpack pack = SingletonPopup<DialogInapp>.Instance.groupPacks.GetComponentsInChildren<UIElementStartpack>().First();
+        StoreStandIn.MarkPaid(pack.sku);
+
+        pack.btnBuy.onClick.Invoke();
+        EngineLoop.Run(3);
+
+        // ProcessPurchase ran with the receipt, the validator refused it: no pack, no gold, no VIP point, no answer.
+        Assert.Equal(0, PlayerPrefs.GetInt("StartPackNew1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PointVip"));
+        Assert.Null(Message());
+        Assert.Contains(Debug.Lines, l => l.Contains("Invalid receipt"));
+    }
+
+    [Fact]
+    public void FreeGoldForAVideoThenWaitsFiveMinutes()
+    {
+        Start(level: 10);
+        ItemManager.typeAds = ItemManager.TypeAds.ADMOB;
+        DialogInapp shop = SingletonPopup<DialogInapp>.Instance;
+        shop.Show(0);
+        EngineLoop.Run(2);
+        Assert.True(shop.btnFreeGold.interactable);
+
+        shop.ClickFreeGold();
+        EngineLoop.RunSeconds(4f);
+
+        // Level 10's 200 gold (no remote gold index: 1), less or more by 30%, in hundreds: 100 to 200 by tens.
+        int gold = PlayerPrefs.GetInt("Gold");
+        Assert.InRange(gold, 100, 200);
+        Assert.Equal(0, gold % 10);
+        Assert.False(shop.btnFreeGold.interactable);
+        Assert.Matches(@"^00:0[45]:\d\d$", shop.txtCountVideo.text);
+
+        TimeFromToGoogle.offset = TimeSpan.FromSeconds(301);
+        EngineLoop.Run(2);
+        Assert.True(shop.btnFreeGold.interactable);
+        Assert.Equal("Free", shop.txtCountVideo.text);
+    }
+
+    [Fact]
+    public void StartPackShowsItsTierAndPriceAndFailsUnpaid()
+    {
+        Start();
+        UIRecommendStartpack popup = SingletonPopup<UIRecommendStartpack>.Instance;
+        popup.Show(2);
+        EngineLoop.Run(2);
+
+        Assert.True(popup.listPack[1].activeSelf);
+        Assert.Equal("-70%", popup.txtSale.text);
+        Assert.Equal("$0.99", popup.listTxtSku[1].text);
+        popup.btnBuy.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal("Payment failed!", Message());
+    }
+
+    [Fact]
+    public void DailySaleOffersAPackTheShipsOfWhichThePlayerLacks()
+    {
+        Start();
+        for (int ship = 4; ship <= 9; ship++) PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(ship), 1);
+        DialogSaleItem sale = SingletonPopup<DialogSaleItem>.Instance;
+        sale.ShowRandom(null);
+        EngineLoop.Run(2);
+
+        int pack = PlayerPrefs.GetInt("ItemSale");
+        Assert.Contains((SalePackType)pack, new[] { SalePackType.SupplyPack, SalePackType.LitePack, SalePackType.DroneTicket,
+            SalePackType.LegendaryPack, SalePackType.X2InappGold, SalePackType.KingPack, SalePackType.X2InappCrystal, SalePackType.MillionairePack });
+        Assert.True(sale.pack[pack].activeSelf);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", sale.txtCountdown.text);
+    }
+
+    [Fact]
+    public void BestSaleCountsDownToTheEndOfItsDays()
+    {
+        Start();
+        GAMESTATE.isBestSale = true;
+        GAMESTATE.dataBestSale.totalDaySale = 2;
+        GAMESTATE.timeStartBestSaleInDevice = DateTime.UtcNow.AddMinutes(-90);
+        UIBestSale sale = SingletonPopup<UIBestSale>.Instance;
+        sale.Show(5);
+        EngineLoop.Run(2);
+
+        Assert.True(sale.listPack[4].activeSelf || sale.packFriday.activeSelf);
+        Assert.Matches(@"^46:(29|30):\d\d$", sale.txtTimeSale.text);   // two days less an hour and a half
+    }
+
+    [Fact]
+    public void SubscriptionOfferAndItsDailyAward()
+    {
+        Start();
+        UiSubscription offer = SingletonPopup<UiSubscription>.Instance;
+        offer.Show();
+        EngineLoop.Run(2);
+        Assert.True(offer.Golden.activeSelf);
+        Assert.Equal("$0.99", offer.priceSubscription.text);
+
+        // The player holds the golden subscription: the reward overlay gives its award once a day.
+        PlayerPrefs.SetInt("Golden_Subscription", 1);
+        UIRewardAll.instance.isAllowShowSub = true;
+        UIRewardAll.instance.ShowRewardSubscription();
+        EngineLoop.Run(2);
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalDayInGoldSubscription"));
+        Assert.Equal(SubscriptionState.CrystalSubcription, SubscriptionManager.showSubscription);
+        Assert.False(Singleton<SubscriptionManager>.Instance.CheckSubscription(SubscriptionState.GoldenSubscription));
+    }
+
+    [Fact]
+    public void VipLevelRewardIsClaimedOnce()
+    {
+        Start("Vip");
+        Singleton<ItemManager>.Instance.SetVip(3, 12);
+        Play.Scene("Vip");
+        CollectVip vip3 = Play.Find<CollectVip>("Vip3");
+
+        vip3.btnClaim.onClick.Invoke();
+        vip3.btnClaim.onClick.Invoke();
+        EngineLoop.Run(2);
+
+        Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CollectVip3"));
+        Assert.Equal("Done", vip3.txtClaim.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("CollectVip4"));
+    }
+
+    [Fact]
+    public void CardsAreBoughtByGoldOrCrystalAndRefusedByTheStore()
+    {
+        Start("Card", level: 6, gold: 6000, crystal: 10);
+        for (int i = 1; i <= 6; i++) PlayerPrefs.SetInt("PassCampaign" + i, 3);
+        Play.Scene("Card");
+
+        Play.Find<BuyCardManager>("BuyGold").SendMessage("OnMouseUpAsButton");
+        Assert.Equal(1, PlayerPrefs.GetInt("CardSheildTime"));
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+
+        Play.Find<BuyCardManager>("BuyCrystal").SendMessage("OnMouseUpAsButton");
+        Assert.Equal("Requires 30 stars", Message());
+        DialogConfirm.Instance.Hide();
+
+        Play.Find<BuyCardManager>("BuyStore").SendMessage("OnMouseUpAsButton");
+        EngineLoop.Run(2);
+        Assert.Equal("Payment failed!", Message());
+        Assert.Equal(1, PlayerPrefs.GetInt("CardSheildTime"));
+    }
+
+    [Fact]
+    public void FreeSpinTurnsTheWheelAndGivesItsSlot()
+    {
+        Start("Home", gold: 0);
+        SpinController spin = SingletonPopup<SpinController>.Instance;
+        spin.Show();
+        EngineLoop.Run(2);
+        spin.btnGoldSpin.onClick.Invoke();
+        Assert.Equal("Not enough gold!", Message());
+        DialogConfirm.Instance.Hide();
+
+        spin.btnFreeSpin.onClick.Invoke();
+        Assert.Equal(3600, Singleton<ItemManager>.Instance.secFreeSpin);
+        Assert.False(spin.btnSpin.gameObject.activeSelf);
+        Assert.True(EngineLoop.RunUntil(() => spin.btnSpin.gameObject.activeSelf, 10f));
+
+        Assert.Equal(0, PlayerPrefs.GetInt("NumSpin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("CheckFreeNew"));
+        Assert.Equal(1, PlayerPrefs.GetInt("timesRollLuckySpin"));
+        Assert.True(UIRewardAll.instance.uiReward.activeSelf || UIRewardAll.instance.uiRewardResult.activeSelf);
+        spin.btnSpin.onClick.Invoke();
+        Assert.Equal("You are out of turns!", Message());
+    }
+
+    [Fact]
+    public void ChestOpensThreeItemsAndIsBoughtWithCrystal()
+    {
+        Start("Home", crystal: 8);
+        Singleton<ItemManager>.Instance.AddNormalChest(1);
+        SpinController spin = SingletonPopup<SpinController>.Instance;
+        spin.Show();
+        EngineLoop.Run(2);
+        spin.btnTabChest.onClick.Invoke();
+        EngineLoop.Run(2);
+        UIChestController chest = spin.panelChest.GetComponent<UIChestController>();
+
+        chest.btnOpenNormal.onClick.Invoke();
+        EngineLoop.RunSeconds(7f);
+        Assert.All(chest.listItemNormal, cell => Assert.NotEqual("", cell.txtNumber.text));
+        Assert.Equal(0, Singleton<ItemManager>.Instance.GetNormalChest());
+
+        chest.btnBuyNormal.onClick.Invoke();
+        Assert.Equal(0, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(1, Singleton<ItemManager>.Instance.GetNormalChest());
+    }
+
+    [Fact]
+    public void DailyGiftOfTheDayIsClaimedOnce()
+    {
+        Start();
+        HomeController.dayReturn = 1;
+        UIDailyGiftNew gift = SingletonPopup<UIDailyGiftNew>.Instance;
+        gift.Show(1);
+        EngineLoop.Run(2);
+        Assert.True(gift.listDayBg[0].GetComponent<Button>().interactable);
+
+        gift.ClickGetDailyGift(0);
+        gift.ClickGetDailyGift(0);
+        EngineLoop.Run(2);
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+    }
+
+    [Fact]
+    public void RentedShipIsUpgradedForItsHourThenReturned()
+    {
+        Start(crystal: 100);
+        Rentmanager rent = new GameObject("Rentmanager").AddComponent<Rentmanager>();
+        rent.Handle_MiniRentPack(new Mini_RentPack { _id = 1, index = 8, _reference = "RentPirateKing", _price1 = 20, _price2 = 60 });
+        UIRentGun popup = SingletonPopup<UIRentGun>.Instance;
+        popup.Show();
+        EngineLoop.Run(2);
+
+        popup.Rent1h();
+        DialogConfirm.Instance.btnYes.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal(80, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(2, PlayerPrefs.GetInt("IS_RENT"));
+        Assert.Equal(3, PlayerPrefs.GetInt("LimitPower8"));
+        Assert.Equal("Success!", Message());
+
+        TimeFromToGoogle.offset = TimeSpan.FromMinutes(61);
+        EngineLoop.Run(3);
+        Assert.Equal(0, PlayerPrefs.GetInt("IS_RENT"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LimitPower8"));
+        Assert.False(Rentmanager._is_count_time);
+    }
+
+    [Fact]
+    public void DoubleGoldAfterAGameForAVideoThenWaits()
+    {
+        Start("Level", level: 2);
+        ItemManager.typeAds = ItemManager.TypeAds.ADMOB;
+        GameManager.levelScene = 1;
+        GameManager.goldMake = 500;
+        UIDoubleGold doubleGold = UIGameplay.instance.uiDoubleGold;
+        doubleGold.Show();
+        Assert.True(doubleGold.btnDouble.gameObject.activeSelf);
+        Assert.Equal("+500", doubleGold.txtDoubleGold.text);
+
+        doubleGold.btnDouble.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal("1,000", Play.Find<GoldDoubleView>().txtGold.text);
+        Assert.False(doubleGold.btnDouble.gameObject.activeSelf);
+
+        doubleGold.btnBonus.gameObject.SetActive(false);
+        doubleGold.Show();
+        Assert.False(doubleGold.btnDouble.gameObject.activeSelf || doubleGold.btnBonus.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ResumeAfterTheAdPause()
+    {
+        Start("Level", level: 2);
+        DialogPauseAds pause = SingletonPopup<DialogPauseAds>.Instance;
+        pause.Show();
+        EngineLoop.Run(2);
+        Assert.True(GAMESTATE.isPauseAds);
+
+        Time.timeScale = 0f;
+        pause.btnResume.onClick.Invoke();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(GAMESTATE.isPauseAds);
+        Assert.False(pause.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BuyItemConfirmRunsTheChosenAnswerAndAboutUsShowsTheDevice()
+    {
+        Start();
+        bool yes = false, no = false;
+        UIDialogBuyItem buy = SingletonPopup<UIDialogBuyItem>.Instance;
+        buy.Show(3, 4000, () => yes = true, () => no = true);
+        Assert.Equal("4,000", buy.txtGold.text);
+        buy.OnClickNo();
+        Assert.True(no);
+        Assert.False(yes);
+
+        AboutUs about = SingletonPopup<AboutUs>.Instance;
+        about.Show();
+        EngineLoop.Run(2);
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, about.deviceIdInput.text);
+        Assert.Equal("Version: 6.17", about.gameVersion.text);
+    }
+
+    [Fact]
+    public void PirateKingSpinCostsGoldAndNeedsCrystalsToWin()
+    {
+        Start("LegacyMenu", gold: 3500, crystal: 10);
+        SpinNewSpaceShip spin = Play.Find<SpinNewSpaceShip>();
+        spin.addSpin.SendMessage("OnMouseUpAsButton");
+        Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal("x1", spin.coutSpin.text);
+
+        spin.SendMessage("OnMouseUpAsButton");
+        Assert.True(EngineLoop.RunUntil(() => spin.giftSpinObj.gameObject.activeSelf, 10f));
+        Assert.Equal("Good luck next time!", spin.giftSpinObj.txtGift.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("SpaceShip8"));
+        Assert.Equal(0, PlayerPrefs.GetInt("CoutSpinS8"));
+    }
+}
