@@ -51,7 +51,7 @@ public class UIArenaProgress : MonoBehaviour
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         string FPUID = "";
-        FiBPvPLeaderBoard.GetOrRandomUserId(out FPUID);
+        FiBPvPLeaderBoard.GetOrRandomUserId(ref FPUID);
         Singleton<WaitScene>.Instance.ShowLoading();
         Singleton<BraroTo.RequestMananger>.Instance.PvPArenaMatchingBehaviour.Request(FPUID, mPVPArenaControler.GetTotalWin(),
             mPVPArenaControler.GetRemainHeart(), ItemManager.combatPower, (returnIndex) =>

@@ -100,7 +100,7 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 					}
 					else
 					{
-						int[] newArray = RoomManager.CalcDevideCPRange(isLow: false, rangeCP);
+						int[] newArray = RoomManager.CalcDevideCPRange(isTwoPlayer: false, rangeCP);
 						var config = UIQuickPlay1vs1.CreateGameConfig(4, gold, BetType.Gold, newArray);
 						PvPGameFlowHandler.Instance.QuickPlay(config);
 
@@ -187,7 +187,7 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 						}
 						else
 						{
-							int[] newArray = RoomManager.CalcDevideCPRange(isLow: false, rangeCP);
+							int[] newArray = RoomManager.CalcDevideCPRange(isTwoPlayer: false, rangeCP);
 							var config = UIQuickPlay1vs1.CreateGameConfig(4, crystal, BetType.Crystal, newArray);
 							PvPGameFlowHandler.Instance.QuickPlay(config);
 						}

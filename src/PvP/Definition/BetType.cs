@@ -1,0 +1,6 @@
+// What a PvP match is bet in.
+public enum BetType
+{
+    Gold,
+    Crystal
+}

@@ -1,0 +1,6 @@
+// Where player data changed: in the waiting room or in the match.
+public enum DataIn
+{
+    Game,
+    Room
+}

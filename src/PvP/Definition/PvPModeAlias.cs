@@ -1,0 +1,2 @@
+// PvPMode is written bare in files that do not import BraroTo.
+global using PvPMode = BraroTo.PvPMode;

@@ -1,0 +1,6 @@
+// Why a player won a PvP match.
+public enum WinReason
+{
+    WinOnReachTarget,
+    WinOnCountdown
+}
