@@ -1,0 +1,241 @@
+// The scenes of the time-limited event, the tournament, the world boss, PvP and the arena: their root
+// components as the .unity files would hold them, with the lists and rows that the jobs index.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BraroTo;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static readonly Dictionary<string, Func<List<GameObject>>> eventsPvP = new Dictionary<string, Func<List<GameObject>>>
+    {
+        ["Event"] = () => EpBoot(EventScene()),
+        ["LoadingEvent"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.isEvent = true, typeof(Image))),
+        ["LoadingEndLessMulti"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.multi = true, typeof(Image))),
+        ["Loading4PlayerGame"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
+        ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", t => t.rows = EpTexts(t, 10))),
+        ["TournamentLeague"] = () => EpBoot(
+            EpRoot<LeagueDectect>("League", l => l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image))),
+            EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; t.rows = EpTexts(t, 10); })),
+        ["BossWorldLoopy"] = () => EpBoot(
+            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray())),
+        ["EndLessChose"] = () => EpBoot(
+            EpRoot<UIMultiplayer>("Multiplayer", m =>
+            {
+                m.fxMulti = EpHidden(m, "FxMulti");
+                m.notiRewardPVP = EpHidden(m, "NotiRewardPVP");
+            }),
+            EpRoot<PvPModeManager>("PvPMode")),
+        ["FindMatchMulti"] = () => EpBoot(EpRoom(2)),
+        ["RoomPvP"] = () => EpBoot(EpRoom(4)),
+        ["RoomArena"] = () => EpBoot(EpRoom(2)),
+        ["PvPRanking"] = () => EpBoot(EpRanking()),
+        ["ArenaHome"] = () => EpBoot(EpArenaHome(), EpRoot<PvPModeManager>("PvPMode")),
+        ["ArenaLeaderBoard"] = () => EpBoot(EpArenaLeaderBoard()),
+    };
+
+    static GameObject EventScene()
+    {
+        var root = new GameObject("EventManager");
+        Manager m = root.AddComponent<Manager>();
+        m.Main = EpChild<Transform>(m, "Main").gameObject;
+        m.GiveGift = EpHidden(m, "GiveGift");
+        m.Levelframe = EpHidden(m, "Levelframe");
+        m.Leadboard = EpHidden(m, "Leadboard");
+        m.Exchange = EpHidden(m, "Exchange");
+        m.Iap = EpHidden(m, "Iap");
+        m.topeventMain = Enumerable.Range(0, 3).Select(i => EpTopEvent(m.Main, "Top" + i, i)).ToArray();
+        m.topeventleader = Enumerable.Range(0, 50).Select(i => EpTopEvent(m.Leadboard, "Row" + i, i)).ToArray();
+        m.user = EpTopEvent(m.Leadboard, "User", -1);
+        m.user.gameObject.SetActive(true);
+        m.exchange = new[] { 1000, 5000 }.Select(coin =>
+        {
+            ExchangeAward e = EpChild<ExchangeAward>(m.Exchange.GetComponent<Transform>(), "Exchange" + coin);
+            e.acoinexchange = coin;
+            e.manager = m;
+            return e;
+        }).ToArray();
+        return root;
+    }
+
+    static TopEvent EpTopEvent(GameObject parent, string name, int index)
+    {
+        TopEvent row = EpChild<TopEvent>(parent.transform, name);
+        row.index = index;
+        row.Name = EpChild<Text>(row, "Name");
+        row.Acoin = EpChild<Text>(row, "Coin");
+        row.Level = EpChild<Text>(row, "Level");
+        row.Avatar = EpChild<Image>(row, "Avatar");
+        row.gameObject.SetActive(false);
+        return row;
+    }
+
+    // The waiting room of 2 or 4 players: a card per player.
+    static GameObject EpRoom(int players)
+    {
+        var root = new GameObject("Room");
+        RoomManager room = root.AddComponent<RoomManager>();
+        room.playerProfiles = Enumerable.Range(0, players).Select(i => EpProfile(room, "Player" + i)).ToArray();
+        room.sprLeague = new Sprite[6];
+        room.winPoint = EpChild<Text>(room, "WinPoint");
+        room.losePoint = EpChild<Text>(room, "LosePoint");
+        room.roomCode = EpChild<Text>(room, "RoomCode");
+        room.countDownText = EpChild<Text>(room, "CountDown");
+        room.champions = EpChild<Text>(room, "Champions");
+        room.betAmount = EpChild<Text>(room, "BetAmount");
+        room.roomCodeUIGroup = EpHidden(room, "RoomCodeGroup");
+        room.noRoomCodeUIGroup = EpHidden(room, "NoRoomCodeGroup");
+        room.leaveButton = EpChild<Transform>(room, "Leave").gameObject;
+        room.betIcon = EpChild<ImageChange>(room, "BetIcon", typeof(Image));
+        return root;
+    }
+
+    static PvPPlayerProfile EpProfile(Component room, string name)
+    {
+        PvPPlayerProfile p = EpChild<PvPPlayerProfile>(room, name);
+        p.rankLayout = EpChild<ImageChange>(p, "RankLayout", typeof(Image));
+        p.medal = EpChild<ImageChange>(p, "Medal", typeof(Image));
+        p.stars = Enumerable.Range(0, 3).Select(i => EpChild<ImageChange>(p, "Star" + i, typeof(Image))).ToArray();
+        p.avata = EpChild<ImageChange>(p, "Avatar", typeof(Image));
+        p.avata.listSprite = Enumerable.Range(0, 11).Select(i => EpSprite("Ship" + i)).ToArray();
+        p.flag = EpChild<ImageChange>(p, "Flag", typeof(Image));
+        p.flagCountry = EpChild<Image>(p, "FlagCountry");
+        p.nickname = EpChild<Text>(p, "Name");
+        p.cp = EpChild<Text>(p, "CP");
+        p.win = EpChild<Text>(p, "Win");
+        p.pvpPoint = EpChild<Text>(p, "Point");
+        p.vip = EpChild<Text>(p, "Vip");
+        p.arenaWin = EpChild<Text>(p, "ArenaWin");
+        p.arenaRemainHeart = EpChild<Text>(p, "ArenaHeart");
+        return p;
+    }
+
+    static GameObject EpRanking()
+    {
+        var root = new GameObject("PvPRanking");
+        UIPVPRanking r = root.AddComponent<UIPVPRanking>();
+        r.listSprRank = Enumerable.Range(0, 5).Select(i => EpSprite("Badge" + i)).ToList();
+        r.listStarUser = Enumerable.Range(0, 3).Select(i => EpHidden(r, "Star" + i)).ToList();
+        r.listStarUserNext = Enumerable.Range(0, 3).Select(i => EpHidden(r, "StarNext" + i)).ToList();
+        r.listPlayerGlobal = Enumerable.Range(0, 10).Select(i => EpPlayerRow(r, "Global" + i)).ToList();
+        r.listPlayerRank = Enumerable.Range(0, 10).Select(i => EpPlayerRow(r, "Rank" + i)).ToList();
+        r.rewardRank = EpHidden(r, "RewardRank");
+        r.txtRankUser = EpChild<Text>(r, "RankUser");
+        r.txtPointUser = EpChild<Text>(r, "PointUser");
+        r.txtNameUser = EpChild<Text>(r, "NameUser");
+        r.txtCurrentRank = EpChild<Text>(r, "CurrentRank");
+        r.txtRewardRank = EpChild<Text>(r, "RewardRankText");
+        r.progressBarPoint = EpChild<Image>(r, "Progress");
+        r.imgBadgeUser = EpChild<Image>(r, "Badge");
+        r.imgBadgeUserNext = EpChild<Image>(r, "BadgeNext");
+        r.btnGlobal = EpChild<Button>(r, "Global", typeof(Image));
+        r.btnRank = EpChild<Button>(r, "Rank", typeof(Image));
+        return root;
+    }
+
+    static UIPlayerElement EpPlayerRow(Component parent, string name)
+    {
+        UIPlayerElement row = EpChild<UIPlayerElement>(parent, name);
+        row.txtName = EpChild<Text>(row, "Name");
+        row.txtPointPVP = EpChild<Text>(row, "Point");
+        row.imgAvatar = EpChild<Image>(row, "Avatar");
+        row.imgRank = EpChild<Image>(row, "Badge");
+        row.imgStar = Enumerable.Range(0, 3).Select(i => EpChild<Image>(row, "Star" + i)).ToList();
+        row.gameObject.SetActive(false);
+        return row;
+    }
+
+    static GameObject EpArenaHome()
+    {
+        var root = new GameObject("ArenaHome");
+        UIArenaHome home = root.AddComponent<UIArenaHome>();
+        UIArenaIntro intro = EpChild<UIArenaIntro>(home, "Intro");
+        intro.joinButton = EpChild<Button>(intro, "Join");
+        home.introArena = intro.gameObject;
+        UIArenaProgress progress = EpChild<UIArenaProgress>(home, "Progress");
+        progress.win = EpChild<Text>(progress, "Win");
+        progress.hearts = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(progress, "Heart" + i).gameObject).ToArray();
+        progress.playButton = EpChild<Button>(progress, "Play");
+        home.progressArena = progress.gameObject;
+        home.victoryArena = EpArenaEnd(home, "Victory");
+        home.defeatedArena = EpArenaEnd(home, "Defeated");
+        foreach (GameObject panel in new[] { home.introArena, home.progressArena, home.victoryArena, home.defeatedArena }) panel.SetActive(false);
+        return root;
+    }
+
+    static GameObject EpArenaEnd(Component home, string name)
+    {
+        UIArenaEnd end = EpChild<UIArenaEnd>(home, name);
+        end.win = EpChild<Text>(end, "Win");
+        end.hearts = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(end, "Heart" + i).gameObject).ToArray();
+        return end.gameObject;
+    }
+
+    static GameObject EpArenaLeaderBoard()
+    {
+        var root = new GameObject("ArenaLeaderBoard");
+        root.AddComponent<ReadTopPvPArenaBehaviour>();
+        ArenaLeaderBoard board = root.AddComponent<ArenaLeaderBoard>();
+        Transform content = EpChild<Transform>(board, "Content");
+        board.Content = content;
+        for (int i = 0; i < 10; i++)
+        {
+            ArenaTopPlayerItem row = EpChild<ArenaTopPlayerItem>(content, "Row" + i, typeof(ProfileBehaviour));
+            row.nickName = EpChild<Text>(row, "Name");
+            row.rank = EpChild<Text>(row, "Rank");
+            row.totalWin = EpChild<Text>(row, "Win");
+            row.remainHeart = EpChild<Text>(row, "Hearts");
+            row.flagCountry = EpChild<Image>(row, "Flag");
+            row.avatar = EpChild<Image>(row, "Avatar", typeof(Button));
+        }
+        return root;
+    }
+
+    // The scene's roots, and the objects that the boot scene keeps for the whole game when none is there yet.
+    static List<GameObject> EpBoot(params GameObject[] roots)
+    {
+        var all = new List<GameObject>();
+        if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) all.Add(new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour)));
+        if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) all.Add(new GameObject("SoundManager", typeof(SoundManager)));
+        all.AddRange(roots);
+        return all;
+    }
+
+    // ---- builders of this area
+    static GameObject EpRoot<T>(string name, Action<T> set = null, params Type[] more) where T : Component
+    {
+        var go = new GameObject(name, more);
+        T c = go.AddComponent<T>();
+        set?.Invoke(c);
+        return go;
+    }
+
+    static T EpChild<T>(Component parent, string name, params Type[] more) where T : Component =>
+        EpChild<T>(parent.transform, name, more);
+
+    static T EpChild<T>(Transform parent, string name, params Type[] more) where T : Component
+    {
+        var go = new GameObject(name, more);
+        go.transform.SetParent(parent, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    static GameObject EpHidden(Component parent, string name)
+    {
+        GameObject go = EpChild<Transform>(parent, name).gameObject;
+        go.SetActive(false);
+        return go;
+    }
+
+    static Sprite EpSprite(string name)
+    {
+        Sprite sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        sprite.name = name;
+        return sprite;
+    }
+
+    static Text[] EpTexts(Component parent, int count) =>
+        Enumerable.Range(0, count).Select(i => EpChild<Text>(parent, "Row" + i)).ToArray();
+}

@@ -1,0 +1,7 @@
+// The campaign difficulties (GameManager.difficultLevelCampaign).
+public enum WitchHardLevel
+{
+    NORMAL,
+    MEDIUM,
+    HARD
+}
