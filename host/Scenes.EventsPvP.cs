@@ -199,6 +199,7 @@ public static partial class Scenes
         var all = new List<GameObject>();
         if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) all.Add(new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour)));
         if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) all.Add(new GameObject("SoundManager", typeof(SoundManager)));
+        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null) all.Add(new GameObject("ItemManager", typeof(ItemManager)));
         all.AddRange(roots);
         return all;
     }

@@ -106,4 +106,85 @@ public class PvPTests
         Assert.Equal("EndLessChose", Scene);
         Assert.Null(PhotonNetwork.room);
     }
+
+    [Fact]
+    public void CreatedRoomShowsItsCodeAndLeavesWhenNobodyJoinsInFiveMinutes()
+    {
+        Start();
+        Play.Scene("EndLessChose");
+        Play.Find<UIMultiplayer>().btnCreate1vs1.onClick.Invoke();
+        UIQuickPlay1vs1 popup = SingletonPopup<UIQuickPlay1vs1>.Instance;
+        Wait(() => popup.gameObject.activeSelf);
+        popup.btnGold3000.onClick.Invoke();
+
+        Wait(() => Scene == "FindMatchMulti" && PhotonNetwork.room != null);
+        RoomManager room = Play.Find<RoomManager>();
+        Assert.True(room.roomCodeUIGroup.activeSelf);
+        Assert.Equal(PhotonNetwork.room.Name, room.roomCode.text);
+        Assert.Equal(3000, RoomCodeFactory.RoomCodeToCoin(int.Parse(room.roomCode.text)));
+        EngineLoop.RunSeconds(10.5f);
+        Assert.Equal("Waiting 00:04:50s", room.countDownText.text);
+
+        EngineLoop.RunSeconds(291f);
+        Wait(() => Scene == "EndLessChose");
+        Assert.Null(PhotonNetwork.room);
+        Assert.Equal(50000, PlayerPrefs.GetInt("Gold"));
+    }
+
+    [Fact]
+    public void JoinByCodeEntersTheFriendsRoomAndBetsWhatTheCodeSays()
+    {
+        Start();
+        int code = RoomCodeFactory.CoinToRoomCode(3000);
+        PhotonPlayer friend = PhotonStandIn.CreateRemoteRoom(code.ToString(), new RoomOptions { MaxPlayers = 2 }, "friend");
+        Play.Scene("EndLessChose");
+        Play.Find<UIMultiplayer>().btnJoin1vs1.onClick.Invoke();
+        UIDialogJoin join = SingletonPopup<UIDialogJoin>.Instance;
+        Wait(() => join.gameObject.activeSelf);
+        EngineLoop.Run(1);
+        join.inputCode.text = code.ToString();
+        join.btnJoin.onClick.Invoke();
+
+        Wait(() => Scene == "FindMatchMulti" && PhotonNetwork.room != null);
+        Assert.Equal(code.ToString(), PhotonNetwork.room.Name);
+        Assert.False(PhotonNetwork.isMasterClient);
+        RoomManager room = Play.Find<RoomManager>();
+        Assert.Equal(code.ToString(), room.roomCode.text);
+
+        // The friend, master of the room, publishes its data and sends the level.
+        var data = new PvPPlayerData { userId = "friend", id = "friend-id", name = "Friend", pvpPoint = 50, life = 3, arenaWin = -1, arenaRemainHeart = -1 };
+        PhotonStandIn.SetCustomProperties(friend, new Hashtable { ["c"] = (byte)PvPSyncDataCode.RoomDataChange, ["g"] = PvPPlayerData.CreateData(data) });
+        PhotonStandIn.RaiseEvent(friend, (byte)PvPSyncDataCode.LevelData, "[{\"L\":3,\"W\":2,\"B\":false}]", RaiseEventOptions.Default);
+        Wait(() => room.playerProfiles.Any(p => p.nickname.text == "Friend"));
+        Wait(() => Scene == "LoadingEndLessMulti");
+        Assert.Equal(47000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal("Level3-2", TSingleton<PvPLevelGenerator>.Instance.Levels[0].ToLevelNamePath());
+    }
+
+    [Fact]
+    public void OneVsThreeNeedsLevelNineAOneVsOneMatchAndPowerThenWaitsInTheFourPlayerRoom()
+    {
+        GameServer server = Start(level: 8);
+        PlayerPrefs.SetInt("CheatCP", 60000);
+        Play.Scene("EndLessChose");
+        Play.Find<UIMultiplayer>().btnQuickMatch1vs3.onClick.Invoke();
+        UIQuickPlay1vs3 popup = SingletonPopup<UIQuickPlay1vs3>.Instance;
+        Wait(() => popup.gameObject.activeSelf);
+        popup.btnGold20000.onClick.Invoke();
+        Assert.Equal("Pass level 8 of the campaign first!", Told());
+        PlayerPrefs.SetInt("Level", 9);
+        popup.btnGold20000.onClick.Invoke();
+        Assert.Equal("Play a 1vs1 match first!", Told());
+        PlayerPrefs.SetInt("PvP1Played", 1);
+        popup.btnGold20000.onClick.Invoke();
+        Assert.Equal("Combat power at least 70000", Told());
+
+        PlayerPrefs.SetInt("CheatCP", 90000);
+        Singleton<ItemManager>.Instance.UpdateCP();
+        popup.btnGold20000.onClick.Invoke();
+        Wait(() => Scene == "RoomPvP" && PhotonNetwork.room != null);
+        Assert.Contains("PVP_BALANCE_TRAFFIC", server.Handled);
+        Assert.Equal(4, PhotonNetwork.room.MaxPlayers);
+        Assert.Equal(4, Play.Find<RoomManager>().playerProfiles.Length);
+    }
 }
