@@ -31,7 +31,7 @@ public static partial class Scenes
         ["FindMatchMulti"] = () => EpBoot(EpRoom(2)),
         ["RoomPvP"] = () => EpBoot(EpRoom(4)),
         ["RoomArena"] = () => EpBoot(EpRoom(2)),
-        ["PvPRanking"] = () => EpBoot(EpRanking()),
+        ["PvPRanking"] = () => EpBoot(EpRanking(), EpRewardAll()),
         ["ArenaHome"] = () => EpBoot(EpArenaHome(), EpRoot<PvPModeManager>("PvPMode")),
         ["ArenaLeaderBoard"] = () => EpBoot(EpArenaLeaderBoard()),
     };
@@ -132,6 +132,18 @@ public static partial class Scenes
         r.imgBadgeUserNext = EpChild<Image>(r, "BadgeNext");
         r.btnGlobal = EpChild<Button>(r, "Global", typeof(Image));
         r.btnRank = EpChild<Button>(r, "Rank", typeof(Image));
+        return root;
+    }
+
+    static GameObject EpRewardAll()
+    {
+        var root = new GameObject("UIRewardAll");
+        UIRewardAll reward = root.AddComponent<UIRewardAll>();
+        reward.uiReward = EpHidden(reward, "Reward");
+        reward.uiRewardResult = EpHidden(reward, "Result");
+        reward.imgItem = Enumerable.Range(0, 6).Select(i => EpChild<Image>(reward.uiReward.transform, "Item" + i)).ToList();
+        reward.itemReward = Enumerable.Range(0, 6).Select(i => EpChild<ItemRewardAll>(reward.uiRewardResult.transform, "Row" + i)).ToList();
+        reward.sprItem = Enumerable.Range(0, 40).Select(i => EpSprite("Reward" + i)).ToList();
         return root;
     }
 

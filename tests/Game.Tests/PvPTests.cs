@@ -1,5 +1,6 @@
 // PvP and arena jobs: from the PvP menu (EndLessChose) into the rooms and the match, the opponent being the
 // Photon stand-in's remote player, against the server stand-in.
+using System.Collections.Generic;
 using System.Linq;
 using ABIPlugins;
 using ExitGames.Client.Photon;
@@ -35,6 +36,19 @@ public class PvPTests
         var data = new PvPPlayerData { userId = id, id = id + "-id", name = "Rival", pvpPoint = point, cp = cp, countryCode = "VN", life = 3, ownedShip = 2, arenaWin = -1, arenaRemainHeart = -1 };
         PhotonStandIn.SetCustomProperties(remote, new Hashtable { ["c"] = (byte)PvPSyncDataCode.RoomDataChange, ["g"] = PvPPlayerData.CreateData(data) });
         return remote;
+    }
+
+    // A player's PvP score as the server keeps it, sent as the game's leaderboard update sends it.
+    static void PvPScore(GameServer server, string userId, string nickname, int pvpPoint, string badge)
+    {
+        var body = new Dictionary<string, object>
+        {
+            ["type"] = "UPDATE_PVP_LEADERBOARD",
+            ["score"] = new Dictionary<string, object> { ["id"] = userId + "-id", ["userId"] = userId, ["nickname"] = nickname, ["pvpPoint"] = pvpPoint, ["badge"] = badge, ["stars"] = 1, ["rank"] = 0 },
+        };
+        byte[] bytes = MessagePack.MessagePackSerializer.Serialize(body, MessagePack.Resolvers.ContractlessStandardResolver.Options);
+        using var http = new System.Net.Http.HttpClient();
+        http.PostAsync(server.Url + "/api1/as/pack", new System.Net.Http.ByteArrayContent(bytes)).Result.EnsureSuccessStatusCode();
     }
 
     static string Told()
@@ -186,5 +200,40 @@ public class PvPTests
         Assert.Contains("PVP_BALANCE_TRAFFIC", server.Handled);
         Assert.Equal(4, PhotonNetwork.room.MaxPlayers);
         Assert.Equal(4, Play.Find<RoomManager>().playerProfiles.Length);
+    }
+
+    [Fact]
+    public void RankingShowsTheBadgeTheServersTopAndPaysEachRankRewardOnce()
+    {
+        GameServer server = Start(gold: 0);
+        GAMESTATE.user_id = "fb-ace";
+        PlayerPrefs.SetInt("RankPoint", 120);
+        PvPScore(server, "fb-top", "Top", 5000, "Gold");
+        PvPScore(server, "fb-two", "Two", 900, "Silver");
+        PvPScore(server, "fb-ace", "Ace", 120, "Bronze");
+        Play.Scene("PvPRanking");
+        UIPVPRanking ranking = Play.Find<UIPVPRanking>();
+
+        Wait(() => !ranking.loadingStatus.activeSelf);
+        Assert.Equal("Bronze", ranking.txtCurrentRank.text);
+        Assert.Equal("Top", ranking.listPlayerGlobal[0].txtName.text);
+        Assert.Equal("5,000 points", ranking.listPlayerGlobal[0].txtPointPVP.text);
+        Assert.Equal("Ace", ranking.listPlayerGlobal[2].txtName.text);
+        Assert.Equal("Rank: 3", ranking.txtRankUser.text);
+
+        // Level 3: the rewards of ranks 2 and 3, one after the other.
+        Assert.True(ranking.rewardRank.activeSelf);
+        Assert.Equal("1,000", ranking.txtRewardRank.text);
+        ranking.ClaimRewardRank();
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal("2,000", ranking.txtRewardRank.text);
+        ranking.ClaimRewardRank();
+        Assert.Equal(3000, PlayerPrefs.GetInt("Gold"));
+        Assert.False(ranking.rewardRank.activeSelf);
+
+        Play.Scene("PvPRanking");
+        Wait(() => !Play.Find<UIPVPRanking>().loadingStatus.activeSelf);
+        Assert.False(Play.Find<UIPVPRanking>().rewardRank.activeSelf);
+        Assert.Equal(3000, PlayerPrefs.GetInt("Gold"));
     }
 }
