@@ -36,6 +36,33 @@ public static partial class Scenes
         ["ArenaLeaderBoard"] = () => EpBoot(EpArenaLeaderBoard()),
     };
 
+    static readonly bool eventsPvPPrefabs = EpRegisterPrefabs();
+
+    static bool EpRegisterPrefabs()
+    {
+        // The arena's reward table: a row for each win count, and for 12 wins one for each heart left.
+        Resources.Prefabs["Popups/ArenaRewardPopup"] = () =>
+        {
+            var root = new GameObject("ArenaRewardPopup");
+            root.SetActive(false);
+            ArenaRewardPopup popup = root.AddComponent<ArenaRewardPopup>();
+            popup.listItem = Enumerable.Range(0, 15).Select(i =>
+            {
+                ArenaRewardItem row = EpChild<ArenaRewardItem>(popup, "Row" + i);
+                row.index = EpChild<Text>(row, "Win");
+                row.reward = EpChild<Text>(row, "Reward");
+                row.iconGold = EpChild<ImageChange>(row, "Icon", typeof(Image));
+                row.claimButton = EpChild<Button>(row, "Claim", typeof(Image));
+                row.backgroundChange = EpChild<ImageChange>(row, "Background", typeof(Image));
+                row.background = row.backgroundChange.GetComponent<Image>();
+                row.remainHearts = Enumerable.Range(0, 3).Select(h => EpChild<Transform>(row, "Heart" + h).gameObject).ToArray();
+                return row;
+            }).ToArray();
+            return root;
+        };
+        return true;
+    }
+
     static GameObject EventScene()
     {
         var root = new GameObject("EventManager");
@@ -182,6 +209,9 @@ public static partial class Scenes
         UIArenaEnd end = EpChild<UIArenaEnd>(home, name);
         end.win = EpChild<Text>(end, "Win");
         end.hearts = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(end, "Heart" + i).gameObject).ToArray();
+        ArenaRewardManager reward = EpChild<ArenaRewardManager>(end, "Reward");
+        reward.goldReward = EpChild<Text>(EpChild<Transform>(reward, "Gold"), "Amount");
+        reward.crystalsReward = EpChild<Text>(EpChild<Transform>(reward, "Crystals"), "Amount");
         return end.gameObject;
     }
 

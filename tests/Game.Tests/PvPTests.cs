@@ -236,4 +236,113 @@ public class PvPTests
         Assert.False(Play.Find<UIPVPRanking>().rewardRank.activeSelf);
         Assert.Equal(3000, PlayerPrefs.GetInt("Gold"));
     }
+
+    [Fact]
+    public void ArenaJoinsForTwoCrystalsThenMatchesByWinsIntoTheArenaRoom()
+    {
+        GameServer server = Start(crystal: 3);
+        PlayerPrefs.SetInt("PvP1Played", 1);
+        PlayerPrefs.SetInt("arenaWinCount", 0);
+        Play.Scene("ArenaHome");
+        UIArenaHome home = Play.Find<UIArenaHome>();
+        Assert.True(home.introArena.activeSelf);
+        EngineLoop.Run(1);
+        home.introArena.GetComponent<UIArenaIntro>().joinButton.onClick.Invoke();
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(1, PlayerPrefs.GetInt("JoinArena"));
+
+        Wait(() => Play.Find<UIArenaHome>() != home && Play.Find<UIArenaHome>() != null);
+        EngineLoop.Run(2);
+        home = Play.Find<UIArenaHome>();
+        UIArenaProgress progress = home.progressArena.GetComponent<UIArenaProgress>();
+        Assert.True(home.progressArena.activeSelf);
+        Assert.Equal("0", progress.win.text);
+        Assert.All(progress.hearts, h => Assert.True(h.activeSelf));
+
+        progress.playButton.onClick.Invoke();
+        Wait(() => Scene == "RoomArena" && PhotonNetwork.room != null);
+        Assert.Contains("PVP_ARENA_MATCHING", server.Handled);
+        Assert.Equal(200000, (int)PhotonNetwork.room.CustomProperties["a2"] / 10 * 10);
+        RoomManager room = Play.Find<RoomManager>();
+        Wait(() => room.playerProfiles[0].nickname.text == "Ace");
+        Assert.Equal("0", room.playerProfiles[0].arenaWin.text);
+        Assert.Equal("3", room.playerProfiles[0].arenaRemainHeart.text);
+    }
+
+    [Fact]
+    public void ArenaWithoutCrystalsAsksToBuyAndStaysAtTheIntro()
+    {
+        Start(crystal: 1);
+        PlayerPrefs.SetInt("PvP1Played", 1);
+        Play.Scene("ArenaHome");
+        EngineLoop.Run(1);
+        Play.Find<UIArenaHome>().introArena.GetComponent<UIArenaIntro>().joinButton.onClick.Invoke();
+        Assert.Equal("Not enough crystal!", Told());
+        Assert.Equal(0, PlayerPrefs.GetInt("JoinArena"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalCrystal"));
+    }
+
+    [Fact]
+    public void ArenaLeaderBoardShowsTheServersTopByWins()
+    {
+        GameServer server = Start();
+        server.AddArenaRecord("a", "Alice", 5, 2, "US");
+        server.AddArenaRecord("b", "BobTheVeryLongName", 9, 1, "VN");
+        Play.Scene("ArenaLeaderBoard");
+        ArenaTopPlayerItem[] rows = Play.Find<ArenaLeaderBoard>().Content.GetComponentsInChildren<ArenaTopPlayerItem>(true);
+        Wait(() => rows[0].nickName.text != "");
+        Assert.Equal("BobTheVery", rows[0].nickName.text);
+        Assert.Equal("9", rows[0].totalWin.text);
+        Assert.Equal("1", rows[0].remainHeart.text);
+        Assert.Equal("Alice", rows[1].nickName.text);
+        Assert.False(rows[2].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ArenaVictoryPaysTheRewardOfItsWinsAndHeartsThenStartsOver()
+    {
+        Start(crystal: 0);
+        PlayerPrefs.SetInt("JoinArena", 1);
+        PlayerPrefs.SetInt("arenaWinCount", 12);
+        PlayerPrefs.SetInt("arenaHeartCount", 2);
+        Play.Scene("ArenaHome");
+        UIArenaHome home = Play.Find<UIArenaHome>();
+        Assert.True(home.victoryArena.activeSelf);
+        EngineLoop.Run(1);
+        UIArenaEnd end = home.victoryArena.GetComponent<UIArenaEnd>();
+        Assert.Equal("12", end.win.text);
+        Assert.Equal(new[] { true, true, false }, end.hearts.Select(h => h.activeSelf));
+        Assert.Equal("X12", home.victoryArena.GetComponentInChildren<ArenaRewardManager>().crystalsReward.text);
+
+        end.OnClickClaim();
+        Assert.Equal(12, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(0, PlayerPrefs.GetInt("JoinArena"));
+        Wait(() => Play.Find<UIArenaHome>() != home && Play.Find<UIArenaHome>() != null);
+        EngineLoop.Run(1);
+        Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
+        Assert.Equal(12, PlayerPrefs.GetInt("TotalCrystal"));
+    }
+
+    [Fact]
+    public void ArenaRewardTableLetsOnlyTheReachedRowBeClaimed()
+    {
+        Start(gold: 0);
+        PlayerPrefs.SetInt("JoinArena", 1);
+        PlayerPrefs.SetInt("arenaWinCount", 4);
+        PlayerPrefs.SetInt("arenaHeartCount", 0);
+        Play.Scene("ArenaHome");
+        UIArenaHome home = Play.Find<UIArenaHome>();
+        Assert.True(home.defeatedArena.activeSelf);
+        home.OnClickClaimAndReset();
+        ArenaRewardPopup table = ArenaRewardPopup.Instance;
+        Assert.Equal(new[] { 4 }, Enumerable.Range(0, 15).Where(i => table.listItem[i].claimButton.interactable));
+        Assert.Equal("Win: 12", table.listItem[14].index.text);
+        Assert.Equal("20", table.listItem[14].reward.text);
+
+        table.listItem[4].claimButton.onClick.Invoke();
+        Assert.Equal(7000, PlayerPrefs.GetInt("Gold"));
+        Wait(() => Play.Find<UIArenaHome>() != home && Play.Find<UIArenaHome>() != null);
+        EngineLoop.Run(1);
+        Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
+    }
 }
