@@ -15,10 +15,10 @@ public static partial class Scenes
         ["LoadingEvent"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.isEvent = true, typeof(Image))),
         ["LoadingEndLessMulti"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.multi = true, typeof(Image))),
         ["Loading4PlayerGame"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
-        ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", t => t.rows = EpTexts(t, 10))),
+        ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
             EpRoot<LeagueDectect>("League", l => l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image))),
-            EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; t.rows = EpTexts(t, 10); })),
+            EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
         ["BossWorldLoopy"] = () => EpBoot(
             EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray())),
         ["EndLessChose"] = () => EpBoot(
@@ -73,6 +73,14 @@ public static partial class Scenes
         m.Leadboard = EpHidden(m, "Leadboard");
         m.Exchange = EpHidden(m, "Exchange");
         m.Iap = EpHidden(m, "Iap");
+        m.framecoin = EpChild<Text>(m, "Coins");
+        m.GiftCoin = EpChild<Text>(m.GiveGift.transform, "GiftCoin");
+        m.GifCrystal = EpChild<Text>(m.GiveGift.transform, "GiftCrystal");
+        m.Title = EpChild<Text>(m.GiveGift.transform, "Title");
+        m.levelframe = EpChild<Image>(m.Levelframe.transform, "Progress");
+        m.ProcessGame = EpChild<Text>(m.Levelframe.transform, "Level");
+        m.RewardLevel = EpChild<Text>(m.Levelframe.transform, "RewardLevel");
+        m.RewardWave = EpChild<Text>(m.Levelframe.transform, "RewardWave");
         m.topeventMain = Enumerable.Range(0, 3).Select(i => EpTopEvent(m.Main, "Top" + i, i)).ToArray();
         m.topeventleader = Enumerable.Range(0, 50).Select(i => EpTopEvent(m.Leadboard, "Row" + i, i)).ToArray();
         m.user = EpTopEvent(m.Leadboard, "User", -1);
@@ -85,6 +93,15 @@ public static partial class Scenes
             return e;
         }).ToArray();
         return root;
+    }
+
+    static void EpTournament(UITournament t)
+    {
+        t.txtState = EpChild<Text>(t, "State");
+        t.txtClock = EpChild<Text>(t, "Clock");
+        t.txtMyRank = EpChild<Text>(t, "MyRank");
+        t.txtPlayers = EpChild<Text>(t, "Players");
+        t.rows = EpTexts(t, 10);
     }
 
     static TopEvent EpTopEvent(GameObject parent, string name, int index)
@@ -116,6 +133,9 @@ public static partial class Scenes
         room.noRoomCodeUIGroup = EpHidden(room, "NoRoomCodeGroup");
         room.leaveButton = EpChild<Transform>(room, "Leave").gameObject;
         room.betIcon = EpChild<ImageChange>(room, "BetIcon", typeof(Image));
+        room.imgLeagueIcon1 = EpChild<Image>(room, "League1");
+        room.imgLeagueIcon2 = EpChild<Image>(room, "League2");
+        room.Invite = EpChild<Button>(room, "Invite", typeof(Image));
         return root;
     }
 
@@ -159,6 +179,10 @@ public static partial class Scenes
         r.imgBadgeUserNext = EpChild<Image>(r, "BadgeNext");
         r.btnGlobal = EpChild<Button>(r, "Global", typeof(Image));
         r.btnRank = EpChild<Button>(r, "Rank", typeof(Image));
+        r.btnShare = EpChild<Button>(r, "Share", typeof(Image));
+        r.imgAvatarUser = EpChild<Image>(r, "Avatar");
+        r.imgCurrentRank = EpChild<Image>(r, "CurrentRankBadge");
+        r.imgRewardRank = EpChild<Image>(r.rewardRank.transform, "RewardIcon");
         return root;
     }
 

@@ -1,0 +1,132 @@
+// Event, tournament and world boss jobs: from the Home event button, the tournament screens and the world boss
+// end screens, against what the server stand-in runs.
+using System;
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EventsTests
+{
+    const string Me = "fb-ace";
+    static long Now => GameServer.NowMs;
+    const long Hour = 3600 * 1000L;
+
+    static GameServer Start()
+    {
+        Play.Fresh();
+        GameServer server = Play.Server;
+        PlayerPrefs.SetInt("Level", 20);
+        PlayerPrefs.SetString("NameUser", "Ace");
+        PlayerPrefs.SetString("currentID", Me);
+        GAMESTATE.user_id = Me;
+        GAMESTATE.name = "Ace";
+        GAMESTATE.eventInfo = null;
+        GAMESTATE.EV.Clear();
+        TimeEvent.status = 0;
+        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
+        return server;
+    }
+
+    static void Wait(Func<bool> done, float seconds = 30f) =>
+        Assert.True(EngineLoop.RunUntil(done, seconds), string.Join("\n", EngineLoop.Exceptions));
+
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    // The event button of the Home screen and the clock that reads the event when Home opens.
+    static EventController HomeEventButton()
+    {
+        if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour));
+        var go = new GameObject("EventButton");
+        go.SetActive(false);
+        EventController button = go.AddComponent<EventController>();
+        button.btnEvent = new GameObject("BtnEvent", typeof(Image)).AddComponent<Button>();
+        button.btnEvent.transform.SetParent(go.transform, false);
+        EngineLoop.FillInspectorFields(new[] { go });
+        go.AddComponent<TimeEvent>();
+        go.SetActive(true);
+        return button;
+    }
+
+    [Fact]
+    public void RunningEventShowsItsClockThenItsSceneWithCoinsLevelAndTop()
+    {
+        GameServer server = Start();
+        server.SetEvent(7, "Halloween", Now - Hour, Now + 2 * Hour, Now + 3 * Hour);
+        server.AddEventScore("fb-zed", "Zed", 12, 9000);
+        server.AddEventScore("fb-amy", "Amy", 5, 300);
+        PlayerPrefs.SetInt("coinHalloween", 1500);
+        PlayerPrefs.SetInt("LevelHalloween", 6);
+        Facebook.Unity.FB.LogInWithReadPermissions();
+
+        EventController button = HomeEventButton();
+        Wait(() => TimeEvent.status == 2);
+        EngineLoop.Run(1);
+        Assert.True(button.btnEvent.gameObject.activeSelf);
+        Assert.Equal(button.Eventstart, button.btnEvent.GetComponent<Image>().sprite);
+        Assert.Matches(@"^0[12]:\d\d$", button.txtMinute.text);
+        Assert.Equal("Halloween", GAMESTATE.nameEvent);
+
+        button.btnEvent.onClick.Invoke();
+        Wait(() => Scene == "Event" && Play.Find<Manager>() != null);
+        Manager manager = Play.Find<Manager>();
+        Assert.Equal(2, GAMESTATE.CheckClamGive);
+        Assert.True(manager.Levelframe.activeSelf);
+        Assert.False(manager.GiveGift.activeSelf);
+        Assert.Equal("1500", manager.framecoin.text);
+        Assert.Equal("6/20", manager.ProcessGame.text);
+        Assert.Equal("Zed", manager.topeventMain[0].Name.text);
+        Assert.Equal("9000", manager.topeventMain[0].Acoin.text);
+        Assert.False(manager.topeventMain[2].gameObject.activeSelf);
+
+        // The scene pushes the player's score: it ranks between the two.
+        Wait(() => server.EventScore(Me) != null);
+        Assert.Equal(1500, Convert.ToInt32(server.EventScore(Me)["e"]));
+        manager.ButtonLeaderBoard();
+        Assert.True(manager.Leadboard.activeSelf);
+        Assert.Equal("Ace", manager.user.Name.text);
+        Assert.Equal("1500", manager.user.Acoin.text);
+    }
+
+    [Fact]
+    public void EndedEventGivesTheAwardOfTheRankOnce()
+    {
+        GameServer server = Start();
+        server.SetEvent(8, "Winter", Now - 3 * Hour, Now - Hour, Now + Hour, (100000, 100), (50000, 50));
+        server.AddEventScore("fb-zed", "Zed", 20, 9000);
+        server.AddEventScore(Me, "Ace", 20, 8000);
+        PlayerPrefs.SetInt("Gold", 0);
+        PlayerPrefs.SetInt("TotalCrystal", 0);
+        Facebook.Unity.FB.LogInWithReadPermissions();
+
+        EventController button = HomeEventButton();
+        Wait(() => TimeEvent.status == 3);
+        EngineLoop.Run(1);
+        Assert.Equal(button.AfterEvent, button.btnEvent.GetComponent<Image>().sprite);
+        button.btnEvent.onClick.Invoke();
+        Wait(() => Scene == "Event" && Play.Find<Manager>() != null);
+        Manager manager = Play.Find<Manager>();
+        Assert.Equal(2, GAMESTATE.rank);
+        Assert.Equal(1, GAMESTATE.CheckClamGive);
+        Assert.True(manager.GiveGift.activeSelf);
+        Assert.Equal("50000", manager.GiftCoin.text);
+        Assert.Equal("50", manager.GifCrystal.text);
+
+        manager.ClamGiveEvent();
+        Assert.Equal(50000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(50, PlayerPrefs.GetInt("TotalCrystal"));
+        Wait(() => server.EventAwardClaimed(Me));
+
+        // Back at Home and in again: the server has nothing more to give.
+        button = HomeEventButton();
+        Wait(() => TimeEvent.status == 3);
+        EngineLoop.Run(1);
+        button.btnEvent.onClick.Invoke();
+        Wait(() => Scene == "Event" && Play.Find<Manager>() != null);
+        Wait(() => Play.Find<Manager>() != manager);
+        Assert.Equal(2, GAMESTATE.CheckClamGive);
+        Assert.False(Play.Find<Manager>().GiftCoin.gameObject.activeSelf);
+    }
+}
