@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using BraroTo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,10 @@ public static partial class Scenes
         ["LoadingEvent"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.isEvent = true, typeof(Image))),
         ["LoadingEndLessMulti"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.multi = true, typeof(Image))),
         ["Loading4PlayerGame"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
+        ["MultiPlayerGame"] = () => EpPvPPlay("MultiPlayerGame", 2),
+        ["4PlayerGame"] = () => EpPvPPlay("4PlayerGame", 4),
+        ["GameTournament"] = () => EpPlay("GameTournament", g => { g.isTournament = true; g.endless = true; }),
+        ["LevelEvent"] = () => EpPlay("LevelEvent", g => g.isEvent = true),
         ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
             EpRoot<LeagueDectect>("League", l => l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image))),
@@ -114,6 +119,69 @@ public static partial class Scenes
         row.Avatar = EpChild<Image>(row, "Avatar");
         row.gameObject.SetActive(false);
         return row;
+    }
+
+    // A play scene of the gameplay's making, its GameManager set for this mode.
+    static List<GameObject> EpPlay(string scene, Action<GameManager> mode)
+    {
+        List<GameObject> roots = GpPlay(scene);
+        GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
+        mode(game);
+        game.uiGameplayController.endless = game.endless;
+        return roots;
+    }
+
+    // The PvP match: the play scene with PvPGameManager for its GameManager, a card per player, the countdown,
+    // the in-match chat.
+    static List<GameObject> EpPvPPlay(string scene, int players)
+    {
+        List<GameObject> roots = GpPlay(scene);
+        GameObject manager = roots.First(r => r.GetComponent<GameManager>() != null);
+        GameManager plain = manager.GetComponent<GameManager>();
+        PvPGameManager game = manager.AddComponent<PvPGameManager>();
+        foreach (FieldInfo f in typeof(GameManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            f.SetValue(game, f.GetValue(plain));
+        UnityEngine.Object.DestroyImmediate(plain);
+        manager.AddComponent<PushPvPArenaBehaviour>();
+        game.multiPlayer = players == 2;
+        game.fourPvP = players == 4;
+        game.endless = true;
+        game.uiGameplayController.endless = true;
+        game.countDown = EpChild<TextMesh>(game, "CountDown");
+        game.playerInGames = Enumerable.Range(0, players).Select(i =>
+        {
+            PVPPlayerInGame card = EpChild<PVPPlayerInGame>(game, "PlayerInGame" + i);
+            card.imgChange = EpChild<ImageChange>(card, "Ships");
+            card.imgChange.listSprite = Enumerable.Range(0, 44).Select(n => EpSprite("Ship" + n)).ToArray();
+            card.shipIcon = EpChild<Image>(card, "ShipIcon");
+            card.lifes = Enumerable.Range(0, 3).Select(n => EpChild<Transform>(card, "Life" + n).gameObject).ToArray();
+            card.wave = EpChild<Text>(card, "Wave");
+            card.waveTime = EpChild<Text>(card, "WaveTime");
+            card.nickname = EpChild<Text>(card, "Name");
+            return card;
+        }).ToArray();
+        game.leaderPlayerLayoutPositions = game.playerInGames.Select(c => c.transform).ToArray();
+
+        var chat = new GameObject("InGameChat");
+        InGameChatManager chatManager = chat.AddComponent<InGameChatManager>();
+        chatManager.emotionButtons = Enumerable.Range(1, 5).Select(i => EpChild<Button>(chatManager, "Emotion" + i, typeof(Image))).ToArray();
+        chatManager.moodMsgButtons = Enumerable.Range(1, 3).Select(i => EpChild<Button>(chatManager, "Mood" + i, typeof(Image))).ToArray();
+        chatManager.myChatMood = EpChatMood(chatManager, "MyMood");
+        chatManager.optChatMood = EpChatMood(chatManager, "OptMood");
+        chatManager.replayAfterMatchStatus = EpChild<Text>(chatManager, "ReplayStatus");
+        chatManager.goChatAfterMatchStatus = EpChild<Text>(chatManager, "GoChatStatus");
+        roots.Add(chat);
+        return roots;
+    }
+
+    static ChatMood EpChatMood(Component parent, string name)
+    {
+        ChatMood mood = EpChild<ChatMood>(parent, name);
+        mood.message = EpChild<Text>(mood, "Message");
+        mood.emotion = EpChild<ImageChange>(mood, "Emotion", typeof(Image));
+        mood.emotion.listSprite = Enumerable.Range(1, 5).Select(i => EpSprite("Emotion" + i)).ToArray();
+        mood.gameObject.SetActive(false);
+        return mood;
     }
 
     // The waiting room of 2 or 4 players: a card per player.

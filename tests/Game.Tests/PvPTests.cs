@@ -51,6 +51,28 @@ public class PvPTests
         http.PostAsync(server.Url + "/api1/as/pack", new System.Net.Http.ByteArrayContent(bytes)).Result.EnsureSuccessStatusCode();
     }
 
+    // A 1vs1 quick match for gold up to the match: the opponent joins, both load the match.
+    static PhotonPlayer IntoMatch(int bet)
+    {
+        Play.Scene("EndLessChose");
+        Play.Find<UIMultiplayer>().btnQuickMatch1vs1.onClick.Invoke();
+        UIQuickPlay1vs1 popup = SingletonPopup<UIQuickPlay1vs1>.Instance;
+        Wait(() => popup.gameObject.activeSelf);
+        (bet == 1000 ? popup.btnGold1000 : popup.btnGold3000).onClick.Invoke();
+        PhotonPlayer rival = Opponent();
+        Wait(() => Scene == "MultiPlayerGame" && Play.Find<PvPGameManager>() != null);
+        EngineLoop.Run(2);
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.LoadGamePlayCompleted, ["d"] = 1 });
+        Wait(() => (int)PhotonNetwork.player.CustomProperties["d"] == 1 && PvPGameManager.playerData.wave >= 1);
+        return rival;
+    }
+
+    static Hashtable RivalData(int wave, float matchTime, WinReason reason = WinReason.WinOnReachTarget) => PvPPlayerData.CreateData(new PvPPlayerData
+    {
+        userId = "rival", id = "rival-id", name = "Rival", pvpPoint = 300, life = 0, wave = wave, matchTime = matchTime, winReason = reason,
+        arenaWin = -1, arenaRemainHeart = -1,
+    });
+
     static string Told()
     {
         Wait(() => SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf);
@@ -344,5 +366,51 @@ public class PvPTests
         Wait(() => Play.Find<UIArenaHome>() != home && Play.Find<UIArenaHome>() != null);
         EngineLoop.Run(1);
         Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
+    }
+
+    [Fact]
+    public void MatchWonWhenTheOpponentDiesPaysDoubleTheBetAndTheWinPoints()
+    {
+        Start(gold: 5000);
+        PlayerPrefs.SetInt("RankPoint", 100);
+        PhotonPlayer rival = IntoMatch(1000);
+        Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        int winPoints = RoomManager.winPointEnd;
+        Assert.True(winPoints > 0);
+
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.Death, ["f"] = 1, ["g"] = RivalData(0, 20f), ["h"] = RivalData(0, 20f) });
+        Wait(() => GameManager.state == GameManager.State.WinMulti);
+        Wait(() => PlayerPrefs.GetInt("Gold") == 6000);
+        Assert.Equal(100 + winPoints, PlayerPrefs.GetInt("RankPoint"));
+        Assert.Equal(1, PlayerPrefs.GetInt("WinMulti2"));
+        Assert.True(Play.Find<UIGameplay>().dialogWin.activeSelf);
+    }
+
+    [Fact]
+    public void MatchRunningOutOfTimeIsWonByThePlayerAhead()
+    {
+        Start(gold: 5000);
+        IntoMatch(1000);
+        float start = Time.time;
+        Wait(() => GameManager.state == GameManager.State.WinMulti, 330f);
+        Assert.InRange(Time.time - start, 200f, 310f);
+        Wait(() => PlayerPrefs.GetInt("Gold") == 6000);
+    }
+
+    [Fact]
+    public void MatchLostToTheOpponentsWinAtTheTargetTakesTheLosePoints()
+    {
+        Start(gold: 5000);
+        PlayerPrefs.SetInt("RankPoint", 100);
+        PhotonPlayer rival = IntoMatch(3000);
+        int losePoints = RoomManager.losePointEnd;
+
+        // A win on reaching the target is believed only after 5 minutes and 48 waves.
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.WinOnReachTargetFirst, ["n"] = RivalData(50, 301f) });
+        Wait(() => GameManager.state == GameManager.State.LoseMulti);
+        Wait(() => PlayerPrefs.GetInt("LoseMulti2") == 1);
+        Assert.Equal(System.Math.Max(0, 100 - losePoints), PlayerPrefs.GetInt("RankPoint"));
+        Assert.Equal(2000, PlayerPrefs.GetInt("Gold"));
+        Assert.True(Play.Find<UIGameplay>().dialogLose.activeSelf);
     }
 }

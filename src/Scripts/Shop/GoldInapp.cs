@@ -64,9 +64,10 @@ public class GoldInapp : Singleton<GoldInapp>
         if (txtCrystal != null) txtCrystal.text = Crystal.ToString("n0");
     }
 
-    // The gold a game brought, shown rising over the counter.
+    // The gold a PvP win brought: paid, and shown rising over the counter.
     public void ShowGoldUp(int gold)
     {
+        UpdateGold(gold, CollectGold.PvP);
         if (txtGoldUp == null) return;
         txtGoldUp.gameObject.SetActive(true);
         txtGoldUp.text = "+" + gold.ToString("n0");
