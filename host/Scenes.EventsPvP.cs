@@ -18,11 +18,11 @@ public static partial class Scenes
         ["Loading4PlayerGame"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
         ["MultiPlayerGame"] = () => EpPvPPlay("MultiPlayerGame", 2),
         ["4PlayerGame"] = () => EpPvPPlay("4PlayerGame", 4),
-        ["GameTournament"] = () => EpPlay("GameTournament", g => { g.isTournament = true; g.endless = true; }),
+        ["GameTournament"] = () => EpPlay("GameTournament", g => { g.isTournament = true; g.endless = true; }, new GameObject("LevelManager", typeof(LevelManager))),
         ["LevelEvent"] = () => EpPlay("LevelEvent", g => g.isEvent = true),
         ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
-            EpRoot<LeagueDectect>("League", l => l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image))),
+            EpRoot<LeagueDectect>("League", l => { l.champions = EpChild<Text>(l, "Name"); l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
             EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
         ["BossWorldLoopy"] = () => EpBoot(
             EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray())),
@@ -122,12 +122,13 @@ public static partial class Scenes
     }
 
     // A play scene of the gameplay's making, its GameManager set for this mode.
-    static List<GameObject> EpPlay(string scene, Action<GameManager> mode)
+    static List<GameObject> EpPlay(string scene, Action<GameManager> mode, params GameObject[] more)
     {
         List<GameObject> roots = GpPlay(scene);
         GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
         mode(game);
         game.uiGameplayController.endless = game.endless;
+        roots.AddRange(more);
         return roots;
     }
 

@@ -129,4 +129,73 @@ public class EventsTests
         Assert.Equal(2, GAMESTATE.CheckClamGive);
         Assert.False(Play.Find<Manager>().GiftCoin.gameObject.activeSelf);
     }
+
+    static string Today => DateTime.Now.ToString("yyyyMMdd");
+
+    // League 2: the combat power of the second range.
+    static UITournament TournamentScreen()
+    {
+        PlayerPrefs.SetInt("CheatCP", 100000);
+        Play.Scene("Tournament");
+        UITournament screen = Play.Find<UITournament>();
+        Wait(() => screen.rows[0].text != "");
+        return screen;
+    }
+
+    [Fact]
+    public void TournamentScreenShowsTodaysTableAndPlayEntersTheGame()
+    {
+        GameServer server = Start();
+        server.SetTournament(Today, 2, Now - Hour, Now + Hour, Now + 2 * Hour, 500, (5000, 5));
+        server.AddTournamentScore(Today, 2, "fb-zed", "Zed", 30, "05:00");
+        server.AddTournamentScore(Today, 2, "fb-amy", "Amy", 12, "02:10");
+        UITournament screen = TournamentScreen();
+
+        Assert.Equal("On Going", screen.txtState.text);
+        Assert.Equal("1. Zed  30  05:00", screen.rows[0].text);
+        Assert.Equal("2. Amy  12  02:10", screen.rows[1].text);
+        Assert.False(screen.rows[2].gameObject.activeSelf);
+        Assert.Equal("2", screen.txtPlayers.text);
+        Assert.Equal("--", screen.txtMyRank.text);
+        Assert.Matches(@"^(00:5\d:\d\d|01:00:0\d)$", screen.txtClock.text);
+        Assert.Equal(500, TSingleton<TournamentHandler>.Instance.RequireGoldOrCrystal);
+
+        screen.btnPlay.onClick.Invoke();
+        Wait(() => Scene == "GameTournament");
+        Assert.Contains("PLAY_TOURNAMENT", server.Handled);
+    }
+
+    [Fact]
+    public void TournamentEndingDuringTheGameSendsTheResultAndShowsItInTheTable()
+    {
+        GameServer server = Start();
+        server.SetTournament(Today, 2, Now - Hour, Now + 20000, Now + Hour, 500);
+        server.AddTournamentScore(Today, 2, "fb-zed", "Zed", 1, "09:00");
+        UITournament screen = TournamentScreen();
+        screen.btnPlay.onClick.Invoke();
+        Wait(() => Scene == "GameTournament" && LevelManager.Instance.GetWave() >= 1);
+
+        Wait(() => DialogConfirm.Instance.gameObject.activeSelf, 40f);
+        Assert.Equal("The tournament has ended.", DialogConfirm.Instance.txtMessage.text);
+        string me = PlayerPrefs.GetString("id");
+        Wait(() => server.TournamentScore(Today, 2, me) != null);
+        int wave = Convert.ToInt32(server.TournamentScore(Today, 2, me)["wave"]);
+        Assert.True(wave >= 1);
+        Assert.Equal(wave, PlayerPrefs.GetInt("HighWaveCurrentTournament"));
+
+        // The dialog's second button carries the way back.
+        DialogConfirm.Instance.btnNo.onClick.Invoke();
+        Wait(() => Scene == "Tournament" && Play.Find<UITournament>().txtMyRank.text == "1");
+        screen = Play.Find<UITournament>();
+        Assert.Equal("On Rewarding", screen.txtState.text);
+        Assert.StartsWith("1. Ace  " + wave, screen.rows[0].text);
+        Assert.False(screen.btnPlay.interactable);
+
+        // The league screen: the best of all tournaments.
+        Play.Scene("TournamentLeague");
+        UITournament league = Play.Find<UITournament>();
+        Wait(() => league.rows[0].text != "");
+        Assert.Equal("1. Ace  " + wave, league.rows[0].text);
+        Assert.Equal("Owl League", Play.Find<LeagueDectect>().champions.text);
+    }
 }
