@@ -24,8 +24,7 @@ public static partial class Scenes
         ["TournamentLeague"] = () => EpBoot(
             EpRoot<LeagueDectect>("League", l => { l.champions = EpChild<Text>(l, "Name"); l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
             EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
-        ["BossWorldLoopy"] = () => EpBoot(
-            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray())),
+        ["BossWorldLoopy"] = BossWorldLoopy,
         ["EndLessChose"] = () => EpBoot(
             EpRoot<UIMultiplayer>("Multiplayer", m =>
             {
@@ -119,6 +118,34 @@ public static partial class Scenes
         row.Avatar = EpChild<Image>(row, "Avatar");
         row.gameObject.SetActive(false);
         return row;
+    }
+
+    // The world boss: a play scene whose boss is the server's, the mini bosses' cup, the end screens of a turn.
+    static List<GameObject> BossWorldLoopy()
+    {
+        List<GameObject> roots = EpPlay("BossWorldLoopy", g => g.isBossWorld = true,
+            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray()));
+        GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
+        game.boss1 = EpHidden(game, "WorldBoss1");
+        game.boss2 = EpHidden(game, "WorldBoss2");
+        UIGameplay ui = game.uiGameplayController;
+        UiLoseBossWorld lose = EpChild<UiLoseBossWorld>(ui, "DialogLoseBossWorld");
+        lose.txtTime = EpChild<Text>(lose, "Time");
+        lose.txtTotalDame = EpChild<Text>(lose, "Damage");
+        lose.Ui = EpHidden(lose, "Ui");
+        lose.Home = EpChild<Button>(lose, "Home", typeof(Image));
+        lose.time = game.timeController;
+        lose.gameObject.SetActive(false);
+        ui.dialogLose = lose.gameObject;
+        UiWinBossWorld win = EpChild<UiWinBossWorld>(ui, "DialogOutOfTime");
+        win.txtTime = EpChild<Text>(win, "Time");
+        win.txtTotalDame = EpChild<Text>(win, "Damage");
+        win.Ui = EpHidden(win, "Ui");
+        win.Home = EpChild<Button>(win, "Home", typeof(Image));
+        win.time = game.timeController;
+        win.gameObject.SetActive(false);
+        ui.dialogOutOfTime = win.gameObject;
+        return roots;
     }
 
     // A play scene of the gameplay's making, its GameManager set for this mode.

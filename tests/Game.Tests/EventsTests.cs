@@ -198,4 +198,32 @@ public class EventsTests
         Assert.Equal("1. Ace  " + wave, league.rows[0].text);
         Assert.Equal("Owl League", Play.Find<LeagueDectect>().champions.text);
     }
+
+    [Fact]
+    public void WorldBossTurnPushesItsDamageAndClanPointsThenGoesBackWhileTheBossLives()
+    {
+        GameServer server = Start();
+        server.SetWorldBoss(3, 0, 1000000, Now - Hour, Now + Hour);
+        GAMESTATE.isBossWorld = true;
+        GAMESTATE.bossWorld = new WorldBossConfig { id = 3, startHp = 1000000, currHp = 1000000 };
+        Play.Scene("BossWorldLoopy");
+        GameManager game = Play.Find<GameManager>();
+
+        // The turn ends with the damage the ship did to the boss.
+        ItemManager.totalDameInTurn = 12000;
+        game.uiGameplayController.dialogLose.SetActive(true);
+        UiLoseBossWorld lose = game.uiGameplayController.dialogLose.GetComponent<UiLoseBossWorld>();
+        EngineLoop.Run(1);
+        Assert.Equal("12,000", lose.txtTotalDame.text);
+        Wait(() => GAMESTATE.bossWorld.currHp == 988000);
+        Assert.Equal(12000, server.WorldBossDamage(Me));
+        Assert.Equal(988000L, Convert.ToInt64(server.WorldBoss["currHp"]));
+        Wait(() => server.Handled.Contains("CONTRIBUTE_CLAN_POINT"));
+        Assert.Equal(12000f, PlayerPrefs.GetFloat("DamgeInBosWolrd"));
+        Assert.Equal(0f, ItemManager.totalDameInTurn);
+
+        lose.Home.onClick.Invoke();
+        Wait(() => GAMESTATE.isBossWorldGoing && Play.Find<GameManager>() != game && Scene == "BossWorldLoopy");
+        Assert.Contains("READ_WORLD_BOSS_CONFIG", server.Handled);
+    }
 }
