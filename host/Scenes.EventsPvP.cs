@@ -19,7 +19,7 @@ public static partial class Scenes
         ["MultiPlayerGame"] = () => EpPvPPlay("MultiPlayerGame", 2),
         ["4PlayerGame"] = () => EpPvPPlay("4PlayerGame", 4),
         ["GameTournament"] = () => EpPlay("GameTournament", g => { g.isTournament = true; g.endless = true; }, new GameObject("LevelManager", typeof(LevelManager))),
-        ["LevelEvent"] = () => EpPlay("LevelEvent", g => g.isEvent = true),
+        ["LevelEvent"] = LevelEvent,
         ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
             EpRoot<LeagueDectect>("League", l => { l.champions = EpChild<Text>(l, "Name"); l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
@@ -64,6 +64,20 @@ public static partial class Scenes
             }).ToArray();
             return root;
         };
+        // The event's 20 levels: campaign waves, the last a boss of a level that has one.
+        for (int n = 1; n <= 20; n++)
+        {
+            int level = n;
+            Resources.Prefabs["DataEvent/Level" + level] = () =>
+            {
+                var go = new GameObject("EventLevel" + level);
+                LevelManager manager = go.AddComponent<LevelManager>();
+                manager.level = level;
+                manager.waveLength = 5;
+                manager.levelEvent = Enumerable.Range(1, 4).Select(i => (level * 4 + i) + "-" + i).Concat(new[] { (level * 4).ToString() }).ToArray();
+                return go;
+            };
+        }
         return true;
     }
 
@@ -118,6 +132,32 @@ public static partial class Scenes
         row.Avatar = EpChild<Image>(row, "Avatar");
         row.gameObject.SetActive(false);
         return row;
+    }
+
+    // An event level: a play scene whose end dialogs count the event coins.
+    static List<GameObject> LevelEvent()
+    {
+        List<GameObject> roots = EpPlay("LevelEvent", g => g.isEvent = true);
+        GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
+        UIGameplay ui = game.uiGameplayController;
+        ui.isEvent = true;
+        ui.dialogWin = EpEventEnd(ui, game, "DialogWinEvent", true);
+        ui.dialogLose = EpEventEnd(ui, game, "DialogLoseEvent", false);
+        return roots;
+    }
+
+    static GameObject EpEventEnd(UIGameplay ui, GameManager game, string name, bool win)
+    {
+        DialogEventGAme end = EpChild<DialogEventGAme>(ui, name);
+        end.isWin = win;
+        end.time = EpChild<Text>(end, "Time");
+        end.eventCoin = EpChild<Text>(end, "Coins");
+        end.bonus = EpChild<Text>(end, "Bonus");
+        end.total = EpChild<Text>(end, "Total");
+        end.ui = EpHidden(end, "Ui");
+        end.timeC = game.timeController;
+        end.gameObject.SetActive(false);
+        return end.gameObject;
     }
 
     // The world boss: a play scene whose boss is the server's, the mini bosses' cup, the end screens of a turn.

@@ -226,4 +226,36 @@ public class EventsTests
         Wait(() => GAMESTATE.isBossWorldGoing && Play.Find<GameManager>() != game && Scene == "BossWorldLoopy");
         Assert.Contains("READ_WORLD_BOSS_CONFIG", server.Handled);
     }
+
+    [Fact]
+    public void EventLevelEndCountsTheCoinsPushesTheScoreAndReadsTheTop()
+    {
+        GameServer server = Start();
+        server.SetEvent(7, "Halloween", Now - Hour, Now + 2 * Hour, Now + 3 * Hour);
+        server.AddEventScore("fb-zed", "Zed", 12, 9000);
+        PlayerPrefs.SetInt("coinHalloween", 1500);
+        PlayerPrefs.SetInt("LevelHalloween", 3);
+        Facebook.Unity.FB.LogInWithReadPermissions();
+        EventController button = HomeEventButton();
+        Wait(() => TimeEvent.status == 2);
+        EngineLoop.Run(1);
+        button.btnEvent.onClick.Invoke();
+        Wait(() => Scene == "Event" && Play.Find<Manager>() != null);
+
+        Play.Find<Manager>().StartEventGame();
+        Wait(() => Scene == "LevelEvent" && Play.Find<GameManager>() != null);
+        Assert.Equal(3, GameManager.levelScene);
+        Wait(() => LevelManager.Instance.GetWave() >= 1);
+
+        // The ship falls: the lose dialog counts what the level brought.
+        GameManager game = Play.Find<GameManager>();
+        GameManager.goldMake = 700;
+        game.uiGameplayController.dialogLose.SetActive(true);
+        DialogEventGAme end = game.uiGameplayController.dialogLose.GetComponent<DialogEventGAme>();
+        Assert.Equal("700", end.total.text);
+        Assert.Equal(2200, PlayerPrefs.GetInt("coinHalloween"));
+        Wait(() => server.EventScore(Me) != null && GAMESTATE.EV.Count == 2);
+        Assert.Equal(2200, Convert.ToInt32(server.EventScore(Me)["e"]));
+        Assert.Equal(new[] { "Zed", "Ace" }, GAMESTATE.EV.Select(e => e.b));
+    }
 }
