@@ -182,6 +182,7 @@ public class EventsTests
         int wave = Convert.ToInt32(server.TournamentScore(Today, 2, me)["wave"]);
         Assert.True(wave >= 1);
         Assert.Equal(wave, PlayerPrefs.GetInt("HighWaveCurrentTournament"));
+        Wait(() => TSingleton<TournamentHandler>.Instance.Info.detail?.me != null);
 
         // The dialog's second button carries the way back.
         DialogConfirm.Instance.btnNo.onClick.Invoke();

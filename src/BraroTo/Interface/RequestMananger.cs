@@ -2,7 +2,8 @@ using UnityEngine;
 
 namespace BraroTo
 {
-    // Holds the request behaviours of PvP and the tournament, each on its own component.
+    // Holds the request behaviours of PvP and the tournament, each on its own component; kept between scenes so
+    // that an answer reaches its caller after a scene change.
     public class RequestMananger : Singleton<RequestMananger>
     {
         public PvPBalanceTrafficBehaviour PvPBalanceTrafficBehaviour1Vs1;
@@ -19,6 +20,7 @@ namespace BraroTo
 
         void Awake()
         {
+            DontDestroyOnLoad(gameObject);
             PvPBalanceTrafficBehaviour1Vs1 = gameObject.AddComponent<PvPBalanceTrafficBehaviour>();
             PvPBalanceTrafficBehaviour1Vs3 = gameObject.AddComponent<PvPBalanceTrafficBehaviour>();
             PvPArenaMatchingBehaviour = gameObject.AddComponent<PvPArenaMatchingBehaviour>();
