@@ -69,7 +69,7 @@ public class PvPTests
 
     static Hashtable RivalData(int wave, float matchTime, WinReason reason = WinReason.WinOnReachTarget) => PvPPlayerData.CreateData(new PvPPlayerData
     {
-        userId = "rival", id = "rival-id", name = "Rival", pvpPoint = 300, life = 0, wave = wave, matchTime = matchTime, winReason = reason,
+        userId = "rival", id = "rival-id", name = "Rival", pvpPoint = 300, life = 0, ownedShip = 2, wave = wave, matchTime = matchTime, winReason = reason,
         arenaWin = -1, arenaRemainHeart = -1,
     });
 
@@ -412,5 +412,32 @@ public class PvPTests
         Assert.Equal(System.Math.Max(0, 100 - losePoints), PlayerPrefs.GetInt("RankPoint"));
         Assert.Equal(2000, PlayerPrefs.GetInt("Gold"));
         Assert.True(Play.Find<UIGameplay>().dialogLose.activeSelf);
+    }
+
+    [Fact]
+    public void ChatBubblesShowTheOpponentsMoodAndMyEmotionUnlessMuted()
+    {
+        Start(gold: 5000);
+        PhotonPlayer rival = IntoMatch(1000);
+        InGameChatManager chat = Play.Find<InGameChatManager>();
+
+        Hashtable data = RivalData(1, 10f);
+        data[PvPConst.KEY_CHAT_CODE] = 7;
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.GameDataChange, ["g"] = data });
+        Wait(() => chat.optChatMood.gameObject.activeSelf);
+        Assert.True(chat.optChatMood.msgObj.activeSelf);
+        Assert.Equal("Bad player", chat.optChatMood.message.text);
+
+        chat.emotionButtons[2].onClick.Invoke();
+        Wait(() => chat.myChatMood.gameObject.activeSelf);
+        Assert.True(chat.myChatMood.emotionObj.activeSelf);
+        Assert.Equal("Emotion3", chat.myChatMood.emotion.GetComponent<UnityEngine.UI.Image>().sprite.name);
+
+        // Muted: the opponent's taunts stay hidden.
+        PlayerPrefs.SetInt("chatSetting", 0);
+        data[PvPConst.KEY_CHAT_CODE] = 8;
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.GameDataChange, ["g"] = data });
+        Wait(() => chat.optChatMood.message.text == "Ha ha");
+        Assert.False(chat.optChatMood.gameObject.activeSelf);
     }
 }
