@@ -32,6 +32,11 @@ public class PvPTests
     static PhotonPlayer Opponent(string id = "rival", int point = 300, int cp = 80000)
     {
         Wait(() => PhotonNetwork.room != null && PhotonNetwork.isMasterClient);
+        return Join(id, point, cp);
+    }
+
+    static PhotonPlayer Join(string id, int point, int cp)
+    {
         PhotonPlayer remote = PhotonStandIn.AddRemotePlayer(id);
         var data = new PvPPlayerData { userId = id, id = id + "-id", name = "Rival", pvpPoint = point, cp = cp, countryCode = "VN", life = 3, ownedShip = 2, arenaWin = -1, arenaRemainHeart = -1 };
         PhotonStandIn.SetCustomProperties(remote, new Hashtable { ["c"] = (byte)PvPSyncDataCode.RoomDataChange, ["g"] = PvPPlayerData.CreateData(data) });
@@ -439,5 +444,31 @@ public class PvPTests
         PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.GameDataChange, ["g"] = data });
         Wait(() => chat.optChatMood.message.text == "Ha ha");
         Assert.False(chat.optChatMood.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FourPlayerRoomCountsThePointsAgainstTheThreeOpponents()
+    {
+        Start(gold: 50000);
+        PlayerPrefs.SetInt("PvP1Played", 1);
+        PlayerPrefs.SetInt("CheatCP", 90000);
+        PlayerPrefs.SetInt("RankPoint", 100000);
+        Play.Scene("EndLessChose");
+        Play.Find<UIMultiplayer>().btnQuickMatch1vs3.onClick.Invoke();
+        SingletonPopup<UIQuickPlay1vs3>.Instance.btnGold20000.onClick.Invoke();
+        Wait(() => Scene == "RoomPvP" && PhotonNetwork.room != null && PhotonNetwork.isMasterClient);
+        RoomManager room = Play.Find<RoomManager>();
+        foreach (string id in new[] { "r1", "r2", "r3" })
+        {
+            Join(id, 0, 80000);
+            EngineLoop.Run(2);
+        }
+        Wait(() => room.playerProfiles.All(p => p.nickname.text != "..." && p.nickname.text != ""));
+
+        // Level 15 against three of level 0, league 2 (+4): 3 x (20 - 15) / 3 + 4 to win, 3 x (15 + 15) / 3 + 4 to lose.
+        Assert.Equal(9, RoomManager.winPointEnd);
+        Assert.Equal(34, RoomManager.losePointEnd);
+        Wait(() => Scene == "Loading4PlayerGame");
+        Assert.Equal(30000, PlayerPrefs.GetInt("Gold"));
     }
 }

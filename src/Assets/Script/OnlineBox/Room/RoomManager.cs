@@ -302,7 +302,7 @@ public class RoomManager : PvPRoomMonoBehaviour
 
                 for (int i = 0; i < optPoint.Length; i++)
                 {
-                    optPoint[i] = listPlayerDatas[i].pvpPoint;
+                    optPoint[i] = listPlayerDatas[i + 1].pvpPoint;
                 }
 
                 UpdateWinLosePoint(optPoint);
