@@ -471,4 +471,31 @@ public class PvPTests
         Wait(() => Scene == "Loading4PlayerGame");
         Assert.Equal(30000, PlayerPrefs.GetInt("Gold"));
     }
+
+    [Fact]
+    public void ArenaMatchWonCountsTheWinOnTheServerAndBackHome()
+    {
+        GameServer server = Start(crystal: 5);
+        PlayerPrefs.SetInt("PvP1Played", 1);
+        PlayerPrefs.SetInt("JoinArena", 1);
+        PlayerPrefs.SetInt("arenaWinCount", 2);
+        Play.Scene("ArenaHome");
+        EngineLoop.Run(1);
+        Play.Find<UIArenaHome>().progressArena.GetComponent<UIArenaProgress>().playButton.onClick.Invoke();
+        PhotonPlayer rival = Opponent();
+        Wait(() => Scene == "MultiPlayerGame" && Play.Find<PvPGameManager>() != null);
+        EngineLoop.Run(2);
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.LoadGamePlayCompleted, ["d"] = 1 });
+        Wait(() => PvPGameManager.playerData.wave >= 1);
+
+        PhotonStandIn.SetCustomProperties(rival, new Hashtable { ["c"] = (byte)PvPSyncDataCode.Death, ["f"] = 1, ["g"] = RivalData(0, 20f), ["h"] = RivalData(0, 20f) });
+        string me = PlayerPrefs.GetString("id");
+        Wait(() => server.ArenaRecord(me) != null);
+        Assert.Equal(3, System.Convert.ToInt32(server.ArenaRecord(me)["win"]));
+        Assert.Equal(3, System.Convert.ToInt32(server.ArenaRecord(me)["lose"]));
+        Assert.Equal(3, PlayerPrefs.GetInt("arenaWinCount"));
+        Wait(() => Scene == "ArenaHome");
+        EngineLoop.Run(2);
+        Assert.Equal("3", Play.Find<UIArenaHome>().progressArena.GetComponent<UIArenaProgress>().win.text);
+    }
 }

@@ -228,10 +228,10 @@ public class PvPGameManager : GameManager
                     if (ItemManager.pvpMode == BraroTo.PvPMode.PVPArena)
                     {
                         var arenaController = new PVPArenaControler();
+                        arenaController.LoseArena();
                         var data = GetArenaUserData(arenaController);
                         mPushPvPArenaBehaviour.Request(data, null);
 
-                        arenaController.LoseArena();
                     }
 
                     ShowLoseMulti();
@@ -248,10 +248,10 @@ public class PvPGameManager : GameManager
                     if (ItemManager.pvpMode == BraroTo.PvPMode.PVPArena)
                     {
                         var arenaController = new PVPArenaControler();
+                        arenaController.WinArena();
                         var data = GetArenaUserData(arenaController);
                         mPushPvPArenaBehaviour.Request(data, null);
 
-                        arenaController.WinArena();
                     }
 
                     ShowWinMulti();
