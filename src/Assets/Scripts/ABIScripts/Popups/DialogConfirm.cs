@@ -1,7 +1,8 @@
 using System;
 using UnityEngine.UI;
 
-// A message with its yes (OK) and no buttons; no is shown only when the caller gives a no action.
+// A message. With a yes action it asks: Yes runs yes, No runs no. Without one it informs: its one button (OK)
+// closes it and runs the no action, the dialog's close action.
 public class DialogConfirm : ABIPlugins.SingletonPopup<DialogConfirm>
 {
     public Text txtTitle;
@@ -23,12 +24,12 @@ public class DialogConfirm : ABIPlugins.SingletonPopup<DialogConfirm>
         txtMessage.text = message;
         txtTitle.text = title;
         base.Show(null, true, null);
-        btnNo.gameObject.SetActive(no != null);
+        btnNo.gameObject.SetActive(yes != null);
     }
 
     void ClickYes()
     {
-        Action then = yes;
+        Action then = yes ?? no;
         Hide();
         then?.Invoke();
     }
