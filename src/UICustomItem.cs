@@ -535,7 +535,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 					{
-						SingletonPopup<DialogInapp>.Instance.Show(0, refreshUI: true);
+						SingletonPopup<DialogInapp>.Instance.Show(0, overlay: true);
 					});
 				}
 			});
@@ -581,7 +581,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 					{
-						SingletonPopup<DialogInapp>.Instance.Show(0, refreshUI: true);
+						SingletonPopup<DialogInapp>.Instance.Show(0, overlay: true);
 					});
 				}
 			});
@@ -634,7 +634,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 					{
-						SingletonPopup<DialogInapp>.Instance.Show(0, refreshUI: true);
+						SingletonPopup<DialogInapp>.Instance.Show(0, overlay: true);
 					});
 				}
 			});
@@ -687,7 +687,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 					{
-						SingletonPopup<DialogInapp>.Instance.Show(0, refreshUI: true);
+						SingletonPopup<DialogInapp>.Instance.Show(0, overlay: true);
 					});
 				}
 			});
@@ -740,7 +740,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 					{
-						SingletonPopup<DialogInapp>.Instance.Show(0, refreshUI: true);
+						SingletonPopup<DialogInapp>.Instance.Show(0, overlay: true);
 					});
 				}
 			});
@@ -936,7 +936,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 		Singleton<AnalysticManager>.Instance.CollectTicket(WeekyQuestManager.instance.listWeekyQuest[currentQuest - 1].reward1, CollectTicket.Quest.ToString());
 		if (Singleton<ItemManager>.Instance.GetCurrentWeekyQuest() == 12)
 		{
-			Singleton<ItemManager>.Instance.SetCurrentWeekyQuest(plusOne: true);
+			Singleton<ItemManager>.Instance.SetCurrentWeekyQuest(isReset: true);
 			if (PlayerPrefs.GetInt("Vip", 0) >= 12)
 			{
 				Singleton<ItemManager>.Instance.WriteTimestamp("TimeWeekyQuest", Singleton<TimeFromToGoogle>.Instance.Now());
@@ -954,7 +954,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 		{
 			DateTime dateTime = Singleton<ItemManager>.Instance.ReadTimestamp("CountDownWeekyQuest", Singleton<TimeFromToGoogle>.Instance.Now());
 			TimeSpan timeSpan = dateTime - Singleton<TimeFromToGoogle>.Instance.Now();
-			Singleton<ItemManager>.Instance.SetCurrentWeekyQuest(plusOne: false);
+			Singleton<ItemManager>.Instance.SetCurrentWeekyQuest(isReset: false);
 			if (PlayerPrefs.GetInt("Vip", 0) >= 12)
 			{
 				timeWaittingQuest = Singleton<TimeFromToGoogle>.Instance.Now().AddSeconds(0.0);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using LitJson;
 using System;
+using PathologicalGames;
 
 public class MGBossController : MGBaseModule
 {

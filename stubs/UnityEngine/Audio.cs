@@ -16,6 +16,7 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public AudioClip LastPlayed { get; private set; }
         public void Play() { isPlaying = clip != null; LastPlayed = clip; }
+        public void Play(ulong delay) => Play();
         public void PlayOneShot(AudioClip c) { LastPlayed = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { LastPlayed = c; }
         public void Stop() => isPlaying = false;

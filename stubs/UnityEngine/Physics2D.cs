@@ -59,6 +59,7 @@ namespace UnityEngine
         public void AddForce(Vector2 force) => velocity += force / Math.Max(mass, 1e-4f) * Time.fixedDeltaTime;
         public void AddForce(Vector2 force, ForceMode2D mode) => velocity += mode == ForceMode2D.Impulse ? force / Math.Max(mass, 1e-4f) : force / Math.Max(mass, 1e-4f) * Time.fixedDeltaTime;
         public void AddTorque(float torque) => angularVelocity += torque / Math.Max(mass, 1e-4f);
+        public void AddTorque(float torque, ForceMode2D mode) => angularVelocity += mode == ForceMode2D.Impulse ? torque / Math.Max(mass, 1e-4f) : torque / Math.Max(mass, 1e-4f) * Time.fixedDeltaTime;
         public void MovePosition(Vector2 p) => position = p;
     }
 

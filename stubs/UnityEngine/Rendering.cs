@@ -1,6 +1,7 @@
 // Stand-in for Unity's rendering and animation components. There is no renderer: they hold their values.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -65,24 +66,51 @@ namespace UnityEngine
     /// Holds the parameters and the state that the game plays; no clips run.
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public string CurrentState { get; private set; } = "";
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void Play(string stateName) { CurrentState = stateName; }
         public void Play(string stateName, int layer) => Play(stateName);
         public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public void SetTrigger(string name) => values[name] = true;
+        public void ResetTrigger(string name) => values.Remove(name);
+        public void SetBool(string name, bool value) => values[name] = value;
+        public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetInteger(string name, int value) => values[name] = value;
+        public int GetInteger(string name) => values.TryGetValue(name, out object v) && v is int i ? i : 0;
+        public void SetFloat(string name, float value) => values[name] = value;
+        public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        // The parameters that the controller asset declares.
+        public AnimatorControllerParameter[] parameters =>
+            (runtimeAnimatorController?.parameterNames ?? new string[0]).Select(n => new AnimatorControllerParameter { name = n }).ToArray();
+        // The clip of the state last played (no clips run, so one clip named after the state).
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
+            CurrentState == "" ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = new AnimationClip { name = CurrentState } } };
     }
 
-    public class RuntimeAnimatorController : Object { }
+    public class RuntimeAnimatorController : Object
+    {
+        // Stand-in entry: the parameters the asset declares, set where the scene or prefab is built.
+        public string[] parameterNames = new string[0];
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name;
+    }
+
+    public class AnimationClip : Object { }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; internal set; }
+    }
+
+    public static class QualitySettings
+    {
+        public static int vSyncCount { get; set; }
+    }
 
     public class ParticleSystem : Component
     {

@@ -29,6 +29,7 @@ public class AnalysticManager : Singleton<AnalysticManager>
     public void CollectTicket(int value, string reason) => Log("CollectTicket", reason, value);
     public void CreateClan() => Log("CreateClan");
     public void CustomItem(string item) => Log("CustomItem", item);
+    public void CustomItem(string item, string detail) => Log("CustomItem", item, detail);
     public void DailyGift(int day) => Log("DailyGift", day);
     public void DoneQuest(int quest) => Log("DoneQuest", quest);
     public void EndLess(int wave) => Log("EndLess", wave);

@@ -139,7 +139,7 @@ public class PlayerController : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     // Use this for initialization
     void Awake()
     {
-        foreach (PlayerDebuff debuff in Enum.GetValues(typeof(PlayerDebuff)))
+        foreach (PlayerDebuff debuff in System.Enum.GetValues(typeof(PlayerDebuff)))
         {
             debuffStatus[debuff] = false;
         }

@@ -489,7 +489,7 @@ public class UIChooseLevel : MonoBehaviour {
 
     public void ClickLogin()
     {
-        FBManager.Instance.OnLoginClick();
+        FBManager.Instance.OnLoginClick(null);
     }
 
     private void ClaimWeekyQuest() {

@@ -103,6 +103,7 @@ namespace Localization
         txt_restore_purchase_success,
         txt_saveme_boss_campaign,
         txt_success,
+        txt_tournament_end,
         txt_upto_gold
     }
 }

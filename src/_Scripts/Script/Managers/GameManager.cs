@@ -104,7 +104,14 @@ public class GameManager : PvPGameMonoBehaviour
         DontLoadMulti,
         Die,
         Lose4PvP,
-        Win4Pvp
+        Win4Pvp,
+        None,
+        ShowWin
+    }
+
+    public static class DIFFICULT_LEVEL
+    {
+        public const int NORMAL = 0;
     }
 
     public static JsonData configGame

@@ -1,0 +1,2 @@
+// A countdown's tick: the seconds left.
+public delegate void CountDownEvent(int seconds);

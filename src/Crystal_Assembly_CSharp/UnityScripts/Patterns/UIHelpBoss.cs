@@ -1,0 +1,6 @@
+using TordeFen;
+
+// Boss mode's help: how the difficulties and the crystal drop rates work.
+public class UIHelpBoss : SingletonPopup<UIHelpBoss>
+{
+}

@@ -1,0 +1,6 @@
+// The chests a player opens.
+public enum TypeChest
+{
+    NormalChest,
+    EpicChest
+}

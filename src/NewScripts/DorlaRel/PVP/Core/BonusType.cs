@@ -1,0 +1,6 @@
+// What an arena reward pays.
+public enum BonusType
+{
+    Gold,
+    Crystal
+}
