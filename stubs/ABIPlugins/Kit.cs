@@ -133,7 +133,7 @@ namespace ABIPlugins
     {
         public float[] combatPowerPvPRanges = { 90000, 127000, 147000, 161000 };
         public int bonusShipLimitMax = 3;
-        public float timeDelayVideoDoubleGold = 300f;
+        public int timeDelayVideoDoubleGold = 300;
         public bool offCountSaveMe;
         public float minDropBonusDuration = 6f;
     }

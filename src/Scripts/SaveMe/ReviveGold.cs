@@ -1,15 +1,14 @@
-// The gold a revive costs: in campaign by level and difficulty, in endless by the stage reached.
+// The gold price of a second life: half the gold the run is worth, a campaign level at its difficulty or the
+// endless milestone reached, in hundreds.
 public class ReviveGold
 {
-    public int CampainReviveGold(int level, int difficult)
+    public int CampainReviveGold(int level, int difficulty)
     {
-        int res = 500 + 50 * level;
-        res = (int)(res * (1f + 0.5f * difficult));
-        return res / 100 * 100;
+        return new EndGameGoldManager().LevelToGoldReward(level, difficulty, 1) / 2 / 100 * 100;
     }
 
-    public int EndlessReviveGold(int mileStone)
+    public int EndlessReviveGold(int milestone)
     {
-        return 1000 * (mileStone < 1 ? 1 : mileStone);
+        return new EndGameGoldManager().LevelToGoldReward(milestone, 0, 1) / 2 / 100 * 100;
     }
 }

@@ -10,8 +10,8 @@ public class AnalysticManager : Singleton<AnalysticManager>
         FirebaseAnalytics.LogEvent(name, "value", string.Join("_", values));
     }
 
-    public void Spend(Enum reason, int value) => Log("Spend" + reason.GetType().Name.Replace("Spend", ""), reason, value);
-    public void Collect(Enum reason, int value) => Log("Collect" + reason.GetType().Name.Replace("Collect", ""), reason, value);
+    public void Spend(System.Enum reason, int value) => Log("Spend" + reason.GetType().Name.Replace("Spend", ""), reason, value);
+    public void Collect(System.Enum reason, int value) => Log("Collect" + reason.GetType().Name.Replace("Collect", ""), reason, value);
 
     public void Achievement(string id, int step) => Log("Achievement", id, step);
     public void BossMode(TypeBossMode mode, int level) => Log("BossMode", mode, level);
@@ -28,8 +28,7 @@ public class AnalysticManager : Singleton<AnalysticManager>
     public void CollectNormalChest(CollectChest reason) => Log("CollectNormalChest", reason);
     public void CollectTicket(int value, string reason) => Log("CollectTicket", reason, value);
     public void CreateClan() => Log("CreateClan");
-    public void CustomItem(string item) => Log("CustomItem", item);
-    public void CustomItem(string item, string detail) => Log("CustomItem", item, detail);
+    public void CustomItem(string item, string value = "") => Log("CustomItem", item, value);
     public void DailyGift(int day) => Log("DailyGift", day);
     public void DoneQuest(int quest) => Log("DoneQuest", quest);
     public void EndLess(int wave) => Log("EndLess", wave);
@@ -72,7 +71,7 @@ public class AnalysticManager : Singleton<AnalysticManager>
     public void TrackingEventOpponentPvPDissconected() => Log("TrackingEventOpponentPvPDissconected");
     public void TrackingEventPvPConnectionFaid(string cause) => Log("TrackingEventPvPConnectionFaid", cause);
     public void TranferLeaderClan() => Log("TranferLeaderClan");
-    public void UnlockCard(int type, int card) => Log("UnlockCard", type, card);
+    public void UnlockCard(int type, string card) => Log("UnlockCard", type, card);
     public void UpdateMiniShip(int miniShip, int type, int value, int level) => Log("UpdateMiniShip", miniShip, type, value, level);
     public void UpdateShipLimit(ShipType ship, int limit) => Log("UpdateShipLimit", ship, limit);
     public void UpdateShipPower(ShipType ship, int power) => Log("UpdateShipPower", ship, power);

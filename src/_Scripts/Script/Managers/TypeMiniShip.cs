@@ -1,4 +1,4 @@
-// The drones, numbered as their PlayerPrefs keys "MiniShip{n}".
+// The drones, numbered 1 to 7 as ItemManager keeps them ("MiniShip" + n).
 public enum TypeMiniShip
 {
     MiniBull1 = 1,

@@ -1,5 +1,14 @@
-// A ship by the player's gun index (PlayerController.typeBull, 0-based): Ship9 is the tenth ship.
+// The ships as the player's controller counts them (PlayerController.typeBull, saved as "SaveTypeShip"): 0 to 9.
 public enum TypeShip
 {
-    Ship9 = 9
+    Ship0,
+    Ship1,
+    Ship2,
+    Ship3,
+    Ship4,
+    Ship5,
+    Ship6,
+    Ship7,
+    Ship8,
+    Ship9
 }

@@ -1,20 +1,16 @@
 using UnityEngine;
 
-// A drone beside the player's ship: its place in the formation and how many seconds it stays.
+// A drone that flies with the player's ship (a child of it): in slot posOrder beside the ship, for timeLife
+// seconds, then it leaves.
 public class MiniShipController : MonoBehaviour
 {
     public int posOrder;
-
     public float timeLife;
 
-    private void Update()
+    void Update()
     {
-        if (GameManager.state != GameManager.State.Playing)
-        {
-            return;
-        }
         timeLife -= Time.deltaTime;
-        if (timeLife <= 0f)
+        if (timeLife <= 0)
         {
             gameObject.SetActive(false);
         }

@@ -32,6 +32,11 @@ namespace MGUnityExtension
             return component != null ? component : go.AddComponent<T>();
         }
 
+        public static bool Contains<T>(this T[] array, T item)
+        {
+            return System.Array.IndexOf(array, item) >= 0;
+        }
+
         public static bool In(this string value, params string[] values)
         {
             return values.Contains(value);

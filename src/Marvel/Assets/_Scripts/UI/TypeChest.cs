@@ -1,4 +1,4 @@
-// The chests a player opens.
+// The two chests of the chest tab.
 public enum TypeChest
 {
     NormalChest,
