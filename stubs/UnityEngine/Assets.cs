@@ -14,6 +14,7 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
         public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+        public override string ToString() => text;
     }
 
     public class ScriptableObject : Object

@@ -80,7 +80,14 @@ namespace UnityEngine
     public static class Input
     {
         public static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
-        public static bool PointerDown { get; set; }
+        // The pointer (the first touch); Down and Up hold for the frame after it changed, as Unity's do.
+        static bool pointer;
+        static int pointerChanged = -1;
+        public static bool PointerDown
+        {
+            get => pointer;
+            set { if (value != pointer) { pointer = value; pointerChanged = Time.frameCount + 1; } }
+        }
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; }
         public static int touchCount => 0;
@@ -88,8 +95,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKey(KeyCode key) => false;
         public static bool GetMouseButton(int button) => button == 0 && PointerDown;
-        public static bool GetMouseButtonDown(int button) => button == 0 && PointerDown;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonDown(int button) => button == 0 && PointerDown && Time.frameCount == pointerChanged;
+        public static bool GetMouseButtonUp(int button) => button == 0 && !PointerDown && Time.frameCount == pointerChanged;
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, F1 = 282, F2, F3, F4 }

@@ -1,11 +1,11 @@
 public enum GamePlayMode
 {
-    None,
     Campaign,
     BossCampaign,
     Endless,
     Tournament,
     Event,
     BossWorld,
-    PVP
+    PVP,
+    None
 }

@@ -918,6 +918,10 @@ public class GameManager : PvPGameMonoBehaviour
                     DailyTaskManager.UpdateData(goldMake, 0, 0, 0);
                 }
             }
+            else if (PlayerPrefs.GetInt("StarBoss" + levelScene, 0) < difficultLevelBoss)
+            {
+                PlayerPrefs.SetInt("StarBoss" + levelScene, difficultLevelBoss);
+            }
 
             uiGameplayController.fxWin.SetActive(true);
             uiGameplayController.dialogWin.SetActive(true);

@@ -1,0 +1,579 @@
+// The gameplay scenes: the level map "ChoseLevel" (campaign, endless and boss tabs, special missions), the loading
+// screens "Loading", "LoadingEndLess" and "LoadingBoss" (LoadingController and its flag), the play scenes "Level",
+// "EndLess" and "BossCampaign" (GameManager, the HUD, the player's ship, the pool of bullets, enemies and effects),
+// the popups the level map opens, and the level prefabs the play scenes load: "Level{n}" and "LevelSpecial{n}"
+// (a LevelManager with the level's wave count), "Level{n}-{i}", "LevelSpecial{n}-{i}" and "LevelTutorial-{i}" (a
+// wave: SpawnEnemy reading DataEnemy/{nameData}, or SpawnRock for stones), the boss waves
+// "DataBossCampaign/LevelBoss{n}-{d}" and "Level{n}-{last}" of every fourth level (a boss; from level 8 a modular
+// MG boss), and "LevelTutorial" (the tutorial's LevelManager).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static readonly Dictionary<string, Func<List<GameObject>>> gameplay = new Dictionary<string, Func<List<GameObject>>>
+    {
+        ["ChoseLevel"] = ChoseLevel,
+        ["Loading"] = () => GpLoading(l => { }),
+        ["LoadingEndLess"] = () => GpLoading(l => l.endless = true),
+        ["LoadingBoss"] = () => GpLoading(l => l.boss = true),
+        ["Level"] = () => GpPlay("Level"),
+        ["EndLess"] = () => GpPlay("EndLess"),
+        ["BossCampaign"] = () => GpPlay("BossCampaign"),
+    };
+
+    // Waves of a campaign level; the last wave of every fourth level is its boss.
+    public const int GpWaves = 10;
+    public const int GpTutorialWaves = 3;
+
+    static readonly bool gameplayPrefabs = GpRegisterPrefabs();
+
+    // ---- scene pieces
+
+    static GameObject GpObj(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static T GpNode<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = GpObj(parent, name);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    static Button GpButton(GameObject parent, string name) => GpObj(parent, name, typeof(Image)).AddComponent<Button>();
+
+    static Text GpText(GameObject parent, string name) => GpNode<Text>(parent, name);
+
+    static GameObject GpHidden(GameObject parent, string name)
+    {
+        GameObject go = GpObj(parent, name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static Sprite[] GpSprites(string name, int count) =>
+        Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToArray();
+
+    static List<T> GpRows<T>(GameObject parent, string name, int count) where T : Component =>
+        Enumerable.Range(0, count).Select(i => GpNode<T>(parent, name + i)).ToList();
+
+    // A prefab held by a scene's field (not loaded from Resources): made outside the scene, its fields filled.
+    static GameObject GpAsset(Func<GameObject> make) => EngineLoop.Asset(() =>
+    {
+        GameObject go = make();
+        EngineLoop.FillInspectorFields(new[] { go });
+        return go;
+    });
+
+    static void GpPrefab(string path, Func<GameObject> make)
+    {
+        if (!Resources.Prefabs.ContainsKey(path)) Resources.Prefabs[path] = make;
+    }
+
+    // The managers that the start scene keeps alive; a scene started on its own makes them.
+    static void GpManagers(List<GameObject> roots)
+    {
+        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null) roots.Add(new GameObject("ItemManager", typeof(ItemManager)));
+        if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) roots.Add(new GameObject("SoundManager", typeof(SoundManager)));
+        if (UnityEngine.Object.FindObjectOfType<WaitScene>() == null) roots.Add(new GameObject("WaitScene", typeof(WaitScene)));
+        if (UnityEngine.Object.FindObjectOfType<AchivermentManager>() == null)
+        {
+            GameObject achievements = new GameObject("AchivermentManager");
+            achievements.AddComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
+            roots.Add(achievements);
+        }
+    }
+
+    static List<GameObject> GpLoading(Action<LoadingController> flag)
+    {
+        var roots = new List<GameObject>();
+        GpManagers(roots);
+        roots.Add(Root("Loading", Child<LoadingController>("Bar", flag, typeof(Image))));
+        return roots;
+    }
+
+    // ---- the level map
+
+    static List<GameObject> ChoseLevel()
+    {
+        var roots = new List<GameObject> { new GameObject("Main Camera", typeof(Camera)) };
+        GpManagers(roots);
+        roots.Add(new GameObject("WeekyQuestManager", typeof(WeekyQuestManager)));
+
+        GameObject canvas = new GameObject("Canvas");
+        roots.Add(canvas);
+        UIChooseLevel ui = canvas.AddComponent<UIChooseLevel>();
+        ui.btnCampaign = GpButton(canvas, "BtnCampaign");
+        ui.btnEndless = GpButton(canvas, "BtnEndless");
+        ui.btnBoss = GpButton(canvas, "BtnBoss");
+        ui.btnTournament = GpButton(canvas, "BtnTournament");
+        ui.btnClaimQuest = GpButton(canvas, "BtnClaimQuest");
+        ui.groupCampaign = GpObj(canvas, "GroupCampaign");
+        ui.groupEndless = GpHidden(canvas, "GroupEndless");
+        ui.groupBoss = GpHidden(canvas, "GroupBoss");
+        ui.btnPlayEndless = GpButton(ui.groupEndless, "BtnPlayEndless");
+        ui.scrollRect = GpNode<ScrollRect>(ui.groupCampaign, "Scroll");
+        ui.level = GpObj(ui.scrollRect.gameObject, "Level");
+        ui.listSprQuest = GpSprites("Quest", 12).ToList();
+        ui.listNameBoss = Enumerable.Range(1, SyncDataUtil.MAX_LEVEL / 4).Select(i => "Boss " + i).ToArray();
+
+        GameObject star = GpAsset(() =>
+        {
+            GameObject s = new GameObject("Star");
+            StarOfLevel stars = s.AddComponent<StarOfLevel>();
+            stars.star1 = GpObj(s, "Star1");
+            stars.star2 = GpObj(s, "Star2");
+            stars.star3 = GpObj(s, "Star3");
+            return s;
+        });
+        ui.listLevel = new List<LevelItem>();
+        for (int i = 1; i <= SyncDataUtil.MAX_LEVEL; i++)
+        {
+            GameObject item = GpObj(ui.level, "Level" + i, typeof(Image));
+            item.transform.localPosition = new Vector3(0f, 300f * (i - 1), 0f);
+            LevelItem levelItem = item.AddComponent<LevelItem>();
+            levelItem.level = i;
+            levelItem.img = item.GetComponent<Image>();
+            levelItem.btnLevel = item.AddComponent<Button>();
+            levelItem.mesh = GpText(item, "Number");
+            levelItem.star = star;
+            levelItem.activeSprite = new Sprite { name = "LevelOpen" };
+            levelItem.deActive = new Sprite { name = "LevelLocked" };
+            ui.listLevel.Add(levelItem);
+        }
+        ui.listLevelSpecial = new List<GameObject>();
+        for (int i = 1; i <= SyncDataUtil.MAX_LEVEL_SPECIAL; i++)
+        {
+            UILevelSpecialItem special = GpNode<UILevelSpecialItem>(ui.groupCampaign, "Special" + i);
+            special.level = i;
+            special.levelRequire = 6 * i;
+            special.btnLevel = GpButton(special.gameObject, "Btn");
+            special.star = GpHidden(special.gameObject, "Star");
+            special.star2 = GpHidden(special.gameObject, "Star2");
+            ui.listLevelSpecial.Add(GpObj(special.gameObject, "Lock"));
+        }
+
+        GameObject boss = ui.groupBoss;
+        UIChooseBoss chooseBoss = boss.AddComponent<UIChooseBoss>();
+        OnlyBossTypeManager bossType = GpNode<OnlyBossTypeManager>(boss, "OnlyBossType");
+        chooseBoss.onlyBoss = bossType;
+        chooseBoss.btnEasy = GpButton(boss, "BtnEasy");
+        chooseBoss.btnMedium = GpButton(boss, "BtnMedium");
+        chooseBoss.btnHard = GpButton(boss, "BtnHard");
+        bossType.next = GpButton(boss, "BtnNext");
+        bossType.back = GpButton(boss, "BtnBack");
+        bossType.stars = Enumerable.Range(1, 3).Select(i => GpObj(boss, "BossStar" + i)).ToArray();
+        bossType.txtCurrentCrystal = Enumerable.Range(1, 3).Select(i => GpText(boss, "Crystal" + i)).ToArray();
+        bossType.bossListView = Enumerable.Range(1, SyncDataUtil.maxValueCr.Length).Select(i =>
+        {
+            CheckBoss view = GpNode<CheckBoss>(boss, "Boss" + i);
+            view.lvBoss = 4 * i;
+            view.viewObj = view.gameObject.AddComponent<SpriteRenderer>();
+            view.activeObj = GpObj(view.gameObject, "Lock");
+            return view;
+        }).ToArray();
+        UIRewardBoss reward = GpNode<UIRewardBoss>(boss, "RewardBoss");
+        reward.objReward = reward.gameObject;
+        reward.btnClaimReward = GpButton(reward.gameObject, "BtnClaim");
+        reward.btnClaimReward.onClick.AddListener(reward.ClickClaimReward);
+        bossType.uiRewardBoss = reward;
+        return roots;
+    }
+
+    // ---- the level map's popups
+
+    static bool GpRegisterPrefabs()
+    {
+        GpPrefab("Popups/UICustomItem", () =>
+        {
+            GameObject root = new GameObject("UICustomItem");
+            root.SetActive(false);
+            UICustomItem popup = root.AddComponent<UICustomItem>();
+            popup.btnBullet = GpButton(root, "BtnBullet");
+            popup.btnSuper = GpButton(root, "BtnSuper");
+            popup.btnHealth = GpButton(root, "BtnHealth");
+            popup.btnBomb = GpButton(root, "BtnBomb");
+            popup.btnShield = GpButton(root, "BtnShield");
+            popup.btnSpaceship = GpButton(root, "BtnSpaceship");
+            popup.btnClose = GpButton(root, "BtnClose");
+            popup.btnBack = GpButton(root, "BtnBack");
+            popup.btnNext = GpButton(root, "BtnNext");
+            popup.btnStart = GpButton(root, "BtnStart");
+            popup.btnClaim = GpButton(root, "BtnClaim").gameObject;
+            popup.listSprSpace = GpSprites("Ship", 11).ToList();
+            popup.listSprMode = GpSprites("Mode", 3).ToList();
+            popup.listIconQuest = GpSprites("Quest", 12);
+            popup.animatorItem = GpRows<Animator>(root, "Hint", 6);
+            return root;
+        });
+        GpPrefab("Popups/UIChooseSpaceship", () =>
+        {
+            GameObject root = new GameObject("UIChooseSpaceship");
+            root.SetActive(false);
+            UIChooseSpaceship popup = root.AddComponent<UIChooseSpaceship>();
+            popup.btnSpaceship = Enumerable.Range(2, 9).Select(i => GpButton(root, "Ship" + i)).ToArray();
+            popup.txtCountSpaceship = Enumerable.Range(2, 9).Select(i => GpText(root, "Count" + i)).ToArray();
+            popup.btnOk = GpButton(root, "BtnOk");
+            return root;
+        });
+        GpPrefab("Popups/UIDialogBuyItem", () =>
+        {
+            GameObject root = new GameObject("UIDialogBuyItem");
+            root.SetActive(false);
+            UIDialogBuyItem popup = root.AddComponent<UIDialogBuyItem>();
+            popup.listSprItem = GpSprites("Item", 16).ToList();
+            return root;
+        });
+
+        for (int n = 1; n <= SyncDataUtil.MAX_LEVEL; n++)
+        {
+            int level = n;
+            Resources.Prefabs["Level" + level] = () => GpLevel("Level" + level, level, GpWaves);
+            for (int i = 1; i <= GpWaves; i++)
+            {
+                int wave = i;
+                Resources.Prefabs["Level" + level + "-" + wave] = () => level % 4 == 0 && wave == GpWaves
+                    ? GpBossWave("Level" + level + "-" + wave, level, GameManager.difficultLevelCampaign + 1)
+                    : GpWave("Level" + level + "-" + wave, level <= 2 ? "Wave1" : wave == 5 ? "Rock1" : "Wave" + (1 + wave % 3));
+            }
+            if (level % 4 != 0) continue;
+            for (int d = 1; d <= 3; d++)
+            {
+                int difficult = d;
+                Resources.Prefabs["DataBossCampaign/LevelBoss" + level + "-" + difficult] = () => GpBossWave("LevelBoss" + level + "-" + difficult, level, difficult);
+            }
+        }
+        Resources.Prefabs["LevelTutorial"] = () => GpLevel("LevelTutorial", 0, GpTutorialWaves);
+        for (int i = 1; i < GpTutorialWaves; i++) Resources.Prefabs["LevelTutorial-" + i] = () => GpWave("LevelTutorial", "Wave1");
+        Resources.Prefabs["DataBossCampaign/LevelBossTutorial"] = () => GpBossWave("LevelBossTutorial", 4, 1);
+        for (int n = 1; n <= SyncDataUtil.MAX_LEVEL_SPECIAL; n++)
+        {
+            int level = n;
+            Resources.Prefabs["LevelSpecial" + level] = () => GpLevel("LevelSpecial" + level, level, 3);
+            for (int i = 1; i <= 3; i++) Resources.Prefabs["LevelSpecial" + level + "-" + i] = () => GpWave("LevelSpecial", "Wave2");
+        }
+        return true;
+    }
+
+    // ---- the level prefabs
+
+    // A level: its LevelManager loads its waves.
+    static GameObject GpLevel(string name, int level, int waves)
+    {
+        GameObject go = new GameObject(name);
+        LevelManager manager = go.AddComponent<LevelManager>();
+        manager.level = level;
+        manager.waveLength = waves;
+        return go;
+    }
+
+    // A wave of enemies (SpawnEnemy, the data DataEnemy/{data}) or of stones (SpawnRock, "Rock..." data).
+    static GameObject GpWave(string name, string data)
+    {
+        GameObject go = new GameObject(name);
+        if (data.StartsWith("Rock")) go.AddComponent<SpawnRock>().nameData = data;
+        else go.AddComponent<SpawnEnemy>().nameData = data;
+        return go;
+    }
+
+    // A boss wave: the boss flies in to its place and patrols; its health grows with the boss and the difficulty.
+    static GameObject GpBossWave(string name, int level, int difficult)
+    {
+        GameObject go = new GameObject(name);
+        GameObject start = GpObj(go, "StartPoint");
+        start.transform.position = new Vector3(0f, 3f, 0f);
+        GameObject boss = GpObj(go, "Boss");
+        boss.transform.position = new Vector3(0f, 8f, 0f);
+        GpObj(GpObj(boss, "Body"), "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = GpSprites("Boss", 4);
+        BoxCollider2D box = boss.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(2f, 1.5f);
+        boss.AddComponent<UbhSpaceship>();
+        Enemy enemy = boss.AddComponent<Enemy>();
+        enemy.boss = true;
+        enemy.hp = 10 * (level / 4) * difficult;
+        enemy.pointForDie = 500;
+        enemy.timeDelayAnim = -1f;
+        enemy.white = Color.white;
+        BossMove move = boss.AddComponent<BossMove>();
+        move.startPoint = start.transform;
+        move.speed = 1.5f;
+        move.coutMove = 1.5f;
+        boss.AddComponent<BossCampain>();
+        return go;
+    }
+
+    // ---- the play scenes
+
+    // The prefabs of the gameplay scene's pool, by the names PoolUtils spawns.
+    static readonly string[] gpEffects =
+    {
+        "Explosion", "ExplosionSpecial", "ExStone", "EffBossHit", "EffHitBull7", "EffHitBull8", "EffHitBull8Skin1",
+        "EffHitBull10", "EffHitShield", "EffDie", "FxEnemyTele", "FxNotiTele", "FxEnemyBombDestroy", "BonusQuest", "fireball",
+    };
+
+    static List<GameObject> GpPlay(string scene)
+    {
+        var roots = new List<GameObject> { new GameObject("Main Camera", typeof(Camera), typeof(CameraFollow)) };
+        GpManagers(roots);
+        GpRewardAll(roots);
+        roots.Add(GpPool());
+        roots.Add(new GameObject("HackChecker", typeof(HackChecker)));
+
+        GameObject floor = new GameObject("Floor") { tag = "flore" };
+        floor.transform.position = new Vector3(0f, -8.5f, 0f);
+        BoxCollider2D floorBox = floor.AddComponent<BoxCollider2D>();
+        floorBox.isTrigger = true;
+        floorBox.size = new Vector2(40f, 1f);
+        roots.Add(floor);
+
+        GameObject manager = new GameObject("GameManager");
+        roots.Add(manager);
+        GameManager game = manager.AddComponent<GameManager>();
+        game.isCampaign = scene == "Level";
+        game.endless = scene == "EndLess";
+        game.bossCampaign = scene == "BossCampaign";
+        game.groupLife = GpNode<GroupLife>(manager, "GroupLife");
+        game.groupLife.lifes = Enumerable.Range(1, 3).Select(i => GpObj(game.groupLife.gameObject, "Life" + i)).ToArray();
+        game.timeController = GpNode<TimeController>(manager, "Time");
+        game.timeController.txtTime = GpText(game.timeController.gameObject, "TxtTime");
+        game.fxSpecialMode = GpHidden(manager, "FxSpecialMode");
+        game.fxSpecialSkin = GpHidden(manager, "FxSpecialSkin");
+
+        GameObject canvas = new GameObject("CanvasGameplay");
+        roots.Add(canvas);
+        UIGameplay ui = canvas.AddComponent<UIGameplay>();
+        game.uiGameplayController = ui;
+        ui.endless = game.endless;
+        ui.bossLevel = game.bossCampaign;
+        ui.btnPause = GpButton(canvas, "BtnPause");
+        ui.uiObj = GpObj(canvas, "UiObj");
+        ui.bgDark = GpHidden(canvas, "BgDark");
+        ui.fxWin = GpHidden(canvas, "FxWin");
+        ui.fxLose = GpHidden(canvas, "FxLose");
+        ui.scoreController = GpNode<Score>(ui.uiObj, "Score");
+        ui.scoreController.mesh = GpText(ui.scoreController.gameObject, "Points");
+        LevelChontroller levelLabel = GpNode<LevelChontroller>(ui.uiObj, "LevelLabel");
+        levelLabel.endless = game.endless;
+        levelLabel.txtLevel = GpText(levelLabel.gameObject, "Title");
+        levelLabel.mesh = GpText(levelLabel.gameObject, "Number");
+        PowerController power = GpNode<PowerController>(ui.uiObj, "Power");
+        power.txtPower = GpText(power.gameObject, "TxtPower");
+        WaveDisplay waves = GpNode<WaveDisplay>(canvas, "WaveDisplay");
+        waves.objLoading = GpHidden(waves.gameObject, "Loading");
+        waves.objWave = GpHidden(waves.gameObject, "Wave");
+        waves.txtWave = GpText(waves.objWave, "TxtWave");
+        NameBossView bossName = GpNode<NameBossView>(canvas, "NameBoss");
+        bossName.objBanner = GpHidden(bossName.gameObject, "Banner");
+        bossName.txtName = GpText(bossName.objBanner, "TxtName");
+        ItemInGamePlay items = GpNode<ItemInGamePlay>(canvas, "ItemInGamePlay");
+        items.groupItem = GpHidden(items.gameObject, "GroupItem");
+        items.objShied = GpHidden(items.gameObject, "Shield");
+        GpNode<DropCrystalView>(canvas, "DropCrystal").anim = GpNode<Animator>(canvas, "DropCrystalAnim");
+        ui.uiRecommend = GpNode<UIRecommendInGame>(canvas, "Recommend");
+        ui.uiRecommend.panelRecommend = GpHidden(ui.uiRecommend.gameObject, "Panel");
+        ui.uiRecommend.sprShips = GpSprites("Ship", 10);
+        ui.uiDoubleGold = GpNode<UIDoubleGold>(canvas, "DoubleGold");
+        ui.uiQuest = GpNode<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
+        ui.uiQuest.listSprQuest = GpSprites("Quest", 12).ToList();
+
+        ui.dialogWin = GpResult(canvas, "DialogWin", game.timeController, true);
+        ui.btnHomeWin = GpButton(ui.dialogWin, "BtnHome");
+        ui.btnReplayWin = GpButton(ui.dialogWin, "BtnReplay");
+        ui.btnNext = GpButton(ui.dialogWin, "BtnNext");
+        ui.dialogLose = GpResult(canvas, "DialogLose", game.timeController, false);
+        ui.btnHomeLose = GpButton(ui.dialogLose, "BtnHome");
+        ui.btnReplayLose = GpButton(ui.dialogLose, "BtnReplay");
+        ui.btnUpgrade = GpButton(ui.dialogLose, "BtnUpgrade");
+        ui.btnHelp = GpButton(ui.dialogLose, "BtnHelp");
+        ui.dialogEndless = GpResult(canvas, "DialogEndless", game.timeController, false);
+        ui.btnHome = GpButton(ui.dialogEndless, "BtnHome");
+        ui.dialogOutOfTime = GpHidden(canvas, "DialogOutOfTime");
+        ui.dialogSaveMe = GpHidden(canvas, "DialogSaveMe");
+        UISaveMe saveMe = ui.dialogSaveMe.AddComponent<UISaveMe>();
+        saveMe.countDownNumber = GpNode<CountDownNumber>(ui.dialogSaveMe, "CountDown");
+        saveMe.txtResurrect = GpNode<Text>(ui.dialogSaveMe, "TxtResurrect").gameObject;
+        foreach (Button b in new[] { saveMe.btnRelifeFree = GpButton(ui.dialogSaveMe, "BtnFree"), saveMe.btnRelifeGold = GpButton(ui.dialogSaveMe, "BtnGold"),
+                     saveMe.btnRelifeCrystal = GpButton(ui.dialogSaveMe, "BtnCrystal"), saveMe.btnRelifeVideo = GpButton(ui.dialogSaveMe, "BtnVideo") })
+            b.gameObject.SetActive(false);
+        ui.dialogSpecialResult = GpHidden(canvas, "DialogSpecialResult");
+        UIEndSpecialMode special = ui.dialogSpecialResult.AddComponent<UIEndSpecialMode>();
+        special.timeController = game.timeController;
+        foreach (string list in new[] { "sprShip", "sprShipSkin1", "sprShipSkin2", "sprShipSkin3", "sprShipSkin4", "sprShipSkin5", "sprShipSkin6", "sprShipSkin7", "sprShipSkin8" })
+            typeof(UIEndSpecialMode).GetField(list).SetValue(special, GpSprites(list, 10).ToList());
+
+        GameObject player = GpPlayer();
+        roots.Add(player);
+        game.player = player;
+        if (scene == "Level") game.hand = GpHidden(manager, "Hand").transform;
+        return roots;
+    }
+
+    // A result dialog (win, lose, endless): its UIEndgameController shows the time and the gold.
+    static GameObject GpResult(GameObject canvas, string name, TimeController time, bool win)
+    {
+        GameObject dialog = GpHidden(canvas, name);
+        UIEndgameController result = dialog.AddComponent<UIEndgameController>();
+        result.isWin = win;
+        result.time = time;
+        result.ui = GpHidden(dialog, "Ui");
+        return dialog;
+    }
+
+    static void GpRewardAll(List<GameObject> roots)
+    {
+        if (UnityEngine.Object.FindObjectOfType<UIRewardAll>(true) != null) return;
+        GameObject go = new GameObject("UIRewardAll");
+        UIRewardAll reward = go.AddComponent<UIRewardAll>();
+        reward.uiReward = GpHidden(go, "Reward");
+        reward.uiRewardResult = GpHidden(go, "Result");
+        reward.imgItem = GpRows<Image>(reward.uiReward, "Item", 6);
+        reward.itemReward = GpRows<ItemRewardAll>(reward.uiRewardResult, "Row", 6);
+        reward.sprItem = GpSprites("Reward", 40).ToList();
+        roots.Add(go);
+    }
+
+    // The player's ship: Player and PlayerController, the ten ships' bodies, the drones, the shields.
+    static GameObject GpPlayer()
+    {
+        GameObject go = new GameObject("Player") { tag = "Player" };
+        go.transform.position = new Vector3(0f, -4f, 0f);
+        go.AddComponent<AudioSource>();
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.6f, 0.6f);
+        PlayerController controller = go.AddComponent<PlayerController>();
+        controller.clip = Enumerable.Range(1, 10).Select(i => new AudioClip { name = "Gun" + i }).ToArray();
+        Player player = go.AddComponent<Player>();
+        player.playerType = Enumerable.Range(1, 10).Select(i => GpObj(go, "Ship" + i)).ToArray();
+        player.playerType[4].AddComponent<TwoDLaserPack.LineBasedLaser>();
+        player.playerType[9].AddComponent<TwoDLaserPack.LineBasedLaser>();
+        player.laserSkills = Enumerable.Range(1, 4).Select(i => GpHidden(player.playerType[4], "LaserSkin" + i)).ToArray();
+        player.lazeMain = Enumerable.Range(1, 4).Select(i => GpNode<LineRenderer>(player.playerType[4], "LaserMain" + i)).ToArray();
+        player.lazeVien = Enumerable.Range(1, 4).Select(i => GpNode<LineRenderer>(player.playerType[4], "LaserRim" + i)).ToArray();
+        player.miniShip = Enumerable.Range(1, 7).Select(i =>
+        {
+            GameObject mini = GpHidden(go, "Mini" + i);
+            mini.AddComponent<MiniShipController>();
+            return mini;
+        }).ToArray();
+        player.safeZone = GpHidden(go, "SafeZone");
+        player.safeSpaceShip8 = GpHidden(go, "Shield8");
+        player.explo = GpAsset(() => new GameObject("Explosion", typeof(ParticleSystem)));
+        player.exTakeBonus = GpAsset(() => new GameObject("TakeBonus"));
+        return go;
+    }
+
+    // The gameplay scene's pool ("Pool"): the enemy, bullets, stones, bonuses and effects that PoolUtils spawns.
+    static GameObject GpPool()
+    {
+        GameObject go = new GameObject(PoolUtils.POOL_NAME);
+        SpawnPool pool = go.AddComponent<SpawnPool>();
+        pool.poolName = PoolUtils.POOL_NAME;
+        var prefabs = new List<GameObject>
+        {
+            GpEnemyPrefab("EnemyNew"), GpEnemyPrefab("EnemyBomb"), GpBulletPrefab("BullPlayer"), GpBulletPrefab("BullPlayerNew2"),
+            GpBulletPrefab("Rocket"), GpBulletPrefab("RocketMiniShip"), GpEnemyBulletPrefab(), GpStonePrefab(),
+            GpBonusPrefab(), GpBonusMiniPrefab(),
+        };
+        prefabs.AddRange(gpEffects.Select(name => GpAsset(() =>
+        {
+            GameObject fx = new GameObject(name);
+            if (name == "fireball") fx.AddComponent<FireBallParticle>();
+            else fx.AddComponent<EffectRelease>().time = 0.5f;
+            return fx;
+        })));
+        foreach (GameObject prefab in prefabs) pool.CreatePrefabPool(new PrefabPool(prefab.transform) { preloadAmount = 0 });
+        return go;
+    }
+
+    static GameObject GpEnemyPrefab(string name) => GpAsset(() =>
+    {
+        GameObject go = new GameObject(name);
+        GameObject body = GpObj(go, "Body");
+        GpObj(body, "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = GpSprites("Enemy", 20);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.8f, 0.8f);
+        Enemy enemy = go.AddComponent<Enemy>();
+        enemy.white = Color.white;
+        enemy.red = Color.red;
+        go.AddComponent<EnemyFly>();
+        return go;
+    });
+
+    static GameObject GpBulletPrefab(string name) => GpAsset(() =>
+    {
+        GameObject go = new GameObject(name) { tag = "bull" };
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<Rigidbody2D>().gravityScale = 0f;
+        BulletController bullet = go.AddComponent<BulletController>();
+        bullet.coll = Enumerable.Range(0, 24).Select(i =>
+        {
+            BoxCollider2D c = go.AddComponent<BoxCollider2D>();
+            c.isTrigger = true;
+            c.size = new Vector2(0.3f, 0.6f);
+            c.enabled = false;
+            return (Collider2D)c;
+        }).ToArray();
+        bullet.imageBull = GpSprites("Bullet", 64);
+        bullet.imageBullMini = GpSprites("BulletMini", 32);
+        bullet.fxSkill10 = GpHidden(go, "FxSkill10");
+        return go;
+    });
+
+    static GameObject GpEnemyBulletPrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("BullEnemy") { tag = "Ebull" };
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<CircleCollider2D>().radius = 0.15f;
+        go.GetComponent<CircleCollider2D>().isTrigger = true;
+        go.AddComponent<EBull>();
+        return go;
+    });
+
+    static GameObject GpStonePrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("Rock");
+        go.AddComponent<SpriteRenderer>();
+        Stone stone = go.AddComponent<Stone>();
+        stone.sprites = GpSprites("Stone", 6);
+        stone.bCol2D = Enumerable.Range(0, 3).Select(i =>
+        {
+            CircleCollider2D c = go.AddComponent<CircleCollider2D>();
+            c.isTrigger = true;
+            c.radius = 0.3f * (i + 1);
+            c.enabled = false;
+            return (Collider2D)c;
+        }).ToArray();
+        stone.effectSub = Enumerable.Range(1, 3).Select(i => GpHidden(go, "Effect" + i)).ToArray();
+        return go;
+    });
+
+    static GameObject GpBonusPrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("Bonus");
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        BonusController bonus = go.AddComponent<BonusController>();
+        bonus.sprites = GpSprites("Bonus", 14);
+        bonus.speed = 2f;
+        return go;
+    });
+
+    static GameObject GpBonusMiniPrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("BonusMini");
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<BonusMiniController>().sprites = GpSprites("Drone", 7);
+        return go;
+    });
+}

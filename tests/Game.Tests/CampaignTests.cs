@@ -1,0 +1,209 @@
+// Campaign jobs: the level map, the item picker and a level played from its first wave to the win or the loss,
+// from the scenes the player reaches them by, clicking as the player does.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class CampaignTests
+{
+    // A new start of the player at this campaign level; the game's statics back to a first launch.
+    public static void Start(int level, int gold = 0)
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        GameManager.levelScene = 1;
+        GameManager.difficultLevelCampaign = 0;
+        GameManager.difficultLevelBoss = 1;
+        GameManager.state = GameManager.State.Playing;
+        ItemManager.isSpecialMode = false;
+        ItemManager.isSpecialSkin = false;
+        ItemManager.isPassCampaign = false;
+        ItemManager.isBackSelectLV = false;
+        ItemManager.startShip = 0;
+        ItemManager.powerUp = ItemManager.superPower = ItemManager.life = false;
+        ItemManager.activeBoom = ItemManager.activeInvi = ItemManager.isInvi = false;
+        ItemManager.isPause = false;
+        ItemManager.vip = 0;
+        GAMESTATE.scrollLevelFirstTime = true;
+        TSingleton<GameContext>.Instance.isTutorial = false;
+        Time.timeScale = 1f;
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetInt("Gold", gold);
+        Input.PointerDown = false;
+        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
+    }
+
+    // Plays a campaign level from the loading screen, as the item picker's start does.
+    public static void PlayLevel(int level)
+    {
+        GameManager.levelScene = level;
+        Play.Scene("Loading");
+        Wait(() => SceneManager.GetActiveScene().name == "Level" && Play.Find<LevelManager>() != null);
+    }
+
+    static Vector3 Screen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+
+    // The player's finger on the ship, dragged so that the ship goes toward x.
+    public static void Steer(float x)
+    {
+        Transform ship = PlayerController.Instance.transform;
+        if (!Input.PointerDown)
+        {
+            Input.mousePosition = Screen(ship.position);
+            Input.PointerDown = true;
+            EngineLoop.Step();
+        }
+        Vector3 finger = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        finger.x += Mathf.Clamp(x - ship.position.x, -0.2f, 0.2f);
+        Input.mousePosition = Screen(finger);
+    }
+
+    // Frames of play with the ship under the lowest enemy (or boss), until done.
+    public static bool Fight(System.Func<bool> done, float seconds = 120f) => Frames(() =>
+    {
+        Enemy target = Object.FindObjectsOfType<Enemy>().Where(e => e.health > 0f && e.transform.position.y < 6f)
+            .OrderBy(e => e.transform.position.y).FirstOrDefault();
+        if (target != null && PlayerController.Instance != null && PlayerController.Instance.gameObject.activeInHierarchy) Steer(target.transform.position.x);
+    }, done, seconds);
+
+    // Frames of play, each after the player's input, until done or the game's seconds are over.
+    public static bool Frames(System.Action input, System.Func<bool> done, float seconds)
+    {
+        for (float end = Time.time + seconds; Time.time < end; EngineLoop.Step())
+        {
+            if (done()) return true;
+            input();
+        }
+        return done();
+    }
+
+    public static void Wait(System.Func<bool> done, float seconds = 60f) => Assert.True(EngineLoop.RunUntil(done, seconds));
+
+    static LevelItem Item(int level) => Play.Find<UIChooseLevel>().listLevel[level - 1];
+
+    static int StarsShown(LevelItem item) =>
+        new[] { "Star1", "Star2", "Star3" }.Count(s => item.GetComponentInChildren<StarOfLevel>().transform.Find(s).gameObject.activeSelf);
+
+    // Job 1: the map shows the open levels with their stars, the current one open and the next ones locked; the
+    // tabs switch between campaign, endless and boss.
+    [Fact]
+    public void LevelMapShowsOpenAndLockedLevelsWithStarsAndSwitchesModes()
+    {
+        Start(3);
+        PlayerPrefs.SetInt("PassCampaign1", 3);
+        PlayerPrefs.SetInt("PassCampaign2", 2);
+        Play.Scene("ChoseLevel");
+        EngineLoop.Run(3);
+
+        Assert.Equal("LevelOpen", Item(1).img.sprite.name);
+        Assert.Equal("1", Item(1).mesh.text);
+        Assert.Equal(3, StarsShown(Item(1)));
+        Assert.Equal(2, StarsShown(Item(2)));
+        Assert.Equal("3", Item(3).mesh.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("PassCampaign3", 1));
+        Assert.Equal("LevelLocked", Item(4).img.sprite.name);
+        Assert.Equal("", Item(4).mesh.text);
+
+        UIChooseLevel map = Play.Find<UIChooseLevel>();
+        map.btnBoss.onClick.Invoke();
+        Assert.True(map.groupBoss.activeSelf);
+        Assert.False(map.groupCampaign.activeSelf);
+        Assert.Same(map.sprSelect, map.btnBoss.GetComponent<Image>().sprite);
+        map.btnEndless.onClick.Invoke();
+        Assert.True(map.groupEndless.activeSelf);
+        Assert.False(map.groupBoss.activeSelf);
+        map.btnCampaign.onClick.Invoke();
+        Assert.True(map.groupCampaign.activeSelf);
+    }
+
+    static T Shown<T>() where T : MonoBehaviour
+    {
+        T popup = Object.FindObjectOfType<T>();
+        Assert.True(popup != null && popup.gameObject.activeInHierarchy, typeof(T).Name + " is not shown");
+        return popup;
+    }
+
+    // Job 2: a level's item picker: a booster bought spends its gold, one beyond the gold is refused; a harder
+    // difficulty without the stars is refused; a start ship from the ship picker; start loads the level.
+    [Fact]
+    public void ItemPickerBuysBoostersChecksStarsAndStartsTheLevel()
+    {
+        Start(5, gold: 5000);
+        for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("PassCampaign" + i, 1);
+        PlayerPrefs.SetInt("NumSpaceship2", 1);
+        Play.Scene("ChoseLevel");
+        Item(3).btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        UICustomItem picker = Shown<UICustomItem>();
+        Assert.Equal(3, GameManager.levelScene);
+
+        picker.btnBullet.onClick.Invoke();
+        EngineLoop.Run(1);
+        Shown<UIDialogBuyItem>().OnClickYes();
+        Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        Assert.True(ItemManager.powerUp);
+
+        picker.btnHealth.onClick.Invoke();
+        EngineLoop.Run(1);
+        Shown<UIDialogBuyItem>().OnClickYes();
+        Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        Assert.False(ItemManager.life);
+        Assert.Equal("Not enough gold!", Shown<DialogConfirm>().txtMessage.text);
+        DialogConfirm.Instance.btnNo.onClick.Invoke();
+
+        Assert.Equal(1, GameManager.difficultLevelCampaign);
+        Assert.True(picker.starRequire.activeSelf);
+        picker.btnStart.onClick.Invoke();
+        EngineLoop.Run(1);
+        Assert.Equal("Not enough stars!", Shown<DialogConfirm>().txtMessage.text);
+        DialogConfirm.Instance.btnYes.onClick.Invoke();
+        picker.btnBack.onClick.Invoke();
+        Assert.Equal(0, GameManager.difficultLevelCampaign);
+
+        picker.btnSpaceship.onClick.Invoke();
+        EngineLoop.Run(2);
+        Shown<UIChooseSpaceship>().btnSpaceship[0].onClick.Invoke();
+        Assert.Equal(1, ItemManager.startShip);
+        Assert.Equal(0, PlayerPrefs.GetInt("NumSpaceship2"));
+
+        picker.btnStart.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Level" && Play.Find<Player>() != null);
+        EngineLoop.Run(5);
+        Assert.Equal(1, PlayerController.Instance.typeBull);
+        Assert.Equal(3, Play.Find<LevelManager>().level);
+    }
+
+    // Job 3: the level's waves come; the ship follows the finger and fires by its type and power, its bullets kill
+    // the enemies, a killed enemy drops the booster's bonus and its pick-up raises the power; an enemy bullet takes
+    // the health booster's life and the ship plays on.
+    [Fact]
+    public void PlayTheWavesShootEnemiesPickUpBonusAndLoseALife()
+    {
+        Start(3);
+        ItemManager.powerUp = true;
+        ItemManager.life = true;
+        PlayLevel(3);
+        PlayerController ship = PlayerController.Instance;
+        LevelManager level = Play.Find<LevelManager>();
+        Assert.Equal(10, level.waveLength);
+        Wait(() => Object.FindObjectsOfType<Enemy>().Any(e => e.transform.position.y < 4f));
+
+        Assert.True(Frames(() => Steer(1.5f), () => Mathf.Abs(ship.transform.position.x - 1.5f) < 0.01f, 5f));
+        Assert.Contains(Object.FindObjectsOfType<BulletController>(), b => b.transform.position.y > ship.transform.position.y);
+
+        int power = ship.levelBull;
+        int kills = AchivermentManager.coutChickenKill;
+        Assert.True(Fight(() => Object.FindObjectOfType<BonusController>() != null));
+        Assert.True(AchivermentManager.coutChickenKill > kills);
+        BonusController bonus = Object.FindObjectOfType<BonusController>();
+        Assert.Equal(10, bonus.type);
+        Assert.True(Frames(() => Steer(bonus.transform.position.x), () => !bonus.gameObject.activeSelf, 20f));
+        Assert.Equal(power + 1, ship.levelBull);
+
+        Assert.True(Fight(() => !ItemManager.life));
+        Assert.True(ship.gameObject.activeSelf);
+        Assert.Equal(GameManager.State.Playing, GameManager.state);
+    }
+}
