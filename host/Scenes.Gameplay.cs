@@ -223,6 +223,19 @@ public static partial class Scenes
             popup.btnOk = GpButton(root, "BtnOk");
             return root;
         });
+        GpPrefab("Popups/UIPause", () =>
+        {
+            GameObject root = new GameObject("UIPause");
+            root.SetActive(false);
+            UIPause popup = root.AddComponent<UIPause>();
+            popup.btnResume = GpButton(root, "BtnResume");
+            popup.btnMenu = GpButton(root, "BtnMenu");
+            popup.btnSound = GpButton(root, "BtnSound");
+            popup.btnMusic = GpButton(root, "BtnMusic");
+            popup.sprEnable = new Sprite { name = "On" };
+            popup.sprDisable = new Sprite { name = "Off" };
+            return root;
+        });
         GpPrefab("Popups/UIDialogBuyItem", () =>
         {
             GameObject root = new GameObject("UIDialogBuyItem");
@@ -302,6 +315,8 @@ public static partial class Scenes
         enemy.pointForDie = 500;
         enemy.timeDelayAnim = -1f;
         enemy.white = Color.white;
+        enemy.parentDes = go;
+        enemy.hpBoss = GpObj(GpObj(go, "HpBar"), "Fill");
         BossMove move = boss.AddComponent<BossMove>();
         move.startPoint = start.transform;
         move.speed = 1.5f;

@@ -32,6 +32,7 @@ public class CampaignTests
         PlayerPrefs.SetInt("Level", level);
         PlayerPrefs.SetInt("Gold", gold);
         Input.PointerDown = false;
+        Random.InitState(level + 17);
         Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
     }
 
@@ -205,5 +206,139 @@ public class CampaignTests
         Assert.True(Fight(() => !ItemManager.life));
         Assert.True(ship.gameObject.activeSelf);
         Assert.Equal(GameManager.State.Playing, GameManager.state);
+    }
+
+    // Job 4: the last wave cleared wins the level: the pass and the next level saved, the gold credited and shown
+    // with the time on the win screen; next opens the map on the next level's item picker.
+    [Fact]
+    public void LastWaveClearedWinsSavesProgressCreditsGoldAndGoesOn()
+    {
+        Start(1, gold: 100);
+        PlayLevel(1);
+        Assert.True(Fight(() => GameManager.state == GameManager.State.Win, 200f));
+        EngineLoop.Run(30);
+
+        UIGameplay ui = UIGameplay.instance;
+        Assert.True(ui.dialogWin.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PassCampaign1"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        int gold = new EndGameGoldManager().TotalCampainGoldReward(1, 0, 1, 0);
+        Assert.Equal(gold, GameManager.goldMake);
+        Assert.Equal(100 + gold, PlayerPrefs.GetInt("Gold"));
+        UIEndgameController result = ui.dialogWin.GetComponent<UIEndgameController>();
+        Assert.Equal(gold.ToString("n0"), result.txtTotalGold.text);
+        Assert.Equal(Play.Find<TimeController>().timebonus.ToString(), result.txtTime.text);
+        Assert.True(Play.Find<TimeController>().timebonus > 10);
+
+        ui.btnNext.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "ChoseLevel");
+        Wait(() => Object.FindObjectOfType<UICustomItem>() != null && UICustomItem.Instance.gameObject.activeInHierarchy);
+        Assert.Equal(2, GameManager.levelScene);
+    }
+
+    // Job 5: the ship's last life lost opens save-me; a revive beyond the crystals is refused, one by gold is paid
+    // and the ship plays on; the next loss skipped shows the lose screen with the gold of the waves passed.
+    [Fact]
+    public void LastLifeLostSaveMeRevivesByGoldOrShowsTheLoseScreen()
+    {
+        Start(5, gold: 1000);
+        PlayLevel(3);
+        Assert.True(Fight(() => GameManager.state == GameManager.State.GameOver, 120f));
+        EngineLoop.Run(2);
+        UIGameplay ui = UIGameplay.instance;
+        UISaveMe saveMe = UISaveMe.instance;
+        Assert.True(ui.dialogSaveMe.activeSelf);
+        int cost = new ReviveGold().CampainReviveGold(3, 0);
+        Assert.Equal(cost, saveMe.GoldCost);
+        Assert.Equal(cost.ToString("n0"), saveMe.txtGold.text);
+
+        saveMe.btnRelifeCrystal.onClick.Invoke();
+        Assert.Equal("Not enough crystal!", Shown<DialogConfirm>().txtMessage.text);
+        DialogConfirm.Instance.btnNo.onClick.Invoke();
+        Assert.True(ui.dialogSaveMe.activeSelf);
+
+        saveMe.btnRelifeGold.onClick.Invoke();
+        Assert.Equal(1000 - cost, PlayerPrefs.GetInt("Gold"));
+        Assert.False(ui.dialogSaveMe.activeSelf);
+        EngineLoop.Run(2);
+        Shown<DialogPauseAds>().btnResume.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.True(PlayerController.Instance.gameObject.activeSelf);
+        Assert.Equal(GameManager.State.Playing, GameManager.state);
+
+        Assert.True(Fight(() => ui.dialogSaveMe.activeSelf, 120f));
+        saveMe.btnSkip.onClick.Invoke();
+        EngineLoop.Run(30);
+        Assert.True(ui.dialogLose.activeSelf);
+        int waveGold = (Play.Find<LevelManager>().GetWave() - 1) * new EndGameGoldManager().LevelToGoldReward(3, 0, 100);
+        Assert.Equal(1000 - cost + waveGold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(3, GAMESTATE.lastLoseLevel);
+    }
+
+    // Job 6: pause stops the game's time and its sound; resume goes on; the menu button ends the level for Home
+    // and drops the boosters taken.
+    [Fact]
+    public void PauseStopsTimeAndSoundResumesOrGoesHome()
+    {
+        Start(3);
+        ItemManager.powerUp = true;
+        PlayLevel(2);
+        Wait(() => Object.FindObjectsOfType<Enemy>().Any(e => e.transform.position.y < 4f));
+        UIGameplay.instance.btnPause.onClick.Invoke();
+        EngineLoop.Run(2);
+        UIPause pause = Shown<UIPause>();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0f, AudioListener.volume);
+        Vector3[] frozen = Object.FindObjectsOfType<Enemy>().Select(e => e.transform.position).ToArray();
+        int seconds = Play.Find<TimeController>().timebonus;
+        EngineLoop.Run(120);
+        Assert.Equal(frozen, Object.FindObjectsOfType<Enemy>().Select(e => e.transform.position).ToArray());
+        Assert.Equal(seconds, Play.Find<TimeController>().timebonus);
+
+        int sound = SoundManager.Instance.GetSoundPref();
+        pause.btnSound.onClick.Invoke();
+        Assert.Equal(1 - sound, SoundManager.Instance.GetSoundPref());
+        Assert.Equal(sound == 1 ? "Off" : "On", pause.btnSound.GetComponent<Image>().sprite.name);
+
+        pause.btnResume.onClick.Invoke();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
+        EngineLoop.Run(120);
+        Assert.True(Play.Find<TimeController>().timebonus > seconds);
+
+        UIGameplay.instance.btnPause.onClick.Invoke();
+        EngineLoop.Run(2);
+        pause.btnMenu.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Home");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ItemManager.powerUp);
+    }
+
+    // Job 7: a first-time player starts in "Level" with the tutorial: the first touch starts its waves and its
+    // boss; the win screen's home button passes the tutorial (Level 1) and opens the level map.
+    [Fact]
+    public void FirstTimeTutorialLevelRunsToItsEnd()
+    {
+        Start(0);
+        TSingleton<GameContext>.Instance.isTutorial = Player.IsFirstToutorial();
+        Assert.True(TSingleton<GameContext>.Instance.isTutorial);
+        Play.Scene("Level");
+        EngineLoop.Run(30);
+        Assert.Null(Object.FindObjectOfType<LevelManager>());
+        Assert.False(UIGameplay.instance.btnPause.gameObject.activeSelf);
+
+        Assert.True(Frames(() => Steer(0f), () => Object.FindObjectOfType<LevelManager>() != null, 5f));
+        LevelManager tutorial = Object.FindObjectOfType<LevelManager>();
+        Assert.Equal(Scenes.GpTutorialWaves, tutorial.waveLength);
+        Assert.True(Fight(() => Play.Find<NameBossView>().objBanner.activeSelf, 120f));
+        Assert.True(Fight(() => GameManager.state == GameManager.State.Win, 120f));
+        EngineLoop.Run(30);
+        Assert.True(UIGameplay.instance.dialogWin.activeSelf);
+        Assert.Equal(1000, GameManager.goldMake);
+
+        UIGameplay.instance.btnHomeWin.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "ChoseLevel");
+        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(1, PlayerPrefs.GetInt("firstTutorialPass"));
     }
 }
