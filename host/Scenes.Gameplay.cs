@@ -80,15 +80,15 @@ public static partial class Scenes
     // The managers that the start scene keeps alive; a scene started on its own makes them.
     static void GpManagers(List<GameObject> roots)
     {
-        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null) roots.Add(new GameObject("ItemManager", typeof(ItemManager)));
+        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null)
+        {
+            // One object, kept from scene to scene by ItemManager, as the start scene holds them.
+            GameObject managers = new GameObject("Managers", typeof(ItemManager), typeof(DailyQuestManager));
+            managers.AddComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
+            roots.Add(managers);
+        }
         if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) roots.Add(new GameObject("SoundManager", typeof(SoundManager)));
         if (UnityEngine.Object.FindObjectOfType<WaitScene>() == null) roots.Add(new GameObject("WaitScene", typeof(WaitScene)));
-        if (UnityEngine.Object.FindObjectOfType<AchivermentManager>() == null)
-        {
-            GameObject achievements = new GameObject("AchivermentManager");
-            achievements.AddComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
-            roots.Add(achievements);
-        }
     }
 
     static List<GameObject> GpLoading(Action<LoadingController> flag)
@@ -105,6 +105,7 @@ public static partial class Scenes
     {
         var roots = new List<GameObject> { new GameObject("Main Camera", typeof(Camera)) };
         GpManagers(roots);
+        GpRewardAll(roots);
         roots.Add(new GameObject("WeekyQuestManager", typeof(WeekyQuestManager)));
 
         GameObject canvas = new GameObject("Canvas");
@@ -297,8 +298,10 @@ public static partial class Scenes
     }
 
     // A boss wave: the boss flies in to its place and patrols; its health grows with the boss and the difficulty.
+    // Every eighth level's boss is a modular MG boss.
     static GameObject GpBossWave(string name, int level, int difficult)
     {
+        if (level % 8 == 0) return GpMGBossWave(name, level, difficult);
         GameObject go = new GameObject(name);
         GameObject start = GpObj(go, "StartPoint");
         start.transform.position = new Vector3(0f, 3f, 0f);
@@ -428,6 +431,7 @@ public static partial class Scenes
         roots.Add(player);
         game.player = player;
         if (scene == "Level") game.hand = GpHidden(manager, "Hand").transform;
+        if (scene == "EndLess") roots.Add(new GameObject("LevelManager", typeof(LevelManager)));
         return roots;
     }
 
@@ -591,4 +595,70 @@ public static partial class Scenes
         go.AddComponent<BonusMiniController>().sprites = GpSprites("Drone", 7);
         return go;
     });
+
+    // A modular boss: two guns to destroy first (phase 0), then its core (phase 1, critical: its death is the
+    // boss's). Each module takes its own damage and passes it on to the boss. An egg falls from it, and hatches a
+    // chicken when shot.
+    static GameObject GpMGBossWave(string name, int level, int difficult)
+    {
+        GameObject go = new GameObject(name);
+        GameObject start = GpObj(go, "StartPoint");
+        start.transform.position = new Vector3(0f, 3.5f, 0f);
+        GameObject bossGo = GpObj(go, "MGBoss");
+        bossGo.transform.position = new Vector3(0f, 8f, 0f);
+        MGBossController boss = bossGo.AddComponent<MGBossController>();
+        boss.boss = true;
+        boss.hp = 1f;
+        boss.timeDelayAnim = -1f;
+        boss.parentDes = go;
+        boss.hpBoss = GpObj(GpObj(go, "HpBar"), "Fill");
+        boss.anim = GpNode<Animator>(bossGo, "Anim");
+        boss.anim.runtimeAnimatorController = new RuntimeAnimatorController { parameterNames = new[] { "phase", "GunLeft", "GunRight" } };
+        MGBossMove move = bossGo.AddComponent<MGBossMove>();
+        move.startPoint = start.transform;
+        move.speed = 1.5f;
+        move.coutMove = 1f;
+        bossGo.AddComponent<BossCampain>();
+        float moduleHp = 4f * (level / 8) * difficult;
+        MGBaseModule left = GpModule(bossGo, "GunLeft", new Vector3(-1.2f, -0.8f, 0f), moduleHp);
+        MGBaseModule right = GpModule(bossGo, "GunRight", new Vector3(1.2f, -0.8f, 0f), moduleHp);
+        MGBaseModule core = GpModule(bossGo, "Core", new Vector3(0f, -0.5f, 0f), 2f * moduleHp);
+        core.isCritical = true;
+        core.gameObject.SetActive(false);
+        boss.childModules = new[] { left, right, core };
+        boss.phase0Objs = new[] { left, right };
+        boss.phase1Objs = new[] { core };
+        boss.phase2Objs = new MGBaseModule[0];
+
+        GameObject egg = GpObj(go, "Egg", typeof(SpriteRenderer));
+        egg.transform.position = new Vector3(0f, 9f, 0f);
+        egg.AddComponent<CircleCollider2D>().isTrigger = true;
+        EggController eggController = egg.AddComponent<EggController>();
+        eggController.speed = 1f;
+        eggController.hp = 1f;
+        eggController.point = 50;
+        eggController.chicken = GpAsset(() =>
+        {
+            GameObject chicken = new GameObject("Chicken", typeof(SpriteRenderer), typeof(BoxCollider2D));
+            chicken.AddComponent<ChickenHair>().speedMove = 1f;
+            return chicken;
+        });
+        return go;
+    }
+
+    static MGBaseModule GpModule(GameObject boss, string name, Vector3 offset, float hp)
+    {
+        GameObject go = GpObj(boss, name);
+        go.transform.localPosition = offset;
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.8f, 0.8f);
+        MGBaseModule module = go.AddComponent<MGBaseModule>();
+        module.boss = true;
+        module.hp = hp;
+        module.timeDelayAnim = -1f;
+        module.hitBox = box;
+        module.hpBoss = GpObj(GpObj(GpObj(go, "HpHolder"), "HpBar"), "Fill");
+        return module;
+    }
 }

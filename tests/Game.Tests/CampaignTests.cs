@@ -47,9 +47,16 @@ public class CampaignTests
     static Vector3 Screen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
 
     // The player's finger on the ship, dragged so that the ship goes toward x.
+    static PlayerController steered;
+
     public static void Steer(float x)
     {
         Transform ship = PlayerController.Instance.transform;
+        if (steered != PlayerController.Instance)
+        {
+            steered = PlayerController.Instance;
+            Input.PointerDown = false;
+        }
         if (!Input.PointerDown)
         {
             Input.mousePosition = Screen(ship.position);
@@ -61,12 +68,20 @@ public class CampaignTests
         Input.mousePosition = Screen(finger);
     }
 
-    // Frames of play with the ship under the lowest enemy (or boss), until done.
-    public static bool Fight(System.Func<bool> done, float seconds = 120f) => Frames(() =>
+    // Frames of play with the ship under the lowest enemy (or, aside > 0, that far beside its line of fire, on the
+    // side with fewer enemy bullets coming), until done.
+    public static bool Fight(System.Func<bool> done, float seconds = 120f, float aside = 0f) => Frames(() =>
     {
+        PlayerController ship = PlayerController.Instance;
+        if (ship == null || !ship.gameObject.activeInHierarchy) return;
         Enemy target = Object.FindObjectsOfType<Enemy>().Where(e => e.health > 0f && e.transform.position.y < 6f)
             .OrderBy(e => e.transform.position.y).FirstOrDefault();
-        if (target != null && PlayerController.Instance != null && PlayerController.Instance.gameObject.activeInHierarchy) Steer(target.transform.position.x);
+        if (target == null) return;
+        float[] bullets = Object.FindObjectsOfType<EBull>().Where(b => b.transform.position.y > ship.transform.position.y)
+            .Select(b => b.transform.position.x).ToArray();
+        float Danger(float x) => bullets.Count(b => Mathf.Abs(b - x) < 0.5f);
+        float left = target.transform.position.x - aside, right = target.transform.position.x + aside;
+        Steer(Danger(left) < Danger(right) ? left : right);
     }, done, seconds);
 
     // Frames of play, each after the player's input, until done or the game's seconds are over.

@@ -1,0 +1,127 @@
+// Boss mode, endless, special missions, modular bosses and the debug tools, from the scenes the player reaches
+// them by, clicking as the player does.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static CampaignTests;
+
+public class ModesTests
+{
+    static T Shown<T>() where T : MonoBehaviour
+    {
+        T popup = Object.FindObjectOfType<T>();
+        Assert.True(popup != null && popup.gameObject.activeInHierarchy, typeof(T).Name + " is not shown");
+        return popup;
+    }
+
+    static OnlyBossTypeManager BossTab()
+    {
+        Play.Scene("ChoseLevel");
+        Play.Find<UIChooseLevel>().btnBoss.onClick.Invoke();
+        EngineLoop.Run(3);
+        return OnlyBossTypeManager.instance;
+    }
+
+    // Job 1: the boss tab shows the last boss seen with its stars, crystals and drop rates; a difficulty not yet
+    // earned is refused; Easy plays the boss; the win records its star; its chest is then offered, once.
+    [Fact]
+    public void BossModeBrowsesPlaysRecordsTheStarAndOffersTheChestOnce()
+    {
+        Start(14);
+        PlayerPrefs.SetInt("TotalCrystal", 0);
+        PlayerPrefs.SetInt("LevelBossSee", 12);
+        PlayerPrefs.SetInt("StarBoss8", 2);
+        PlayerPrefs.SetInt("CrystalDrop18", 1);
+        OnlyBossTypeManager bosses = BossTab();
+        UIChooseBoss choose = UIChooseBoss.instance;
+        Assert.Equal(2, bosses.indexBossView);
+        Assert.Equal("Level 3", bosses.txtLevelBoss.text);
+        Assert.Equal("Boss 3", choose.txtNameBoss.text);
+        Assert.Equal("Drop rate 20%", choose.txtEasyPercentDrop.text);
+        Assert.Equal("Drop rate 40%", choose.txtHardPercentDrop.text);
+        Assert.Equal(0, bosses.stars.Count(s => s.activeSelf));
+        Assert.False(bosses.uiRewardBoss.btnClaimReward.interactable);
+        choose.btnHard.onClick.Invoke();
+        Assert.Equal("Defeat the boss on medium first!", Shown<DialogConfirm>().txtMessage.text);
+        DialogConfirm.Instance.btnYes.onClick.Invoke();
+
+        bosses.back.onClick.Invoke();
+        EngineLoop.Run(40);
+        Assert.Equal(1, bosses.indexBossView);
+        Assert.Equal(2, bosses.stars.Count(s => s.activeSelf));
+        Assert.Equal("1/2", bosses.txtCurrentCrystal[0].text);
+        bosses.next.onClick.Invoke();
+        EngineLoop.Run(40);
+
+        choose.btnEasy.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "BossCampaign" && Object.FindObjectOfType<Enemy>() != null);
+        Assert.Equal(12, GameManager.levelScene);
+        Assert.Equal(1, GameManager.difficultLevelBoss);
+        Assert.True(Fight(() => GameManager.state == GameManager.State.Win, 120f));
+        EngineLoop.Run(30);
+        Assert.True(UIGameplay.instance.dialogWin.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("StarBoss12"));
+
+        UIGameplay.instance.btnNext.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "ChoseLevel" && OnlyBossTypeManager.instance != null
+            && OnlyBossTypeManager.instance.gameObject.activeInHierarchy);
+        EngineLoop.Run(3);
+        UIRewardBoss chest = OnlyBossTypeManager.instance.uiRewardBoss;
+        Assert.Equal(1, OnlyBossTypeManager.instance.stars.Count(s => s.activeSelf));
+        Assert.True(chest.objReward.activeSelf);
+        Assert.True(chest.btnClaimReward.interactable);
+        chest.btnClaimReward.onClick.Invoke();
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.False(chest.objReward.activeSelf);
+
+        BossTab();
+        Assert.False(OnlyBossTypeManager.instance.uiRewardBoss.objReward.activeSelf);
+    }
+
+    static UICustomItem EndlessPicker()
+    {
+        Play.Scene("ChoseLevel");
+        UIChooseLevel map = Play.Find<UIChooseLevel>();
+        map.btnEndless.onClick.Invoke();
+        map.btnPlayEndless.onClick.Invoke();
+        EngineLoop.Run(2);
+        UICustomItem picker = Shown<UICustomItem>();
+        Assert.True(picker.botContentEndless.activeSelf);
+        return picker;
+    }
+
+    // Job 2: endless from the item picker: a new run's waves come from the generator; pause and the menu save the
+    // run; the picker offers to continue it and it goes on at the saved wave; the stage's last wave reaches the
+    // milestone, saved, and the stage win screen shows.
+    [Fact]
+    public void EndlessRunSavesContinuesAndReachesItsMilestone()
+    {
+        Start(5);
+        EndlessPicker().btnStart.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "EndLess" && LevelManager.Instance.GetWave() == 1);
+        EndlessLevelGenerator waves = EndlessLevelGenerator.Instance;
+        Assert.Equal(EndlessLevelGenerator.StageWaves(0), waves.levels.Count);
+        Assert.True(Fight(() => LevelManager.Instance.GetWave() >= 3, 120f, aside: 0.5f));
+        UIGameplay.instance.btnPause.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal(1, PlayerPrefs.GetInt("SaveGameNew"));
+        int saved = PlayerPrefs.GetInt("EndlessWaveIndex");
+        Assert.Equal(LevelManager.Instance.GetWave() - 1, saved);
+        Shown<UIPause>().btnMenu.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Home");
+
+        EndlessPicker().btnStart.onClick.Invoke();
+        EngineLoop.Run(1);
+        Shown<DialogConfirm>().btnYes.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "EndLess" && LevelManager.Instance.GetWave() > 0);
+        Assert.Equal(saved + 1, LevelManager.Instance.GetWave());
+        Assert.True(Fight(() => GameManager.state == GameManager.State.Win, 300f, aside: 0.5f));
+        EngineLoop.Run(30);
+        Assert.True(UIGameplay.instance.dialogWin.activeSelf);
+        Assert.Equal(2, EndlessLevelGenerator.GetSaveMileStone);
+        Assert.Equal(0, PlayerPrefs.GetInt("EndlessWaveIndex"));
+        Assert.True(PlayerPrefs.GetInt("Gold") > 0);
+    }
+}
