@@ -224,6 +224,20 @@ public static partial class Scenes
             popup.btnOk = GpButton(root, "BtnOk");
             return root;
         });
+        GpPrefab("Popups/UILevelSpecial", () =>
+        {
+            GameObject root = new GameObject("UILevelSpecial");
+            root.SetActive(false);
+            UILevelSpecial popup = root.AddComponent<UILevelSpecial>();
+            foreach (string button in new[] { "btnStart", "btnBullet", "btnSuper", "btnHealth", "btnBomb", "btnShield", "btnClose", "btnNextQuest", "btnBackQuest" })
+                typeof(UILevelSpecial).GetField(button).SetValue(popup, GpButton(root, button));
+            popup.disableShip = GpHidden(root, "DisableShip");
+            popup.shipQuest = GpObj(root, "ShipQuest");
+            popup.skinQuest = GpHidden(root, "SkinQuest");
+            popup.sprShip = GpSprites("Ship", 10);
+            popup.sprSkinShip = GpSprites("Skin", 15);
+            return root;
+        });
         GpPrefab("Popups/UIPause", () =>
         {
             GameObject root = new GameObject("UIPause");
@@ -432,6 +446,9 @@ public static partial class Scenes
         game.player = player;
         if (scene == "Level") game.hand = GpHidden(manager, "Hand").transform;
         if (scene == "EndLess") roots.Add(new GameObject("LevelManager", typeof(LevelManager)));
+        GameObject bombs = new GameObject("SpawnEnemyBomb", typeof(SpawnEnemyBomb));
+        bombs.transform.position = new Vector3(0f, 7f, 0f);
+        roots.Add(bombs);
         return roots;
     }
 

@@ -124,4 +124,46 @@ public class ModesTests
         Assert.Equal(0, PlayerPrefs.GetInt("EndlessWaveIndex"));
         Assert.True(PlayerPrefs.GetInt("Gold") > 0);
     }
+
+    // Job 3: a special mission from its map button: a ship not owned is refused; a booster bought spends gold; the
+    // mission plays with its ship; the win records the pass and pays the first clear's reward.
+    [Fact]
+    public void SpecialMissionChecksTheShipPlaysAndRecordsThePassAndReward()
+    {
+        Start(30, gold: 2000);
+        Play.Scene("ChoseLevel");
+        UILevelSpecialItem[] specials = Object.FindObjectsOfType<UILevelSpecialItem>(true).OrderBy(s => s.level).ToArray();
+        specials[3].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        UILevelSpecial mission = Shown<UILevelSpecial>();
+        Assert.True(mission.disableShip.activeSelf);
+        mission.btnStart.onClick.Invoke();
+        Assert.Equal("You must have this ship!", Shown<DialogConfirm>().txtMessage.text);
+        DialogConfirm.Instance.Hide();
+
+        specials[1].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.False(mission.disableShip.activeSelf);
+        Assert.Equal("3,000", mission.txtItem.text);
+        mission.btnBullet.onClick.Invoke();
+        EngineLoop.Run(1);
+        Shown<UIDialogBuyItem>().OnClickYes();
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.True(ItemManager.powerUp);
+
+        mission.btnStart.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Level" && Object.FindObjectOfType<LevelManager>() != null);
+        Assert.True(ItemManager.isSpecialMode);
+        Assert.Equal(2, ItemManager.levelSpecial);
+        Assert.True(GameManager.Instance.fxSpecialMode.activeSelf);
+        EngineLoop.Run(5);
+        Assert.Equal(1, PlayerController.Instance.typeBull);
+        Assert.True(Fight(() => UIGameplay.instance.dialogSpecialResult.activeSelf, 120f, aside: 0.5f), "saveme " + UIGameplay.instance.dialogSaveMe.activeSelf);
+        EngineLoop.Run(5);
+        UIEndSpecialMode result = UIGameplay.instance.dialogSpecialResult.GetComponent<UIEndSpecialMode>();
+        Assert.Equal("Victory!", result.txtTitle.text);
+        Assert.Equal("Mission S2", result.txtMission.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("PassLevelSpecial2"));
+        Assert.Equal(1000 + 3000, PlayerPrefs.GetInt("Gold"));
+    }
 }

@@ -248,6 +248,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
     public void Show(int level)
     {
         currentLevel = level;
+        disableShip.SetActive(false);
         imgShip.sprite = sprShip[level - 1];
         imgShip.SetNativeSize();
         imgRequireShip.sprite = sprShip[level - 1];
