@@ -500,6 +500,22 @@ public static partial class Scenes
             mini.AddComponent<MiniShipController>();
             return mini;
         }).ToArray();
+        GameObject ship10 = GpObj(player.playerType[9], "Ship10Skill");
+        Ship10Controller skill = ship10.AddComponent<Ship10Controller>();
+        skill.skillShip10 = GpObj(ship10, "Skill", typeof(Animator));
+        skill.animShip10 = GpNode<Animator>(ship10, "Anim");
+        skill.fxRelife = GpHidden(ship10, "FxRelife");
+        skill.sprBallSkin2 = new Sprite { name = "BallSkin2" };
+        skill.ballShip10 = Enumerable.Range(1, 5).Select(i =>
+        {
+            GameObject ball = GpObj(ship10, "Ball" + i, typeof(Image));
+            ball.tag = "protect10";
+            ball.transform.localPosition = new Vector3(-1f + 0.5f * (i - 1), 0.8f, 0f);
+            ball.AddComponent<CircleCollider2D>().isTrigger = true;
+            ball.AddComponent<BallProtectShip10>();
+            return ball;
+        }).ToArray();
+        player.ship10Controller = skill;
         player.safeZone = GpHidden(go, "SafeZone");
         player.safeSpaceShip8 = GpHidden(go, "Shield8");
         player.explo = GpAsset(() => new GameObject("Explosion", typeof(ParticleSystem)));
@@ -541,6 +557,11 @@ public static partial class Scenes
         Enemy enemy = go.AddComponent<Enemy>();
         enemy.white = Color.white;
         enemy.red = Color.red;
+        if (name == "EnemyBomb")
+        {
+            enemy.hp = 2f;
+            enemy.typeEnemy = 11;
+        }
         go.AddComponent<EnemyFly>();
         return go;
     });
@@ -636,7 +657,7 @@ public static partial class Scenes
         move.speed = 1.5f;
         move.coutMove = 1f;
         bossGo.AddComponent<BossCampain>();
-        float moduleHp = 4f * (level / 8) * difficult;
+        float moduleHp = 150f * (level / 8) * difficult;
         MGBaseModule left = GpModule(bossGo, "GunLeft", new Vector3(-1.2f, -0.8f, 0f), moduleHp);
         MGBaseModule right = GpModule(bossGo, "GunRight", new Vector3(1.2f, -0.8f, 0f), moduleHp);
         MGBaseModule core = GpModule(bossGo, "Core", new Vector3(0f, -0.5f, 0f), 2f * moduleHp);

@@ -5,8 +5,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Gameplay;
 
-public class CampaignTests
+// The player's start and hands in a gameplay scene, for the campaign and modes tests.
+public static class Gameplay
 {
     // A new start of the player at this campaign level; the game's statics back to a first launch.
     public static void Start(int level, int gold = 0)
@@ -97,6 +99,17 @@ public class CampaignTests
 
     public static void Wait(System.Func<bool> done, float seconds = 60f) => Assert.True(EngineLoop.RunUntil(done, seconds));
 
+    public static T Shown<T>() where T : MonoBehaviour
+    {
+        T popup = Object.FindObjectOfType<T>();
+        Assert.True(popup != null && popup.gameObject.activeInHierarchy, typeof(T).Name + " is not shown");
+        return popup;
+    }
+
+}
+
+public class CampaignTests
+{
     static LevelItem Item(int level) => Play.Find<UIChooseLevel>().listLevel[level - 1];
 
     static int StarsShown(LevelItem item) =>
@@ -132,13 +145,6 @@ public class CampaignTests
         Assert.False(map.groupBoss.activeSelf);
         map.btnCampaign.onClick.Invoke();
         Assert.True(map.groupCampaign.activeSelf);
-    }
-
-    static T Shown<T>() where T : MonoBehaviour
-    {
-        T popup = Object.FindObjectOfType<T>();
-        Assert.True(popup != null && popup.gameObject.activeInHierarchy, typeof(T).Name + " is not shown");
-        return popup;
     }
 
     // Job 2: a level's item picker: a booster bought spends its gold, one beyond the gold is refused; a harder

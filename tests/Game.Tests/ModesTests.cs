@@ -5,17 +5,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static CampaignTests;
+using static Gameplay;
 
 public class ModesTests
 {
-    static T Shown<T>() where T : MonoBehaviour
-    {
-        T popup = Object.FindObjectOfType<T>();
-        Assert.True(popup != null && popup.gameObject.activeInHierarchy, typeof(T).Name + " is not shown");
-        return popup;
-    }
-
     static OnlyBossTypeManager BossTab()
     {
         Play.Scene("ChoseLevel");
@@ -165,5 +158,75 @@ public class ModesTests
         Assert.Equal("Mission S2", result.txtMission.text);
         Assert.Equal(1, PlayerPrefs.GetInt("PassLevelSpecial2"));
         Assert.Equal(1000 + 3000, PlayerPrefs.GetInt("Gold"));
+    }
+
+    // Job 4: a modular boss (boss 2 in boss mode) flies in and patrols; each gun takes its own damage and passes it
+    // on to the boss; both guns destroyed open its core's phase; the core destroyed kills the boss and wins. Its
+    // egg, shot, hatches a chicken.
+    [Fact]
+    public void ModularBossTakesDamagePerModuleChangesPhaseAndDies()
+    {
+        Start(10);
+        PlayerPrefs.SetInt("LevelBossSee", 8);
+        BossTab();
+        UIChooseBoss.instance.btnEasy.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "BossCampaign" && MGBossController.instance != null);
+        MGBossController boss = MGBossController.instance;
+        MGBaseModule left = boss.phase0Objs[0], right = boss.phase0Objs[1], core = boss.phase1Objs[0];
+        Wait(() => boss.mgBossMove.currentMove != null && boss.transform.position.y < 4f);
+        float bossHp = boss.hp, gunHp = left.hp;
+        Assert.Equal(left.hp + right.hp + core.hp, bossHp);
+        Assert.False(core.gameObject.activeSelf);
+
+        bool hatched = false;
+        System.Func<bool> Watch(System.Func<bool> done) => () => { hatched |= Object.FindObjectOfType<ChickenHair>() != null; return done(); };
+        Assert.True(Fight(Watch(() => left.hp < gunHp || right.hp < gunHp), 60f));
+        float hit = (gunHp - left.hp) + (gunHp - right.hp);
+        Assert.Equal(bossHp - hit, boss.hp, 3);
+        Assert.True(Fight(Watch(() => core.gameObject.activeSelf), 120f));
+        Assert.True(left.isDead && right.isDead);
+        Assert.Equal(1, boss.currentPhase);
+        Assert.True(Fight(Watch(() => GameManager.state == GameManager.State.Win), 120f));
+        Assert.True(core.isDead);
+        Assert.Equal(1, PlayerPrefs.GetInt("StarBoss8"));
+        Assert.True(hatched);
+    }
+
+    // Job 4: ship 10 hit once in campaign turns to its second life instead of dying, and its skill balls then fire
+    // its skill shots.
+    [Fact]
+    public void Ship10SecondLifeFiresItsSkillBalls()
+    {
+        Start(5);
+        ItemManager.startShip = 9;
+        PlayLevel(3);
+        EngineLoop.Run(5);
+        Assert.Equal(9, PlayerController.Instance.typeBull);
+        Ship10Controller skill = Player.Instance.ship10Controller;
+        Assert.True(skill.gameObject.activeInHierarchy);
+        Assert.True(Fight(() => skill.isRelife, 60f));
+        Assert.True(PlayerController.Instance.gameObject.activeSelf);
+        Assert.Equal(GameManager.State.Playing, GameManager.state);
+        Assert.True(Fight(() => skill.countBall < 5, 30f, aside: 0.5f));
+        Assert.Contains(Object.FindObjectsOfType<BulletController>(), b => b.GetComponent<SpriteRenderer>().sprite.name == "Bullet56");
+    }
+
+    // Job 4: a special skin mission (SS) sends the pooled bombs of SpawnEnemyBomb at random places.
+    [Fact]
+    public void SpecialSkinMissionSpawnsEnemyBombs()
+    {
+        Start(30);
+        PlayerPrefs.SetInt("Skin21", 1);
+        Play.Scene("ChoseLevel");
+        Object.FindObjectsOfType<UILevelSpecialItem>(true).First(s => s.level == 2).btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        UILevelSpecial mission = Shown<UILevelSpecial>();
+        mission.btnNextQuest.onClick.Invoke();
+        Assert.Equal("Mission SS2", mission.txtTitle.text);
+        mission.btnStart.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Level" && Object.FindObjectOfType<LevelManager>() != null);
+        Assert.True(ItemManager.isSpecialSkin);
+        Assert.True(GameManager.Instance.fxSpecialSkin.activeSelf);
+        Wait(() => Object.FindObjectsOfType<Enemy>().Any(e => e.name.StartsWith("EnemyBomb")), 20f);
     }
 }
