@@ -24,6 +24,7 @@ public static partial class Scenes
         ["Level"] = () => GpPlay("Level"),
         ["EndLess"] = () => GpPlay("EndLess"),
         ["BossCampaign"] = () => GpPlay("BossCampaign"),
+        ["DebugSetup"] = DebugSetup,
     };
 
     // Waves of a campaign level; the last wave of every fourth level is its boss.
@@ -222,6 +223,31 @@ public static partial class Scenes
             popup.btnSpaceship = Enumerable.Range(2, 9).Select(i => GpButton(root, "Ship" + i)).ToArray();
             popup.txtCountSpaceship = Enumerable.Range(2, 9).Select(i => GpText(root, "Count" + i)).ToArray();
             popup.btnOk = GpButton(root, "BtnOk");
+            return root;
+        });
+        GpPrefab("MG/MGBossInfo", () =>
+        {
+            GameObject root = new GameObject("MGBossInfo", typeof(Canvas));
+            MGBossEdit_BossInfo info = root.AddComponent<MGBossEdit_BossInfo>();
+            info.sliderHP = GpNode<Slider>(root, "SliderHP");
+            info.sliderAnim = GpNode<Slider>(root, "SliderAnim");
+            info.sliderBullet = GpNode<Slider>(root, "SliderBullet");
+            foreach (Slider slider in new[] { info.sliderHP, info.sliderAnim, info.sliderBullet }) slider.maxValue = 2f;
+            info.sliderHP.onValueChanged.AddListener(info.OnSliderHPChange);
+            info.sliderAnim.onValueChanged.AddListener(info.OnSliderAnimChange);
+            info.sliderBullet.onValueChanged.AddListener(info.OnSliderBulletChange);
+            info.ifExport = GpNode<InputField>(root, "Export");
+            info.prefabModInfo = Resources.Load<GameObject>("MG/MGModuleInfo");
+            return root;
+        });
+        GpPrefab("MG/MGModuleInfo", () =>
+        {
+            GameObject root = new GameObject("MGModuleInfo");
+            MGBossEdit_ModuleInfo info = root.AddComponent<MGBossEdit_ModuleInfo>();
+            info.toggleLock = GpNode<Toggle>(root, "Lock");
+            info.sliderHP = GpNode<Slider>(root, "SliderHP");
+            info.toggleLock.onValueChanged.AddListener(info.OnToggleLock);
+            info.sliderHP.onValueChanged.AddListener(info.OnSliderHPChange);
             return root;
         });
         GpPrefab("Popups/UILevelSpecial", () =>
@@ -698,5 +724,45 @@ public static partial class Scenes
         module.hitBox = box;
         module.hpBoss = GpObj(GpObj(GpObj(go, "HpHolder"), "HpBar"), "Fill");
         return module;
+    }
+
+    // ---- the debug tools
+
+    // The debug build's first screen: the save editor (MGDebugSetup) and the overlay that stays over every scene
+    // (MGDebugHotkey), its buttons wired as the inspector does.
+    static List<GameObject> DebugSetup()
+    {
+        var roots = new List<GameObject>();
+        GpManagers(roots);
+        GameObject canvas = new GameObject("CanvasSetup");
+        MGDebugSetup setup = canvas.AddComponent<MGDebugSetup>();
+        setup.warning = GpHidden(canvas, "Warning");
+        setup.objLoading = GpHidden(canvas, "Loading");
+        setup.ifGold = GpNode<InputField>(canvas, "Gold");
+        setup.ifGold.onValueChanged.AddListener(setup.OnEdit);
+        roots.Add(canvas);
+
+        GameObject overlay = new GameObject("MGDebugHotkey", typeof(Canvas));
+        MGDebugHotkey hotkey = overlay.AddComponent<MGDebugHotkey>();
+        hotkey.prefabBossInfo = Resources.Load<GameObject>("MG/MGBossInfo");
+        hotkey.menuContainer = GpObj(overlay, "Menu");
+        hotkey.gameContainer = GpHidden(overlay, "Game");
+        hotkey.sliderBulletLevel = GpNode<Slider>(hotkey.gameContainer, "BulletLevel");
+        hotkey.sliderBulletLevel.maxValue = 13f;
+        hotkey.sliderBulletLevel.onValueChanged.AddListener(hotkey.OnSetBulletLevel);
+        hotkey.sliderGunType = GpNode<Slider>(hotkey.gameContainer, "GunType");
+        hotkey.sliderGunType.maxValue = 12f;
+        hotkey.sliderGunType.onValueChanged.AddListener(hotkey.OnSetGunType);
+        hotkey.sliderTimeScale = GpNode<Slider>(hotkey.gameContainer, "TimeScale");
+        hotkey.sliderTimeScale.maxValue = 10f;
+        hotkey.sliderTimeScale.onValueChanged.AddListener(hotkey.OnSetTimeScale);
+        hotkey.toggleHitBox = GpNode<Toggle>(hotkey.gameContainer, "HitBox");
+        hotkey.toggleHitBox.onValueChanged.AddListener(hotkey.SetHitbox);
+        GpButton(hotkey.gameContainer, "Bomb").onClick.AddListener(hotkey.DropBomb);
+        GpButton(hotkey.gameContainer, "KillBoss").onClick.AddListener(hotkey.KillBoss);
+        GpButton(hotkey.gameContainer, "EditBoss").onClick.AddListener(hotkey.EditBoss);
+        GpButton(hotkey.gameContainer, "Shield").onClick.AddListener(hotkey.Shield);
+        roots.Add(overlay);
+        return roots;
     }
 }

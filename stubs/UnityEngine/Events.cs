@@ -12,6 +12,22 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public int GetPersistentEventCount() => 0;
+
+        // For Instantiate: a new event that keeps the listeners of the copied objects (as the inspector's are),
+        // pointed at the copies, and none of the others (added at run time).
+        internal abstract UnityEventBase CopyFor(Func<object, object> copyOf);
+
+        internal static List<T> Copy<T>(List<T> listeners, Func<object, object> copyOf) where T : Delegate
+        {
+            var kept = new List<T>();
+            foreach (T l in listeners)
+            {
+                if (l.Target == null) { kept.Add(l); continue; }
+                object target = copyOf(l.Target);
+                if (target != null) kept.Add((T)Delegate.CreateDelegate(typeof(T), target, l.Method));
+            }
+            return kept;
+        }
     }
 
     [Serializable]
@@ -22,6 +38,13 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+
+        internal override UnityEventBase CopyFor(Func<object, object> copyOf)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            copy.listeners.AddRange(Copy(listeners, copyOf));
+            return copy;
+        }
     }
 
     [Serializable]
@@ -32,6 +55,13 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+
+        internal override UnityEventBase CopyFor(Func<object, object> copyOf)
+        {
+            var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
+            copy.listeners.AddRange(Copy(listeners, copyOf));
+            return copy;
+        }
     }
 }
 

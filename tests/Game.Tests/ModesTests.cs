@@ -229,4 +229,73 @@ public class ModesTests
         Assert.True(GameManager.Instance.fxSpecialSkin.activeSelf);
         Wait(() => Object.FindObjectsOfType<Enemy>().Any(e => e.name.StartsWith("EnemyBomb")), 20f);
     }
+
+    // Job 5: the debug build's save editor: an edit unsaved holds the start back with its warning; saved, it
+    // writes the values and the server switch, and goes on to the game's start.
+    [Fact]
+    public void DebugSetupSavesTheEditedValuesAndGoesOn()
+    {
+        Start(3);
+        Play.Scene("DebugSetup");
+        MGDebugSetup setup = Play.Find<MGDebugSetup>();
+        Assert.Equal("SAVED", setup.txtOutput.text);
+        Assert.Equal("3", setup.ifLevelUnlock.text);
+        setup.ifGold.text = "12345";
+        Assert.Equal("NOT SAVED", setup.txtOutput.text);
+        setup.LoadNextScene(false);
+        Assert.True(setup.warning.activeSelf);
+        setup.CloseWarning();
+
+        setup.ifGunUnlocks.text = "4,6";
+        setup.tServerTest.isOn = true;
+        setup.OnSave();
+        Assert.Equal(12345, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SpaceShip6"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ServerTest"));
+        setup.LoadNextScene(false);
+        Wait(() => SceneManager.GetActiveScene().name == "LoadStart");
+        Assert.NotNull(MGDebugHotkey.instance);
+    }
+
+    // Job 5: the in-game overlay over a modular boss: the bullet level slider, the boss editor whose module HP
+    // slider reshares the boss's health and whose export writes it as JSON, the kill-phase and bomb buttons.
+    [Fact]
+    public void DebugOverlayEditsExportsAndKillsTheModularBoss()
+    {
+        Start(10);
+        Play.Scene("DebugSetup");
+        MGDebugHotkey overlay = MGDebugHotkey.instance;
+        GameManager.levelScene = 8;
+        GameManager.difficultLevelBoss = 1;
+        Play.Scene("LoadingBoss");
+        Wait(() => SceneManager.GetActiveScene().name == "BossCampaign" && MGBossController.instance != null);
+        EngineLoop.Run(5);
+        Assert.True(overlay.gameContainer.activeSelf);
+        Assert.False(Player.Instance.canDie);
+        overlay.sliderBulletLevel.value = 5f;
+        Assert.Equal(5, PlayerController.Instance.levelBull);
+        Assert.Equal("5", overlay.txtBulletLevel.text);
+
+        Button Tool(string name) => overlay.gameContainer.transform.Find(name).GetComponent<Button>();
+        Tool("EditBoss").onClick.Invoke();
+        EngineLoop.Run(2);
+        MGBossEdit_BossInfo editor = overlay.bossInfo;
+        MGBossController boss = MGBossController.instance;
+        Assert.Equal(3, editor.moduleInfos.Length);
+        editor.moduleInfos[0].sliderHP.value = 0.5f;
+        Assert.Equal(0.5f, boss.phase0Objs[0].parentHealthShare, 3);
+        Assert.Equal(0.5f * boss.maxHp, boss.phase0Objs[0].maxHp, 1);
+        editor.OnExport();
+        LitJson.JsonData exported = LitJson.JsonMapper.ToObject(editor.ifExport.text);
+        Assert.Equal(0.5, double.Parse(exported["modules"]["MGBoss/GunLeft"]["hp"].ToString(), System.Globalization.CultureInfo.InvariantCulture), 3);
+        Assert.Equal(1.0, double.Parse(exported["hp"].ToString(), System.Globalization.CultureInfo.InvariantCulture), 3);
+
+        Tool("KillBoss").onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal(1, boss.currentPhase);
+        Assert.True(boss.phase1Objs[0].gameObject.activeSelf);
+        Tool("Bomb").onClick.Invoke();
+        Wait(() => GameManager.state == GameManager.State.Win);
+        Assert.True(boss.phase1Objs[0].isDead);
+    }
 }
