@@ -683,7 +683,7 @@ public static partial class Scenes
         move.speed = 1.5f;
         move.coutMove = 1f;
         bossGo.AddComponent<BossCampain>();
-        float moduleHp = 150f * (level / 8) * difficult;
+        float moduleHp = 40f * (level / 8) * difficult;
         MGBaseModule left = GpModule(bossGo, "GunLeft", new Vector3(-1.2f, -0.8f, 0f), moduleHp);
         MGBaseModule right = GpModule(bossGo, "GunRight", new Vector3(1.2f, -0.8f, 0f), moduleHp);
         MGBaseModule core = GpModule(bossGo, "Core", new Vector3(0f, -0.5f, 0f), 2f * moduleHp);

@@ -118,6 +118,33 @@ public class ModesTests
         Assert.True(PlayerPrefs.GetInt("Gold") > 0);
     }
 
+    // Job 2: a continued endless run on its last life and out of save-mes ends on the endless screen, with the
+    // highest wave reached kept and the run's gold paid.
+    [Fact]
+    public void EndlessRunEndsWithItsHighestWaveKept()
+    {
+        Start(8, gold: 0);
+        PlayerPrefs.SetInt("mileStoneWave", 2);
+        PlayerPrefs.SetInt("SaveGameNew", 1);
+        PlayerPrefs.SetInt("SaveLife", 1);
+        PlayerPrefs.SetInt("CountSaveMe", 2);
+        PlayerPrefs.SetInt("EndlessWaveIndex", 5);
+        int played = AchivermentManager.timesPlayEndless;
+        EndlessPicker().btnStart.onClick.Invoke();
+        EngineLoop.Run(1);
+        Shown<DialogConfirm>().btnYes.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "EndLess" && LevelManager.Instance.GetWave() == 6);
+        Assert.Equal(EndlessLevelGenerator.StageWaves(1), EndlessLevelGenerator.Instance.levels.Count);
+        Assert.True(Fight(() => UIGameplay.instance.dialogEndless.activeSelf, 120f));
+        int wave = LevelManager.Instance.GetWave();
+        Assert.Equal(wave - 1, PlayerPrefs.GetInt("highestEndlessWave"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SaveGameNew"));
+        Assert.Equal(played + 1, AchivermentManager.timesPlayEndless);
+        int gold = new EndGameGoldManager().TotalEndlessGoldReward(wave, EndlessLevelGenerator.Instance.PassedBosses);
+        EngineLoop.Run(5);
+        Assert.Equal(gold, PlayerPrefs.GetInt("Gold"));
+    }
+
     // Job 3: a special mission from its map button: a ship not owned is refused; a booster bought spends gold; the
     // mission plays with its ship; the win records the pass and pays the first clear's reward.
     [Fact]
