@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Events and UnityEngine.EventSystems: UnityEvent runs its listeners; the pointer
-// interfaces and PointerEventData for the game's UI scripts.
+// Stand-in for UnityEngine.Events and UnityEngine.EventSystems: UnityEvent runs its listeners (those wired while a
+// scene or prefab is made count as the inspector's: a copy keeps them); the pointer
+// interfaces, PointerEventData and EventTrigger for the game's UI scripts.
 using System;
 using System.Collections.Generic;
 
@@ -13,36 +14,24 @@ namespace UnityEngine.Events
     {
         public int GetPersistentEventCount() => 0;
 
-        // For Instantiate: a new event that keeps the listeners of the copied objects (as the inspector's are),
-        // pointed at the copies, and none of the others (added at run time).
-        internal abstract UnityEventBase CopyFor(Func<object, object> copyOf);
-
-        internal static List<T> Copy<T>(List<T> listeners, Func<object, object> copyOf) where T : Delegate
-        {
-            var kept = new List<T>();
-            foreach (T l in listeners)
-            {
-                if (l.Target == null) { kept.Add(l); continue; }
-                object target = copyOf(l.Target);
-                if (target != null) kept.Add((T)Delegate.CreateDelegate(typeof(T), target, l.Method));
-            }
-            return kept;
-        }
+        // A copy (Instantiate) keeps the listeners wired when the scene or prefab was made, as the inspector's are,
+        // each on the copy's own object; those added at run time stay with the original.
+        internal abstract UnityEventBase Copy(Func<Delegate, Delegate> remap);
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
+        readonly List<UnityAction> wired = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); if (EngineLoop.building) wired.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); wired.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); listeners.AddRange(wired); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-
-        internal override UnityEventBase CopyFor(Func<object, object> copyOf)
+        internal override UnityEventBase Copy(Func<Delegate, Delegate> remap)
         {
             var copy = (UnityEvent)Activator.CreateInstance(GetType());
-            copy.listeners.AddRange(Copy(listeners, copyOf));
+            foreach (UnityAction a in wired) { copy.listeners.Add((UnityAction)remap(a)); copy.wired.Add((UnityAction)remap(a)); }
             return copy;
         }
     }
@@ -51,15 +40,15 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
+        readonly List<UnityAction<T0>> wired = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); if (EngineLoop.building) wired.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); wired.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); listeners.AddRange(wired); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
-
-        internal override UnityEventBase CopyFor(Func<object, object> copyOf)
+        internal override UnityEventBase Copy(Func<Delegate, Delegate> remap)
         {
             var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
-            copy.listeners.AddRange(Copy(listeners, copyOf));
+            foreach (UnityAction<T0> a in wired) { copy.listeners.Add((UnityAction<T0>)remap(a)); copy.wired.Add((UnityAction<T0>)remap(a)); }
             return copy;
         }
     }
@@ -90,6 +79,23 @@ namespace UnityEngine.EventSystems
     }
 
     public class UIBehaviour : MonoBehaviour { }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+
+    // Runs its entries' callbacks for the pointer events it receives.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+
+        void Run(EventTriggerType id, BaseEventData data) { foreach (Entry e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(data); }
+        public void OnPointerEnter(PointerEventData eventData) => Run(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Run(EventTriggerType.PointerExit, eventData);
+        public void OnPointerDown(PointerEventData eventData) => Run(EventTriggerType.PointerDown, eventData);
+        public void OnPointerUp(PointerEventData eventData) => Run(EventTriggerType.PointerUp, eventData);
+        public void OnPointerClick(PointerEventData eventData) => Run(EventTriggerType.PointerClick, eventData);
+    }
 
     public class EventSystem : UIBehaviour
     {

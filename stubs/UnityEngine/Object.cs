@@ -135,8 +135,9 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out Object n) ? n : o;
-                // A clone's events keep the listeners of the copied objects, pointed at the copies.
-                case Events.UnityEventBase e: return e.CopyFor(t => t is Object o && map.TryGetValue(o, out Object n) ? n : null);
+                case Events.UnityEventBase e:
+                    return e.Copy(d => d.Target is Object target && map.TryGetValue(target, out Object mapped)
+                        ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : d);
                 case Array a:
                     var arr = (Array)a.Clone();
                     for (int i = 0; i < arr.Length; i++) arr.SetValue(Remap(arr.GetValue(i), map), i);
