@@ -439,6 +439,7 @@ public static partial class Scenes
         ui.uiRecommend.panelRecommend = GpHidden(ui.uiRecommend.gameObject, "Panel");
         ui.uiRecommend.sprShips = GpSprites("Ship", 10);
         ui.uiDoubleGold = GpNode<UIDoubleGold>(canvas, "DoubleGold");
+        GpNode<GoldDoubleView>(canvas, "GoldDoubleView").txtGold = GpText(canvas, "TotalGold");
         ui.uiQuest = GpNode<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
         ui.uiQuest.listSprQuest = GpSprites("Quest", 12).ToList();
 

@@ -15,14 +15,26 @@ public static class Gameplay
     {
         Play.Fresh();
         _ = Play.Server;
+        Reset();
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetInt("Gold", gold);
+        Random.InitState(level + 17);
+        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
+    }
+
+    // The game's statics that a play leaves set, back to a first launch's.
+    public static void Reset()
+    {
         GameManager.levelScene = 1;
         GameManager.difficultLevelCampaign = 0;
         GameManager.difficultLevelBoss = 1;
         GameManager.state = GameManager.State.Playing;
         ItemManager.isSpecialMode = false;
         ItemManager.isSpecialSkin = false;
+        ItemManager.levelSpecial = 0;
         ItemManager.isPassCampaign = false;
         ItemManager.isBackSelectLV = false;
+        ItemManager.isBackBoss = false;
         ItemManager.startShip = 0;
         ItemManager.powerUp = ItemManager.superPower = ItemManager.life = false;
         ItemManager.activeBoom = ItemManager.activeInvi = ItemManager.isInvi = false;
@@ -31,11 +43,8 @@ public static class Gameplay
         GAMESTATE.scrollLevelFirstTime = true;
         TSingleton<GameContext>.Instance.isTutorial = false;
         Time.timeScale = 1f;
-        PlayerPrefs.SetInt("Level", level);
-        PlayerPrefs.SetInt("Gold", gold);
+        AudioListener.volume = 1f;
         Input.PointerDown = false;
-        Random.InitState(level + 17);
-        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
     }
 
     // Plays a campaign level from the loading screen, as the item picker's start does.
@@ -108,8 +117,10 @@ public static class Gameplay
 
 }
 
-public class CampaignTests
+public class CampaignTests : System.IDisposable
 {
+    public void Dispose() => Reset();
+
     static LevelItem Item(int level) => Play.Find<UIChooseLevel>().listLevel[level - 1];
 
     static int StarsShown(LevelItem item) =>

@@ -7,8 +7,10 @@ using UnityEngine.UI;
 using Xunit;
 using static Gameplay;
 
-public class ModesTests
+public class ModesTests : System.IDisposable
 {
+    public void Dispose() => Reset();
+
     static OnlyBossTypeManager BossTab()
     {
         Play.Scene("ChoseLevel");
