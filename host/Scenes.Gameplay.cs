@@ -311,7 +311,11 @@ public static partial class Scenes
         {
             int level = n;
             Resources.Prefabs["LevelSpecial" + level] = () => GpLevel("LevelSpecial" + level, level, 3);
-            for (int i = 1; i <= 3; i++) Resources.Prefabs["LevelSpecial" + level + "-" + i] = () => GpWave("LevelSpecial", "Wave2");
+            for (int i = 1; i <= 3; i++)
+            {
+                string data = i == 2 ? "Rock1" : "Wave2";
+                Resources.Prefabs["LevelSpecial" + level + "-" + i] = () => GpWave("LevelSpecial", data);
+            }
         }
         return true;
     }
@@ -634,7 +638,7 @@ public static partial class Scenes
             CircleCollider2D c = go.AddComponent<CircleCollider2D>();
             c.isTrigger = true;
             c.radius = 0.3f * (i + 1);
-            c.enabled = false;
+            c.enabled = i == 0;
             return (Collider2D)c;
         }).ToArray();
         stone.effectSub = Enumerable.Range(1, 3).Select(i => GpHidden(go, "Effect" + i)).ToArray();

@@ -79,14 +79,15 @@ public static class Gameplay
         Input.mousePosition = Screen(finger);
     }
 
-    // Frames of play with the ship under the lowest enemy (or, aside > 0, that far beside its line of fire, on the
+    // Frames of play with the ship under the lowest enemy or stone (or, aside > 0, that far beside its line of fire, on the
     // side with fewer enemy bullets coming), until done.
     public static bool Fight(System.Func<bool> done, float seconds = 120f, float aside = 0f) => Frames(() =>
     {
         PlayerController ship = PlayerController.Instance;
         if (ship == null || !ship.gameObject.activeInHierarchy) return;
-        Enemy target = Object.FindObjectsOfType<Enemy>().Where(e => e.health > 0f && e.transform.position.y < 6f)
-            .OrderBy(e => e.transform.position.y).FirstOrDefault();
+        Transform target = Object.FindObjectsOfType<Enemy>().Where(e => e.health > 0f).Select(e => e.transform)
+            .Concat(Object.FindObjectsOfType<Stone>().Where(s => s.hp > 0f).Select(s => s.transform))
+            .Where(t => t.position.y < 6f && t.position.y > ship.transform.position.y).OrderBy(t => t.position.y).FirstOrDefault();
         if (target == null) return;
         float[] bullets = Object.FindObjectsOfType<EBull>().Where(b => b.transform.position.y > ship.transform.position.y)
             .Select(b => b.transform.position.x).ToArray();

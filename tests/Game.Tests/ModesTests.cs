@@ -180,7 +180,13 @@ public class ModesTests : System.IDisposable
         Assert.True(GameManager.Instance.fxSpecialMode.activeSelf);
         EngineLoop.Run(5);
         Assert.Equal(1, PlayerController.Instance.typeBull);
-        Assert.True(Fight(() => UIGameplay.instance.dialogSpecialResult.activeSelf, 120f, aside: 0.5f), "saveme " + UIGameplay.instance.dialogSaveMe.activeSelf);
+        bool stoneHit = false;
+        Assert.True(Fight(() =>
+        {
+            stoneHit |= Object.FindObjectsOfType<Stone>().Any(s => s.hp < 3f);
+            return UIGameplay.instance.dialogSpecialResult.activeSelf;
+        }, 120f, aside: 0.5f));
+        Assert.True(stoneHit);
         EngineLoop.Run(5);
         UIEndSpecialMode result = UIGameplay.instance.dialogSpecialResult.GetComponent<UIEndSpecialMode>();
         Assert.Equal("Victory!", result.txtTitle.text);
