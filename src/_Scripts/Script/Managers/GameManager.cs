@@ -104,7 +104,14 @@ public class GameManager : PvPGameMonoBehaviour
         DontLoadMulti,
         Die,
         Lose4PvP,
-        Win4Pvp
+        Win4Pvp,
+        None,
+        ShowWin
+    }
+
+    public static class DIFFICULT_LEVEL
+    {
+        public const int NORMAL = 0;
     }
 
     public static JsonData configGame
@@ -910,6 +917,10 @@ public class GameManager : PvPGameMonoBehaviour
                     ItemManager.life = false;
                     DailyTaskManager.UpdateData(goldMake, 0, 0, 0);
                 }
+            }
+            else if (PlayerPrefs.GetInt("StarBoss" + levelScene, 0) < difficultLevelBoss)
+            {
+                PlayerPrefs.SetInt("StarBoss" + levelScene, difficultLevelBoss);
             }
 
             uiGameplayController.fxWin.SetActive(true);
