@@ -9,6 +9,23 @@ public class ServerTests
 {
     static T Behaviour<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
+    // The sound manager that the boot scene keeps for every scene.
+    static void Sound()
+    {
+        Object.Instantiate(EngineLoop.Asset(() =>
+        {
+            var go = new GameObject("SoundManager", typeof(SoundManager));
+            EngineLoop.FillInspectorFields(new[] { go });
+            return go;
+        }));
+    }
+
+    static GameObject Under(GameObject parent, GameObject child)
+    {
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
     static UserScore Score(string id, string name, int score, string country = "VN") =>
         new UserScore { k = id, n = name, a = score, b = score / 10, c = 12, d = 30, idCountry = country };
 
@@ -82,17 +99,296 @@ public class ServerTests
     }
 
     [Fact]
-    public void RemoteConfigGivesItsDefaultsAndNoOneIsASpender()
+    public void FirebaseStartsTheRemoteConfigAndNoOneIsASpender()
     {
         Play.Fresh();
-        bool fetched = false;
-        TSingleton<FBRemoteConfigManager>.Instance.Init("https://spaceshooter.firebaseio.example/", 1, () => fetched = true);
-        Assert.True(EngineLoop.RunUntil(() => fetched));
+        FirebaseManager firebase = new GameObject("Firebase").AddComponent<FirebaseManager>();
+        Assert.True(EngineLoop.RunUntil(() => firebase.success));
 
         FBRemoteConfigManager config = TSingleton<FBRemoteConfigManager>.Instance;
+        Assert.True(EngineLoop.RunUntil(() => config.GetIntValue(RemoteConfigKey.admob_mediation_show_percentage) == 50));
         Assert.Equal(2, config.GetIntValue(RemoteConfigKey.spend_users_gold_index));
         Assert.Equal(0.1f, config.GetFloatValue(RemoteConfigKey.not_spend_users_get_crystal_percent));
-        Assert.Equal(50, config.GetIntValue(RemoteConfigKey.admob_mediation_show_percentage));
         Assert.False(config.IsSpendUserGroup());
+    }
+
+    [Fact]
+    public void GlobalAndCountryLeaderboardsShowOtherPlayersInNewLeaderBoard()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500, "US"), Score("fb3", "Cid", 700), Score("me", "Me", 600));
+        PlayerPrefs.SetString("currentID", "me");
+        PlayerPrefs.SetString("countryCode", "VN");
+        GAMESTATE.USall.Clear();
+        GAMESTATE.UScontry.Clear();
+
+        // As HomeController.ClickLeaderboard does: global, then country, then the scene.
+        var requests = new GameObject("Leaderboard");
+        var country = requests.AddComponent<TestQueryLeaderboardCountry>();
+        requests.AddComponent<TestQueryLeaderboard>().RequestLeaderBoardGlobal(ok => country.RequestLeaderBoardCountry(done =>
+        {
+            if (done) Singleton<WaitScene>.Instance.LoadScene("NewLeaderBoard");
+        }, null), null);
+        Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "NewLeaderBoard"));
+        EngineLoop.Run(2);
+
+        Assert.Equal(new[] { "Ann", "Cid", "Me", "Bob" }, GAMESTATE.USall.Select(u => u.n));
+        Assert.Equal("3", GAMESTATE.rankGlobal);
+        Assert.Equal(new[] { "Ann", "Cid", "Me" }, GAMESTATE.UScontry.Select(u => u.n));
+        Assert.Equal("3", GAMESTATE.rankCountry);
+        Assert.False(FirebaseManager.GEttop30);
+
+        Play.Find<EventClickButton>("Global").OnMouseUpAsButton();
+        leaderboad[] rows = Play.Find<demo>().rows;
+        Assert.Equal(new[] { "Ann", "Cid", "Me", "Bob" }, rows.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
+        Assert.Equal("90", rows[0].Endlesss.text);
+
+        rows[1].SendMessage("OnMouseDown");
+        ButonClose detail = Play.Find<ButonClose>();
+        Assert.Equal("Cid", detail.name.text);
+        Assert.Equal("12", detail.Level.text);
+    }
+
+    [Fact]
+    public void TheFriendsTabShowsOnlyFacebookFriends()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500), Score("fb3", "Cid", 700), Score("me", "Me", 600));
+        GAMESTATE.user_id = "me";
+        GAMESTATE.friend.Clear();
+        GAMESTATE.ListIdFriend = new System.Collections.Generic.List<string> { "fb3", "fb1", "fb9" };
+
+        Behaviour<QueryLeaderBoardFriendBehaviour>().QueryLeaderBoardFriendFacebook();
+        Assert.True(EngineLoop.RunUntil(() => GAMESTATE.friend.Count == 2));
+        Play.Scene("NewLeaderBoard");
+        Play.Find<EventClickButton>("Friends").OnMouseUpAsButton();
+
+        Assert.Equal(new[] { "Ann", "Cid" }, Play.Find<demo>().rows.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
+    }
+
+    [Fact]
+    public void ALeaderboardRequestWithNoServerReportsItsError()
+    {
+        Play.Fresh();
+        string url = System.Environment.GetEnvironmentVariable("GAME_SERVER");
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        try
+        {
+            string error = null;
+            bool? result = null;
+            new GameObject("Leaderboard").AddComponent<TestQueryLeaderboard>().RequestLeaderBoardGlobal(ok => result = ok, e => error = e);
+            Assert.True(EngineLoop.RunUntil(() => result != null));
+            Assert.False(result);
+            Assert.False(string.IsNullOrEmpty(error));
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", url);
+        }
+    }
+
+    [Fact]
+    public void TheFirebaseLeaderboardGivesItsTop30()
+    {
+        Play.Fresh();
+        var users = new System.Collections.Generic.Dictionary<string, object>();
+        for (int i = 1; i <= 35; i++) users["u" + i] = new System.Collections.Generic.Dictionary<string, object> { ["n"] = "P" + i, ["k"] = "u" + i, ["a"] = i * 10 };
+        Firebase.Database.FirebaseDatabase.DefaultInstance.RootReference.Child(FirebaseManager.NODE_LEADERBOARD)
+            .RunTransaction(data => { data.Value = users; return Firebase.Database.TransactionResult.Success(data); });
+        FirebaseManager.GEttop30 = true;
+
+        bool? loaded = null;
+        FirebaseManager.Instance.Gettop30scorebylive(ok => loaded = ok);
+        Assert.True(EngineLoop.RunUntil(() => loaded != null));
+        Assert.True(loaded);
+        Assert.Equal(30, GAMESTATE.USall.Count);
+        Assert.Equal("P35", GAMESTATE.USall[0].n);
+        Assert.Equal(60, GAMESTATE.USall[29].a);
+        Assert.False(FirebaseManager.GEttop30);
+    }
+
+    [Fact]
+    public void TheEndlessTopShowsTheBestWavesInItsRows()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        UserScore slow = Score("fb1", "Ann", 100), fast = Score("fb2", "Bob", 100), best = Score("fb3", "Cid", 100);
+        slow.b = 40; slow.timeSpan = 600; fast.b = 40; fast.timeSpan = 300; best.b = 55; best.timeSpan = 3725;
+        Upload(slow, fast, best);
+
+        bool? read = null;
+        Behaviour<ReadTopEndless>().Request(ok => read = ok);
+        Assert.True(EngineLoop.RunUntil(() => read != null));
+        Play.Scene("NewLeaderBoard");
+
+        Endless[] rows = Object.FindObjectsOfType<Endless>().OrderBy(r => r.rank).ToArray();
+        Assert.Equal(new[] { "Cid", "Bob", "Ann" }, rows.Select(r => r.name.text));
+        Assert.Equal("55", rows[0].highWave.text);
+        Assert.Equal("1:02:05", rows[0].time.text);
+    }
+
+    [Fact]
+    public void AServerMessageOpensFromTheHomeMessageButton()
+    {
+        Play.Fresh();
+        Sound();
+        Play.Server.AddMessage("Maintenance at 10:00", "https://fanpage.example", 1);
+        PlayerPrefs.SetInt("Level", 5);
+        GAMESTATE.IsMessage = 0;
+
+        // Giftcontrol as the Home HUD holds it, its message button hidden.
+        var hud = new GameObject("Giftcontrol");
+        Giftcontrol control = hud.AddComponent<Giftcontrol>();
+        EngineLoop.FillInspectorFields(new[] { hud });
+        control.btnMessage.gameObject.SetActive(false);
+        control.btnSubscription.gameObject.SetActive(false);
+        Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
+
+        control.btnMessage.onClick.Invoke();
+        EngineLoop.Run(2);
+        UIDialogMessage dialog = ABIPlugins.SingletonPopup<UIDialogMessage>.Instance;
+        Assert.True(dialog.gameObject.activeSelf);
+        Assert.Equal("Maintenance at 10:00", dialog.txtContent.text);
+        dialog.btnGoPage.onClick.Invoke();
+        Assert.Contains("https://fanpage.example", Application.OpenedUrls);
+    }
+
+    [Fact]
+    public void AGiftCodeGrantsItsAwardInTheGiftScene()
+    {
+        Play.Fresh();
+        Sound();
+        _ = Singleton<DungRequestBehaviour>.Instance;
+        Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20}");
+        PlayerPrefs.SetInt("Gold", 100);
+        PlayerPrefs.SetInt("TotalCrystal", 3);
+
+        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+        dialog.Show();
+        EngineLoop.Run(2);
+        dialog._InputFiled.text = "SPACE2024";
+        dialog.checkcode();
+        Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Gift"));
+        EngineLoop.Run(2);
+
+        Assert.Equal(5100, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(23, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal("Welcome pack", Play.Find<ManagerGift>().Tit.text);
+        Assert.Equal(new[] { "5000", "20" }, Play.Find<ManagerGift>().data1.Take(2).Select(t => t.text));
+    }
+
+    [Fact]
+    public void AWrongGiftCodeIsRefused()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        _ = Singleton<DungRequestBehaviour>.Instance;
+        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+        dialog.Show();
+        EngineLoop.Run(2);
+        dialog._InputFiled.text = "NOPE";
+        dialog.checkcode();
+        Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
+        Assert.False(dialog.FillText.activeSelf);
+    }
+
+    [Fact]
+    public void AnotherPlayersRowOpensTheirProfile()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        UserScore ann = Score("fb1", "Ann", 900);
+        ann.h = 4; ann.e = 15000; ann.vip = 3; ann.pvpPoint = 1200;
+        Upload(ann, Score("fb2", "Bob", 950));
+
+        // A row of the PvP ranking, with its avatar button and its profile request.
+        var row = new GameObject("Row", typeof(ProfileBehaviour));
+        UIPlayerElement element = row.AddComponent<UIPlayerElement>();
+        element.imgAvatar = Under(row, new GameObject("Avatar", typeof(Image), typeof(Button))).GetComponent<Image>();
+        EngineLoop.FillInspectorFields(new[] { row });
+        element.facebookId = "fb1";
+        EngineLoop.Run(2);
+
+        element.imgAvatar.GetComponent<Button>().onClick.Invoke();
+        UIFriendLeaderboard profile = UIFriendLeaderboard.Instance;
+        Assert.True(EngineLoop.RunUntil(() => profile.gameObject.activeSelf));
+        Assert.Equal("Ann", profile.txtName.text);
+        Assert.Equal(15000.ToString("n0"), profile.txtCombat.text);
+        Assert.Equal("3", profile.txtVip.text);
+        Assert.Equal("2", profile.txtRankGlobal.text);
+        Assert.True(profile.listSpaceshipObject[4].activeSelf);
+    }
+
+    [Fact]
+    public void ACloudSaveComesBackAfterAReinstall()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        PlayerPrefs.SetInt("Level", 25);
+        PlayerPrefs.SetInt("Gold", 12345);
+        PlayerPrefs.SetInt("TotalCrystal", 77);
+        PlayerPrefs.SetInt("PassCampaign7", 3);
+        Sound();
+
+        UISetting setting = ABIPlugins.SingletonPopup<UISetting>.Instance;
+        setting.Show();
+        EngineLoop.Run(2);
+        setting.btnSaveData.onClick.Invoke();
+        DialogConfirm.Instance.btnYes.onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => Play.Server.Handled.Contains("SAVE_GAME")));
+        EngineLoop.Run(5);
+
+        // A new install on the same device: its prefs are gone, the server keeps the save.
+        EngineLoop.Reset();
+        bool newer = false;
+        TSingleton<SavedGameManager>.Instance.SyncOnReinstall((data, success, restore) =>
+        {
+            newer = success;
+            if (success) TordeFen.SingletonPopup<SavedGamePopup>.Instance.SetData(data, restore);
+        });
+        SavedGamePopup popup = TordeFen.SingletonPopup<SavedGamePopup>.Instance;
+        Assert.True(EngineLoop.RunUntil(() => newer && popup.gameObject.activeSelf));
+        EngineLoop.Run(2);
+        Assert.Equal("25", popup.oldGameStateItem.txtLevel.text);
+        Assert.Equal("1", popup.currentGameStateItem.txtLevel.text);
+
+        popup.OnClickRestore();
+        Assert.Equal(12345, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(25, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(3, PlayerPrefs.GetInt("PassCampaign7"));
+    }
+
+    [Fact]
+    public void AnImpossibleLevelMarksThePlayerAsHackerOnTheServer()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        HackChecker.isHacker = false;
+        PlayerPrefs.SetString("currentID", "fb9");
+        PlayerPrefs.SetInt("Level", 500);
+
+        new GameObject("HackChecker").AddComponent<HackChecker>();
+        Assert.True(EngineLoop.RunUntil(() => Play.Server.IsMarkedHacker("fb9")));
+        Assert.True(HackChecker.isHacker);
+        Assert.Equal("gianlan", PlayerPrefs.GetString("GIANLAN1"));
+    }
+
+    [Fact]
+    public void APvPScoreIsSentOnlyWhenItsPointsChange()
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        TSingleton<GameContext>.Instance.lastPvPUserScore = null;
+        var pvp = Behaviour<UpdatePvPLeaderboardBehaviour>();
+        var user = new PvPRankUser("p1", "Ann", "fb1234567890", 300, 1, PvPBadge.Bronze);
+
+        bool sent = false;
+        pvp.UpdateUserData(user, ok => sent = ok);
+        Assert.True(EngineLoop.RunUntil(() => sent));
+        pvp.UpdateUserData(user);
+        EngineLoop.Run(10);
+        Assert.Single(Play.Server.Handled, "UPDATE_PVP_LEADERBOARD");
     }
 }
