@@ -3,6 +3,7 @@ using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message.Impl;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ServerTests
