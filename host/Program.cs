@@ -1,7 +1,8 @@
 // The start: loads the first scene, "LoadStart" (or the scene named on the command line), and runs frames,
 // printing the log and each scene it loads. Unless GAME_SERVER names a server, it starts the game server's
 // stand-in on a free loopback port and points the game at it.
-//   dotnet run --project host [-- SceneName] [--seconds N]
+//   dotnet run --project host [-- SceneName] [--seconds N] [--pref Key=Value ...]
+// --pref sets a saved value of the player's before the start (a number, else text), e.g. Level=5.
 using System;
 using GameServerStandIn;
 using UnityEngine;
@@ -16,6 +17,7 @@ public static class Program
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--seconds" && i + 1 < args.Length) seconds = float.Parse(args[++i]);
+            else if (args[i] == "--pref" && i + 1 < args.Length) SetPref(args[++i]);
             else scene = args[i];
         }
         Scenes.Install();
@@ -32,5 +34,12 @@ public static class Program
         Console.WriteLine("[host] ran " + Time.frameCount + " frames; scenes: " + string.Join(" -> ", SceneManager.History));
         server?.Dispose();
         return 0;
+    }
+
+    static void SetPref(string pair)
+    {
+        string[] kv = pair.Split('=', 2);
+        if (int.TryParse(kv[1], out int number)) PlayerPrefs.SetInt(kv[0], number);
+        else PlayerPrefs.SetString(kv[0], kv[1]);
     }
 }

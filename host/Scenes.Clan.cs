@@ -34,9 +34,7 @@ public static partial class Scenes
 
     static List<GameObject> ClanHome()
     {
-        var roots = new List<GameObject>();
-        if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) roots.Add(new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour)));
-        if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) roots.Add(new GameObject("SoundManager", typeof(SoundManager)));
+        var roots = Managers();
         roots.Add(new GameObject("ChatPanel", typeof(ChatPanelManager)));
         roots[roots.Count - 1].GetComponent<ChatPanelManager>().screenLocate = ScreenLocate.Clan;
 

@@ -31,7 +31,8 @@ public static partial class Scenes
                 m.fxMulti = EpHidden(m, "FxMulti");
                 m.notiRewardPVP = EpHidden(m, "NotiRewardPVP");
             }),
-            EpRoot<PvPModeManager>("PvPMode")),
+            EpRoot<PvPModeManager>("PvPMode"),
+            ChatCanvas(ScreenLocate.Multiplayer)),
         ["FindMatchMulti"] = () => EpBoot(EpRoom(2)),
         ["RoomPvP"] = () => EpBoot(EpRoom(4)),
         ["RoomArena"] = () => EpBoot(EpRoom(2)),
@@ -395,16 +396,8 @@ public static partial class Scenes
         return root;
     }
 
-    // The scene's roots, and the objects that the boot scene keeps for the whole game when none is there yet.
-    static List<GameObject> EpBoot(params GameObject[] roots)
-    {
-        var all = new List<GameObject>();
-        if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) all.Add(new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour)));
-        if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) all.Add(new GameObject("SoundManager", typeof(SoundManager)));
-        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null) all.Add(new GameObject("ItemManager", typeof(ItemManager)));
-        all.AddRange(roots);
-        return all;
-    }
+    // The scene's roots, and the managers that the first scene keeps for the whole game when none is there yet.
+    static List<GameObject> EpBoot(params GameObject[] roots) => Managers(roots.ToList());
 
     // ---- builders of this area
     static GameObject EpRoot<T>(string name, Action<T> set = null, params Type[] more) where T : Component

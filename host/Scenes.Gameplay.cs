@@ -79,18 +79,7 @@ public static partial class Scenes
     }
 
     // The managers that the start scene keeps alive; a scene started on its own makes them.
-    static void GpManagers(List<GameObject> roots)
-    {
-        if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null)
-        {
-            // One object, kept from scene to scene by ItemManager, as the start scene holds them.
-            GameObject managers = new GameObject("Managers", typeof(ItemManager), typeof(DailyQuestManager));
-            managers.AddComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
-            roots.Add(managers);
-        }
-        if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) roots.Add(new GameObject("SoundManager", typeof(SoundManager)));
-        if (UnityEngine.Object.FindObjectOfType<WaitScene>() == null) roots.Add(new GameObject("WaitScene", typeof(WaitScene)));
-    }
+    static void GpManagers(List<GameObject> roots) => Managers(roots);
 
     static List<GameObject> GpLoading(Action<LoadingController> flag)
     {
@@ -209,6 +198,7 @@ public static partial class Scenes
             popup.btnNext = GpButton(root, "BtnNext");
             popup.btnStart = GpButton(root, "BtnStart");
             popup.btnClaim = GpButton(root, "BtnClaim").gameObject;
+            popup.btnClaim.SetActive(false);
             popup.listSprSpace = GpSprites("Ship", 11).ToList();
             popup.listSprMode = GpSprites("Mode", 3).ToList();
             popup.listIconQuest = GpSprites("Quest", 12);

@@ -27,26 +27,7 @@ public static partial class Scenes
         public static readonly string[] Skus = Enumerable.Range(0, 115).Select(i => "com.spaceshooter.iap" + i).ToArray();
 
         /// The managers the start scene keeps alive (the store among them); a scene started on its own makes them.
-        public static List<GameObject> Persistent()
-        {
-            var roots = new List<GameObject>();
-            if (UnityEngine.Object.FindObjectOfType<InAppManager>() == null)
-            {
-                var store = new GameObject("InAppManager", typeof(InAppManager));
-                store.GetComponent<InAppManager>().skuListAndroid = Skus.ToList();
-                roots.Add(store);
-            }
-            if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null) roots.Add(new GameObject("ItemManager", typeof(ItemManager)));
-            if (UnityEngine.Object.FindObjectOfType<AchivermentManager>() == null)
-            {
-                var achievements = new GameObject("AchivermentManager", typeof(AchivermentManager));
-                achievements.GetComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
-                roots.Add(achievements);
-            }
-            if (UnityEngine.Object.FindObjectOfType<SoundManager>() == null) roots.Add(new GameObject("SoundManager", typeof(SoundManager)));
-            if (UnityEngine.Object.FindObjectOfType<WaitScene>() == null) roots.Add(new GameObject("WaitScene", typeof(WaitScene)));
-            return roots;
-        }
+        public static List<GameObject> Persistent() => Managers();
 
         // ---- small builders
         static GameObject Go(string name, Transform parent, params Type[] types)
@@ -92,6 +73,13 @@ public static partial class Scenes
         {
             var root = Go("UIRewardAll", null);
             var reward = root.AddComponent<UIRewardAll>();
+            // The overlay and its result panel stay hidden until a reward is shown.
+            reward.uiReward = Go("Reward", root.transform);
+            reward.uiRewardResult = Go("Result", root.transform);
+            reward.topSub = Go("Subscription", root.transform);
+            reward.uiReward.SetActive(false);
+            reward.uiRewardResult.SetActive(false);
+            reward.topSub.SetActive(false);
             reward.imgItem = Images("Item", 5, root.transform);
             reward.sprItem = Sprites("Reward", 40);
             reward.itemReward = Enumerable.Range(0, 5).Select(i =>

@@ -86,6 +86,12 @@ namespace GameServerStandIn
             {
                 var body = new MemoryStream();
                 context.Request.InputStream.CopyTo(body);
+                if (body.Length == 0)
+                {
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
+                    return;
+                }
                 var map = MessagePackSerializer.Deserialize<Dictionary<object, object>>(body.ToArray(), wire);
                 var call = new Call(context.Request.Url.AbsolutePath, map);
                 Dictionary<string, object> answer;

@@ -83,37 +83,6 @@ public class ChatTests
         return c;
     }
 
-    static T Prefab<T>(Func<T> make) where T : Component
-    {
-        T made = null;
-        EngineLoop.Asset(() =>
-        {
-            made = make();
-            EngineLoop.FillInspectorFields(new[] { made.gameObject });
-            return made.gameObject;
-        });
-        return made;
-    }
-
-    static UIMessageItem Bubble(string name) => Prefab(() =>
-        new GameObject(name, typeof(ContentScaler), typeof(PositionAlign)).AddComponent<UIMessageItem>());
-
-    static UIChatChannel Channel(Transform parent, string name, ChannelType type)
-    {
-        UIMessageItem opt = Bubble("OptMessage"), mine = Bubble("MyMessage");
-        UIPlayWithMeItem pwm = Prefab(() => Add<UIPlayWithMeItem>(null, "PwmItem", null, typeof(ImageChange)));
-        return Add<UIChatChannel>(parent, name, c =>
-        {
-            c.channelType = type;
-            c.optChatMessage = opt;
-            c.myChatMessage = mine;
-            c.pwmItemPrefab = pwm;
-            c.notification = Add<FriendNotification>(c.transform, "Noti", n => n.isFriendNotification = false);
-            c.content = new GameObject("Content").transform;
-            c.content.SetParent(c.transform, false);
-        });
-    }
-
     // What the first scene leaves to the others: the sound and the language table.
     static void Boot()
     {
@@ -129,39 +98,7 @@ public class ChatTests
     static void ChatPanel()
     {
         Boot();
-        var root = new GameObject("ChatCanvas");
-        root.SetActive(false);
-        Transform t = root.transform;
-        var emotions = new[] { "e1", "e2", "e3" }.Select(code => Add<Emotion>(t, "Emotion " + code, e => e.code = code, typeof(Button), typeof(Image))).ToArray();
-        foreach (Emotion e in emotions) e.GetComponent<Image>().sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
-        Add<EmotionManager>(t, "EmotionPanel", m => m.emontionList = emotions);
-        Add<ChatPanelManager>(t, "ChatPanel", p => p.screenLocate = ScreenLocate.Multiplayer);
-        UIChatChannel world = Channel(t, "World", ChannelType.World), clan = Channel(t, "Clan", ChannelType.Clan);
-        UIChatChannel individual = Prefab(() => Channel(null, "PrivateChannel", ChannelType.Individual));
-        world.clanMsg = individual.clanMsg = null;
-        world.goClanButton = individual.goClanButton = null;
-        UIChatHeadItem head = Prefab(() => Add<UIChatHeadItem>(null, "ChatHead", h =>
-            h.notification = Add<FriendNotification>(h.transform, "Noti", n => n.isFriendNotification = false), typeof(Animator), typeof(Toggle)));
-        Transform heads = new GameObject("ChatHeads").transform, friendList = new GameObject("FriendList").transform;
-        heads.SetParent(t, false);
-        friendList.SetParent(t, false);
-        Add<UIChannelManager>(t, "Channels", m =>
-        {
-            m.publicChannels = new[] { world, clan };
-            m.chatChannelPrefab = individual;
-            m.chatHeadItemPrefab = head;
-            m.chatHeadContent = heads;
-        });
-        Add<UIFriendManager>(t, "Friends", f =>
-        {
-            f.fiendItemPrefab = Prefab(() => Add<UIFriendItem>(null, "FriendItem"));
-            f.fiendRequestItemPrefab = Prefab(() => Add<UIFriendRequestItem>(null, "FriendRequestItem"));
-            f.friendListContent = friendList;
-        });
-        Add<FriendNotification>(t, "FriendTabNoti");
-        UIAutoScaleChannel headBar = Add<UIAutoScaleChannel>(t, "HeadBar", a => a.egnordScaleSize = true);
-        Add<ChatPanelScaleManager>(t, "Scaler", s => { s.chatHeadContent = heads; s.chatHead = headBar; });
-        root.SetActive(true);
+        Scenes.ChatCanvas(ScreenLocate.Multiplayer);
         EngineLoop.Run(1);
     }
 

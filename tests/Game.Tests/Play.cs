@@ -43,6 +43,12 @@ public static class Play
 
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
+    /// A click as the player makes it: a button that is hidden or not interactable does nothing.
+    public static void Click(UnityEngine.UI.Button button)
+    {
+        if (button.interactable && button.gameObject.activeInHierarchy) button.onClick.Invoke();
+    }
+
     public static T Find<T>(string name) where T : Component =>
         Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
 }

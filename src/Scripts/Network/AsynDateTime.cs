@@ -22,7 +22,9 @@ public class AsynDateTime : Singleton<AsynDateTime>
         {
             yield return request.SendWebRequest();
             string date = request.GetResponseHeader("Date");
-            if (!request.isNetworkError && DateTime.TryParse(date, out DateTime network))
+            // The header counts whole seconds: a difference within that is the device's time, not a wrong clock.
+            if (!request.isNetworkError && DateTime.TryParse(date, out DateTime network)
+                && Math.Abs((network.ToUniversalTime() - DateTime.UtcNow).TotalSeconds) > 2)
             {
                 TimeFromToGoogle.offset = network.ToUniversalTime() - DateTime.UtcNow;
             }

@@ -370,7 +370,7 @@ public class EventBackButton : Singleton<EventBackButton>
             Singleton<WaitScene>.Instance.HideLoading();
             if (!PopupManager.Instance.SequenceHidePopup())
             {
-                Singleton<WaitScene>.Instance.LoadScene("EndlessChose");
+                Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
             }
         }
         else if (type == 15)

@@ -193,7 +193,7 @@ public class UIDailyQuest : MonoBehaviour
                 Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
                 break;
             case 4: // Dau truong
-                Singleton<WaitScene>.Instance.LoadScene("EndlessChose");
+                Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
                 break;
             case 5: // Tang cap
                 Singleton<WaitScene>.Instance.LoadScene("Upgrade");
@@ -243,7 +243,7 @@ public class UIDailyQuest : MonoBehaviour
                 break;
             case 15: // chat
                 DailyQuestManager.isGoChat = true;
-                Singleton<WaitScene>.Instance.LoadScene("EndlessChose");
+                Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
                 break;
             case 16: // join the fb group
                 DailyQuestManager.UpdateData(1, TypeDailyQuest.SOCIAL, 37);

@@ -159,7 +159,7 @@ public class PvPGameManager : GameManager
                 {
                     ItemManager.fromChat = true;
                     PlayerPrefs.SetString("OptId", InGameChatManager.Instance.optChatSenderId);
-                    WaitScene.Instance.LoadScene("EndlessChose");
+                    WaitScene.Instance.LoadScene("EndLessChose");
                 });
             }));
         }

@@ -1,0 +1,128 @@
+// Daily quests, the weekly quest, achievements and the quest screen's tabs (issue 11).
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class QuestTests
+{
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    static void Until(Func<bool> condition) =>
+        Assert.True(EngineLoop.RunUntil(condition, 20f), string.Join("\n", EngineLoop.Exceptions));
+
+    // A returning player from the start to the quest screen, as the Home button takes it.
+    static UIDailyQuest OpenDailyTask(Action prefs = null)
+    {
+        Play.Fresh();
+        _ = Play.Server;
+        PlayerPrefs.SetInt("Level", 5);
+        PlayerPrefs.SetString("NameUser", "Ace");
+        prefs?.Invoke();
+        SceneManager.LoadScene("LoadStart");
+        Until(() => Scene == "Home");
+        EngineLoop.Run(3);
+        Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
+        Until(() => Scene == "DailyTask");
+        EngineLoop.Run(3);
+        return UIDailyQuest.instance;
+    }
+
+    [Fact]
+    public void DailyQuestsCountProgressPayOnClaimAndTheirMilestoneOnce()
+    {
+        UIDailyQuest daily = OpenDailyTask();
+        int quest = DailyQuestManager.campain_Quest;
+        Assert.InRange(quest, 1, 7);
+        DailyQuest data = LoadDataJson.instance.listDailyQuest[quest - 1];
+        Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(data.name, data.require.ToString("n0")), daily.listQuest[0].txtNameQuest.text);
+
+        // A quest not done sends the player where it is played.
+        PlayerPrefs.SetInt("Gold", 0);
+        DailyQuestManager.UpdateData(data.require, TypeDailyQuest.CAMPAIN, quest);
+        Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
+        daily.LoadDataToUI();
+        daily.listQuest[0].btnClaim.onClick.Invoke();
+        Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
+        daily.listQuest[0].btnClaim.onClick.Invoke();
+        Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
+
+        Play.Click(daily.btnClaimStep1);
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Play.Click(daily.btnClaimStep1);
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+
+        // The other quests not done: the second row goes to its scene.
+        daily.listQuest[1].btnClaim.onClick.Invoke();
+        Until(() => Scene != "DailyTask");
+    }
+
+    [Fact]
+    public void ANewDayGivesNewQuestsAndClearsTheClaims()
+    {
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        OpenDailyTask(() =>
+        {
+            PlayerPrefs.SetInt("YearNew", yesterday.Year);
+            PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
+            PlayerPrefs.SetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1", 2);
+            PlayerPrefs.SetInt(GAMESTATE.PREF_CLAIM_DAILY_QUEST + "1", 1);
+            PlayerPrefs.SetInt("IsNewDailyQuest1", 1);
+        });
+        Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
+        Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_DAILY_QUEST + "1"));
+        Assert.InRange(DailyQuestManager.social_Quest, 32, 39);
+        Assert.Equal(DailyQuestManager.boss_Quest, PlayerPrefs.GetInt(GAMESTATE.PREF_ITEM_QUEST_ID + "2"));
+    }
+
+    [Fact]
+    public void AchievementsListTheirStepClaimRaisesItAndPaysCrystalAndTheTabShowsTheDot()
+    {
+        OpenDailyTask(() => PlayerPrefs.SetInt("timesUpgradeSpaceship", 7));
+        UIQuest tabs = UIQuest.instance;
+        Assert.True(tabs.notiAchievement.activeSelf);
+        tabs.btnAchievement.onClick.Invoke();
+        EngineLoop.Run(1);
+        Assert.True(tabs.panelAchievement.activeSelf);
+        Assert.False(tabs.panelDailyTask.activeSelf);
+
+        // The upgrade achievement (row 12): 7 upgrades pass its first step of 5.
+        AchivementModel row = AchivementController.Instance.listAchivement[12];
+        Assert.Equal("Upgrade spaceships 5 times", row.title.text);
+        int crystal = PlayerPrefs.GetInt("TotalCrystal");
+        row.btnGet.onClick.Invoke();
+        Assert.Equal(1, PlayerPrefs.GetInt("Archiverment12"));
+        Assert.Equal(crystal + 1, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal("Upgrade spaceships 10 times", row.title.text);
+        Play.Click(row.btnGet);
+        Assert.Equal(1, PlayerPrefs.GetInt("Archiverment12"));
+        Assert.False(tabs.notiAchievement.activeSelf);
+    }
+
+    [Fact]
+    public void TheWeeklyQuestShowsItsProgressAndItsClaimPaysTicketsAndGoldAndMovesOn()
+    {
+        Gameplay.Start(10, gold: 0);
+        PlayerPrefs.SetInt("CurrentWeek", 1);
+        PlayerPrefs.SetInt("CurrentWeekyQuest", 1);
+        Play.Scene("ChoseLevel");
+        Assert.Equal(12, WeekyQuestManager.instance.listWeekyQuest.Count);
+        Play.Find<UIChooseLevel>().listLevel[2].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        UICustomItem picker = Gameplay.Shown<UICustomItem>();
+        Assert.Equal("0/5", picker.txtQuestTarget.text);
+        Assert.False(picker.btnClaim.activeSelf);
+
+        Singleton<ItemManager>.Instance.SetItemWeekyQuest(5);
+        picker.CheckCurrentQuest();
+        Assert.Equal("5/5", picker.txtQuestTarget.text);
+        int tickets = Singleton<ItemManager>.Instance.GetTicketMiniship();
+        picker.btnClaim.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal(tickets + 1, Singleton<ItemManager>.Instance.GetTicketMiniship());
+        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
+        Assert.Equal(0, Singleton<ItemManager>.Instance.GetItemWeekyQuest());
+        Assert.False(picker.btnClaim.activeSelf);
+    }
+}
