@@ -29,7 +29,28 @@ public static partial class Scenes
         .SelectMany(f => (Dictionary<string, Func<List<GameObject>>>)f.GetValue(null))
         .ToDictionary(p => p.Key, p => p.Value);
 
-    public static void Install() => SceneManager.Table = name => Table.TryGetValue(name, out var build) ? build() : null;
+    // The back key of each scene: its EventBackButton's type, which says where Back goes from there.
+    static readonly Dictionary<string, int> backKey = new Dictionary<string, int>
+    {
+        ["Home"] = 0, ["ChoseLevel"] = 1, ["DailyTask"] = 1, ["Vip"] = 1, ["Card"] = 1, ["NewLeaderBoard"] = 1, ["Gift"] = 1,
+        ["Upgrade"] = 2, ["Level"] = 3, ["EndLess"] = 3, ["BossCampaign"] = 3, ["GameTournament"] = 3, ["MultiPlayerGame"] = 3,
+        ["4PlayerGame"] = 3, ["FindMatchMulti"] = 5, ["RoomPvP"] = 5, ["RoomArena"] = 5, ["EndLessChose"] = 6,
+        ["TournamentLeague"] = 7, ["PvPRanking"] = 8, ["Tournament"] = 9, ["Event"] = 10, ["LevelEvent"] = 11,
+        ["BossWorldLoopy"] = 13, ["ClanHome"] = 16, ["ArenaHome"] = 17, ["ArenaLeaderBoard"] = 18,
+    };
+
+    public static void Install() => SceneManager.Table = name =>
+    {
+        if (!Table.TryGetValue(name, out var build)) return null;
+        List<GameObject> roots = build();
+        if (backKey.TryGetValue(name, out int type))
+        {
+            var back = new GameObject("BackKey");
+            back.AddComponent<EventBackButton>().type = type;
+            roots.Add(back);
+        }
+        return roots;
+    };
 
     /// The managers that the first scene holds and keeps for the whole game (each keeps itself with
     /// DontDestroyOnLoad). A scene started on its own (a test, the host's `-- Scene`) makes those not there yet.
@@ -90,7 +111,6 @@ public static partial class Scenes
         home.btnUpgrade.transform.SetParent(canvas.transform, false);
         ShopScenes.UpgradeNotice(home.btnUpgrade.transform, true);
         canvas.AddComponent<GoldInapp>();
-        canvas.AddComponent<EventBackButton>().type = 0;
         canvas.AddComponent<AchivementNotiController>();
         GameObject gifts = Child<Giftcontrol>("Giftcontrol", g => g.listSubs = Enumerable.Range(1, 3).Select(i => new Sprite { name = "Subscription" + i }).ToList());
         gifts.transform.SetParent(canvas.transform, false);
@@ -107,7 +127,6 @@ public static partial class Scenes
         List<GameObject> roots = Managers();
         GameObject canvas = Root("Canvas");
         UIQuest quest = canvas.AddComponent<UIQuest>();
-        canvas.AddComponent<EventBackButton>().type = 1;
         quest.panelDailyTask = Root("DailyTask");
         quest.panelDailyTask.transform.SetParent(canvas.transform, false);
         UIDailyQuest daily = quest.panelDailyTask.AddComponent<UIDailyQuest>();

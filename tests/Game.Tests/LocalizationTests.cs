@@ -1,5 +1,6 @@
 using Localization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -9,11 +10,12 @@ public class LocalizationTests
     public void LoadStartReadsTheLanguageTableIntoItsLabels()
     {
         Play.Fresh();
-        Play.Scene("LoadStart");
+        SceneManager.Load("LoadStart");
+        Text label = Play.Find<Text>("Loading");
         Assert.True(EngineLoop.RunUntil(() => TSingleton<LocalizationManager>.Instance.GetIsReady()));
         EngineLoop.Run(2);
 
-        Assert.Equal("Level", Play.Find<Text>("Loading").text);
+        Assert.Equal("Level", label.text);
         LocalizationManager table = TSingleton<LocalizationManager>.Instance;
         Assert.Equal("Level 7", table.GetLocalizedValue(LocalizationKey.title_level_with_value, 7));
         Assert.Equal("Localized text not found", table.GetLocalizedValue("no_such_key"));

@@ -90,9 +90,10 @@ public class ShopTests
         shop.ClickFreeGold();
         EngineLoop.RunSeconds(4f);
 
-        // Level 10's 200 gold (no remote gold index: 1), less or more by 30%, in hundreds: 100 to 200 by tens.
+        // Level 10's 200 gold times the remote config's default gold index (2), less or more by 30%, in
+        // hundreds: 200 to 500 by tens.
         int gold = PlayerPrefs.GetInt("Gold");
-        Assert.InRange(gold, 100, 200);
+        Assert.InRange(gold, 200, 500);
         Assert.Equal(0, gold % 10);
         Assert.False(shop.btnFreeGold.interactable);
         Assert.Matches(@"^00:0[45]:\d\d$", shop.txtCountVideo.text);
@@ -276,7 +277,7 @@ public class ShopTests
     public void RentedShipIsUpgradedForItsHourThenReturned()
     {
         Start(crystal: 100);
-        Rentmanager rent = new GameObject("Rentmanager").AddComponent<Rentmanager>();
+        Rentmanager rent = Rentmanager.instance;
         rent.Handle_MiniRentPack(new Mini_RentPack { _id = 1, index = 8, _reference = "RentPirateKing", _price1 = 20, _price2 = 60 });
         UIRentGun popup = SingletonPopup<UIRentGun>.Instance;
         popup.Show();
