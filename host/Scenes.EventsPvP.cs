@@ -397,7 +397,7 @@ public static partial class Scenes
     }
 
     // The scene's roots, and the managers that the first scene keeps for the whole game when none is there yet.
-    static List<GameObject> EpBoot(params GameObject[] roots) => Managers(roots.ToList());
+    static List<GameObject> EpBoot(params GameObject[] roots) => Managers().Concat(roots).ToList();
 
     // ---- builders of this area
     static GameObject EpRoot<T>(string name, Action<T> set = null, params Type[] more) where T : Component

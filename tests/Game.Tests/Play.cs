@@ -29,6 +29,7 @@ public static class Play
     {
         EngineLoop.Reset();
         server?.Reset();
+        TimeFromToGoogle.offset = System.TimeSpan.Zero;
         Debug.Quiet = true;
         Scenes.Install();
     }
