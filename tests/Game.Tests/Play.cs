@@ -1,5 +1,7 @@
 // Test helpers: a new start of the player with the host's scene table, then scenes and frames as the player runs them.
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,8 +27,34 @@ public static class Play
         }
     }
 
+    // The game's static state as a new process starts it: taken once, given back at each new start.
+    static List<(FieldInfo field, object value)> statics;
+
+    static object Copy(object value) => value switch
+    {
+        System.Array a => a.Clone(),
+        System.Collections.IList l when value.GetType().IsGenericType => System.Activator.CreateInstance(value.GetType(), l),
+        System.Collections.IDictionary d when value.GetType().IsGenericType => System.Activator.CreateInstance(value.GetType(), d),
+        _ => value,
+    };
+
+    static void RestoreStatics()
+    {
+        if (statics == null)
+        {
+            statics = typeof(GAMESTATE).Assembly.GetTypes()
+                .Where(t => !t.IsGenericTypeDefinition && !t.Name.Contains("<"))
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<"))
+                .Select(f => (f, Copy(f.GetValue(null)))).ToList();
+            return;
+        }
+        foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
+    }
+
     public static void Fresh()
     {
+        RestoreStatics();
         EngineLoop.Reset();
         server?.Reset();
         TimeFromToGoogle.offset = System.TimeSpan.Zero;
