@@ -112,8 +112,16 @@ public static partial class Scenes
         ShopScenes.UpgradeNotice(home.btnUpgrade.transform, true);
         canvas.AddComponent<GoldInapp>();
         canvas.AddComponent<AchivementNotiController>();
-        GameObject gifts = Child<Giftcontrol>("Giftcontrol", g => g.listSubs = Enumerable.Range(1, 3).Select(i => new Sprite { name = "Subscription" + i }).ToList());
+        // The HUD's gift button, and its message and subscription buttons hidden until there is one.
+        Giftcontrol gifts = Child<Giftcontrol>("Giftcontrol", g => g.listSubs = Enumerable.Range(1, 3).Select(i => new Sprite { name = "Subscription" + i }).ToList()).GetComponent<Giftcontrol>();
         gifts.transform.SetParent(canvas.transform, false);
+        foreach (string name in new[] { "Message", "Subscription" })
+        {
+            Button button = Child<Button>(name, null, typeof(Image)).GetComponent<Button>();
+            button.transform.SetParent(gifts.transform, false);
+            button.gameObject.SetActive(false);
+            if (name == "Message") gifts.btnMessage = button; else gifts.btnSubscription = button;
+        }
         GameObject eventButton = Child<EventController>("EventButton", null, typeof(TimeEvent));
         eventButton.transform.SetParent(canvas.transform, false);
         roots.Add(canvas);

@@ -1,5 +1,5 @@
-// Clan jobs: from DungRequestBehaviour.InitClan (what the Home clan button runs) into ClanHome, clicking as the
-// player does, against the clan server stand-in.
+// Clan jobs: from the Home clan button (DungRequestBehaviour.InitClan) into ClanHome, clicking as the player
+// does, against the clan server stand-in.
 using System.Linq;
 using GameServerStandIn;
 using UnityEngine;
@@ -15,22 +15,26 @@ public class ClanTests : System.IDisposable
 
     static GameServer Server()
     {
-        Play.Fresh();
-        GameServer server = Play.Server;
+        Play.Home(40, () =>
+        {
+            PlayerPrefs.SetString("currentID", Me);
+            PlayerPrefs.SetString("NameUser", "Me");
+        });
         GAMESTATE.user_id = Me;
         GAMESTATE.name = "Me";
-        PlayerPrefs.SetInt("Level", 40);
-        Wait(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
-        return server;
+        return Play.Server;
     }
 
-    // The clan button (DungRequestBehaviour.InitClan): ClanHome loads and shows the player's clan tab.
+    // Home's clan button (or, away from Home, what it runs: DungRequestBehaviour.InitClan): ClanHome loads and
+    // shows the player's clan tab.
     static ClanHomeManager Enter(int gold = 100000, int crystal = 20)
     {
         PlayerPrefs.SetInt("Gold", gold);
         PlayerPrefs.SetInt("TotalCrystal", crystal);
         ClanHomeManager.checkClaimAccum = -1;
-        Singleton<DungRequestBehaviour>.Instance.InitClan();
+        HomeController home = Play.Find<HomeController>();
+        if (home != null) home.btnClan.onClick.Invoke();
+        else Singleton<DungRequestBehaviour>.Instance.InitClan();
         return Loaded();
     }
 
@@ -490,8 +494,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal("20", home.clanGoldInfor.text);
 
         home.BackAction();
-        EngineLoop.Run(2);
-        Assert.Contains("Home", string.Join(" ", Debug.Lines.Skip(Debug.Lines.Count - 5)));
+        Wait(() => SceneManager.GetActiveScene().name == "Home");
     }
 
     [Fact]
@@ -569,10 +572,10 @@ public class ClanTests : System.IDisposable
         System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
         try
         {
-            Singleton<DungRequestBehaviour>.Instance.InitClan();
+            Play.Find<HomeController>().btnClan.onClick.Invoke();
             Assert.NotEmpty(Told());
             EngineLoop.Run(5);
-            Assert.Empty(SceneManager.History);
+            Assert.Equal("Home", SceneManager.History.Last());
         }
         finally { System.Environment.SetEnvironmentVariable("GAME_SERVER", url); }
     }

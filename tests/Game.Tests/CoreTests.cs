@@ -14,18 +14,7 @@ public class CoreTests
     static void Until(Func<bool> condition) =>
         Assert.True(EngineLoop.RunUntil(condition, 20f), string.Join("\n", EngineLoop.Exceptions));
 
-    // A returning player (past the tutorial) started as the game starts: LoadStart, then Home.
-    static HomeController StartAtHome(int level = 5)
-    {
-        Play.Fresh();
-        _ = Play.Server;
-        PlayerPrefs.SetInt("Level", level);
-        PlayerPrefs.SetString("NameUser", "Ace");
-        SceneManager.LoadScene("LoadStart");
-        Until(() => Scene == "Home");
-        EngineLoop.Run(3);
-        return Play.Find<HomeController>();
-    }
+    static HomeController StartAtHome(int level = 5) => Play.Home(level);
 
     static T Popup<T>() where T : MonoBehaviour => ABIPlugins.SingletonPopup<T>.Instance;
 
@@ -70,23 +59,18 @@ public class CoreTests
     [Fact]
     public void HomeCountsTheDailyReturnOpensTheDailyGiftAndItsButtonsLoadTheirScenes()
     {
-        Play.Fresh();
-        _ = Play.Server;
         DateTime now = DateTime.Now;
-        PlayerPrefs.SetInt("Level", 5);
-        PlayerPrefs.SetString("NameUser", "Ace");
-        PlayerPrefs.SetInt("YearNew", now.AddDays(-1).Year);
-        PlayerPrefs.SetInt("DayNew", now.AddDays(-1).DayOfYear);
-        PlayerPrefs.SetInt("DayReturn", 3);
-        SceneManager.LoadScene("LoadStart");
-        Until(() => Scene == "Home");
-        EngineLoop.Run(3);
+        HomeController home = Play.Home(5, () =>
+        {
+            PlayerPrefs.SetInt("YearNew", now.AddDays(-1).Year);
+            PlayerPrefs.SetInt("DayNew", now.AddDays(-1).DayOfYear);
+            PlayerPrefs.SetInt("DayReturn", 3);
+        });
         Assert.Equal(4, PlayerPrefs.GetInt("DayReturn"));
         Assert.Equal(now.DayOfYear, PlayerPrefs.GetInt("DayNew"));
         Assert.Equal(1, PlayerPrefs.GetInt("AllDayReturn"));
         Assert.True(Popup<UIDailyGiftNew>().gameObject.activeSelf);
 
-        HomeController home = Play.Find<HomeController>();
         home.btnClan.onClick.Invoke();
         Assert.True(Popup<DialogConfirm>().gameObject.activeSelf);
         Assert.Equal("Pass level 20 of the campaign first!", Popup<DialogConfirm>().txtMessage.text);

@@ -35,19 +35,11 @@ public class EventsTests
 
     static string Scene => SceneManager.GetActiveScene().name;
 
-    // The event button of the Home screen and the clock that reads the event when Home opens.
+    // The event button of the Home screen, with the clock that reads the event when Home opens.
     static EventController HomeEventButton()
     {
-        if (UnityEngine.Object.FindObjectOfType<DungRequestBehaviour>() == null) new GameObject("DungRequestBehaviour", typeof(DungRequestBehaviour));
-        var go = new GameObject("EventButton");
-        go.SetActive(false);
-        EventController button = go.AddComponent<EventController>();
-        button.btnEvent = new GameObject("BtnEvent", typeof(Image)).AddComponent<Button>();
-        button.btnEvent.transform.SetParent(go.transform, false);
-        EngineLoop.FillInspectorFields(new[] { go });
-        go.AddComponent<TimeEvent>();
-        go.SetActive(true);
-        return button;
+        Play.ToHome();
+        return Play.Find<EventController>();
     }
 
     [Fact]

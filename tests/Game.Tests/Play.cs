@@ -70,6 +70,27 @@ public static class Play
         Assert.Equal(name, SceneManager.GetActiveScene().name);
     }
 
+    /// A returning player (past the tutorial) started as the game starts: LoadStart, then Home. The prefs of the
+    /// player are given before the start; the server stand-in answers.
+    public static HomeController Home(int level = 5, System.Action prefs = null)
+    {
+        Fresh();
+        _ = Server;
+        PlayerPrefs.SetInt("Level", level);
+        PlayerPrefs.SetString("NameUser", "Ace");
+        prefs?.Invoke();
+        return ToHome();
+    }
+
+    /// On to Home: through the first scene when the game has not started yet, else back to Home.
+    public static HomeController ToHome()
+    {
+        SceneManager.LoadScene(Find<ItemManager>() == null ? "LoadStart" : "Home");
+        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home"), string.Join("\n", EngineLoop.Exceptions));
+        EngineLoop.Run(3);
+        return Find<HomeController>();
+    }
+
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
     /// A click as the player makes it: a button that is hidden or not interactable does nothing.

@@ -14,15 +14,7 @@ public class QuestTests
     // A returning player from the start to the quest screen, as the Home button takes it.
     static UIDailyQuest OpenDailyTask(Action prefs = null)
     {
-        Play.Fresh();
-        _ = Play.Server;
-        PlayerPrefs.SetInt("Level", 5);
-        PlayerPrefs.SetString("NameUser", "Ace");
-        prefs?.Invoke();
-        SceneManager.LoadScene("LoadStart");
-        Until(() => Scene == "Home");
-        EngineLoop.Run(3);
-        Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
+        Play.Home(5, prefs).btnDailyTask.onClick.Invoke();
         Until(() => Scene == "DailyTask");
         EngineLoop.Run(3);
         return UIDailyQuest.instance;

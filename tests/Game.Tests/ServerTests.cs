@@ -116,21 +116,15 @@ public class ServerTests
     [Fact]
     public void GlobalAndCountryLeaderboardsShowOtherPlayersInNewLeaderBoard()
     {
-        Play.Fresh();
-        _ = Play.Server;
-        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500, "US"), Score("fb3", "Cid", 700), Score("me", "Me", 600));
-        PlayerPrefs.SetString("currentID", "me");
-        PlayerPrefs.SetString("countryCode", "VN");
-        GAMESTATE.USall.Clear();
-        GAMESTATE.UScontry.Clear();
-
-        // As HomeController.ClickLeaderboard does: global, then country, then the scene.
-        var requests = new GameObject("Leaderboard");
-        var country = requests.AddComponent<TestQueryLeaderboardCountry>();
-        requests.AddComponent<TestQueryLeaderboard>().RequestLeaderBoardGlobal(ok => country.RequestLeaderBoardCountry(done =>
+        HomeController home = Play.Home(5, () =>
         {
-            if (done) Singleton<WaitScene>.Instance.LoadScene("NewLeaderBoard");
-        }, null), null);
+            PlayerPrefs.SetString("currentID", "me");
+            PlayerPrefs.SetString("countryCode", "VN");
+        });
+        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500, "US"), Score("fb3", "Cid", 700), Score("me", "Me", 600));
+
+        // Home's leaderboard button: global, then country, then the scene.
+        home.btnLeader.onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "NewLeaderBoard"));
         EngineLoop.Run(2);
 
@@ -233,18 +227,8 @@ public class ServerTests
     [Fact]
     public void AServerMessageOpensFromTheHomeMessageButton()
     {
-        Play.Fresh();
-        Sound();
-        Play.Server.AddMessage("Maintenance at 10:00", "https://fanpage.example", 1);
-        PlayerPrefs.SetInt("Level", 5);
-        GAMESTATE.IsMessage = 0;
-
-        // Giftcontrol as the Home HUD holds it, its message button hidden.
-        var hud = new GameObject("Giftcontrol");
-        Giftcontrol control = hud.AddComponent<Giftcontrol>();
-        EngineLoop.FillInspectorFields(new[] { hud });
-        control.btnMessage.gameObject.SetActive(false);
-        control.btnSubscription.gameObject.SetActive(false);
+        Play.Home(5, () => Play.Server.AddMessage("Maintenance at 10:00", "https://fanpage.example", 1));
+        Giftcontrol control = Play.Find<Giftcontrol>();
         Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
 
         control.btnMessage.onClick.Invoke();

@@ -17,6 +17,8 @@ public class TimeEvent : Singleton<TimeEvent>
     {
         if (GAMESTATE.eventInfo == null)
             DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(result => { });
+        else
+            HandleEvent();
     }
 
     public void HandleEvent()

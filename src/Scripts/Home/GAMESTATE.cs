@@ -59,7 +59,8 @@ public class GAMESTATE : MonoBehaviour
     public static string name = "";
     public static string user_email = "";
     public static Texture2D avatar;
-    public static User Us;
+    // The player's own profile, from the server once signed in.
+    public static User Us = new User { n = "", k = "" };
     public static List<string> ListIdFriend = new List<string>();
     public static List<User> friend = new List<User>();
 
