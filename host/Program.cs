@@ -28,6 +28,8 @@ public static class Program
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
             Console.WriteLine("[host] game server stand-in on " + server.Url);
         }
+        // Another scene than the first one starts where the first one leaves the game: the language table read.
+        if (scene != "LoadStart") EngineLoop.RunUntil(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady());
         SceneManager.LoadScene(scene);
         float end = Time.time + seconds;
         while (Time.time < end && !Application.QuitRequested) EngineLoop.Step();
