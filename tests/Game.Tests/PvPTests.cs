@@ -373,6 +373,32 @@ public class PvPTests
         Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
     }
 
+    // Job 8: the bonus ship an enemy drops in a match, as Enemy.Drop asks for it: another owned ship than the one
+    // flown, and no more of a ship once it dropped its limit of times (CrossAdsManager's bonusShipLimitMax).
+    [Fact]
+    public void BonusShipDropIsAnotherOwnedShipUntilEachDroppedItsLimit()
+    {
+        Start(gold: 5000);
+        IntoMatch(1000);
+        PlayerController ship = PlayerController.Instance;
+        int top = 9 + PlayerPrefs.GetInt("LimitPower" + (ship.typeBull + 1));
+        int limit = Mathf.Max(2, CrossAdsManager.Instance.Config.bonusShipLimitMax);
+        // A drop is a chance (-1: none this time); over many deaths each other owned ship drops, up to its limit.
+        var dropped = new List<int>();
+        for (int i = 0; i < 400; i++)
+        {
+            int type = BonusController.GetRandomType(ship.typeBull, top, 0f);
+            if (type == -1) continue;
+            Assert.NotEqual(ship.typeBull, type);
+            Assert.InRange(type, 0, 2);
+            PoolUtils.Spawn<BonusController>("Bonus", Vector3.zero, Quaternion.identity).SetType(type);
+            dropped.Add(type);
+        }
+        Assert.Equal(2, dropped.Distinct().Count());
+        Assert.All(dropped.GroupBy(t => t), g => Assert.Equal(limit, g.Count()));
+        Assert.Equal(-1, BonusController.GetRandomType(ship.typeBull, top, 0f));
+    }
+
     [Fact]
     public void MatchWonWhenTheOpponentDiesPaysDoubleTheBetAndTheWinPoints()
     {
