@@ -48,6 +48,7 @@ namespace UnityEngine
         public static string version => "1.0.0";
         public static string persistentDataPath => Path.Combine(Path.GetTempPath(), "spaceshooter");
         public static bool QuitRequested { get; private set; }
+        internal static void ResetState() { QuitRequested = false; OpenedUrls.Clear(); }
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() { QuitRequested = true; Debug.Log("Application.Quit"); }
         public static event Action quitting;

@@ -79,6 +79,7 @@ namespace UnityEngine
             GameObject.live.Clear();
             toStart.Clear(); toDestroy.Clear(); timers.Clear(); invokes.Clear(); Exceptions.Clear();
             PlayerPrefs.DeleteAll();
+            Application.ResetState();
             Time.ResetClock();
             SceneManagement.SceneManager.ResetScenes();
             Resetting?.Invoke();

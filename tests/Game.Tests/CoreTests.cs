@@ -129,13 +129,22 @@ public class CoreTests
         HomeController home = StartAtHome();
         home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
-        Popup<UIService>().btnSetting.onClick.Invoke();
+        UIService service = Popup<UIService>();
+        service.btnRate.onClick.Invoke();
+        service.btnFanpage.onClick.Invoke();
+        Assert.Contains("market://details?id=com.example.galaxyattack", Application.OpenedUrls);
+        Assert.Contains("https://www.facebook.com/groups/GROUP_ID", Application.OpenedUrls);
+        service.btnSetting.onClick.Invoke();
         EngineLoop.Run(2);
         UISetting setting = Popup<UISetting>();
         setting.btnSound.onClick.Invoke();
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
         Singleton<SoundManager>.Instance.mixer.GetFloat("SFX_Volume", out float sfx);
         Assert.Equal(-80f, sfx);
+        bool drag = ItemManager.isDrag;
+        setting.btnControl.onClick.Invoke();
+        Assert.Equal(drag ? 0 : 1, PlayerPrefs.GetInt("IsTouch"));
+        Assert.Equal(!drag, setting.btnPosition.interactable);
 
         LocalizedText label = new GameObject("Label", typeof(Text)).AddComponent<LocalizedText>();
         label.key = "btn_buy";
