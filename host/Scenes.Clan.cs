@@ -26,7 +26,7 @@ public static partial class Scenes
             GameObject root = new GameObject("UIClanInfor");
             root.SetActive(false);
             UIClanInfor popup = root.AddComponent<UIClanInfor>();
-            popup.handlerListClanInfor = ClanNode<HandleListMemberInfor>(root, "Members");
+            popup.handlerListClanInfor = Node<HandleListMemberInfor>(root, "Members");
             popup.handlerListClanInfor.listMember = ClanRows<ShowMemberInfor>(popup.handlerListClanInfor.gameObject, 20);
             return root;
         };
@@ -41,17 +41,17 @@ public static partial class Scenes
         GameObject home = new GameObject("ClanHome");
         roots.Add(home);
         ClanHomeManager m = home.AddComponent<ClanHomeManager>();
-        GameObject[] tabs = { ClanObj(home, "MyClanTab"), ClanObj(home, "SearchTab"), ClanObj(home, "ClansTab") };
+        GameObject[] tabs = { Obj(home, "MyClanTab"), Obj(home, "SearchTab"), Obj(home, "ClansTab") };
         m.listObjectMain = tabs.ToList();
-        m.listBtnMain = tabs.Select(t => ClanNode<Image>(home, t.name + "Button")).ToList();
-        m.myClan = ClanObj(tabs[0], "MyClan");
-        m.noClan = ClanObj(tabs[0], "NoClan");
-        m.uiNoClan = ClanNode<UINoClan>(m.noClan, "UINoClan");
-        m.uiNoClan.btnCreate = ClanNode<Button>(m.uiNoClan.gameObject, "Create");
+        m.listBtnMain = tabs.Select(t => Node<Image>(home, t.name + "Button")).ToList();
+        m.myClan = Obj(tabs[0], "MyClan");
+        m.noClan = Obj(tabs[0], "NoClan");
+        m.uiNoClan = Node<UINoClan>(m.noClan, "UINoClan");
+        m.uiNoClan.btnCreate = Node<Button>(m.uiNoClan.gameObject, "Create");
         m.uiNoClan.btnCreate.onClick.AddListener(m.ShowCreatClan);
-        m.uiNoClan.btnJoin = ClanNode<Button>(m.uiNoClan.gameObject, "Join");
+        m.uiNoClan.btnJoin = Node<Button>(m.uiNoClan.gameObject, "Join");
         m.uiNoClan.btnJoin.onClick.AddListener(m.ButtonClans);
-        m.btnRewardClan = ClanNode<Button>(ClanObj(m.myClan, "RewardClan"), "BtnRewardClan");
+        m.btnRewardClan = Node<Button>(Obj(m.myClan, "RewardClan"), "BtnRewardClan");
         m.btnRewardClan.gameObject.AddComponent<Animator>();
         m.ListClanSearch = ClanList(tabs[1], "SearchList", 10);
         m.handleListFethClanRandom = ClanList(tabs[2], "RandomList", 10);
@@ -60,10 +60,10 @@ public static partial class Scenes
         m.popupTopClan = ClanPopup<PopupTopClan>(home);
         m.popupTopClan.listClan = ClanList(m.popupTopClan.gameObject, "TopList", 20);
         m.popupTopMember = ClanPopup<PopupTopMember>(home);
-        m.popupTopMember.listMember = ClanNode<HandleListMemberInfor>(m.popupTopMember.gameObject, "Members");
+        m.popupTopMember.listMember = Node<HandleListMemberInfor>(m.popupTopMember.gameObject, "Members");
         m.popupTopMember.listMember.listMember = ClanRows<ShowMemberInfor>(m.popupTopMember.listMember.gameObject, 20);
         m.popupTopMemberOtherClan = ClanPopup<ShowClanDetailInfor>(home);
-        m.popupTopMemberOtherClan.listMember = ClanNode<HandleListMemberInfor>(m.popupTopMemberOtherClan.gameObject, "Members");
+        m.popupTopMemberOtherClan.listMember = Node<HandleListMemberInfor>(m.popupTopMemberOtherClan.gameObject, "Members");
         m.popupTopMemberOtherClan.listMember.listMember = ClanRows<ShowMemberInfor>(m.popupTopMemberOtherClan.listMember.gameObject, 20);
         m.popupNotification = ClanPopup<PopupNotification>(home);
         m.PopupChooseAvatar = ClanPopup<PopupChooseAvatar>(home);
@@ -90,21 +90,13 @@ public static partial class Scenes
         return roots;
     }
 
-    static GameObject ClanObj(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static List<GameObject> ClanObjs(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Obj(parent, "Item" + i)).ToList();
 
-    static List<GameObject> ClanObjs(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => ClanObj(parent, "Item" + i)).ToList();
-
-    static T ClanNode<T>(GameObject parent, string name) where T : Component => ClanObj(parent, name).AddComponent<T>();
 
     // A popup of the scene: hidden until the manager shows it.
     static T ClanPopup<T>(GameObject parent, string name = null) where T : Component
     {
-        T popup = ClanNode<T>(parent, name ?? typeof(T).Name);
+        T popup = Node<T>(parent, name ?? typeof(T).Name);
         popup.gameObject.SetActive(false);
         return popup;
     }
@@ -114,7 +106,7 @@ public static partial class Scenes
         var rows = new List<T>();
         for (int i = 0; i < count; i++)
         {
-            T row = ClanNode<T>(parent, typeof(T).Name + i);
+            T row = Node<T>(parent, typeof(T).Name + i);
             set?.Invoke(row, i);
             rows.Add(row);
         }
@@ -123,7 +115,7 @@ public static partial class Scenes
 
     static HandleListClanInfor ClanList(GameObject parent, string name, int rows)
     {
-        HandleListClanInfor list = ClanNode<HandleListClanInfor>(parent, name);
+        HandleListClanInfor list = Node<HandleListClanInfor>(parent, name);
         list.listClan = ClanRows<ShowClanInfor>(list.gameObject, rows, (row, i) => row.gameObject.SetActive(false));
         return list;
     }

@@ -22,7 +22,7 @@ public static partial class Scenes
         ["LevelEvent"] = LevelEvent,
         ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
-            EpRoot<LeagueDectect>("League", l => { l.champions = EpChild<Text>(l, "Name"); l.leagueIcon = EpChild<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
+            EpRoot<LeagueDectect>("League", l => { l.champions = Node<Text>(l, "Name"); l.leagueIcon = Node<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
             EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
         ["BossWorldLoopy"] = BossWorldLoopy,
         ["EndLessChose"] = () => EpBoot(
@@ -53,14 +53,14 @@ public static partial class Scenes
             ArenaRewardPopup popup = root.AddComponent<ArenaRewardPopup>();
             popup.listItem = Enumerable.Range(0, 15).Select(i =>
             {
-                ArenaRewardItem row = EpChild<ArenaRewardItem>(popup, "Row" + i);
-                row.index = EpChild<Text>(row, "Win");
-                row.reward = EpChild<Text>(row, "Reward");
-                row.iconGold = EpChild<ImageChange>(row, "Icon", typeof(Image));
-                row.claimButton = EpChild<Button>(row, "Claim", typeof(Image));
-                row.backgroundChange = EpChild<ImageChange>(row, "Background", typeof(Image));
+                ArenaRewardItem row = Node<ArenaRewardItem>(popup, "Row" + i);
+                row.index = Node<Text>(row, "Win");
+                row.reward = Node<Text>(row, "Reward");
+                row.iconGold = Node<ImageChange>(row, "Icon", typeof(Image));
+                row.claimButton = Node<Button>(row, "Claim", typeof(Image));
+                row.backgroundChange = Node<ImageChange>(row, "Background", typeof(Image));
                 row.background = row.backgroundChange.GetComponent<Image>();
-                row.remainHearts = Enumerable.Range(0, 3).Select(h => EpChild<Transform>(row, "Heart" + h).gameObject).ToArray();
+                row.remainHearts = Enumerable.Range(0, 3).Select(h => Node<Transform>(row, "Heart" + h).gameObject).ToArray();
                 return row;
             }).ToArray();
             return root;
@@ -86,27 +86,27 @@ public static partial class Scenes
     {
         var root = new GameObject("EventManager");
         Manager m = root.AddComponent<Manager>();
-        m.Main = EpChild<Transform>(m, "Main").gameObject;
+        m.Main = Node<Transform>(m, "Main").gameObject;
         m.GiveGift = EpHidden(m, "GiveGift");
         m.Levelframe = EpHidden(m, "Levelframe");
         m.Leadboard = EpHidden(m, "Leadboard");
         m.Exchange = EpHidden(m, "Exchange");
         m.Iap = EpHidden(m, "Iap");
-        m.framecoin = EpChild<Text>(m, "Coins");
-        m.GiftCoin = EpChild<Text>(m.GiveGift.transform, "GiftCoin");
-        m.GifCrystal = EpChild<Text>(m.GiveGift.transform, "GiftCrystal");
-        m.Title = EpChild<Text>(m.GiveGift.transform, "Title");
-        m.levelframe = EpChild<Image>(m.Levelframe.transform, "Progress");
-        m.ProcessGame = EpChild<Text>(m.Levelframe.transform, "Level");
-        m.RewardLevel = EpChild<Text>(m.Levelframe.transform, "RewardLevel");
-        m.RewardWave = EpChild<Text>(m.Levelframe.transform, "RewardWave");
+        m.framecoin = Node<Text>(m, "Coins");
+        m.GiftCoin = Node<Text>(m.GiveGift.transform, "GiftCoin");
+        m.GifCrystal = Node<Text>(m.GiveGift.transform, "GiftCrystal");
+        m.Title = Node<Text>(m.GiveGift.transform, "Title");
+        m.levelframe = Node<Image>(m.Levelframe.transform, "Progress");
+        m.ProcessGame = Node<Text>(m.Levelframe.transform, "Level");
+        m.RewardLevel = Node<Text>(m.Levelframe.transform, "RewardLevel");
+        m.RewardWave = Node<Text>(m.Levelframe.transform, "RewardWave");
         m.topeventMain = Enumerable.Range(0, 3).Select(i => EpTopEvent(m.Main, "Top" + i, i)).ToArray();
         m.topeventleader = Enumerable.Range(0, 50).Select(i => EpTopEvent(m.Leadboard, "Row" + i, i)).ToArray();
         m.user = EpTopEvent(m.Leadboard, "User", -1);
         m.user.gameObject.SetActive(true);
         m.exchange = new[] { 1000, 5000 }.Select(coin =>
         {
-            ExchangeAward e = EpChild<ExchangeAward>(m.Exchange.GetComponent<Transform>(), "Exchange" + coin);
+            ExchangeAward e = Node<ExchangeAward>(m.Exchange.GetComponent<Transform>(), "Exchange" + coin);
             e.acoinexchange = coin;
             e.manager = m;
             return e;
@@ -116,21 +116,21 @@ public static partial class Scenes
 
     static void EpTournament(UITournament t)
     {
-        t.txtState = EpChild<Text>(t, "State");
-        t.txtClock = EpChild<Text>(t, "Clock");
-        t.txtMyRank = EpChild<Text>(t, "MyRank");
-        t.txtPlayers = EpChild<Text>(t, "Players");
+        t.txtState = Node<Text>(t, "State");
+        t.txtClock = Node<Text>(t, "Clock");
+        t.txtMyRank = Node<Text>(t, "MyRank");
+        t.txtPlayers = Node<Text>(t, "Players");
         t.rows = EpTexts(t, 10);
     }
 
     static TopEvent EpTopEvent(GameObject parent, string name, int index)
     {
-        TopEvent row = EpChild<TopEvent>(parent.transform, name);
+        TopEvent row = Node<TopEvent>(parent.transform, name);
         row.index = index;
-        row.Name = EpChild<Text>(row, "Name");
-        row.Acoin = EpChild<Text>(row, "Coin");
-        row.Level = EpChild<Text>(row, "Level");
-        row.Avatar = EpChild<Image>(row, "Avatar");
+        row.Name = Node<Text>(row, "Name");
+        row.Acoin = Node<Text>(row, "Coin");
+        row.Level = Node<Text>(row, "Level");
+        row.Avatar = Node<Image>(row, "Avatar");
         row.gameObject.SetActive(false);
         return row;
     }
@@ -149,12 +149,12 @@ public static partial class Scenes
 
     static GameObject EpEventEnd(UIGameplay ui, GameManager game, string name, bool win)
     {
-        DialogEventGAme end = EpChild<DialogEventGAme>(ui, name);
+        DialogEventGAme end = Node<DialogEventGAme>(ui, name);
         end.isWin = win;
-        end.time = EpChild<Text>(end, "Time");
-        end.eventCoin = EpChild<Text>(end, "Coins");
-        end.bonus = EpChild<Text>(end, "Bonus");
-        end.total = EpChild<Text>(end, "Total");
+        end.time = Node<Text>(end, "Time");
+        end.eventCoin = Node<Text>(end, "Coins");
+        end.bonus = Node<Text>(end, "Bonus");
+        end.total = Node<Text>(end, "Total");
         end.ui = EpHidden(end, "Ui");
         end.timeC = game.timeController;
         end.gameObject.SetActive(false);
@@ -165,24 +165,24 @@ public static partial class Scenes
     static List<GameObject> BossWorldLoopy()
     {
         List<GameObject> roots = EpPlay("BossWorldLoopy", g => g.isBossWorld = true,
-            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(c, "MiniBoss" + i)).ToArray()));
+            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => Node<Transform>(c, "MiniBoss" + i)).ToArray()));
         GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
         game.boss1 = EpHidden(game, "WorldBoss1");
         game.boss2 = EpHidden(game, "WorldBoss2");
         UIGameplay ui = game.uiGameplayController;
-        UiLoseBossWorld lose = EpChild<UiLoseBossWorld>(ui, "DialogLoseBossWorld");
-        lose.txtTime = EpChild<Text>(lose, "Time");
-        lose.txtTotalDame = EpChild<Text>(lose, "Damage");
+        UiLoseBossWorld lose = Node<UiLoseBossWorld>(ui, "DialogLoseBossWorld");
+        lose.txtTime = Node<Text>(lose, "Time");
+        lose.txtTotalDame = Node<Text>(lose, "Damage");
         lose.Ui = EpHidden(lose, "Ui");
-        lose.Home = EpChild<Button>(lose, "Home", typeof(Image));
+        lose.Home = Node<Button>(lose, "Home", typeof(Image));
         lose.time = game.timeController;
         lose.gameObject.SetActive(false);
         ui.dialogLose = lose.gameObject;
-        UiWinBossWorld win = EpChild<UiWinBossWorld>(ui, "DialogOutOfTime");
-        win.txtTime = EpChild<Text>(win, "Time");
-        win.txtTotalDame = EpChild<Text>(win, "Damage");
+        UiWinBossWorld win = Node<UiWinBossWorld>(ui, "DialogOutOfTime");
+        win.txtTime = Node<Text>(win, "Time");
+        win.txtTotalDame = Node<Text>(win, "Damage");
         win.Ui = EpHidden(win, "Ui");
-        win.Home = EpChild<Button>(win, "Home", typeof(Image));
+        win.Home = Node<Button>(win, "Home", typeof(Image));
         win.time = game.timeController;
         win.gameObject.SetActive(false);
         ui.dialogOutOfTime = win.gameObject;
@@ -216,38 +216,38 @@ public static partial class Scenes
         game.fourPvP = players == 4;
         game.endless = true;
         game.uiGameplayController.endless = true;
-        game.countDown = EpChild<TextMesh>(game, "CountDown");
+        game.countDown = Node<TextMesh>(game, "CountDown");
         game.playerInGames = Enumerable.Range(0, players).Select(i =>
         {
-            PVPPlayerInGame card = EpChild<PVPPlayerInGame>(game, "PlayerInGame" + i);
-            card.imgChange = EpChild<ImageChange>(card, "Ships");
+            PVPPlayerInGame card = Node<PVPPlayerInGame>(game, "PlayerInGame" + i);
+            card.imgChange = Node<ImageChange>(card, "Ships");
             card.imgChange.listSprite = Enumerable.Range(0, 44).Select(n => EpSprite("Ship" + n)).ToArray();
-            card.shipIcon = EpChild<Image>(card, "ShipIcon");
-            card.lifes = Enumerable.Range(0, 3).Select(n => EpChild<Transform>(card, "Life" + n).gameObject).ToArray();
-            card.wave = EpChild<Text>(card, "Wave");
-            card.waveTime = EpChild<Text>(card, "WaveTime");
-            card.nickname = EpChild<Text>(card, "Name");
+            card.shipIcon = Node<Image>(card, "ShipIcon");
+            card.lifes = Enumerable.Range(0, 3).Select(n => Node<Transform>(card, "Life" + n).gameObject).ToArray();
+            card.wave = Node<Text>(card, "Wave");
+            card.waveTime = Node<Text>(card, "WaveTime");
+            card.nickname = Node<Text>(card, "Name");
             return card;
         }).ToArray();
         game.leaderPlayerLayoutPositions = game.playerInGames.Select(c => c.transform).ToArray();
 
         var chat = new GameObject("InGameChat");
         InGameChatManager chatManager = chat.AddComponent<InGameChatManager>();
-        chatManager.emotionButtons = Enumerable.Range(1, 5).Select(i => EpChild<Button>(chatManager, "Emotion" + i, typeof(Image))).ToArray();
-        chatManager.moodMsgButtons = Enumerable.Range(1, 3).Select(i => EpChild<Button>(chatManager, "Mood" + i, typeof(Image))).ToArray();
+        chatManager.emotionButtons = Enumerable.Range(1, 5).Select(i => Node<Button>(chatManager, "Emotion" + i, typeof(Image))).ToArray();
+        chatManager.moodMsgButtons = Enumerable.Range(1, 3).Select(i => Node<Button>(chatManager, "Mood" + i, typeof(Image))).ToArray();
         chatManager.myChatMood = EpChatMood(chatManager, "MyMood");
         chatManager.optChatMood = EpChatMood(chatManager, "OptMood");
-        chatManager.replayAfterMatchStatus = EpChild<Text>(chatManager, "ReplayStatus");
-        chatManager.goChatAfterMatchStatus = EpChild<Text>(chatManager, "GoChatStatus");
+        chatManager.replayAfterMatchStatus = Node<Text>(chatManager, "ReplayStatus");
+        chatManager.goChatAfterMatchStatus = Node<Text>(chatManager, "GoChatStatus");
         roots.Add(chat);
         return roots;
     }
 
     static ChatMood EpChatMood(Component parent, string name)
     {
-        ChatMood mood = EpChild<ChatMood>(parent, name);
-        mood.message = EpChild<Text>(mood, "Message");
-        mood.emotion = EpChild<ImageChange>(mood, "Emotion", typeof(Image));
+        ChatMood mood = Node<ChatMood>(parent, name);
+        mood.message = Node<Text>(mood, "Message");
+        mood.emotion = Node<ImageChange>(mood, "Emotion", typeof(Image));
         mood.emotion.listSprite = Enumerable.Range(1, 5).Select(i => EpSprite("Emotion" + i)).ToArray();
         mood.gameObject.SetActive(false);
         return mood;
@@ -260,39 +260,39 @@ public static partial class Scenes
         RoomManager room = root.AddComponent<RoomManager>();
         room.playerProfiles = Enumerable.Range(0, players).Select(i => EpProfile(room, "Player" + i)).ToArray();
         room.sprLeague = new Sprite[6];
-        room.winPoint = EpChild<Text>(room, "WinPoint");
-        room.losePoint = EpChild<Text>(room, "LosePoint");
-        room.roomCode = EpChild<Text>(room, "RoomCode");
-        room.countDownText = EpChild<Text>(room, "CountDown");
-        room.champions = EpChild<Text>(room, "Champions");
-        room.betAmount = EpChild<Text>(room, "BetAmount");
+        room.winPoint = Node<Text>(room, "WinPoint");
+        room.losePoint = Node<Text>(room, "LosePoint");
+        room.roomCode = Node<Text>(room, "RoomCode");
+        room.countDownText = Node<Text>(room, "CountDown");
+        room.champions = Node<Text>(room, "Champions");
+        room.betAmount = Node<Text>(room, "BetAmount");
         room.roomCodeUIGroup = EpHidden(room, "RoomCodeGroup");
         room.noRoomCodeUIGroup = EpHidden(room, "NoRoomCodeGroup");
-        room.leaveButton = EpChild<Transform>(room, "Leave").gameObject;
-        room.betIcon = EpChild<ImageChange>(room, "BetIcon", typeof(Image));
-        room.imgLeagueIcon1 = EpChild<Image>(room, "League1");
-        room.imgLeagueIcon2 = EpChild<Image>(room, "League2");
-        room.Invite = EpChild<Button>(room, "Invite", typeof(Image));
+        room.leaveButton = Node<Transform>(room, "Leave").gameObject;
+        room.betIcon = Node<ImageChange>(room, "BetIcon", typeof(Image));
+        room.imgLeagueIcon1 = Node<Image>(room, "League1");
+        room.imgLeagueIcon2 = Node<Image>(room, "League2");
+        room.Invite = Node<Button>(room, "Invite", typeof(Image));
         return root;
     }
 
     static PvPPlayerProfile EpProfile(Component room, string name)
     {
-        PvPPlayerProfile p = EpChild<PvPPlayerProfile>(room, name);
-        p.rankLayout = EpChild<ImageChange>(p, "RankLayout", typeof(Image));
-        p.medal = EpChild<ImageChange>(p, "Medal", typeof(Image));
-        p.stars = Enumerable.Range(0, 3).Select(i => EpChild<ImageChange>(p, "Star" + i, typeof(Image))).ToArray();
-        p.avata = EpChild<ImageChange>(p, "Avatar", typeof(Image));
+        PvPPlayerProfile p = Node<PvPPlayerProfile>(room, name);
+        p.rankLayout = Node<ImageChange>(p, "RankLayout", typeof(Image));
+        p.medal = Node<ImageChange>(p, "Medal", typeof(Image));
+        p.stars = Enumerable.Range(0, 3).Select(i => Node<ImageChange>(p, "Star" + i, typeof(Image))).ToArray();
+        p.avata = Node<ImageChange>(p, "Avatar", typeof(Image));
         p.avata.listSprite = Enumerable.Range(0, 11).Select(i => EpSprite("Ship" + i)).ToArray();
-        p.flag = EpChild<ImageChange>(p, "Flag", typeof(Image));
-        p.flagCountry = EpChild<Image>(p, "FlagCountry");
-        p.nickname = EpChild<Text>(p, "Name");
-        p.cp = EpChild<Text>(p, "CP");
-        p.win = EpChild<Text>(p, "Win");
-        p.pvpPoint = EpChild<Text>(p, "Point");
-        p.vip = EpChild<Text>(p, "Vip");
-        p.arenaWin = EpChild<Text>(p, "ArenaWin");
-        p.arenaRemainHeart = EpChild<Text>(p, "ArenaHeart");
+        p.flag = Node<ImageChange>(p, "Flag", typeof(Image));
+        p.flagCountry = Node<Image>(p, "FlagCountry");
+        p.nickname = Node<Text>(p, "Name");
+        p.cp = Node<Text>(p, "CP");
+        p.win = Node<Text>(p, "Win");
+        p.pvpPoint = Node<Text>(p, "Point");
+        p.vip = Node<Text>(p, "Vip");
+        p.arenaWin = Node<Text>(p, "ArenaWin");
+        p.arenaRemainHeart = Node<Text>(p, "ArenaHeart");
         return p;
     }
 
@@ -306,20 +306,20 @@ public static partial class Scenes
         r.listPlayerGlobal = Enumerable.Range(0, 10).Select(i => EpPlayerRow(r, "Global" + i)).ToList();
         r.listPlayerRank = Enumerable.Range(0, 10).Select(i => EpPlayerRow(r, "Rank" + i)).ToList();
         r.rewardRank = EpHidden(r, "RewardRank");
-        r.txtRankUser = EpChild<Text>(r, "RankUser");
-        r.txtPointUser = EpChild<Text>(r, "PointUser");
-        r.txtNameUser = EpChild<Text>(r, "NameUser");
-        r.txtCurrentRank = EpChild<Text>(r, "CurrentRank");
-        r.txtRewardRank = EpChild<Text>(r, "RewardRankText");
-        r.progressBarPoint = EpChild<Image>(r, "Progress");
-        r.imgBadgeUser = EpChild<Image>(r, "Badge");
-        r.imgBadgeUserNext = EpChild<Image>(r, "BadgeNext");
-        r.btnGlobal = EpChild<Button>(r, "Global", typeof(Image));
-        r.btnRank = EpChild<Button>(r, "Rank", typeof(Image));
-        r.btnShare = EpChild<Button>(r, "Share", typeof(Image));
-        r.imgAvatarUser = EpChild<Image>(r, "Avatar");
-        r.imgCurrentRank = EpChild<Image>(r, "CurrentRankBadge");
-        r.imgRewardRank = EpChild<Image>(r.rewardRank.transform, "RewardIcon");
+        r.txtRankUser = Node<Text>(r, "RankUser");
+        r.txtPointUser = Node<Text>(r, "PointUser");
+        r.txtNameUser = Node<Text>(r, "NameUser");
+        r.txtCurrentRank = Node<Text>(r, "CurrentRank");
+        r.txtRewardRank = Node<Text>(r, "RewardRankText");
+        r.progressBarPoint = Node<Image>(r, "Progress");
+        r.imgBadgeUser = Node<Image>(r, "Badge");
+        r.imgBadgeUserNext = Node<Image>(r, "BadgeNext");
+        r.btnGlobal = Node<Button>(r, "Global", typeof(Image));
+        r.btnRank = Node<Button>(r, "Rank", typeof(Image));
+        r.btnShare = Node<Button>(r, "Share", typeof(Image));
+        r.imgAvatarUser = Node<Image>(r, "Avatar");
+        r.imgCurrentRank = Node<Image>(r, "CurrentRankBadge");
+        r.imgRewardRank = Node<Image>(r.rewardRank.transform, "RewardIcon");
         return root;
     }
 
@@ -329,20 +329,20 @@ public static partial class Scenes
         UIRewardAll reward = root.AddComponent<UIRewardAll>();
         reward.uiReward = EpHidden(reward, "Reward");
         reward.uiRewardResult = EpHidden(reward, "Result");
-        reward.imgItem = Enumerable.Range(0, 6).Select(i => EpChild<Image>(reward.uiReward.transform, "Item" + i)).ToList();
-        reward.itemReward = Enumerable.Range(0, 6).Select(i => EpChild<ItemRewardAll>(reward.uiRewardResult.transform, "Row" + i)).ToList();
+        reward.imgItem = Enumerable.Range(0, 6).Select(i => Node<Image>(reward.uiReward.transform, "Item" + i)).ToList();
+        reward.itemReward = Enumerable.Range(0, 6).Select(i => Node<ItemRewardAll>(reward.uiRewardResult.transform, "Row" + i)).ToList();
         reward.sprItem = Enumerable.Range(0, 40).Select(i => EpSprite("Reward" + i)).ToList();
         return root;
     }
 
     static UIPlayerElement EpPlayerRow(Component parent, string name)
     {
-        UIPlayerElement row = EpChild<UIPlayerElement>(parent, name);
-        row.txtName = EpChild<Text>(row, "Name");
-        row.txtPointPVP = EpChild<Text>(row, "Point");
-        row.imgAvatar = EpChild<Image>(row, "Avatar");
-        row.imgRank = EpChild<Image>(row, "Badge");
-        row.imgStar = Enumerable.Range(0, 3).Select(i => EpChild<Image>(row, "Star" + i)).ToList();
+        UIPlayerElement row = Node<UIPlayerElement>(parent, name);
+        row.txtName = Node<Text>(row, "Name");
+        row.txtPointPVP = Node<Text>(row, "Point");
+        row.imgAvatar = Node<Image>(row, "Avatar");
+        row.imgRank = Node<Image>(row, "Badge");
+        row.imgStar = Enumerable.Range(0, 3).Select(i => Node<Image>(row, "Star" + i)).ToList();
         row.gameObject.SetActive(false);
         return row;
     }
@@ -351,13 +351,13 @@ public static partial class Scenes
     {
         var root = new GameObject("ArenaHome");
         UIArenaHome home = root.AddComponent<UIArenaHome>();
-        UIArenaIntro intro = EpChild<UIArenaIntro>(home, "Intro");
-        intro.joinButton = EpChild<Button>(intro, "Join");
+        UIArenaIntro intro = Node<UIArenaIntro>(home, "Intro");
+        intro.joinButton = Node<Button>(intro, "Join");
         home.introArena = intro.gameObject;
-        UIArenaProgress progress = EpChild<UIArenaProgress>(home, "Progress");
-        progress.win = EpChild<Text>(progress, "Win");
-        progress.hearts = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(progress, "Heart" + i).gameObject).ToArray();
-        progress.playButton = EpChild<Button>(progress, "Play");
+        UIArenaProgress progress = Node<UIArenaProgress>(home, "Progress");
+        progress.win = Node<Text>(progress, "Win");
+        progress.hearts = Enumerable.Range(0, 3).Select(i => Node<Transform>(progress, "Heart" + i).gameObject).ToArray();
+        progress.playButton = Node<Button>(progress, "Play");
         home.progressArena = progress.gameObject;
         home.victoryArena = EpArenaEnd(home, "Victory");
         home.defeatedArena = EpArenaEnd(home, "Defeated");
@@ -367,12 +367,12 @@ public static partial class Scenes
 
     static GameObject EpArenaEnd(Component home, string name)
     {
-        UIArenaEnd end = EpChild<UIArenaEnd>(home, name);
-        end.win = EpChild<Text>(end, "Win");
-        end.hearts = Enumerable.Range(0, 3).Select(i => EpChild<Transform>(end, "Heart" + i).gameObject).ToArray();
-        ArenaRewardManager reward = EpChild<ArenaRewardManager>(end, "Reward");
-        reward.goldReward = EpChild<Text>(EpChild<Transform>(reward, "Gold"), "Amount");
-        reward.crystalsReward = EpChild<Text>(EpChild<Transform>(reward, "Crystals"), "Amount");
+        UIArenaEnd end = Node<UIArenaEnd>(home, name);
+        end.win = Node<Text>(end, "Win");
+        end.hearts = Enumerable.Range(0, 3).Select(i => Node<Transform>(end, "Heart" + i).gameObject).ToArray();
+        ArenaRewardManager reward = Node<ArenaRewardManager>(end, "Reward");
+        reward.goldReward = Node<Text>(Node<Transform>(reward, "Gold"), "Amount");
+        reward.crystalsReward = Node<Text>(Node<Transform>(reward, "Crystals"), "Amount");
         return end.gameObject;
     }
 
@@ -381,17 +381,17 @@ public static partial class Scenes
         var root = new GameObject("ArenaLeaderBoard");
         root.AddComponent<ReadTopPvPArenaBehaviour>();
         ArenaLeaderBoard board = root.AddComponent<ArenaLeaderBoard>();
-        Transform content = EpChild<Transform>(board, "Content");
+        Transform content = Node<Transform>(board, "Content");
         board.Content = content;
         for (int i = 0; i < 10; i++)
         {
-            ArenaTopPlayerItem row = EpChild<ArenaTopPlayerItem>(content, "Row" + i, typeof(ProfileBehaviour));
-            row.nickName = EpChild<Text>(row, "Name");
-            row.rank = EpChild<Text>(row, "Rank");
-            row.totalWin = EpChild<Text>(row, "Win");
-            row.remainHeart = EpChild<Text>(row, "Hearts");
-            row.flagCountry = EpChild<Image>(row, "Flag");
-            row.avatar = EpChild<Image>(row, "Avatar", typeof(Button));
+            ArenaTopPlayerItem row = Node<ArenaTopPlayerItem>(content, "Row" + i, typeof(ProfileBehaviour));
+            row.nickName = Node<Text>(row, "Name");
+            row.rank = Node<Text>(row, "Rank");
+            row.totalWin = Node<Text>(row, "Win");
+            row.remainHeart = Node<Text>(row, "Hearts");
+            row.flagCountry = Node<Image>(row, "Flag");
+            row.avatar = Node<Image>(row, "Avatar", typeof(Button));
         }
         return root;
     }
@@ -408,19 +408,9 @@ public static partial class Scenes
         return go;
     }
 
-    static T EpChild<T>(Component parent, string name, params Type[] more) where T : Component =>
-        EpChild<T>(parent.transform, name, more);
-
-    static T EpChild<T>(Transform parent, string name, params Type[] more) where T : Component
-    {
-        var go = new GameObject(name, more);
-        go.transform.SetParent(parent, false);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
     static GameObject EpHidden(Component parent, string name)
     {
-        GameObject go = EpChild<Transform>(parent, name).gameObject;
+        GameObject go = Node<Transform>(parent, name).gameObject;
         go.SetActive(false);
         return go;
     }
@@ -433,5 +423,5 @@ public static partial class Scenes
     }
 
     static Text[] EpTexts(Component parent, int count) =>
-        Enumerable.Range(0, count).Select(i => EpChild<Text>(parent, "Row" + i)).ToArray();
+        Enumerable.Range(0, count).Select(i => Node<Text>(parent, "Row" + i)).ToArray();
 }

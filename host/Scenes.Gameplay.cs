@@ -35,35 +35,19 @@ public static partial class Scenes
 
     // ---- scene pieces
 
-    static GameObject GpObj(GameObject parent, string name, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static Button GpButton(GameObject parent, string name) => Obj(parent, name, typeof(Image)).AddComponent<Button>();
 
-    static T GpNode<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject go = GpObj(parent, name);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    static Button GpButton(GameObject parent, string name) => GpObj(parent, name, typeof(Image)).AddComponent<Button>();
-
-    static Text GpText(GameObject parent, string name) => GpNode<Text>(parent, name);
+    static Text GpText(GameObject parent, string name) => Node<Text>(parent, name);
 
     static GameObject GpHidden(GameObject parent, string name)
     {
-        GameObject go = GpObj(parent, name);
+        GameObject go = Obj(parent, name);
         go.SetActive(false);
         return go;
     }
 
-    static Sprite[] GpSprites(string name, int count) =>
-        Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToArray();
-
     static List<T> GpRows<T>(GameObject parent, string name, int count) where T : Component =>
-        Enumerable.Range(0, count).Select(i => GpNode<T>(parent, name + i)).ToList();
+        Enumerable.Range(0, count).Select(i => Node<T>(parent, name + i)).ToList();
 
     // A prefab held by a scene's field (not loaded from Resources): made outside the scene, its fields filled.
     static GameObject GpAsset(Func<GameObject> make) => EngineLoop.Asset(() =>
@@ -106,28 +90,28 @@ public static partial class Scenes
         ui.btnBoss = GpButton(canvas, "BtnBoss");
         ui.btnTournament = GpButton(canvas, "BtnTournament");
         ui.btnClaimQuest = GpButton(canvas, "BtnClaimQuest");
-        ui.groupCampaign = GpObj(canvas, "GroupCampaign");
+        ui.groupCampaign = Obj(canvas, "GroupCampaign");
         ui.groupEndless = GpHidden(canvas, "GroupEndless");
         ui.groupBoss = GpHidden(canvas, "GroupBoss");
         ui.btnPlayEndless = GpButton(ui.groupEndless, "BtnPlayEndless");
-        ui.scrollRect = GpNode<ScrollRect>(ui.groupCampaign, "Scroll");
-        ui.level = GpObj(ui.scrollRect.gameObject, "Level");
-        ui.listSprQuest = GpSprites("Quest", 12).ToList();
+        ui.scrollRect = Node<ScrollRect>(ui.groupCampaign, "Scroll");
+        ui.level = Obj(ui.scrollRect.gameObject, "Level");
+        ui.listSprQuest = Sprites("Quest", 12).ToList();
         ui.listNameBoss = Enumerable.Range(1, SyncDataUtil.MAX_LEVEL / 4).Select(i => "Boss " + i).ToArray();
 
         GameObject star = GpAsset(() =>
         {
             GameObject s = new GameObject("Star");
             StarOfLevel stars = s.AddComponent<StarOfLevel>();
-            stars.star1 = GpObj(s, "Star1");
-            stars.star2 = GpObj(s, "Star2");
-            stars.star3 = GpObj(s, "Star3");
+            stars.star1 = Obj(s, "Star1");
+            stars.star2 = Obj(s, "Star2");
+            stars.star3 = Obj(s, "Star3");
             return s;
         });
         ui.listLevel = new List<LevelItem>();
         for (int i = 1; i <= SyncDataUtil.MAX_LEVEL; i++)
         {
-            GameObject item = GpObj(ui.level, "Level" + i, typeof(Image));
+            GameObject item = Obj(ui.level, "Level" + i, typeof(Image));
             item.transform.localPosition = new Vector3(0f, 300f * (i - 1), 0f);
             LevelItem levelItem = item.AddComponent<LevelItem>();
             levelItem.level = i;
@@ -142,35 +126,35 @@ public static partial class Scenes
         ui.listLevelSpecial = new List<GameObject>();
         for (int i = 1; i <= SyncDataUtil.MAX_LEVEL_SPECIAL; i++)
         {
-            UILevelSpecialItem special = GpNode<UILevelSpecialItem>(ui.groupCampaign, "Special" + i);
+            UILevelSpecialItem special = Node<UILevelSpecialItem>(ui.groupCampaign, "Special" + i);
             special.level = i;
             special.levelRequire = 6 * i;
             special.btnLevel = GpButton(special.gameObject, "Btn");
             special.star = GpHidden(special.gameObject, "Star");
             special.star2 = GpHidden(special.gameObject, "Star2");
-            ui.listLevelSpecial.Add(GpObj(special.gameObject, "Lock"));
+            ui.listLevelSpecial.Add(Obj(special.gameObject, "Lock"));
         }
 
         GameObject boss = ui.groupBoss;
         UIChooseBoss chooseBoss = boss.AddComponent<UIChooseBoss>();
-        OnlyBossTypeManager bossType = GpNode<OnlyBossTypeManager>(boss, "OnlyBossType");
+        OnlyBossTypeManager bossType = Node<OnlyBossTypeManager>(boss, "OnlyBossType");
         chooseBoss.onlyBoss = bossType;
         chooseBoss.btnEasy = GpButton(boss, "BtnEasy");
         chooseBoss.btnMedium = GpButton(boss, "BtnMedium");
         chooseBoss.btnHard = GpButton(boss, "BtnHard");
         bossType.next = GpButton(boss, "BtnNext");
         bossType.back = GpButton(boss, "BtnBack");
-        bossType.stars = Enumerable.Range(1, 3).Select(i => GpObj(boss, "BossStar" + i)).ToArray();
+        bossType.stars = Enumerable.Range(1, 3).Select(i => Obj(boss, "BossStar" + i)).ToArray();
         bossType.txtCurrentCrystal = Enumerable.Range(1, 3).Select(i => GpText(boss, "Crystal" + i)).ToArray();
         bossType.bossListView = Enumerable.Range(1, SyncDataUtil.maxValueCr.Length).Select(i =>
         {
-            CheckBoss view = GpNode<CheckBoss>(boss, "Boss" + i);
+            CheckBoss view = Node<CheckBoss>(boss, "Boss" + i);
             view.lvBoss = 4 * i;
             view.viewObj = view.gameObject.AddComponent<SpriteRenderer>();
-            view.activeObj = GpObj(view.gameObject, "Lock");
+            view.activeObj = Obj(view.gameObject, "Lock");
             return view;
         }).ToArray();
-        UIRewardBoss reward = GpNode<UIRewardBoss>(boss, "RewardBoss");
+        UIRewardBoss reward = Node<UIRewardBoss>(boss, "RewardBoss");
         reward.objReward = reward.gameObject;
         reward.btnClaimReward = GpButton(reward.gameObject, "BtnClaim");
         reward.btnClaimReward.onClick.AddListener(reward.ClickClaimReward);
@@ -199,9 +183,9 @@ public static partial class Scenes
             popup.btnStart = GpButton(root, "BtnStart");
             popup.btnClaim = GpButton(root, "BtnClaim").gameObject;
             popup.btnClaim.SetActive(false);
-            popup.listSprSpace = GpSprites("Ship", 11).ToList();
-            popup.listSprMode = GpSprites("Mode", 3).ToList();
-            popup.listIconQuest = GpSprites("Quest", 12);
+            popup.listSprSpace = Sprites("Ship", 11).ToList();
+            popup.listSprMode = Sprites("Mode", 3).ToList();
+            popup.listIconQuest = Sprites("Quest", 12);
             popup.animatorItem = GpRows<Animator>(root, "Hint", 6);
             return root;
         });
@@ -219,14 +203,14 @@ public static partial class Scenes
         {
             GameObject root = new GameObject("MGBossInfo", typeof(Canvas));
             MGBossEdit_BossInfo info = root.AddComponent<MGBossEdit_BossInfo>();
-            info.sliderHP = GpNode<Slider>(root, "SliderHP");
-            info.sliderAnim = GpNode<Slider>(root, "SliderAnim");
-            info.sliderBullet = GpNode<Slider>(root, "SliderBullet");
+            info.sliderHP = Node<Slider>(root, "SliderHP");
+            info.sliderAnim = Node<Slider>(root, "SliderAnim");
+            info.sliderBullet = Node<Slider>(root, "SliderBullet");
             foreach (Slider slider in new[] { info.sliderHP, info.sliderAnim, info.sliderBullet }) slider.maxValue = 2f;
             info.sliderHP.onValueChanged.AddListener(info.OnSliderHPChange);
             info.sliderAnim.onValueChanged.AddListener(info.OnSliderAnimChange);
             info.sliderBullet.onValueChanged.AddListener(info.OnSliderBulletChange);
-            info.ifExport = GpNode<InputField>(root, "Export");
+            info.ifExport = Node<InputField>(root, "Export");
             info.prefabModInfo = Resources.Load<GameObject>("MG/MGModuleInfo");
             return root;
         });
@@ -234,8 +218,8 @@ public static partial class Scenes
         {
             GameObject root = new GameObject("MGModuleInfo");
             MGBossEdit_ModuleInfo info = root.AddComponent<MGBossEdit_ModuleInfo>();
-            info.toggleLock = GpNode<Toggle>(root, "Lock");
-            info.sliderHP = GpNode<Slider>(root, "SliderHP");
+            info.toggleLock = Node<Toggle>(root, "Lock");
+            info.sliderHP = Node<Slider>(root, "SliderHP");
             info.toggleLock.onValueChanged.AddListener(info.OnToggleLock);
             info.sliderHP.onValueChanged.AddListener(info.OnSliderHPChange);
             return root;
@@ -248,10 +232,10 @@ public static partial class Scenes
             foreach (string button in new[] { "btnStart", "btnBullet", "btnSuper", "btnHealth", "btnBomb", "btnShield", "btnClose", "btnNextQuest", "btnBackQuest" })
                 typeof(UILevelSpecial).GetField(button).SetValue(popup, GpButton(root, button));
             popup.disableShip = GpHidden(root, "DisableShip");
-            popup.shipQuest = GpObj(root, "ShipQuest");
+            popup.shipQuest = Obj(root, "ShipQuest");
             popup.skinQuest = GpHidden(root, "SkinQuest");
-            popup.sprShip = GpSprites("Ship", 10);
-            popup.sprSkinShip = GpSprites("Skin", 15);
+            popup.sprShip = Sprites("Ship", 10);
+            popup.sprSkinShip = Sprites("Skin", 15);
             return root;
         });
         GpPrefab("Popups/UIPause", () =>
@@ -272,7 +256,7 @@ public static partial class Scenes
             GameObject root = new GameObject("UIDialogBuyItem");
             root.SetActive(false);
             UIDialogBuyItem popup = root.AddComponent<UIDialogBuyItem>();
-            popup.listSprItem = GpSprites("Item", 16).ToList();
+            popup.listSprItem = Sprites("Item", 16).ToList();
             return root;
         });
 
@@ -337,11 +321,11 @@ public static partial class Scenes
     {
         if (level % 8 == 0) return GpMGBossWave(name, level, difficult);
         GameObject go = new GameObject(name);
-        GameObject start = GpObj(go, "StartPoint");
+        GameObject start = Obj(go, "StartPoint");
         start.transform.position = new Vector3(0f, 3f, 0f);
-        GameObject boss = GpObj(go, "Boss");
+        GameObject boss = Obj(go, "Boss");
         boss.transform.position = new Vector3(0f, 8f, 0f);
-        GpObj(GpObj(boss, "Body"), "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = GpSprites("Boss", 4);
+        Obj(Obj(boss, "Body"), "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = Sprites("Boss", 4);
         BoxCollider2D box = boss.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
         box.size = new Vector2(2f, 1.5f);
@@ -353,7 +337,7 @@ public static partial class Scenes
         enemy.timeDelayAnim = -1f;
         enemy.white = Color.white;
         enemy.parentDes = go;
-        enemy.hpBoss = GpObj(GpObj(go, "HpBar"), "Fill");
+        enemy.hpBoss = Obj(Obj(go, "HpBar"), "Fill");
         BossMove move = boss.AddComponent<BossMove>();
         move.startPoint = start.transform;
         move.speed = 1.5f;
@@ -392,9 +376,9 @@ public static partial class Scenes
         game.isCampaign = scene == "Level";
         game.endless = scene == "EndLess";
         game.bossCampaign = scene == "BossCampaign";
-        game.groupLife = GpNode<GroupLife>(manager, "GroupLife");
-        game.groupLife.lifes = Enumerable.Range(1, 3).Select(i => GpObj(game.groupLife.gameObject, "Life" + i)).ToArray();
-        game.timeController = GpNode<TimeController>(manager, "Time");
+        game.groupLife = Node<GroupLife>(manager, "GroupLife");
+        game.groupLife.lifes = Enumerable.Range(1, 3).Select(i => Obj(game.groupLife.gameObject, "Life" + i)).ToArray();
+        game.timeController = Node<TimeController>(manager, "Time");
         game.timeController.txtTime = GpText(game.timeController.gameObject, "TxtTime");
         game.fxSpecialMode = GpHidden(manager, "FxSpecialMode");
         game.fxSpecialSkin = GpHidden(manager, "FxSpecialSkin");
@@ -406,36 +390,36 @@ public static partial class Scenes
         ui.endless = game.endless;
         ui.bossLevel = game.bossCampaign;
         ui.btnPause = GpButton(canvas, "BtnPause");
-        ui.uiObj = GpObj(canvas, "UiObj");
+        ui.uiObj = Obj(canvas, "UiObj");
         ui.bgDark = GpHidden(canvas, "BgDark");
         ui.fxWin = GpHidden(canvas, "FxWin");
         ui.fxLose = GpHidden(canvas, "FxLose");
-        ui.scoreController = GpNode<Score>(ui.uiObj, "Score");
+        ui.scoreController = Node<Score>(ui.uiObj, "Score");
         ui.scoreController.mesh = GpText(ui.scoreController.gameObject, "Points");
-        LevelChontroller levelLabel = GpNode<LevelChontroller>(ui.uiObj, "LevelLabel");
+        LevelChontroller levelLabel = Node<LevelChontroller>(ui.uiObj, "LevelLabel");
         levelLabel.endless = game.endless;
         levelLabel.txtLevel = GpText(levelLabel.gameObject, "Title");
         levelLabel.mesh = GpText(levelLabel.gameObject, "Number");
-        PowerController power = GpNode<PowerController>(ui.uiObj, "Power");
+        PowerController power = Node<PowerController>(ui.uiObj, "Power");
         power.txtPower = GpText(power.gameObject, "TxtPower");
-        WaveDisplay waves = GpNode<WaveDisplay>(canvas, "WaveDisplay");
+        WaveDisplay waves = Node<WaveDisplay>(canvas, "WaveDisplay");
         waves.objLoading = GpHidden(waves.gameObject, "Loading");
         waves.objWave = GpHidden(waves.gameObject, "Wave");
         waves.txtWave = GpText(waves.objWave, "TxtWave");
-        NameBossView bossName = GpNode<NameBossView>(canvas, "NameBoss");
+        NameBossView bossName = Node<NameBossView>(canvas, "NameBoss");
         bossName.objBanner = GpHidden(bossName.gameObject, "Banner");
         bossName.txtName = GpText(bossName.objBanner, "TxtName");
-        ItemInGamePlay items = GpNode<ItemInGamePlay>(canvas, "ItemInGamePlay");
+        ItemInGamePlay items = Node<ItemInGamePlay>(canvas, "ItemInGamePlay");
         items.groupItem = GpHidden(items.gameObject, "GroupItem");
         items.objShied = GpHidden(items.gameObject, "Shield");
-        GpNode<DropCrystalView>(canvas, "DropCrystal").anim = GpNode<Animator>(canvas, "DropCrystalAnim");
-        ui.uiRecommend = GpNode<UIRecommendInGame>(canvas, "Recommend");
+        Node<DropCrystalView>(canvas, "DropCrystal").anim = Node<Animator>(canvas, "DropCrystalAnim");
+        ui.uiRecommend = Node<UIRecommendInGame>(canvas, "Recommend");
         ui.uiRecommend.panelRecommend = GpHidden(ui.uiRecommend.gameObject, "Panel");
-        ui.uiRecommend.sprShips = GpSprites("Ship", 10);
-        ui.uiDoubleGold = GpNode<UIDoubleGold>(canvas, "DoubleGold");
-        GpNode<GoldDoubleView>(canvas, "GoldDoubleView").txtGold = GpText(canvas, "TotalGold");
-        ui.uiQuest = GpNode<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
-        ui.uiQuest.listSprQuest = GpSprites("Quest", 12).ToList();
+        ui.uiRecommend.sprShips = Sprites("Ship", 10);
+        ui.uiDoubleGold = Node<UIDoubleGold>(canvas, "DoubleGold");
+        Node<GoldDoubleView>(canvas, "GoldDoubleView").txtGold = GpText(canvas, "TotalGold");
+        ui.uiQuest = Node<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
+        ui.uiQuest.listSprQuest = Sprites("Quest", 12).ToList();
 
         ui.dialogWin = GpResult(canvas, "DialogWin", game.timeController, true);
         ui.btnHomeWin = GpButton(ui.dialogWin, "BtnHome");
@@ -451,8 +435,8 @@ public static partial class Scenes
         ui.dialogOutOfTime = GpHidden(canvas, "DialogOutOfTime");
         ui.dialogSaveMe = GpHidden(canvas, "DialogSaveMe");
         UISaveMe saveMe = ui.dialogSaveMe.AddComponent<UISaveMe>();
-        saveMe.countDownNumber = GpNode<CountDownNumber>(ui.dialogSaveMe, "CountDown");
-        saveMe.txtResurrect = GpNode<Text>(ui.dialogSaveMe, "TxtResurrect").gameObject;
+        saveMe.countDownNumber = Node<CountDownNumber>(ui.dialogSaveMe, "CountDown");
+        saveMe.txtResurrect = Node<Text>(ui.dialogSaveMe, "TxtResurrect").gameObject;
         foreach (Button b in new[] { saveMe.btnRelifeFree = GpButton(ui.dialogSaveMe, "BtnFree"), saveMe.btnRelifeGold = GpButton(ui.dialogSaveMe, "BtnGold"),
                      saveMe.btnRelifeCrystal = GpButton(ui.dialogSaveMe, "BtnCrystal"), saveMe.btnRelifeVideo = GpButton(ui.dialogSaveMe, "BtnVideo") })
             b.gameObject.SetActive(false);
@@ -460,7 +444,7 @@ public static partial class Scenes
         UIEndSpecialMode special = ui.dialogSpecialResult.AddComponent<UIEndSpecialMode>();
         special.timeController = game.timeController;
         foreach (string list in new[] { "sprShip", "sprShipSkin1", "sprShipSkin2", "sprShipSkin3", "sprShipSkin4", "sprShipSkin5", "sprShipSkin6", "sprShipSkin7", "sprShipSkin8" })
-            typeof(UIEndSpecialMode).GetField(list).SetValue(special, GpSprites(list, 10).ToList());
+            typeof(UIEndSpecialMode).GetField(list).SetValue(special, Sprites(list, 10).ToList());
 
         GameObject player = GpPlayer();
         roots.Add(player);
@@ -493,7 +477,7 @@ public static partial class Scenes
         reward.uiRewardResult = GpHidden(go, "Result");
         reward.imgItem = GpRows<Image>(reward.uiReward, "Item", 6);
         reward.itemReward = GpRows<ItemRewardAll>(reward.uiRewardResult, "Row", 6);
-        reward.sprItem = GpSprites("Reward", 40).ToList();
+        reward.sprItem = Sprites("Reward", 40).ToList();
         roots.Add(go);
     }
 
@@ -509,27 +493,27 @@ public static partial class Scenes
         PlayerController controller = go.AddComponent<PlayerController>();
         controller.clip = Enumerable.Range(1, 10).Select(i => new AudioClip { name = "Gun" + i }).ToArray();
         Player player = go.AddComponent<Player>();
-        player.playerType = Enumerable.Range(1, 10).Select(i => GpObj(go, "Ship" + i)).ToArray();
+        player.playerType = Enumerable.Range(1, 10).Select(i => Obj(go, "Ship" + i)).ToArray();
         player.playerType[4].AddComponent<TwoDLaserPack.LineBasedLaser>();
         player.playerType[9].AddComponent<TwoDLaserPack.LineBasedLaser>();
         player.laserSkills = Enumerable.Range(1, 4).Select(i => GpHidden(player.playerType[4], "LaserSkin" + i)).ToArray();
-        player.lazeMain = Enumerable.Range(1, 4).Select(i => GpNode<LineRenderer>(player.playerType[4], "LaserMain" + i)).ToArray();
-        player.lazeVien = Enumerable.Range(1, 4).Select(i => GpNode<LineRenderer>(player.playerType[4], "LaserRim" + i)).ToArray();
+        player.lazeMain = Enumerable.Range(1, 4).Select(i => Node<LineRenderer>(player.playerType[4], "LaserMain" + i)).ToArray();
+        player.lazeVien = Enumerable.Range(1, 4).Select(i => Node<LineRenderer>(player.playerType[4], "LaserRim" + i)).ToArray();
         player.miniShip = Enumerable.Range(1, 7).Select(i =>
         {
             GameObject mini = GpHidden(go, "Mini" + i);
             mini.AddComponent<MiniShipController>();
             return mini;
         }).ToArray();
-        GameObject ship10 = GpObj(player.playerType[9], "Ship10Skill");
+        GameObject ship10 = Obj(player.playerType[9], "Ship10Skill");
         Ship10Controller skill = ship10.AddComponent<Ship10Controller>();
-        skill.skillShip10 = GpObj(ship10, "Skill", typeof(Animator));
-        skill.animShip10 = GpNode<Animator>(ship10, "Anim");
+        skill.skillShip10 = Obj(ship10, "Skill", typeof(Animator));
+        skill.animShip10 = Node<Animator>(ship10, "Anim");
         skill.fxRelife = GpHidden(ship10, "FxRelife");
         skill.sprBallSkin2 = new Sprite { name = "BallSkin2" };
         skill.ballShip10 = Enumerable.Range(1, 5).Select(i =>
         {
-            GameObject ball = GpObj(ship10, "Ball" + i, typeof(Image));
+            GameObject ball = Obj(ship10, "Ball" + i, typeof(Image));
             ball.tag = "protect10";
             ball.transform.localPosition = new Vector3(-1f + 0.5f * (i - 1), 0.8f, 0f);
             ball.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -570,8 +554,8 @@ public static partial class Scenes
     static GameObject GpEnemyPrefab(string name) => GpAsset(() =>
     {
         GameObject go = new GameObject(name);
-        GameObject body = GpObj(go, "Body");
-        GpObj(body, "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = GpSprites("Enemy", 20);
+        GameObject body = Obj(go, "Body");
+        Obj(body, "Image", typeof(SpriteRenderer)).AddComponent<ImageChange>().listSprite = Sprites("Enemy", 20);
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
         box.size = new Vector2(0.8f, 0.8f);
@@ -601,8 +585,8 @@ public static partial class Scenes
             c.enabled = false;
             return (Collider2D)c;
         }).ToArray();
-        bullet.imageBull = GpSprites("Bullet", 64);
-        bullet.imageBullMini = GpSprites("BulletMini", 32);
+        bullet.imageBull = Sprites("Bullet", 64);
+        bullet.imageBullMini = Sprites("BulletMini", 32);
         bullet.fxSkill10 = GpHidden(go, "FxSkill10");
         return go;
     });
@@ -622,7 +606,7 @@ public static partial class Scenes
         GameObject go = new GameObject("Rock");
         go.AddComponent<SpriteRenderer>();
         Stone stone = go.AddComponent<Stone>();
-        stone.sprites = GpSprites("Stone", 6);
+        stone.sprites = Sprites("Stone", 6);
         stone.bCol2D = Enumerable.Range(0, 3).Select(i =>
         {
             CircleCollider2D c = go.AddComponent<CircleCollider2D>();
@@ -641,7 +625,7 @@ public static partial class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         BonusController bonus = go.AddComponent<BonusController>();
-        bonus.sprites = GpSprites("Bonus", 14);
+        bonus.sprites = Sprites("Bonus", 14);
         bonus.speed = 2f;
         return go;
     });
@@ -651,7 +635,7 @@ public static partial class Scenes
         GameObject go = new GameObject("BonusMini");
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
-        go.AddComponent<BonusMiniController>().sprites = GpSprites("Drone", 7);
+        go.AddComponent<BonusMiniController>().sprites = Sprites("Drone", 7);
         return go;
     });
 
@@ -661,17 +645,17 @@ public static partial class Scenes
     static GameObject GpMGBossWave(string name, int level, int difficult)
     {
         GameObject go = new GameObject(name);
-        GameObject start = GpObj(go, "StartPoint");
+        GameObject start = Obj(go, "StartPoint");
         start.transform.position = new Vector3(0f, 3.5f, 0f);
-        GameObject bossGo = GpObj(go, "MGBoss");
+        GameObject bossGo = Obj(go, "MGBoss");
         bossGo.transform.position = new Vector3(0f, 8f, 0f);
         MGBossController boss = bossGo.AddComponent<MGBossController>();
         boss.boss = true;
         boss.hp = 1f;
         boss.timeDelayAnim = -1f;
         boss.parentDes = go;
-        boss.hpBoss = GpObj(GpObj(go, "HpBar"), "Fill");
-        boss.anim = GpNode<Animator>(bossGo, "Anim");
+        boss.hpBoss = Obj(Obj(go, "HpBar"), "Fill");
+        boss.anim = Node<Animator>(bossGo, "Anim");
         boss.anim.runtimeAnimatorController = new RuntimeAnimatorController { parameterNames = new[] { "phase", "GunLeft", "GunRight" } };
         MGBossMove move = bossGo.AddComponent<MGBossMove>();
         move.startPoint = start.transform;
@@ -689,7 +673,7 @@ public static partial class Scenes
         boss.phase1Objs = new[] { core };
         boss.phase2Objs = new MGBaseModule[0];
 
-        GameObject egg = GpObj(go, "Egg", typeof(SpriteRenderer));
+        GameObject egg = Obj(go, "Egg", typeof(SpriteRenderer));
         egg.transform.position = new Vector3(0f, 9f, 0f);
         egg.AddComponent<CircleCollider2D>().isTrigger = true;
         EggController eggController = egg.AddComponent<EggController>();
@@ -707,7 +691,7 @@ public static partial class Scenes
 
     static MGBaseModule GpModule(GameObject boss, string name, Vector3 offset, float hp)
     {
-        GameObject go = GpObj(boss, name);
+        GameObject go = Obj(boss, name);
         go.transform.localPosition = offset;
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
@@ -717,7 +701,7 @@ public static partial class Scenes
         module.hp = hp;
         module.timeDelayAnim = -1f;
         module.hitBox = box;
-        module.hpBoss = GpObj(GpObj(GpObj(go, "HpHolder"), "HpBar"), "Fill");
+        module.hpBoss = Obj(Obj(Obj(go, "HpHolder"), "HpBar"), "Fill");
         return module;
     }
 
@@ -733,25 +717,25 @@ public static partial class Scenes
         MGDebugSetup setup = canvas.AddComponent<MGDebugSetup>();
         setup.warning = GpHidden(canvas, "Warning");
         setup.objLoading = GpHidden(canvas, "Loading");
-        setup.ifGold = GpNode<InputField>(canvas, "Gold");
+        setup.ifGold = Node<InputField>(canvas, "Gold");
         setup.ifGold.onValueChanged.AddListener(setup.OnEdit);
         roots.Add(canvas);
 
         GameObject overlay = new GameObject("MGDebugHotkey", typeof(Canvas));
         MGDebugHotkey hotkey = overlay.AddComponent<MGDebugHotkey>();
         hotkey.prefabBossInfo = Resources.Load<GameObject>("MG/MGBossInfo");
-        hotkey.menuContainer = GpObj(overlay, "Menu");
+        hotkey.menuContainer = Obj(overlay, "Menu");
         hotkey.gameContainer = GpHidden(overlay, "Game");
-        hotkey.sliderBulletLevel = GpNode<Slider>(hotkey.gameContainer, "BulletLevel");
+        hotkey.sliderBulletLevel = Node<Slider>(hotkey.gameContainer, "BulletLevel");
         hotkey.sliderBulletLevel.maxValue = 13f;
         hotkey.sliderBulletLevel.onValueChanged.AddListener(hotkey.OnSetBulletLevel);
-        hotkey.sliderGunType = GpNode<Slider>(hotkey.gameContainer, "GunType");
+        hotkey.sliderGunType = Node<Slider>(hotkey.gameContainer, "GunType");
         hotkey.sliderGunType.maxValue = 12f;
         hotkey.sliderGunType.onValueChanged.AddListener(hotkey.OnSetGunType);
-        hotkey.sliderTimeScale = GpNode<Slider>(hotkey.gameContainer, "TimeScale");
+        hotkey.sliderTimeScale = Node<Slider>(hotkey.gameContainer, "TimeScale");
         hotkey.sliderTimeScale.maxValue = 10f;
         hotkey.sliderTimeScale.onValueChanged.AddListener(hotkey.OnSetTimeScale);
-        hotkey.toggleHitBox = GpNode<Toggle>(hotkey.gameContainer, "HitBox");
+        hotkey.toggleHitBox = Node<Toggle>(hotkey.gameContainer, "HitBox");
         hotkey.toggleHitBox.onValueChanged.AddListener(hotkey.SetHitbox);
         GpButton(hotkey.gameContainer, "Bomb").onClick.AddListener(hotkey.DropBomb);
         GpButton(hotkey.gameContainer, "KillBoss").onClick.AddListener(hotkey.KillBoss);

@@ -25,39 +25,32 @@ public static partial class Scenes
         Resources.Prefabs["Popups/SavedGamePopup"] = () =>
         {
             var popup = new GameObject("SavedGamePopup").AddComponent<SavedGamePopup>();
-            popup.oldGameStateItem = Under<GameStateItem>(popup, "Old");
-            popup.currentGameStateItem = Under<GameStateItem>(popup, "Current");
+            popup.oldGameStateItem = Node<GameStateItem>(popup, "Old");
+            popup.currentGameStateItem = Node<GameStateItem>(popup, "Current");
             return popup.gameObject;
         };
     }
 
-    static T Under<T>(Component parent, string name) where T : Component
-    {
-        var go = new GameObject(name, typeof(T));
-        go.transform.SetParent(parent.transform, false);
-        return go.GetComponent<T>();
-    }
-
     static T[] Many<T>(Component parent, string name, int count) where T : Component =>
-        Enumerable.Range(1, count).Select(i => Under<T>(parent, name + i)).ToArray();
+        Enumerable.Range(1, count).Select(i => Node<T>(parent, name + i)).ToArray();
 
     // Tabs (friends, global, local) over a scroll list of rows; a row clicked opens the detail panel "Show".
     static GameObject LegacyLeaderboard()
     {
         var manager = new GameObject("LeaderBoardManager").AddComponent<LeaderBoardManager>();
-        manager.friends = Under<EventClickButton>(manager, "Friends");
-        manager.global = Under<EventClickButton>(manager, "Global");
-        manager.local = Under<EventClickButton>(manager, "Local");
+        manager.friends = Node<EventClickButton>(manager, "Friends");
+        manager.global = Node<EventClickButton>(manager, "Global");
+        manager.local = Node<EventClickButton>(manager, "Local");
         manager.spriteFriends = manager.friends.gameObject.AddComponent<SpriteRenderer>();
         manager.spriteGlobal = manager.global.gameObject.AddComponent<SpriteRenderer>();
         manager.spriteLocal = manager.local.gameObject.AddComponent<SpriteRenderer>();
-        manager.scrollrect = Under<ScrollRect>(manager, "Scroll");
-        manager.scrollrect.content = (RectTransform)Under<demo>(manager.scrollrect, "Content").transform;
+        manager.scrollrect = Node<ScrollRect>(manager, "Scroll");
+        manager.scrollrect.content = (RectTransform)Node<demo>(manager.scrollrect, "Content").transform;
         manager.a = manager.scrollrect.content.GetComponent<demo>();
         manager.a.rows = Many<leaderboad>(manager.a, "Row", LeaderboardRows);
         foreach (leaderboad row in manager.a.rows)
         {
-            row.avatar = Under<SpriteRenderer>(row, "Avatar");
+            row.avatar = Node<SpriteRenderer>(row, "Avatar");
             row.gameObject.AddComponent<BoxCollider2D>();
             row.gameObject.AddComponent<ShowDetailUser>().infor = row;
         }
@@ -67,7 +60,7 @@ public static partial class Scenes
     static GameObject DetailPanel()
     {
         var detail = new GameObject("Detail").AddComponent<ButonClose>();
-        detail.avatar = Under<SpriteRenderer>(detail, "Avatar");
+        detail.avatar = Node<SpriteRenderer>(detail, "Avatar");
         return Root("Show", detail.gameObject);
     }
 
@@ -87,12 +80,12 @@ public static partial class Scenes
     static GameObject GiftAward()
     {
         var gift = new GameObject("Gift").AddComponent<ManagerGift>();
-        gift.Tit = Under<Text>(gift, "Title");
-        gift.Ten = Under<Text>(gift, "Set2Name");
-        gift.Ten_set3 = Under<Text>(gift, "Set3Name");
-        gift.khung = Under<Image>(gift, "Set2Frame");
-        gift.nhan = Under<Image>(gift, "Set2Picture");
-        gift.anh = Under<Image>(gift, "Set3Picture");
+        gift.Tit = Node<Text>(gift, "Title");
+        gift.Ten = Node<Text>(gift, "Set2Name");
+        gift.Ten_set3 = Node<Text>(gift, "Set3Name");
+        gift.khung = Node<Image>(gift, "Set2Frame");
+        gift.nhan = Node<Image>(gift, "Set2Picture");
+        gift.anh = Node<Image>(gift, "Set3Picture");
         gift.data1 = Many<Text>(gift, "Amount", 3);
         gift.sprite1 = Many<Image>(gift, "Item", 3);
         gift._set1 = Enumerable.Range(0, gift._set1.Length).Select(i => new InforSet1()).ToArray();
@@ -106,10 +99,10 @@ public static partial class Scenes
     {
         var popup = new GameObject("UIFriendLeaderboard").AddComponent<UIFriendLeaderboard>();
         popup.gameObject.SetActive(false);
-        popup.imgAvatar = Under<Image>(popup, "Avatar");
-        popup.imgSpaceship = Under<Image>(popup, "Spaceship");
-        popup.avatarClan = Under<Image>(popup, "ClanAvatar");
-        popup.listSpaceshipObject = Enumerable.Range(1, 10).Select(i => Under<Transform>(popup, "Ship" + i).gameObject).ToList();
+        popup.imgAvatar = Node<Image>(popup, "Avatar");
+        popup.imgSpaceship = Node<Image>(popup, "Spaceship");
+        popup.avatarClan = Node<Image>(popup, "ClanAvatar");
+        popup.listSpaceshipObject = Enumerable.Range(1, 10).Select(i => Node<Transform>(popup, "Ship" + i).gameObject).ToList();
         foreach (GameObject ship in popup.listSpaceshipObject) ship.SetActive(false);
         popup.spaceShip = Many<Image>(popup, "OwnedShip", 10).ToList();
         popup.skinSpaceShip = Enumerable.Range(0, 10).Select(i => new SkinSpaceShip()).ToList();

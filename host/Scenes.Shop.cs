@@ -53,12 +53,9 @@ public static partial class Scenes
         static ImageChange Change(GameObject go, int sprites)
         {
             var change = go.AddComponent<ImageChange>();
-            change.listSprite = Sprites(go.name, sprites).ToArray();
+            change.listSprite = Sprites(go.name, sprites);
             return change;
         }
-
-        static List<Sprite> Sprites(string name, int count) =>
-            Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToList();
 
         static Button TabButton(string name, Transform parent)
         {
@@ -81,7 +78,7 @@ public static partial class Scenes
             reward.uiRewardResult.SetActive(false);
             reward.topSub.SetActive(false);
             reward.imgItem = Images("Item", 5, root.transform);
-            reward.sprItem = Sprites("Reward", 40);
+            reward.sprItem = Sprites("Reward", 40).ToList();
             reward.itemReward = Enumerable.Range(0, 5).Select(i =>
             {
                 var item = Add<ItemRewardAll>("Reward" + i, root.transform);
@@ -389,7 +386,7 @@ public static partial class Scenes
             {
                 var go = Go("UIRecommnedGun", null);
                 go.SetActive(false);
-                go.AddComponent<UIRecommnedGun>().listIconShip = Sprites("Ship", 10);
+                go.AddComponent<UIRecommnedGun>().listIconShip = Sprites("Ship", 10).ToList();
                 return go;
             });
             Popup("Popups/UIRentGun", () =>
@@ -441,7 +438,7 @@ public static partial class Scenes
             foreach (GameObject b in gift.listBgBlack) b.SetActive(false);
             gift.contentV9 = Objects("Vip9", 27, go.transform);
             gift.showVip = Change(Go("Vip", go.transform), 13);
-            gift.listSprReward = Sprites("Reward", 4);
+            gift.listSprReward = Sprites("Reward", 4).ToList();
             return go;
         }
 
@@ -535,7 +532,7 @@ public static partial class Scenes
             var chest = spin.panelChest.AddComponent<UIChestController>();
             chest.listItemNormal = Enumerable.Range(1, 3).Select(i => ChestCell("Normal" + i, chest.transform)).ToList();
             chest.listItemEpic = Enumerable.Range(1, 5).Select(i => ChestCell("Epic" + i, chest.transform)).ToList();
-            chest.listSprItem = Sprites("Item", 40);
+            chest.listSprItem = Sprites("Item", 40).ToList();
             return go;
         }
 

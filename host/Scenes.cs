@@ -198,6 +198,30 @@ public static partial class Scenes
         };
     }
 
+    // ---- builders shared by the areas' scenes
+    /// An object under parent with these components.
+    static GameObject Obj(Component parent, string name, params Type[] types)
+    {
+        var go = new GameObject(name, types);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static GameObject Obj(GameObject parent, string name, params Type[] types) => Obj(parent.transform, name, types);
+
+    /// The component T of a new object under parent: the one among its components, else added.
+    static T Node<T>(Component parent, string name, params Type[] more) where T : Component
+    {
+        GameObject go = Obj(parent, name, more);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    static T Node<T>(GameObject parent, string name, params Type[] more) where T : Component => Node<T>(parent.transform, name, more);
+
+    /// Blank pictures, named name0, name1…
+    static Sprite[] Sprites(string name, int count) =>
+        Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToArray();
+
     static GameObject Root(string name, params GameObject[] children)
     {
         var go = new GameObject(name);
