@@ -40,10 +40,10 @@ public class ClanTests : System.IDisposable
 
     static ClanHomeManager Loaded()
     {
-        Wait(() => SceneManager.GetActiveScene().name == "ClanHome" && Play.Find<ClanHomeManager>() != null);
+        Play.Until(() => SceneManager.GetActiveScene().name == "ClanHome" && Play.Find<ClanHomeManager>() != null);
         ClanHomeManager home = Play.Find<ClanHomeManager>();
         // The answers that the screen asks for as it opens: donation, claimed awards and sign-in state.
-        Wait(() => home.clanState == ClanState.MyClan && !GAMESTATE.isWaitting && home.donateCP.text != ""
+        Play.Until(() => home.clanState == ClanState.MyClan && !GAMESTATE.isWaitting && home.donateCP.text != ""
             && ClanHomeManager.checkClaimAccum != -1 && (GAMESTATE.memberInfo.clanId == 0 || home.txtRewardClan.text != ""));
         EngineLoop.Run(2);
         Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
@@ -53,7 +53,7 @@ public class ClanTests : System.IDisposable
     // A reload that the game starts itself (InitClan after a change): the new ClanHome.
     static ClanHomeManager Reloaded(ClanHomeManager old)
     {
-        Wait(() => old == null);
+        Play.Until(() => old == null);
         ClanHomeManager.checkClaimAccum = -1;
         return Loaded();
     }
@@ -65,12 +65,10 @@ public class ClanTests : System.IDisposable
         EngineLoop.RunUntil(() => clock.ElapsedMilliseconds > 300);
     }
 
-    static void Wait(System.Func<bool> done) => Assert.True(EngineLoop.RunUntil(done, 20f), string.Join("\n", EngineLoop.Exceptions));
-
     // The message the player is shown once the request is answered; they press OK (or close it).
     static string Told(bool ok = true)
     {
-        Wait(() => !GAMESTATE.isWaitting && DialogConfirm.Instance.gameObject.activeSelf);
+        Play.Until(() => !GAMESTATE.isWaitting && DialogConfirm.Instance.gameObject.activeSelf);
         string text = DialogConfirm.Instance.txtMessage.text;
         (ok ? DialogConfirm.Instance.btnYes : DialogConfirm.Instance.btnNo).onClick.Invoke();
         return text;
@@ -204,7 +202,7 @@ public class ClanTests : System.IDisposable
         ClanHomeManager home = Enter();
 
         home.btnMainClans.onClick.Invoke();
-        Wait(() => Shown(home.handleListFethClanRandom).Length > 0);
+        Play.Until(() => Shown(home.handleListFethClanRandom).Length > 0);
         Assert.Equal(new[] { "Alpha Squad", "Beta Wing" }, Shown(home.handleListFethClanRandom).OrderBy(n => n));
         Assert.True(home.listObjectMain[2].activeSelf);
 
@@ -216,18 +214,18 @@ public class ClanTests : System.IDisposable
         Assert.Equal("Clan not found!", Told());
         home.nameSearch.text = "beta";
         home.btnSearch.onClick.Invoke();
-        Wait(() => !GAMESTATE.isWaitting);
+        Play.Until(() => !GAMESTATE.isWaitting);
         Assert.Equal(new[] { "Beta Wing" }, Shown(home.ListClanSearch));
         Assert.Equal("2/20", home.ListClanSearch.listClan[0].memberCount.text);
 
         home.btnTop.onClick.Invoke();
-        Wait(() => home.popupTopClan.gameObject.activeSelf);
+        Play.Until(() => home.popupTopClan.gameObject.activeSelf);
         Assert.Equal(new[] { "Beta Wing", "Alpha Squad", "Delta Elite" }, Shown(home.popupTopClan.listClan));
         Assert.Equal("1", home.popupTopClan.listClan.listClan[0].top.text);
 
         home.popupTopClan.listClan.listClan[0].ClickAvatarClan();
         ShowClanDetailInfor detail = home.popupTopMemberOtherClan;
-        Wait(() => detail.gameObject.activeSelf);
+        Play.Until(() => detail.gameObject.activeSelf);
         Assert.Equal("Beta Wing", detail.nameClan.text);
         Assert.Equal("900", detail.point.text);
         Assert.Equal(new[] { "Cid", "Bob" }, detail.listMember.listMember.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
@@ -239,7 +237,7 @@ public class ClanTests : System.IDisposable
         bool done = false;
         GAMESTATE.user_id = userId;
         act(() => done = true);
-        Wait(() => done);
+        Play.Until(() => done);
         GAMESTATE.user_id = Me;
     }
 
@@ -251,7 +249,7 @@ public class ClanTests : System.IDisposable
         server.AddClan("fb-b", "Bob", "Beta Wing", joinFee: 10000);
         ClanHomeManager home = Enter(gold: 50000);
         home.btnMainClans.onClick.Invoke();
-        Wait(() => Shown(home.handleListFethClanRandom).Length == 2);
+        Play.Until(() => Shown(home.handleListFethClanRandom).Length == 2);
         foreach (ShowClanInfor row in home.handleListFethClanRandom.listClan.Where(r => r.gameObject.activeSelf).ToList())
         {
             row.JoinOrLeaveClan();
@@ -271,7 +269,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal(30000, Gold);
 
         // The refunded request is withdrawn on the way (its answer shares the cancel request's callback).
-        Wait(() => server.Handled.Contains("CANCEL_SENT_JOIN_CLAN"));
+        Play.Until(() => server.Handled.Contains("CANCEL_SENT_JOIN_CLAN"));
         Settle();
         rows[0].btnCancelRequestJoinClan.onClick.Invoke();
         Assert.Equal("Cancel request", Told());
@@ -289,16 +287,16 @@ public class ClanTests : System.IDisposable
         ClanHomeManager home = Enter();
         home.btnShowListAskJoinClan.onClick.Invoke();
         PopupListAskJoinClan popup = home.popupListAskJoinClan;
-        Wait(() => popup.gameObject.activeSelf);
+        Play.Until(() => popup.gameObject.activeSelf);
         EngineLoop.Run(2);
         ShowRequestJoinClan[] rows = popup.listMember.Where(r => r.gameObject.activeSelf).ToArray();
         Assert.Equal(new[] { "Xena", "Yuri" }, rows.Select(r => r.name.text));
         Assert.Equal("1234", rows[0].cp.text);
 
         rows[0].btnAccept.onClick.Invoke();
-        Wait(() => !rows[0].gameObject.activeSelf);
+        Play.Until(() => !rows[0].gameObject.activeSelf);
         rows[1].btnReject.onClick.Invoke();
-        Wait(() => !rows[1].gameObject.activeSelf);
+        Play.Until(() => !rows[1].gameObject.activeSelf);
         Assert.Equal(mine, server.ClanOf("fb-x"));
         Assert.Equal(0, server.ClanOf("fb-y"));
     }
@@ -337,7 +335,7 @@ public class ClanTests : System.IDisposable
         home = Reloaded(home);
         Assert.True(home.noClan.activeSelf);
         home.btnTop.onClick.Invoke();
-        Wait(() => home.popupTopClan.gameObject.activeSelf);
+        Play.Until(() => home.popupTopClan.gameObject.activeSelf);
         Assert.Empty(Shown(home.popupTopClan.listClan));
     }
 
@@ -351,10 +349,10 @@ public class ClanTests : System.IDisposable
         // Xena's game has sent her leaderboard score, which her profile shows.
         new GameObject("Xena's game").AddComponent<UpdateLeaderboardBehaviour>()
             .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Xena", k = "fb-x", c = 33, h = 2 });
-        Wait(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
+        Play.Until(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
         ClanHomeManager home = Enter();
         home.btnLeaderBoard.onClick.Invoke();
-        Wait(() => home.popupTopMember.gameObject.activeSelf);
+        Play.Until(() => home.popupTopMember.gameObject.activeSelf);
         EngineLoop.Run(2);
         ShowMemberInfor[] rows = home.popupTopMember.listMember.listMember.Where(r => r.gameObject.activeSelf).ToArray();
         Assert.Equal(new[] { "Xena", "Yuri", "Me" }, rows.Select(r => r.name.text));
@@ -362,7 +360,7 @@ public class ClanTests : System.IDisposable
         Assert.False(rows[2].kich.gameObject.activeSelf);
 
         rows[0].ClicKAvatar();
-        Wait(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
+        Play.Until(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
         Assert.Equal("Xena", UIFriendLeaderboard.Instance.txtName.text);
 
         rows[1].kich.onClick.Invoke();
@@ -403,7 +401,7 @@ public class ClanTests : System.IDisposable
         Assert.False(awards.bgSelect[1].activeSelf);
 
         awards.btnReceive[0].onClick.Invoke();
-        Wait(() => awards.bgReceived[0].activeSelf && !GAMESTATE.isWaitting);
+        Play.Until(() => awards.bgReceived[0].activeSelf && !GAMESTATE.isWaitting);
         Assert.False(awards.bgSelect[0].activeSelf);
         Assert.Equal(1000, Gold);
         Assert.Equal(1, ClanHomeManager.checkClaimAccum);
@@ -421,7 +419,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal("Reward Clan", home.txtRewardClan.text);
         Assert.Equal("150", home.myClanGold.text);
         home.btnRewardClan.onClick.Invoke();
-        Wait(() => home.popupReward.gameObject.activeSelf);
+        Play.Until(() => home.popupReward.gameObject.activeSelf);
         Assert.Equal("150", home.popupReward.txtMyClanGold.text);
         Assert.Equal("200", home.popupReward.txtTotalClanGold.text);
         Assert.Equal("You've got 75% of total Clan's Gold", home.popupReward.txtDescriptionMyGold.text);
@@ -451,7 +449,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal("4", home.clanGoldInfor.text);
         Assert.Equal("100", home.myClanPoint.text);
         Assert.Equal("150", home.clanPointInfor.text);
-        Wait(() => home.donateCP.text == "100/100");
+        Play.Until(() => home.donateCP.text == "100/100");
         Assert.False(home.btnDonate.enabled);
     }
 
@@ -494,7 +492,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal("20", home.clanGoldInfor.text);
 
         home.BackAction();
-        Wait(() => SceneManager.GetActiveScene().name == "Home");
+        Play.Until(() => SceneManager.GetActiveScene().name == "Home");
     }
 
     [Fact]
@@ -505,7 +503,7 @@ public class ClanTests : System.IDisposable
         server.AddMember(alpha, Me, "Me");
         for (int i = 0; i < 7; i++) Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.DailyQuest, 100);
         Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
-        Wait(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 8);
+        Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 8);
         ClanHomeManager home = Enter();
         Assert.Equal("600/600", home.dailyQuestCP.text);
         Assert.Equal("1500/4000", home.bossWorldCP.text);
@@ -523,7 +521,7 @@ public class ClanTests : System.IDisposable
         // UIFriendLeaderboard.ClickAvatarClan, the clan avatar on the friend's profile:
         DungRequestBehaviour.mReadFullClanInfor.Request(friend.k, TordeFen.SingletonPopup<UIClanInfor>.Instance.ShowInfor);
         UIClanInfor clan = UIClanInfor.Instance;
-        Wait(() => clan.gameObject.activeSelf);
+        Play.Until(() => clan.gameObject.activeSelf);
         Assert.Equal("Foxes", clan.clanName.text);
         Assert.Equal("Fred", clan.leader.text);
         Assert.Equal("2/20", clan.member.text);
@@ -543,7 +541,7 @@ public class ClanTests : System.IDisposable
         Told();
         home = Reloaded(home);
         home.btnMainClans.onClick.Invoke();
-        Wait(() => Shown(home.handleListFethClanRandom).Length > 0);
+        Play.Until(() => Shown(home.handleListFethClanRandom).Length > 0);
         home.handleListFethClanRandom.listClan.First(r => r.name.text == "Beta Wing").JoinOrLeaveClan();
         Assert.Equal("You have to wait 7 hours after leaving a Clan to join a new one", Told());
         Assert.Equal(50000, Gold);

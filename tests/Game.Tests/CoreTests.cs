@@ -11,9 +11,6 @@ public class CoreTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
 
-    static void Until(Func<bool> condition) =>
-        Assert.True(EngineLoop.RunUntil(condition, 20f), string.Join("\n", EngineLoop.Exceptions));
-
     static HomeController StartAtHome(int level = 5) => Play.Home(level);
 
     static T Popup<T>() where T : MonoBehaviour => ABIPlugins.SingletonPopup<T>.Instance;
@@ -29,7 +26,7 @@ public class CoreTests
 
         Play.Fresh();
         SceneManager.LoadScene("LoadStart");
-        Until(() => Scene == "Level");
+        Play.Until(() => Scene == "Level");
         Assert.True(GameContext.Instance.isTutorial);
     }
 
@@ -77,7 +74,7 @@ public class CoreTests
         Assert.Equal("Home", Scene);
 
         home.btnDailyTask.onClick.Invoke();
-        Until(() => Scene == "DailyTask");
+        Play.Until(() => Scene == "DailyTask");
     }
 
     [Fact]
@@ -115,12 +112,12 @@ public class CoreTests
         Assert.True(Application.QuitRequested);
 
         Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
-        Until(() => Scene == "DailyTask");
+        Play.Until(() => Scene == "DailyTask");
         EngineLoop.Run(2);
         Input.KeysUp.Add(KeyCode.Escape);
         EngineLoop.Run(1);
         Input.KeysUp.Clear();
-        Until(() => Scene == "Home");
+        Play.Until(() => Scene == "Home");
     }
 
     [Fact]
@@ -166,7 +163,7 @@ public class CoreTests
         Image bar = Play.Find<LoadingController>().GetComponent<Image>();
         EngineLoop.Run(1);
         Assert.InRange(bar.fillAmount, 0.01f, 0.99f);
-        Until(() => Scene == "BossCampaign");
+        Play.Until(() => Scene == "BossCampaign");
     }
 
     [Fact]

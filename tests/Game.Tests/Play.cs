@@ -86,10 +86,14 @@ public static class Play
     public static HomeController ToHome()
     {
         SceneManager.LoadScene(Find<ItemManager>() == null ? "LoadStart" : "Home");
-        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home"), string.Join("\n", EngineLoop.Exceptions));
+        Until(() => SceneManager.GetActiveScene().name == "Home");
         EngineLoop.Run(3);
         return Find<HomeController>();
     }
+
+    /// Runs frames until the condition holds; what a message or a coroutine threw on the way tells why not.
+    public static void Until(System.Func<bool> condition, float seconds = 20f) =>
+        Assert.True(EngineLoop.RunUntil(condition, seconds), string.Join("\n", EngineLoop.Exceptions));
 
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 

@@ -8,14 +8,11 @@ public class QuestTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
 
-    static void Until(Func<bool> condition) =>
-        Assert.True(EngineLoop.RunUntil(condition, 20f), string.Join("\n", EngineLoop.Exceptions));
-
     // A returning player from the start to the quest screen, as the Home button takes it.
     static UIDailyQuest OpenDailyTask(Action prefs = null)
     {
         Play.Home(5, prefs).btnDailyTask.onClick.Invoke();
-        Until(() => Scene == "DailyTask");
+        Play.Until(() => Scene == "DailyTask");
         EngineLoop.Run(3);
         return UIDailyQuest.instance;
     }
@@ -47,7 +44,7 @@ public class QuestTests
 
         // The other quests not done: the second row goes to its scene.
         daily.listQuest[1].btnClaim.onClick.Invoke();
-        Until(() => Scene != "DailyTask");
+        Play.Until(() => Scene != "DailyTask");
     }
 
     [Fact]
