@@ -62,13 +62,11 @@ public static partial class Scenes
         if (!Resources.Prefabs.ContainsKey(path)) Resources.Prefabs[path] = make;
     }
 
-    // The managers that the start scene keeps alive; a scene started on its own makes them.
-    static void GpManagers(List<GameObject> roots) => Managers(roots);
 
     static List<GameObject> GpLoading(Action<LoadingController> flag)
     {
         var roots = new List<GameObject>();
-        GpManagers(roots);
+        Managers(roots);
         roots.Add(Root("Loading", Child<LoadingController>("Bar", flag, typeof(Image))));
         return roots;
     }
@@ -78,7 +76,7 @@ public static partial class Scenes
     static List<GameObject> ChoseLevel()
     {
         var roots = new List<GameObject> { new GameObject("Main Camera", typeof(Camera)) };
-        GpManagers(roots);
+        Managers(roots);
         GpRewardAll(roots);
         roots.Add(new GameObject("WeekyQuestManager", typeof(WeekyQuestManager)));
 
@@ -358,7 +356,7 @@ public static partial class Scenes
     static List<GameObject> GpPlay(string scene)
     {
         var roots = new List<GameObject> { new GameObject("Main Camera", typeof(Camera), typeof(CameraFollow)) };
-        GpManagers(roots);
+        Managers(roots);
         GpRewardAll(roots);
         roots.Add(GpPool());
         roots.Add(new GameObject("HackChecker", typeof(HackChecker)));
@@ -712,7 +710,7 @@ public static partial class Scenes
     static List<GameObject> DebugSetup()
     {
         var roots = new List<GameObject>();
-        GpManagers(roots);
+        Managers(roots);
         GameObject canvas = new GameObject("CanvasSetup");
         MGDebugSetup setup = canvas.AddComponent<MGDebugSetup>();
         setup.warning = GpHidden(canvas, "Warning");

@@ -1,7 +1,7 @@
 // The shop's and the upgrades' scenes (Upgrade, Vip, Card; LegacyMenu: the legacy sprite screens no scene of the
 // code loads now) and the popups they and Home open, as prefabs "Popups/<Type>": the objects the game's scripts
 // index or look up, with the data their inspectors held (products, prices, costs). The store's product list is
-// InAppManager's, on the persistent object the first scene makes (Persistent). Pieces other scenes hold:
+// InAppManager's, on the managers the first scene keeps (Scenes.Managers). Pieces other scenes hold:
 // UpgradeNotice (Home's upgrade button, a game's result), DoubleGold (the play scene's end-of-game offer).
 using System;
 using System.Collections.Generic;
@@ -25,9 +25,6 @@ public static partial class Scenes
     {
         // ---- the store: InAppManager's products, one VIP-point value each (InAppManager.valueVip), by index
         public static readonly string[] Skus = Enumerable.Range(0, 115).Select(i => "com.spaceshooter.iap" + i).ToArray();
-
-        /// The managers the start scene keeps alive (the store among them); a scene started on its own makes them.
-        public static List<GameObject> Persistent() => Managers();
 
         // ---- small builders
         static GameObject Go(string name, Transform parent, params Type[] types)
@@ -141,7 +138,7 @@ public static partial class Scenes
 
         public static List<GameObject> Upgrade()
         {
-            var roots = Persistent();
+            var roots = Managers();
             var canvas = Go("Canvas", null);
             roots.Add(canvas);
             roots.Add(RewardAll());
@@ -265,7 +262,7 @@ public static partial class Scenes
 
         public static List<GameObject> LegacyMenu()
         {
-            var roots = Persistent();
+            var roots = Managers();
             var root = Go("LegacyMenu", null);
             roots.Add(root);
             var dialog = Go("DialogItem", root.transform);
@@ -308,7 +305,7 @@ public static partial class Scenes
         // ---- Vip: the twelve levels' reward buttons
         public static List<GameObject> Vip()
         {
-            var roots = Persistent();
+            var roots = Managers();
             var canvas = Go("Canvas", null);
             roots.Add(canvas);
             roots.Add(RewardAll());
@@ -325,7 +322,7 @@ public static partial class Scenes
         // ---- Card: the ten cards and their buy buttons (legacy sprites: TextMesh and a collider)
         public static List<GameObject> Card()
         {
-            var roots = Persistent();
+            var roots = Managers();
             var root = Go("Card", null);
             roots.Add(root);
             roots.Add(RewardAll());
