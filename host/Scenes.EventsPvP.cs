@@ -13,31 +13,31 @@ public static partial class Scenes
     static readonly Dictionary<string, Func<List<GameObject>>> eventsPvP = new Dictionary<string, Func<List<GameObject>>>
     {
         ["Event"] = () => EpBoot(EventScene()),
-        ["LoadingEvent"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.isEvent = true, typeof(Image))),
-        ["LoadingEndLessMulti"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.multi = true, typeof(Image))),
-        ["Loading4PlayerGame"] = () => EpBoot(EpRoot<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
+        ["LoadingEvent"] = () => EpBoot(Child<LoadingController>("Loading", l => l.isEvent = true, typeof(Image))),
+        ["LoadingEndLessMulti"] = () => EpBoot(Child<LoadingController>("Loading", l => l.multi = true, typeof(Image))),
+        ["Loading4PlayerGame"] = () => EpBoot(Child<LoadingController>("Loading", l => l.fourPlayer = true, typeof(Image))),
         ["MultiPlayerGame"] = () => EpPvPPlay("MultiPlayerGame", 2),
         ["4PlayerGame"] = () => EpPvPPlay("4PlayerGame", 4),
         ["GameTournament"] = () => EpPlay("GameTournament", g => { g.isTournament = true; g.endless = true; }, new GameObject("LevelManager", typeof(LevelManager))),
         ["LevelEvent"] = LevelEvent,
-        ["Tournament"] = () => EpBoot(EpRoot<UITournament>("Tournament", EpTournament)),
+        ["Tournament"] = () => EpBoot(Child<UITournament>("Tournament", EpTournament)),
         ["TournamentLeague"] = () => EpBoot(
-            EpRoot<LeagueDectect>("League", l => { l.champions = Node<Text>(l, "Name"); l.leagueIcon = Node<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
-            EpRoot<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
+            Child<LeagueDectect>("League", l => { l.champions = Node<Text>(l, "Name"); l.leagueIcon = Node<ImageChange>(l, "LeagueIcon", typeof(Image)); }),
+            Child<UITournament>("TopAll", t => { t.allTournaments = true; EpTournament(t); })),
         ["BossWorldLoopy"] = BossWorldLoopy,
         ["EndLessChose"] = () => EpBoot(
-            EpRoot<UIMultiplayer>("Multiplayer", m =>
+            Child<UIMultiplayer>("Multiplayer", m =>
             {
                 m.fxMulti = EpHidden(m, "FxMulti");
                 m.notiRewardPVP = EpHidden(m, "NotiRewardPVP");
             }),
-            EpRoot<PvPModeManager>("PvPMode"),
+            Child<PvPModeManager>("PvPMode"),
             ChatCanvas(ScreenLocate.Multiplayer)),
         ["FindMatchMulti"] = () => EpBoot(EpRoom(2)),
         ["RoomPvP"] = () => EpBoot(EpRoom(4)),
         ["RoomArena"] = () => EpBoot(EpRoom(2)),
         ["PvPRanking"] = () => EpBoot(EpRanking(), EpRewardAll()),
-        ["ArenaHome"] = () => EpBoot(EpArenaHome(), EpRoot<PvPModeManager>("PvPMode")),
+        ["ArenaHome"] = () => EpBoot(EpArenaHome(), Child<PvPModeManager>("PvPMode")),
         ["ArenaLeaderBoard"] = () => EpBoot(EpArenaLeaderBoard()),
     };
 
@@ -165,7 +165,7 @@ public static partial class Scenes
     static List<GameObject> BossWorldLoopy()
     {
         List<GameObject> roots = EpPlay("BossWorldLoopy", g => g.isBossWorld = true,
-            EpRoot<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => Node<Transform>(c, "MiniBoss" + i)).ToArray()));
+            Child<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => Node<Transform>(c, "MiniBoss" + i)).ToArray()));
         GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
         game.boss1 = EpHidden(game, "WorldBoss1");
         game.boss2 = EpHidden(game, "WorldBoss2");
@@ -400,14 +400,6 @@ public static partial class Scenes
     static List<GameObject> EpBoot(params GameObject[] roots) => Managers().Concat(roots).ToList();
 
     // ---- builders of this area
-    static GameObject EpRoot<T>(string name, Action<T> set = null, params Type[] more) where T : Component
-    {
-        var go = new GameObject(name, more);
-        T c = go.AddComponent<T>();
-        set?.Invoke(c);
-        return go;
-    }
-
     static GameObject EpHidden(Component parent, string name)
     {
         GameObject go = Node<Transform>(parent, name).gameObject;

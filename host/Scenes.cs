@@ -229,7 +229,7 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject Child<T>(string name, Action<T> set, params Type[] more) where T : Component
+    static GameObject Child<T>(string name, Action<T> set = null, params Type[] more) where T : Component
     {
         var go = new GameObject(name, more);
         T c = go.AddComponent<T>();
