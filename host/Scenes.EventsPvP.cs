@@ -37,7 +37,7 @@ public static partial class Scenes
         ["RoomPvP"] = () => EpBoot(EpRoom(4)),
         ["RoomArena"] = () => EpBoot(EpRoom(2)),
         ["PvPRanking"] = () => EpBoot(EpRanking(), EpRewardAll()),
-        ["ArenaHome"] = () => EpBoot(EpArenaHome(), Child<PvPModeManager>("PvPMode")),
+        ["ArenaHome"] = () => EpBoot(EpArenaHome(), Child<PvPModeManager>("PvPMode"), EpRewardAll()),
         ["ArenaLeaderBoard"] = () => EpBoot(EpArenaLeaderBoard()),
     };
 

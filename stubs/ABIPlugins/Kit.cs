@@ -14,35 +14,42 @@ namespace ABIPlugins
         public virtual void Show(Action onShown = null, bool overlay = false, Action onHidden = null)
         {
             hidden = onHidden;
+            closed = false;
             gameObject.SetActive(true);
             transform.SetAsLastSibling();
             PopupManager.Instance.Push(this);
             onShown?.Invoke();
         }
 
+        /// Hides the popup and destroys it once its hide is done: the next Instance is a new one, made from its prefab,
+        /// so a callback that shows the same popup type again gets the new one.
         public virtual void Hide(Action onHidden = null)
         {
             PopupManager.Instance.Remove(this);
             gameObject.SetActive(false);
+            closed = true;
             Action then = hidden;
             hidden = null;
             then?.Invoke();
             onHidden?.Invoke();
+            if (closed) Destroy(gameObject);
         }
 
         Action hidden;
+        internal bool closed;
     }
 
     public class SingletonPopup<T> : BasePopup where T : MonoBehaviour
     {
         static T instance;
 
-        /// The scene's popup (shown or not), else a new one made from its prefab "Popups/<T>" or blank.
+        /// The scene's popup (shown or not, but not one hidden), else a new one made from its prefab "Popups/<T>" or blank.
         public static T Instance
         {
             get
             {
-                if (instance == null) instance = FindObjectOfType<T>(true) ?? Create();
+                if (instance == null || (instance as BasePopup).closed)
+                    instance = FindObjectsOfType<T>(true).FirstOrDefault(p => !(p as BasePopup).closed) ?? Create();
                 return instance;
             }
         }

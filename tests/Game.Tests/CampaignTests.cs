@@ -170,6 +170,10 @@ public class CampaignTests : System.IDisposable
         Play.Scene("ChoseLevel");
         Item(3).btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
+        Shown<UICustomItem>().btnClose.onClick.Invoke();
+        EngineLoop.Run(1);
+        Item(3).btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
         UICustomItem picker = Shown<UICustomItem>();
         Assert.Equal(3, GameManager.levelScene);
 
@@ -207,6 +211,7 @@ public class CampaignTests : System.IDisposable
         EngineLoop.Run(5);
         Assert.Equal(1, PlayerController.Instance.typeBull);
         Assert.Equal(3, Play.Find<LevelManager>().level);
+        Assert.Single(SceneManager.History, "Loading");
     }
 
     // Job 3: the level's waves come; the ship follows the finger and fires by its type and power, its bullets kill

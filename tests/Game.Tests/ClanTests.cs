@@ -349,7 +349,9 @@ public class ClanTests : System.IDisposable
         // Xena's game has sent her leaderboard score, which her profile shows.
         new GameObject("Xena's game").AddComponent<UpdateLeaderboardBehaviour>()
             .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Xena", k = "fb-x", c = 33, h = 2 });
-        Play.Until(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
+        new GameObject("Yuri's game").AddComponent<UpdateLeaderboardBehaviour>()
+            .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Yuri", k = "fb-y", c = 20, h = 5 });
+        Play.Until(() => server.Handled.Count(t => t == "UPDATE_LEADERBOARD") == 2);
         ClanHomeManager home = Enter();
         home.btnLeaderBoard.onClick.Invoke();
         Play.Until(() => home.popupTopMember.gameObject.activeSelf);
@@ -362,6 +364,13 @@ public class ClanTests : System.IDisposable
         rows[0].ClicKAvatar();
         Play.Until(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
         Assert.Equal("Xena", UIFriendLeaderboard.Instance.txtName.text);
+        // Closed, then the next member's profile: only that member's ship.
+        EngineLoop.Run(1);
+        UIFriendLeaderboard.Instance.btnClose.onClick.Invoke();
+        rows[1].ClicKAvatar();
+        Play.Until(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
+        Assert.Equal("Yuri", UIFriendLeaderboard.Instance.txtName.text);
+        Assert.Equal(new[] { 5 }, Enumerable.Range(0, 10).Where(i => UIFriendLeaderboard.Instance.listSpaceshipObject[i].activeSelf));
 
         rows[1].kich.onClick.Invoke();
         Assert.Equal("Are you sure want to expel this member?", Told());

@@ -162,9 +162,14 @@ public class ModesTests : System.IDisposable
         mission.btnStart.onClick.Invoke();
         Assert.Equal("You must have this ship!", Shown<DialogConfirm>().txtMessage.text);
         DialogConfirm.Instance.Hide();
+        Assert.Equal("Mission S4", mission.txtTitle.text);
+        mission.btnClose.onClick.Invoke();
+        EngineLoop.Run(1);
 
         specials[1].btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
+        mission = Shown<UILevelSpecial>();
+        Assert.Equal("Mission S2", mission.txtTitle.text);
         Assert.False(mission.disableShip.activeSelf);
         Assert.Equal("3,000", mission.txtItem.text);
         mission.btnBullet.onClick.Invoke();

@@ -208,6 +208,10 @@ public class PvPTests
         GameServer server = Start(level: 8);
         PlayerPrefs.SetInt("CheatCP", 60000);
         Play.Scene("EndLessChose");
+        // Opened, closed and opened again: the new popup answers each click once.
+        Play.Find<UIMultiplayer>().btnQuickMatch1vs3.onClick.Invoke();
+        EngineLoop.Run(1);
+        SingletonPopup<UIQuickPlay1vs3>.Instance.btnClose.onClick.Invoke();
         Play.Find<UIMultiplayer>().btnQuickMatch1vs3.onClick.Invoke();
         UIQuickPlay1vs3 popup = SingletonPopup<UIQuickPlay1vs3>.Instance;
         Wait(() => popup.gameObject.activeSelf);
@@ -224,7 +228,9 @@ public class PvPTests
         Singleton<ItemManager>.Instance.UpdateCP();
         popup.btnGold20000.onClick.Invoke();
         Wait(() => Scene == "RoomPvP" && PhotonNetwork.room != null);
-        Assert.Contains("PVP_BALANCE_TRAFFIC", server.Handled);
+        EngineLoop.Run(5);
+        Assert.Single(server.Handled, "PVP_BALANCE_TRAFFIC");
+        Assert.Single(SceneManager.History, "RoomPvP");
         Assert.Equal(4, PhotonNetwork.room.MaxPlayers);
         Assert.Equal(4, Play.Find<RoomManager>().playerProfiles.Length);
     }
@@ -360,6 +366,12 @@ public class PvPTests
         Play.Scene("ArenaHome");
         UIArenaHome home = Play.Find<UIArenaHome>();
         Assert.True(home.defeatedArena.activeSelf);
+        // The table looked at first (closed with the back key), then the claim: one payment.
+        home.OnClickReward();
+        Input.KeysUp.Add(KeyCode.Escape);
+        EngineLoop.Run(1);
+        Input.KeysUp.Clear();
+        Assert.True(Play.Find<UIArenaHome>() == home);
         home.OnClickClaimAndReset();
         ArenaRewardPopup table = ArenaRewardPopup.Instance;
         Assert.Equal(new[] { 4 }, Enumerable.Range(0, 15).Where(i => table.listItem[i].claimButton.interactable));
@@ -367,9 +379,9 @@ public class PvPTests
         Assert.Equal("20", table.listItem[14].reward.text);
 
         table.listItem[4].claimButton.onClick.Invoke();
-        Assert.Equal(7000, PlayerPrefs.GetInt("Gold"));
         Wait(() => Play.Find<UIArenaHome>() != home && Play.Find<UIArenaHome>() != null);
         EngineLoop.Run(1);
+        Assert.Equal(7000, PlayerPrefs.GetInt("Gold"));
         Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
     }
 

@@ -264,19 +264,33 @@ public class ServerTests
         Assert.Equal(new[] { "5000", "20" }, Play.Find<ManagerGift>().data1.Take(2).Select(t => t.text));
     }
 
+    // From Home's service menu: a wrong code is refused; the dialog closed and opened again takes the right one.
     [Fact]
-    public void AWrongGiftCodeIsRefused()
+    public void AWrongGiftCodeIsRefusedAndTheReopenedDialogTakesTheRightOne()
     {
-        Play.Fresh();
-        _ = Play.Server;
-        _ = Singleton<DungRequestBehaviour>.Instance;
-        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
-        dialog.Show();
-        EngineLoop.Run(2);
+        HomeController home = Play.Home();
+        Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000}");
+        UIDialogGiftCode Open()
+        {
+            home.btnService.onClick.Invoke();
+            EngineLoop.Run(2);
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            EngineLoop.Run(2);
+            return ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+        }
+        UIDialogGiftCode dialog = Open();
         dialog._InputFiled.text = "NOPE";
         dialog.checkcode();
         Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
         Assert.False(dialog.FillText.activeSelf);
+        dialog.btnClose.onClick.Invoke();
+        EngineLoop.Run(1);
+
+        dialog = Open();
+        Assert.True(dialog.gameObject.activeSelf && dialog.FillText.activeSelf);
+        dialog._InputFiled.text = "SPACE2024";
+        dialog.checkcode();
+        Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Gift"));
     }
 
     [Fact]

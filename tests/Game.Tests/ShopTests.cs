@@ -104,19 +104,26 @@ public class ShopTests
         Assert.Equal("Free", shop.txtCountVideo.text);
     }
 
+    // Home's start-pack button, closed and pressed again: the offer shows its one tier and one Buy asks the store once.
     [Fact]
-    public void StartPackShowsItsTierAndPriceAndFailsUnpaid()
+    public void StartPackFromHomeShownAgainOffersOneTierAndFailsUnpaid()
     {
-        Start();
+        HomeController home = Play.Home(10);
+        Assert.True(EngineLoop.RunUntil(() => Singleton<InAppManager>.Instance.GetPrice(Scenes.ShopScenes.Skus[0]) != null));
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
+        Play.Click(SingletonPopup<UIRecommendStartpack>.Instance.btnClose);
+        EngineLoop.Run(2);
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
         UIRecommendStartpack popup = SingletonPopup<UIRecommendStartpack>.Instance;
-        popup.Show(2);
-        EngineLoop.Run(2);
 
-        Assert.True(popup.listPack[1].activeSelf);
-        Assert.Equal("-70%", popup.txtSale.text);
-        Assert.Equal("$0.99", popup.listTxtSku[1].text);
-        popup.btnBuy.onClick.Invoke();
+        Assert.Equal(new[] { true, false, false, false }, popup.listPack.Select(p => p.activeSelf));
+        Assert.Equal("-80%", popup.txtSale.text);
+        int asked = Debug.Lines.Count(l => l.StartsWith("Purchasing product"));
+        Play.Click(popup.btnBuy);
         EngineLoop.Run(2);
+        Assert.Equal(1, Debug.Lines.Count(l => l.StartsWith("Purchasing product")) - asked);
         Assert.Equal("Payment failed!", Message());
     }
 
