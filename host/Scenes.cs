@@ -122,6 +122,9 @@ public static partial class Scenes
             button.gameObject.SetActive(false);
             if (name == "Message") gifts.btnMessage = button; else gifts.btnSubscription = button;
         }
+        // The quest button's dot, hidden until a quest can be claimed.
+        home.notiQuest = Obj(canvas, "NotiQuest");
+        home.notiQuest.SetActive(false);
         GameObject eventButton = Child<EventController>("EventButton", null, typeof(TimeEvent));
         eventButton.transform.SetParent(canvas.transform, false);
         roots.Add(canvas);

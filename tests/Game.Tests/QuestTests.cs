@@ -8,29 +8,32 @@ public class QuestTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
 
-    // A returning player from the start to the quest screen, as the Home button takes it.
-    static UIDailyQuest OpenDailyTask(Action prefs = null)
+    // From Home to the quest screen, as the Home button takes the player.
+    static UIDailyQuest OpenDailyTask(HomeController home)
     {
-        Play.Home(5, prefs).btnDailyTask.onClick.Invoke();
+        home.btnDailyTask.onClick.Invoke();
         Play.Until(() => Scene == "DailyTask");
         EngineLoop.Run(3);
         return UIDailyQuest.instance;
     }
 
     [Fact]
-    public void DailyQuestsCountProgressPayOnClaimAndTheirMilestoneOnce()
+    public void DailyQuestsCountProgressPayOnClaimAndTheirMilestoneOnceAndHomeShowsTheDotWhileOneIsToClaim()
     {
-        UIDailyQuest daily = OpenDailyTask();
+        // A player back earlier today: no quest done, no dot on Home's quest button.
+        HomeController home = Play.Home(5, () => PlayerPrefs.SetInt("DayReturn", 1));
+        Assert.False(home.notiQuest.activeSelf);
         int quest = DailyQuestManager.campain_Quest;
         Assert.InRange(quest, 1, 7);
         DailyQuest data = LoadDataJson.instance.listDailyQuest[quest - 1];
-        Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(data.name, data.require.ToString("n0")), daily.listQuest[0].txtNameQuest.text);
-
-        // A quest not done sends the player where it is played.
         PlayerPrefs.SetInt("Gold", 0);
         DailyQuestManager.UpdateData(data.require, TypeDailyQuest.CAMPAIN, quest);
         Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
-        daily.LoadDataToUI();
+        home = Play.ToHome();
+        Assert.True(home.notiQuest.activeSelf);
+
+        UIDailyQuest daily = OpenDailyTask(home);
+        Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(data.name, data.require.ToString("n0")), daily.listQuest[0].txtNameQuest.text);
         daily.listQuest[0].btnClaim.onClick.Invoke();
         Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(2, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
@@ -42,7 +45,7 @@ public class QuestTests
         Play.Click(daily.btnClaimStep1);
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
 
-        // The other quests not done: the second row goes to its scene.
+        // A quest not done sends the player where it is played: the second row goes to its scene.
         daily.listQuest[1].btnClaim.onClick.Invoke();
         Play.Until(() => Scene != "DailyTask");
     }
@@ -51,14 +54,14 @@ public class QuestTests
     public void ANewDayGivesNewQuestsAndClearsTheClaims()
     {
         DateTime yesterday = DateTime.Now.AddDays(-1);
-        OpenDailyTask(() =>
+        OpenDailyTask(Play.Home(5, () =>
         {
             PlayerPrefs.SetInt("YearNew", yesterday.Year);
             PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
             PlayerPrefs.SetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1", 2);
             PlayerPrefs.SetInt(GAMESTATE.PREF_CLAIM_DAILY_QUEST + "1", 1);
             PlayerPrefs.SetInt("IsNewDailyQuest1", 1);
-        });
+        }));
         Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + "1"));
         Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_DAILY_QUEST + "1"));
         Assert.InRange(DailyQuestManager.social_Quest, 32, 39);
@@ -68,7 +71,7 @@ public class QuestTests
     [Fact]
     public void AchievementsListTheirStepClaimRaisesItAndPaysCrystalAndTheTabShowsTheDot()
     {
-        OpenDailyTask(() => PlayerPrefs.SetInt("timesUpgradeSpaceship", 7));
+        OpenDailyTask(Play.Home(5, () => PlayerPrefs.SetInt("timesUpgradeSpaceship", 7)));
         UIQuest tabs = UIQuest.instance;
         Assert.True(tabs.notiAchievement.activeSelf);
         tabs.btnAchievement.onClick.Invoke();
