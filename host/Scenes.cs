@@ -175,7 +175,8 @@ public static partial class Scenes
         daily.btnClaimStep1.onClick.AddListener(() => daily.ClickClaimDailyQuest(1));
         daily.btnClaimStep3.onClick.AddListener(() => daily.ClickClaimDailyQuest(3));
         daily.btnClaimStep5.onClick.AddListener(() => daily.ClickClaimDailyQuest(5));
-        foreach (Button b in new[] { daily.btnClaimStep1, daily.btnClaimStep3, daily.btnClaimStep5 }) b.transform.SetParent(daily.transform, false);
+        // The milestones closed until CheckComplete opens one that is reached.
+        foreach (Button b in new[] { daily.btnClaimStep1, daily.btnClaimStep3, daily.btnClaimStep5 }) { b.transform.SetParent(daily.transform, false); b.interactable = false; }
         foreach (QuestItem q in daily.listQuest) q.transform.SetParent(daily.transform, false);
         foreach (GameObject c in daily.questCompleted) c.transform.SetParent(daily.transform, false);
         foreach (AchivementModel m in achievements.listAchivement) m.transform.SetParent(achievements.transform, false);

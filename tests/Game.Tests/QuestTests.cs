@@ -44,6 +44,11 @@ public class QuestTests
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
         Play.Click(daily.btnClaimStep1);
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        // One quest done: the milestones of 3 and 5 stay closed.
+        int crystal = PlayerPrefs.GetInt("TotalCrystal");
+        Play.Click(daily.btnClaimStep3);
+        Play.Click(daily.btnClaimStep5);
+        Assert.Equal((1000, crystal), (PlayerPrefs.GetInt("Gold"), PlayerPrefs.GetInt("TotalCrystal")));
 
         // A quest not done sends the player where it is played: the second row goes to its scene.
         daily.listQuest[1].btnClaim.onClick.Invoke();
