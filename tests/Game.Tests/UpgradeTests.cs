@@ -175,26 +175,25 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void UpgradeNoticeOnHomeForAnAffordablePowerStep()
+    public void UpgradeNoticeOnHomeOnlyForAPayableStepAtItsShipsPrice()
     {
-        // Ship 1 waits for its next level and limits are full; ship 2's first power step (2,000 gold) is open.
-        Play.Fresh();
-        PlayerPrefs.SetInt("Level", 5);
-        PlayerPrefs.SetInt("Gold", 2500);
-        for (int ship = 1; ship <= 3; ship++)
+        // Ship 1's next power step costs 3,000, ship 2's first power and limit steps 2,000 each; ship 3 is full.
+        Play.Home(5, () =>
         {
-            PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(ship), 1);
-            PlayerPrefs.SetInt("LimitPower" + ship, 3);
-        }
-        PlayerPrefs.SetInt("PowerUpShip1", 1);
-        PlayerPrefs.SetInt("PowerUpShip3", 10);
-        ItemManager.isShowNotiUpgradeHome = false;
-        Assert.True(EngineLoop.RunUntil(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady()));
-        Play.Scene("Home");
-
+            PlayerPrefs.SetInt("Gold", 1500);
+            for (int ship = 1; ship <= 3; ship++) PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(ship), 1);
+            PlayerPrefs.SetInt("LimitPower1", 3);
+            PlayerPrefs.SetInt("LimitPower3", 3);
+            PlayerPrefs.SetInt("PowerUpShip1", 1);
+            PlayerPrefs.SetInt("PowerUpShip3", 10);
+        });
         CheckNotiUpgrade notice = Play.Find<CheckNotiUpgrade>();
         Assert.False(notice.notiUnlock.activeSelf);
-        Assert.True(notice.notiUpgrade.activeSelf);
+        Assert.False(notice.notiUpgrade.activeSelf);
+
+        PlayerPrefs.SetInt("Gold", 2500);
+        Play.ToHome();
+        Assert.True(Play.Find<CheckNotiUpgrade>().notiUpgrade.activeSelf);
         Assert.True(ItemManager.isShowNotiUpgradeHome);
     }
 

@@ -162,7 +162,7 @@ public class CheckNotiUpgrade : MonoBehaviour
                     //ship10
                     if (i == 10)//piece
                     {
-                        if (Singleton<ItemManager>.Instance.GetPiece() >= costPower[power])
+                        if (Singleton<ItemManager>.Instance.GetPiece() >= costPower[(i - 1) * 10 + power])
                         {
                             return true;
                         }
@@ -172,14 +172,14 @@ public class CheckNotiUpgrade : MonoBehaviour
                     {
                         if (power >= 7)
                         {
-                            if (Singleton<GoldInapp>.Instance.CheckCrystal(costPower[power]))
+                            if (Singleton<GoldInapp>.Instance.CheckCrystal(costPower[(i - 1) * 10 + power]))
                             {
                                 return true;
                             }
                         }
                         else
                         {
-                            if (Singleton<GoldInapp>.Instance.CheckGold(costPower[power]))
+                            if (Singleton<GoldInapp>.Instance.CheckGold(costPower[(i - 1) * 10 + power]))
                             {
                                 return true;
                             }
@@ -188,7 +188,7 @@ public class CheckNotiUpgrade : MonoBehaviour
                     }
                     else//gold
                     {
-                        if (Singleton<GoldInapp>.Instance.CheckGold(costPower[power]))
+                        if (Singleton<GoldInapp>.Instance.CheckGold(costPower[(i - 1) * 10 + power]))
                         {
                             return true;
                         }
@@ -201,7 +201,7 @@ public class CheckNotiUpgrade : MonoBehaviour
                 {
                     if (i == 10)
                     {
-                        if (Singleton<ItemManager>.Instance.GetPiece() >= costLimit[limit])
+                        if (Singleton<ItemManager>.Instance.GetPiece() >= costLimit[(i - 1) * 3 + limit])
                         {
                             return true;
 
@@ -209,7 +209,7 @@ public class CheckNotiUpgrade : MonoBehaviour
                     }
                     else
                     {
-                        if (Singleton<GoldInapp>.Instance.CheckGold(costLimit[limit]))
+                        if (Singleton<GoldInapp>.Instance.CheckGold(costLimit[(i - 1) * 3 + limit]))
                         {
                             return true;
 
