@@ -61,8 +61,11 @@ public static partial class Scenes
         if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null)
         {
             var managers = new GameObject("Managers", typeof(ItemManager), typeof(AchivermentManager), typeof(DailyQuestManager),
-                typeof(Rentmanager), typeof(LoadDataJson));
+                typeof(Rentmanager), typeof(LoadDataJson), typeof(FBManager));
             managers.GetComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
+            // Facebook starts with the game; its screenshot target is a render texture asset.
+            managers.GetComponent<FBManager>().InitFacebook = true;
+            managers.GetComponent<FBManager>().sceneShot = new RenderTexture(512, 512, 24);
             if (waitForLoader)
                 foreach (Behaviour b in new Behaviour[] { managers.GetComponent<ItemManager>(), managers.GetComponent<AchivermentManager>(), managers.GetComponent<DailyQuestManager>() })
                     b.enabled = false;

@@ -15,13 +15,13 @@ public class ClanTests : System.IDisposable
 
     static GameServer Server()
     {
+        // A Facebook player: the game signs in as it starts.
         Play.Home(40, () =>
         {
             PlayerPrefs.SetString("currentID", Me);
-            PlayerPrefs.SetString("NameUser", "Me");
+            Play.Facebook(Me, "Me");
         });
-        GAMESTATE.user_id = Me;
-        GAMESTATE.name = "Me";
+        Play.Until(() => GAMESTATE.user_id == Me);
         return Play.Server;
     }
 
@@ -496,18 +496,22 @@ public class ClanTests : System.IDisposable
     }
 
     [Fact]
-    public void QuestsAndBossWorldContributeClanPointsUpToTheDailyCap()
+    public void AQuestClaimedAndTheWorldBossContributeClanPointsBeforeTheClanScreenOpens()
     {
         GameServer server = Server();
         int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
         server.AddMember(alpha, Me, "Me");
-        for (int i = 0; i < 7; i++) Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.DailyQuest, 100);
+        int quest = DailyQuestManager.campain_Quest;
+        DailyQuestManager.UpdateData(LoadDataJson.instance.listDailyQuest[quest - 1].require, TypeDailyQuest.CAMPAIN, quest);
+        Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
+        Play.Until(() => UIDailyQuest.instance != null && UIDailyQuest.instance.goScene != null);
+        UIDailyQuest.instance.listQuest[0].btnClaim.onClick.Invoke();
         Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
-        Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 8);
+        Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 2);
         ClanHomeManager home = Enter();
-        Assert.Equal("600/600", home.dailyQuestCP.text);
+        Assert.Equal("100/600", home.dailyQuestCP.text);
         Assert.Equal("1500/4000", home.bossWorldCP.text);
-        Assert.Equal("2,100", home.myClanPoint.text);
+        Assert.Equal("1,600", home.myClanPoint.text);
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public class EventsTests
         server.AddEventScore("fb-amy", "Amy", 5, 300);
         PlayerPrefs.SetInt("coinHalloween", 1500);
         PlayerPrefs.SetInt("LevelHalloween", 6);
-        Facebook.Unity.FB.LogInWithReadPermissions();
+        Play.Facebook(Me, "Ace");
 
         EventController button = HomeEventButton();
         Wait(() => TimeEvent.status == 2);
@@ -91,7 +91,7 @@ public class EventsTests
         server.AddEventScore(Me, "Ace", 20, 8000);
         PlayerPrefs.SetInt("Gold", 0);
         PlayerPrefs.SetInt("TotalCrystal", 0);
-        Facebook.Unity.FB.LogInWithReadPermissions();
+        Play.Facebook(Me, "Ace");
 
         EventController button = HomeEventButton();
         Wait(() => TimeEvent.status == 3);
@@ -228,7 +228,7 @@ public class EventsTests
         server.AddEventScore("fb-zed", "Zed", 12, 9000);
         PlayerPrefs.SetInt("coinHalloween", 1500);
         PlayerPrefs.SetInt("LevelHalloween", 3);
-        Facebook.Unity.FB.LogInWithReadPermissions();
+        Play.Facebook(Me, "Ace");
         EventController button = HomeEventButton();
         Wait(() => TimeEvent.status == 2);
         EngineLoop.Run(1);

@@ -105,4 +105,12 @@ public static class Play
 
     public static T Find<T>(string name) where T : Component =>
         Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
+
+    /// A Facebook player before the start: the SDK kept the sign-in of this Facebook user.
+    public static void Facebook(string id, string name)
+    {
+        System.Environment.SetEnvironmentVariable("FB_USER_ID", id);
+        System.Environment.SetEnvironmentVariable("FB_USER_NAME", name);
+        global::Facebook.Unity.FB.LogInWithReadPermissions();
+    }
 }
