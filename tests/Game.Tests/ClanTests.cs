@@ -114,7 +114,8 @@ public class ClanTests : System.IDisposable
     public void CreateAClanChecksAndSpendsGoldAndCrystalThenOpensIt()
     {
         GameServer server = Server();
-        ClanHomeManager home = Enter(gold: 60000, crystal: 6);
+        ClanHomeManager home = Enter(gold: 60000, crystal: 16);
+        EngineLoop.RunSeconds(24);   // the no-clan help closes by itself
         home.uiNoClan.btnCreate.onClick.Invoke();
         PopupCreatClan popup = home.popupCreatClan;
         EngineLoop.Run(2);
@@ -123,21 +124,29 @@ public class ClanTests : System.IDisposable
         popup.btnCreat.onClick.Invoke();
         Assert.Equal("You must enter your Clan's name", Told());
 
+        // A premium avatar picked, the popup closed and opened again: it shows a new basic avatar.
+        popup.btnChangeAvatar.onClick.Invoke();
+        home.PopupChooseAvatar.Next();
+        home.PopupChooseAvatar.btnChooserAvatarPremium[3].onClick.Invoke();
+        home.PopupChooseAvatar.Select();
+        home.BackAction();
+        home.uiNoClan.btnCreate.onClick.Invoke();
+        EngineLoop.Run(2);
         popup.clanName.text = "Night Owls";
         popup.descripttion.text = "We fly at night";
         popup.btnPhaiJoinFee.onClick.Invoke();
-        popup.ChangeAvatar(3, 0);
         popup.btnCreat.onClick.Invoke();
+        int shown = popup.Avatar;
         home = Reloaded(home);
 
         Assert.Equal(10000, Gold);
-        Assert.Equal(1, Crystal);
+        Assert.Equal(11, Crystal);
+        Assert.Equal((shown, 0), (GAMESTATE.clanInfo.avatar, GAMESTATE.clanInfo.avatarVip));
         Assert.True(home.myClan.activeSelf);
         Assert.Equal("Night Owls", home.clanName.text);
         Assert.Equal("We fly at night", home.descriptions.text);
         Assert.Equal("10,000", home.feeJoinInfor.text);
         Assert.Equal(Me, GAMESTATE.idLeader);
-        Assert.Equal(3, GAMESTATE.clanInfo.avatar);
         Assert.True(home.btnShowListAskJoinClan.gameObject.activeSelf);
         Assert.NotEqual(0, server.ClanOf(Me));
     }

@@ -64,6 +64,7 @@ public class PopupCreatClan : PopupClan
 	public void OnEnable()
 	{
 		int num2 = (Avatar = UnityEngine.Random.Range(0, 20));
+		typeAvatar = 0;
 		btnChangeAvatar.image.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(num2, 0);
 		effect = avatar.gameObject.GetComponent<_2dxFX_Shiny_Reflect>();
 	}
