@@ -332,6 +332,7 @@ namespace UnityEngine
         // ---- what the inspector would have filled in a scene or a prefab
         /// Gives the inspector fields of the game's components in these objects what a scene file would: blank
         /// objects for the built-in types, the scene's own instance for the game's types, empty arrays and lists.
+        /// A field that held a value at an earlier fill and is null now was set so by the scene table: it stays null.
         public static void FillInspectorFields(IEnumerable<GameObject> roots)
         {
             var all = roots.SelectMany(r => Subtree(r)).ToList();
@@ -339,14 +340,19 @@ namespace UnityEngine
             foreach (Component c in scene.ToArray())
             {
                 if (c.GetType().Assembly == typeof(EngineLoop).Assembly) continue;
+                HashSet<FieldInfo> held = heldAtFill.GetOrCreateValue(c);
                 for (Type t = c.GetType(); t != null && t.Assembly != typeof(EngineLoop).Assembly; t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!Object.Serialized(f) || f.GetValue(c) != null) continue;
-                        f.SetValue(c, Blank(f.FieldType, f.Name, c, scene));
+                        if (!Object.Serialized(f)) continue;
+                        if (f.GetValue(c) == null && !held.Contains(f)) f.SetValue(c, Blank(f.FieldType, f.Name, c, scene));
+                        if (f.GetValue(c) != null) held.Add(f);
                     }
             }
         }
+
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Component, HashSet<FieldInfo>> heldAtFill =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<Component, HashSet<FieldInfo>>();
 
         static object Blank(Type type, string fieldName, Component owner, List<Component> scene)
         {

@@ -94,27 +94,20 @@ public class ChatTests
         Until(() => TSingleton<LocalizationManager>.Instance.GetIsReady());
     }
 
-    // The chat panel of the multiplayer menu ("EndLessChose"), as its scene holds it.
-    static void ChatPanel()
-    {
-        Boot();
-        Scenes.ChatCanvas(ScreenLocate.Multiplayer);
-        EngineLoop.Run(1);
-    }
-
     static UIChatChannel Tab(string name) => Play.Find<UIChatChannel>(name);
     static T Popup<T>() where T : MonoBehaviour => ABIPlugins.SingletonPopup<T>.Instance;
     static string Bubbles(UIChatChannel c) => string.Join("|", c.mMessages.OfType<UIMessageItem>().Select(m => m.chatMessage.text));
 
-    // A new start with the chat panel on screen, the player's name and clan as given.
+    // A new start to Home, whose scene holds the chat panel; the player's name and clan as given.
     static void Open(string name = "Ace", string clanId = null)
     {
-        Play.Fresh();
         others.Clear();
-        PlayerPrefs.SetString("countryCode", "FR");
-        if (clanId != null) { PlayerPrefs.SetString("ClanName", "Stars"); PlayerPrefs.SetString("clanId", clanId); }
-        if (name != null) PlayerPrefs.SetString("NameUser", name);
-        ChatPanel();
+        Play.Home(5, () =>
+        {
+            PlayerPrefs.SetString("countryCode", "FR");
+            if (clanId != null) { PlayerPrefs.SetString("ClanName", "Stars"); PlayerPrefs.SetString("clanId", clanId); }
+            if (name == null) PlayerPrefs.DeleteKey("NameUser");
+        });
     }
 
     static void Connect()
@@ -126,6 +119,7 @@ public class ChatTests
     static void Send(UIChatChannel channel, string text)
     {
         EngineLoop.RunSeconds(5f);
+        Assert.True(channel.InputFieldChat.interactable);
         channel.InputFieldChat.text = text;
         channel.InputFieldChat.onEndEdit.Invoke(text);
     }
@@ -175,7 +169,7 @@ public class ChatTests
         Assert.Equal(2, world.mMessages.Count);
 
         EngineLoop.RunSeconds(5f);
-        world.emotionButton.onClick.Invoke();
+        Play.Click(world.emotionButton);
         Play.Find<Emotion>("Emotion e2").button.onClick.Invoke();
         Until(() => rival.got.Count == 4 && world.mMessages.Count == 3);
         Assert.Equal("e2", rival.got[3].msg.content);
@@ -288,7 +282,7 @@ public class ChatTests
         Connect();
         UIChatChannel world = Tab("World");
 
-        world.pwmButton.onClick.Invoke();
+        Play.Click(world.pwmButton);
         EngineLoop.Run(1);
         Popup<PWMModePopup>().button1k.onClick.Invoke();
         Until(() => rival.got.Count == 1);
