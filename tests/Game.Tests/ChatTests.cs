@@ -177,6 +177,23 @@ public class ChatTests
     }
 
     [Fact]
+    public void AChatDropAfterAVisitToThePvPMenuAsksToReconnect()
+    {
+        Open();
+        Connect();
+        Play.Find<HomeController>().btnMultiplayer.onClick.Invoke();
+        Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "EndLessChose");
+        Play.ToHome();
+        Connect();
+
+        // The player signs in to the chat elsewhere: this connection drops.
+        Join(ChatUserData.Create("Ace").id, "Ace");
+        Until(() => !ChatHandler.Instance.IsConnected);
+        Assert.True(Popup<DialogConfirm>().gameObject.activeSelf);
+        Assert.Equal(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.text_disconnect_chat_msg), Popup<DialogConfirm>().txtMessage.text);
+    }
+
+    [Fact]
     public void SixthMessageWithinAMinuteIsRefused()
     {
         Play.Fresh();

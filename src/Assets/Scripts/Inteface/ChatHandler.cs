@@ -212,6 +212,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
                 });
             }
         }
+        forceDisconnect = false;
     }
 
     string[] GetDefaultChannelToJoin()
