@@ -61,8 +61,11 @@ public static partial class Scenes
         if (UnityEngine.Object.FindObjectOfType<ItemManager>() == null)
         {
             var managers = new GameObject("Managers", typeof(ItemManager), typeof(AchivermentManager), typeof(DailyQuestManager),
-                typeof(Rentmanager), typeof(LoadDataJson));
+                typeof(Rentmanager), typeof(LoadDataJson), typeof(FBManager));
             managers.GetComponent<AchivermentManager>().data = Resources.Load<TextAsset>("Achievement");
+            // Facebook starts with the game; its screenshot target is a render texture asset.
+            managers.GetComponent<FBManager>().InitFacebook = true;
+            managers.GetComponent<FBManager>().sceneShot = new RenderTexture(512, 512, 24);
             if (waitForLoader)
                 foreach (Behaviour b in new Behaviour[] { managers.GetComponent<ItemManager>(), managers.GetComponent<AchivermentManager>(), managers.GetComponent<DailyQuestManager>() })
                     b.enabled = false;
@@ -122,6 +125,9 @@ public static partial class Scenes
             button.gameObject.SetActive(false);
             if (name == "Message") gifts.btnMessage = button; else gifts.btnSubscription = button;
         }
+        // The quest button's dot, hidden until a quest can be claimed.
+        home.notiQuest = Obj(canvas, "NotiQuest");
+        home.notiQuest.SetActive(false);
         GameObject eventButton = Child<EventController>("EventButton", null, typeof(TimeEvent));
         eventButton.transform.SetParent(canvas.transform, false);
         roots.Add(canvas);
@@ -172,7 +178,8 @@ public static partial class Scenes
         daily.btnClaimStep1.onClick.AddListener(() => daily.ClickClaimDailyQuest(1));
         daily.btnClaimStep3.onClick.AddListener(() => daily.ClickClaimDailyQuest(3));
         daily.btnClaimStep5.onClick.AddListener(() => daily.ClickClaimDailyQuest(5));
-        foreach (Button b in new[] { daily.btnClaimStep1, daily.btnClaimStep3, daily.btnClaimStep5 }) b.transform.SetParent(daily.transform, false);
+        // The milestones closed until CheckComplete opens one that is reached.
+        foreach (Button b in new[] { daily.btnClaimStep1, daily.btnClaimStep3, daily.btnClaimStep5 }) { b.transform.SetParent(daily.transform, false); b.interactable = false; }
         foreach (QuestItem q in daily.listQuest) q.transform.SetParent(daily.transform, false);
         foreach (GameObject c in daily.questCompleted) c.transform.SetParent(daily.transform, false);
         foreach (AchivementModel m in achievements.listAchivement) m.transform.SetParent(achievements.transform, false);

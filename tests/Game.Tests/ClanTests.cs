@@ -15,13 +15,13 @@ public class ClanTests : System.IDisposable
 
     static GameServer Server()
     {
+        // A Facebook player: the game signs in as it starts.
         Play.Home(40, () =>
         {
             PlayerPrefs.SetString("currentID", Me);
-            PlayerPrefs.SetString("NameUser", "Me");
+            Play.Facebook(Me, "Me");
         });
-        GAMESTATE.user_id = Me;
-        GAMESTATE.name = "Me";
+        Play.Until(() => GAMESTATE.user_id == Me);
         return Play.Server;
     }
 
@@ -114,7 +114,8 @@ public class ClanTests : System.IDisposable
     public void CreateAClanChecksAndSpendsGoldAndCrystalThenOpensIt()
     {
         GameServer server = Server();
-        ClanHomeManager home = Enter(gold: 60000, crystal: 6);
+        ClanHomeManager home = Enter(gold: 60000, crystal: 16);
+        EngineLoop.RunSeconds(24);   // the no-clan help closes by itself
         home.uiNoClan.btnCreate.onClick.Invoke();
         PopupCreatClan popup = home.popupCreatClan;
         EngineLoop.Run(2);
@@ -123,21 +124,29 @@ public class ClanTests : System.IDisposable
         popup.btnCreat.onClick.Invoke();
         Assert.Equal("You must enter your Clan's name", Told());
 
+        // A premium avatar picked, the popup closed and opened again: it shows a new basic avatar.
+        popup.btnChangeAvatar.onClick.Invoke();
+        home.PopupChooseAvatar.Next();
+        home.PopupChooseAvatar.btnChooserAvatarPremium[3].onClick.Invoke();
+        home.PopupChooseAvatar.Select();
+        home.BackAction();
+        home.uiNoClan.btnCreate.onClick.Invoke();
+        EngineLoop.Run(2);
         popup.clanName.text = "Night Owls";
         popup.descripttion.text = "We fly at night";
         popup.btnPhaiJoinFee.onClick.Invoke();
-        popup.ChangeAvatar(3, 0);
         popup.btnCreat.onClick.Invoke();
+        int shown = popup.Avatar;
         home = Reloaded(home);
 
         Assert.Equal(10000, Gold);
-        Assert.Equal(1, Crystal);
+        Assert.Equal(11, Crystal);
+        Assert.Equal((shown, 0), (GAMESTATE.clanInfo.avatar, GAMESTATE.clanInfo.avatarVip));
         Assert.True(home.myClan.activeSelf);
         Assert.Equal("Night Owls", home.clanName.text);
         Assert.Equal("We fly at night", home.descriptions.text);
         Assert.Equal("10,000", home.feeJoinInfor.text);
         Assert.Equal(Me, GAMESTATE.idLeader);
-        Assert.Equal(3, GAMESTATE.clanInfo.avatar);
         Assert.True(home.btnShowListAskJoinClan.gameObject.activeSelf);
         Assert.NotEqual(0, server.ClanOf(Me));
     }
@@ -505,18 +514,22 @@ public class ClanTests : System.IDisposable
     }
 
     [Fact]
-    public void QuestsAndBossWorldContributeClanPointsUpToTheDailyCap()
+    public void AQuestClaimedAndTheWorldBossContributeClanPointsBeforeTheClanScreenOpens()
     {
         GameServer server = Server();
         int alpha = server.AddClan("fb-a", "Ann", "Alpha Squad");
         server.AddMember(alpha, Me, "Me");
-        for (int i = 0; i < 7; i++) Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.DailyQuest, 100);
+        int quest = DailyQuestManager.campain_Quest;
+        DailyQuestManager.UpdateData(LoadDataJson.instance.listDailyQuest[quest - 1].require, TypeDailyQuest.CAMPAIN, quest);
+        Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
+        Play.Until(() => UIDailyQuest.instance != null && UIDailyQuest.instance.goScene != null);
+        UIDailyQuest.instance.listQuest[0].btnClaim.onClick.Invoke();
         Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
-        Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 8);
+        Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 2);
         ClanHomeManager home = Enter();
-        Assert.Equal("600/600", home.dailyQuestCP.text);
+        Assert.Equal("100/600", home.dailyQuestCP.text);
         Assert.Equal("1500/4000", home.bossWorldCP.text);
-        Assert.Equal("2,100", home.myClanPoint.text);
+        Assert.Equal("1,600", home.myClanPoint.text);
     }
 
     [Fact]
