@@ -54,7 +54,7 @@ namespace GameServerStandIn
             });
             On("GET_USER_SCORE", call =>
             {
-                if (!scores.TryGetValue(call.Str("id") ?? "", out Map user)) return Reply(1);
+                if (!scores.TryGetValue(call.Str("id") ?? "", out Map user)) return Reply(0);   // a player with no score: no user
                 return Reply(0, ("user", user), ("rankGlobal", RankOf(ByScore(s => true), "k", call.Str("id"))),
                     ("rankCountry", RankOf(ByScore(s => Str(s, "idCountry") == Str(user, "idCountry")), "k", call.Str("id"))));
             });

@@ -64,7 +64,7 @@ public class ServerTests
 
         Upload(Score("fb2", "Bob", 1000, "US"));
         Assert.Equal("1", Profile("fb2").rankGlobal);
-        Assert.Null(Profile("nobody"));
+        Assert.Null(Profile("nobody").user);
     }
 
     [Fact]

@@ -288,7 +288,7 @@ public class FBManager : SingletonGame<FBManager>
         GAMESTATE.name = data["name"];
         DungRequestBehaviour.mProfileBehaviour.RequestData(GAMESTATE.user_id, (BraroTo.Message.Impl.GetUserScoreResponse callBack) =>
         {
-            if (callBack != null && callBack.user != null)
+            if (callBack.user != null)
             {
                 GAMESTATE.Us = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(callBack.user);
                 GAMESTATE.rankGlobal = callBack.rankGlobal;
