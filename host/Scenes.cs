@@ -110,6 +110,9 @@ public static partial class Scenes
         home.btnUpgrade = Child<Button>("BtnUpgrade", null, typeof(Image)).GetComponent<Button>();
         home.btnUpgrade.transform.SetParent(canvas.transform, false);
         ShopScenes.UpgradeNotice(home.btnUpgrade.transform, true);
+        // The best sale's button, hidden until a best sale runs (HomeController.ShowBestSale).
+        home.btnBestSale = Node<Button>(canvas, "BtnBestSale", typeof(Image));
+        home.btnBestSale.gameObject.SetActive(false);
         canvas.AddComponent<GoldInapp>();
         canvas.AddComponent<AchivementNotiController>();
         // The HUD's gift button, and its message and subscription buttons hidden until there is one.

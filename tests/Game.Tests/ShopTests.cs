@@ -137,18 +137,28 @@ public class ShopTests
     }
 
     [Fact]
-    public void BestSaleCountsDownToTheEndOfItsDays()
+    public void BestSaleOfTheServerShowsAtHomeCountsDownItsDaysAndEnds()
     {
-        Start();
-        GAMESTATE.isBestSale = true;
-        GAMESTATE.dataBestSale.totalDaySale = 2;
-        GAMESTATE.timeStartBestSaleInDevice = DateTime.UtcNow.AddMinutes(-90);
+        HomeController home = Play.Home(10, () => Play.Server.SetBestSale(5, 2, "2030-01-31"));
+        Play.Until(() => home.btnBestSale.gameObject.activeSelf);
         UIBestSale sale = SingletonPopup<UIBestSale>.Instance;
-        sale.Show(5);
-        EngineLoop.Run(2);
-
+        Assert.True(sale.gameObject.activeSelf);
         Assert.True(sale.listPack[4].activeSelf || sale.packFriday.activeSelf);
+        Assert.False(home.btnFirsttime.gameObject.activeSelf);
+        TimeFromToGoogle.offset = TimeSpan.FromMinutes(90);
+        EngineLoop.Run(2);
         Assert.Matches(@"^46:(29|30):\d\d$", sale.txtTimeSale.text);   // two days less an hour and a half
+        sale.listPack[4].GetComponent<InappBestSale>().btnBuy.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal("Payment failed!", Message());
+
+        // Its days over, Home shows the first-time offer again.
+        TimeFromToGoogle.offset = TimeSpan.FromDays(2);
+        home = Play.ToHome();
+        float start = Time.time;
+        Play.Until(() => Time.time > start + 2.5f);
+        Assert.False(home.btnBestSale.gameObject.activeSelf);
+        Assert.True(home.btnFirsttime.gameObject.activeSelf);
     }
 
     [Fact]
@@ -274,14 +284,27 @@ public class ShopTests
     }
 
     [Fact]
-    public void RentedShipIsUpgradedForItsHourThenReturned()
+    public void RentOfferOfTheServerUpgradesTheShipForItsHourThenTheLiveOpsOfferShows()
     {
-        Start(crystal: 100);
-        Rentmanager rent = Rentmanager.instance;
-        rent.Handle_MiniRentPack(new Mini_RentPack { _id = 1, index = 8, _reference = "RentPirateKing", _price1 = 20, _price2 = 60 });
+        Play.Home(10, () =>
+        {
+            // Back the same day: the rent offer is shown. The live-ops offer is for owners of ship 8.
+            PlayerPrefs.SetInt("DayNew", DateTime.Now.DayOfYear);
+            PlayerPrefs.SetInt("YearNew", DateTime.Now.Year);
+            PlayerPrefs.SetInt("DayReturn", 1);
+            PlayerPrefs.SetInt("TotalCrystal", 100);
+            PlayerPrefs.SetInt("SpaceShip8", 1);
+            Play.Server.SetRentPack(1, 8, "RentPirateKing", 20, 60);
+            Play.Server.SetLiveOps(1, "LiveOpsKing", "SpaceShip8", 50);
+        });
+        EventController button = Play.Find<EventController>();
+        Play.Until(() => button.btnRentOrLiveOps.gameObject.activeSelf);
+        Play.Click(button.btnRentOrLiveOps);
         UIRentGun popup = SingletonPopup<UIRentGun>.Instance;
-        popup.Show();
+        Play.Until(() => popup.gameObject.activeSelf);
         EngineLoop.Run(2);
+        Assert.Equal("Pirate King", popup._name.text);
+        Assert.Equal("20", popup._price1.text);
 
         popup.Rent1h();
         DialogConfirm.Instance.btnYes.onClick.Invoke();
@@ -296,6 +319,10 @@ public class ShopTests
         Assert.Equal(0, PlayerPrefs.GetInt("IS_RENT"));
         Assert.Equal(0, PlayerPrefs.GetInt("LimitPower8"));
         Assert.False(Rentmanager._is_count_time);
+
+        Play.Until(() => button.btnRentOrLiveOps.gameObject.activeSelf);
+        Play.Click(button.btnRentOrLiveOps);
+        Play.Until(() => SingletonPopup<UILiveOps>.Instance.gameObject.activeSelf);
     }
 
     [Fact]

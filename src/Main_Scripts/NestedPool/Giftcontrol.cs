@@ -18,6 +18,9 @@ public class Giftcontrol : Singleton<Giftcontrol>
         this.btnGift.onClick.AddListener(() => ClickGift());
         this.btnSubscription.onClick.AddListener(() => ClickSubs());
         gameObject.AddComponent<GetMessage>().Request();
+        gameObject.AddComponent<GetDataBestSale>().Request();
+        gameObject.AddComponent<GetRent>().Request();
+        gameObject.AddComponent<GetLiveOps>().Request();
 
         StartCoroutine(Init());
     }
