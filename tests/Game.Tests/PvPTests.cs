@@ -237,16 +237,15 @@ public class PvPTests
         PlayerPrefs.SetInt("RankPoint", 120);
         PvPScore(server, "fb-top", "Top", 5000, "Gold");
         PvPScore(server, "fb-two", "Two", 900, "Silver");
-        PvPScore(server, "fb-ace", "Ace", 120, "Bronze");
         Play.Scene("PvPRanking");
         UIPVPRanking ranking = Play.Find<UIPVPRanking>();
 
-        Wait(() => !ranking.loadingStatus.activeSelf);
+        // The ranking sends the player's points (after the two others') as it reads the top.
+        int Sent() => server.Handled.Count(t => t == "UPDATE_PVP_LEADERBOARD");
+        Wait(() => !ranking.loadingStatus.activeSelf && Sent() == 3);
         Assert.Equal("Bronze", ranking.txtCurrentRank.text);
         Assert.Equal("Top", ranking.listPlayerGlobal[0].txtName.text);
         Assert.Equal("5,000 points", ranking.listPlayerGlobal[0].txtPointPVP.text);
-        Assert.Equal("Ace", ranking.listPlayerGlobal[2].txtName.text);
-        Assert.Equal("Rank: 3", ranking.txtRankUser.text);
 
         // Level 3: the rewards of ranks 2 and 3, one after the other.
         Assert.True(ranking.rewardRank.activeSelf);
@@ -258,9 +257,14 @@ public class PvPTests
         Assert.Equal(3000, PlayerPrefs.GetInt("Gold"));
         Assert.False(ranking.rewardRank.activeSelf);
 
+        // The next read ranks the player; the points, unchanged, are not sent again.
         Play.Scene("PvPRanking");
-        Wait(() => !Play.Find<UIPVPRanking>().loadingStatus.activeSelf);
-        Assert.False(Play.Find<UIPVPRanking>().rewardRank.activeSelf);
+        ranking = Play.Find<UIPVPRanking>();
+        Wait(() => !ranking.loadingStatus.activeSelf);
+        Assert.Equal("Ace", ranking.listPlayerGlobal[2].txtName.text);
+        Assert.Equal("Rank: 3", ranking.txtRankUser.text);
+        Assert.Equal(3, Sent());
+        Assert.False(ranking.rewardRank.activeSelf);
         Assert.Equal(3000, PlayerPrefs.GetInt("Gold"));
     }
 

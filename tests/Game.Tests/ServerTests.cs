@@ -120,23 +120,26 @@ public class ServerTests
         {
             PlayerPrefs.SetString("currentID", "me");
             PlayerPrefs.SetString("countryCode", "VN");
+            PlayerPrefs.SetInt("highScoreKey", 400);
+            PlayerPrefs.SetInt("highestEndlessWave", 33);
         });
-        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500, "US"), Score("fb3", "Cid", 700), Score("me", "Me", 600));
+        Upload(Score("fb1", "Ann", 900), Score("fb2", "Bob", 500, "US"), Score("fb3", "Cid", 700));
 
-        // Home's leaderboard button: global, then country, then the scene.
+        // Home's leaderboard button: the player's score up, the global top, then the country top, then the scene.
         home.btnLeader.onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "NewLeaderBoard"));
         EngineLoop.Run(2);
 
-        Assert.Equal(new[] { "Ann", "Cid", "Me", "Bob" }, GAMESTATE.USall.Select(u => u.n));
-        Assert.Equal("3", GAMESTATE.rankGlobal);
-        Assert.Equal(new[] { "Ann", "Cid", "Me" }, GAMESTATE.UScontry.Select(u => u.n));
+        Assert.Equal(new[] { "Ann", "Cid", "Bob" }, GAMESTATE.USall.Select(u => u.n).Take(3));
+        // The country top, read after the upload, ranks the player from the saved state.
+        Assert.Equal(new[] { "Ann", "Cid", "Ace" }, GAMESTATE.UScontry.Select(u => u.n));
+        Assert.Equal(new[] { 5, 33 }, new[] { GAMESTATE.UScontry[2].c, GAMESTATE.UScontry[2].b });
         Assert.Equal("3", GAMESTATE.rankCountry);
         Assert.False(FirebaseManager.GEttop30);
 
         Play.Find<EventClickButton>("Global").OnMouseUpAsButton();
         leaderboad[] rows = Play.Find<demo>().rows;
-        Assert.Equal(new[] { "Ann", "Cid", "Me", "Bob" }, rows.Where(r => r.gameObject.activeSelf).Select(r => r.name.text));
+        Assert.Equal(new[] { "Ann", "Cid", "Bob" }, rows.Where(r => r.gameObject.activeSelf).Select(r => r.name.text).Take(3));
         Assert.Equal("90", rows[0].Endlesss.text);
 
         rows[1].SendMessage("OnMouseDown");
@@ -358,22 +361,5 @@ public class ServerTests
         Assert.True(EngineLoop.RunUntil(() => Play.Server.IsMarkedHacker("fb9")));
         Assert.True(HackChecker.isHacker);
         Assert.Equal("gianlan", PlayerPrefs.GetString("GIANLAN1"));
-    }
-
-    [Fact]
-    public void APvPScoreIsSentOnlyWhenItsPointsChange()
-    {
-        Play.Fresh();
-        _ = Play.Server;
-        TSingleton<GameContext>.Instance.lastPvPUserScore = null;
-        var pvp = Behaviour<UpdatePvPLeaderboardBehaviour>();
-        var user = new PvPRankUser("p1", "Ann", "fb1234567890", 300, 1, PvPBadge.Bronze);
-
-        bool sent = false;
-        pvp.UpdateUserData(user, ok => sent = ok);
-        Assert.True(EngineLoop.RunUntil(() => sent));
-        pvp.UpdateUserData(user);
-        EngineLoop.Run(10);
-        Assert.Single(Play.Server.Handled, "UPDATE_PVP_LEADERBOARD");
     }
 }

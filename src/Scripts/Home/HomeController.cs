@@ -64,6 +64,7 @@ public class HomeController : Singleton<HomeController>
 	private User user = new User();
 	private TestQueryLeaderboard dataLeaderBoardGlobal;
 	private TestQueryLeaderboardCountry dataLeaderBoardCountry;
+	private UpdateLeaderboardBehaviour dataUpdateLeaderboard;
 	private DateTime timeBestSale;
 	private TimeSpan countTimeBestSale;
 	public const int timeCheckPack = 20;
@@ -99,6 +100,7 @@ public class HomeController : Singleton<HomeController>
 		GameObject g = new GameObject();
 		dataLeaderBoardGlobal = g.AddComponent<TestQueryLeaderboard>();
 		dataLeaderBoardCountry= g.AddComponent<TestQueryLeaderboardCountry>();
+		dataUpdateLeaderboard = g.AddComponent<UpdateLeaderboardBehaviour>();
 		waitShowBestSale = new WaitForSeconds(2);
 		ItemManager.isHome = true;
 		ItemManager.isPassCampaign = false;
@@ -513,6 +515,7 @@ public class HomeController : Singleton<HomeController>
 			if (GameContext.Instance.usingAbiServerForGlobalLeaderboard)
 			{
 				UIWating.Instance.Show();
+				dataUpdateLeaderboard.RequestLeaderBoardGlobal(GetUserScore());
 				dataLeaderBoardGlobal.RequestLeaderBoardGlobal(OnResultGlobal, OnError);
 			}
 			else
@@ -531,6 +534,35 @@ public class HomeController : Singleton<HomeController>
 		{
 			Singleton<WaitScene>.Instance.LoadScene("NewLeaderBoard");
 		}
+	}
+
+	// The player's own leaderboard row from the saved state, as DungRequestBehaviour.ConvertToUser reads one back:
+	// the best ship owned (h its index) with its limit and power, the best endless wave, the campaign stars.
+	BraroTo.Data.UserScore GetUserScore()
+	{
+		int bestShip = 3;
+		for (int i = 4; i <= 10; i++)
+		{
+			if (PlayerPrefs.GetInt(UpgradeWP.GetSpaceShipPrefs(i), 0) == 1)
+			{
+				bestShip = i;
+			}
+		}
+		BraroTo.Data.UserScore score = new BraroTo.Data.UserScore();
+		score.n = PlayerPrefs.GetString("NameUser", "NoName");
+		score.k = PlayerPrefs.GetString("currentID");
+		score.a = PlayerPrefs.GetInt("highScoreKey");
+		score.b = PlayerPrefs.GetInt("highestEndlessWave");
+		score.c = PlayerPrefs.GetInt("Level");
+		score.d = AchivermentManager.totalStarCampain;
+		score.e = ItemManager.combatPower;
+		score.f = PlayerPrefs.GetInt("LimitPower" + bestShip);
+		score.g = PlayerPrefs.GetInt("PowerUpShip" + bestShip);
+		score.h = bestShip - 1;
+		score.idCountry = PlayerPrefs.GetString("countryCode");
+		score.pvpPoint = PlayerPrefs.GetInt("RankPoint");
+		score.vip = PlayerPrefs.GetInt("Vip");
+		return score;
 	}
 
 	public void ClickClan()

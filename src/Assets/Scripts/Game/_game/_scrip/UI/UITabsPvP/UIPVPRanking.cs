@@ -552,6 +552,7 @@ public class UIPVPRanking : MonoBehaviour
         }
 
 
+        RequestMananger.Instance.UpdatePvPLeaderboardBehaviour.UpdateUserData(pvpOwnerRank);
         QueryABIPvPLeaderboard(pvpOwnerRank, isActiveGlobal);
     }
 
