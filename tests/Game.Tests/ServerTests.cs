@@ -210,16 +210,15 @@ public class ServerTests
     [Fact]
     public void TheEndlessTopShowsTheBestWavesInItsRows()
     {
-        Play.Fresh();
-        _ = Play.Server;
+        HomeController home = Play.Home();
         UserScore slow = Score("fb1", "Ann", 100), fast = Score("fb2", "Bob", 100), best = Score("fb3", "Cid", 100);
         slow.b = 40; slow.timeSpan = 600; fast.b = 40; fast.timeSpan = 300; best.b = 55; best.timeSpan = 3725;
         Upload(slow, fast, best);
 
-        bool? read = null;
-        Behaviour<ReadTopEndless>().Request(ok => read = ok);
-        Assert.True(EngineLoop.RunUntil(() => read != null));
-        Play.Scene("NewLeaderBoard");
+        // Home's leaderboard button reads the endless top after the global and country ones.
+        home.btnLeader.onClick.Invoke();
+        Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "NewLeaderBoard");
+        EngineLoop.Run(2);
 
         Endless[] rows = Object.FindObjectsOfType<Endless>().OrderBy(r => r.rank).ToArray();
         Assert.Equal(new[] { "Cid", "Bob", "Ann" }, rows.Select(r => r.name.text));

@@ -65,6 +65,7 @@ public class HomeController : Singleton<HomeController>
 	private TestQueryLeaderboard dataLeaderBoardGlobal;
 	private TestQueryLeaderboardCountry dataLeaderBoardCountry;
 	private UpdateLeaderboardBehaviour dataUpdateLeaderboard;
+	private ReadTopEndless dataTopEndless;
 	private DateTime timeBestSale;
 	private TimeSpan countTimeBestSale;
 	public const int timeCheckPack = 20;
@@ -101,6 +102,7 @@ public class HomeController : Singleton<HomeController>
 		dataLeaderBoardGlobal = g.AddComponent<TestQueryLeaderboard>();
 		dataLeaderBoardCountry= g.AddComponent<TestQueryLeaderboardCountry>();
 		dataUpdateLeaderboard = g.AddComponent<UpdateLeaderboardBehaviour>();
+		dataTopEndless = g.AddComponent<ReadTopEndless>();
 		waitShowBestSale = new WaitForSeconds(2);
 		ItemManager.isHome = true;
 		ItemManager.isPassCampaign = false;
@@ -836,13 +838,18 @@ public class HomeController : Singleton<HomeController>
 	{
 		if (resuft)
 		{
-			UIWating.Instance.Hide();
-			Singleton<WaitScene>.Instance.LoadScene("NewLeaderBoard");
+			dataTopEndless.Request(OnResultEndless);
 		}
 		else
 		{
 			return;
 		}
+	}
+
+	void OnResultEndless(bool resuft)
+	{
+		UIWating.Instance.Hide();
+		Singleton<WaitScene>.Instance.LoadScene("NewLeaderBoard");
 	}
 
 	void CheckBestSalePack(int targetPack)
