@@ -1,6 +1,7 @@
 // The game server's own requests (/api1/as/pack): leaderboards by score, country and friends, the PvP leaderboard,
-// profiles, the endless top, the hack mark, saved games, gift codes and messages; and the ball leaderboard
-// (/api1/ball/pack). Gift codes and messages are what a test or the host adds with AddGiftCode and AddMessage.
+// profiles (each score with the clan its player is in), the endless top, the hack mark, saved games, gift codes and
+// messages; and the ball leaderboard (/api1/ball/pack). Gift codes and messages are what a test or the host adds
+// with AddGiftCode and AddMessage.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,7 +56,7 @@ namespace GameServerStandIn
             On("GET_USER_SCORE", call =>
             {
                 if (!scores.TryGetValue(call.Str("id") ?? "", out Map user)) return Reply(1);
-                return Reply(0, ("user", user), ("rankGlobal", RankOf(ByScore(s => true), "k", call.Str("id"))),
+                return Reply(0, ("user", WithClan(user)), ("rankGlobal", RankOf(ByScore(s => true), "k", call.Str("id"))),
                     ("rankCountry", RankOf(ByScore(s => Str(s, "idCountry") == Str(user, "idCountry")), "k", call.Str("id"))));
             });
             On("READ_TOP_ENDLESS", call => Top(Ranked(scores, s => true, s => Num(s, "b"), s => -Num(s, "timeSpan")),
@@ -98,7 +99,14 @@ namespace GameServerStandIn
 
         // The campaign leaderboard: score, then stars; players marked as hackers are left out.
         List<Map> ByScore(Func<Map, bool> filter) =>
-            Ranked(scores, s => filter(s) && !hackers.Contains(Str(s, "k")), s => Num(s, "a"), s => Num(s, "d"));
+            Ranked(scores, s => filter(s) && !hackers.Contains(Str(s, "k")), s => Num(s, "a"), s => Num(s, "d")).Select(WithClan).ToList();
+
+        // A user's score as the server answers it: with the clan the user is in now (none: no clan name).
+        Map WithClan(Map score)
+        {
+            ClanRec clan = members.TryGetValue(Str(score, "k") ?? "", out MemberRec m) ? ClanOfMember(m) : null;
+            return new Dictionary<object, object>(score) { ["clanName"] = clan?.name, ["clanAvatar"] = clan?.avatar ?? 0, ["clanAvatarVip"] = clan?.avatarVip ?? 0 };
+        }
 
         static List<Map> Ranked(Dictionary<string, Map> table, Func<Map, bool> filter, Func<Map, long> first, Func<Map, long> then) =>
             table.Values.Where(filter).OrderByDescending(first).ThenByDescending(then).ToList();

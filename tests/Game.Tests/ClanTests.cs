@@ -516,10 +516,27 @@ public class ClanTests : System.IDisposable
         GameServer server = Server();
         int foxes = server.AddClan("fb-f", "Fred", "Foxes", reqLevel: 20, clanPoint: 300);
         server.AddMember(foxes, "fb-g", "Gus", point: 10);
-        Enter();
-        User friend = new User { n = "Gus", k = "fb-g", clanName = "Foxes" };
-        // UIFriendLeaderboard.ClickAvatarClan, the clan avatar on the friend's profile:
-        DungRequestBehaviour.mReadFullClanInfor.Request(friend.k, TordeFen.SingletonPopup<UIClanInfor>.Instance.ShowInfor);
+        // Gus's game has sent his leaderboard score; the server answers it with the clan he is in.
+        new GameObject("Gus's game").AddComponent<UpdateLeaderboardBehaviour>()
+            .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Gus", k = "fb-g", c = 25, h = 2 });
+        Play.Until(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
+        ClanHomeManager home = Enter();
+        // The top clans, Foxes' members, Gus's avatar: his profile shows his clan, whose avatar opens it.
+        home.btnTop.onClick.Invoke();
+        Play.Until(() => home.popupTopClan.gameObject.activeSelf);
+        home.popupTopClan.listClan.listClan[0].ClickAvatarClan();
+        Play.Until(() => home.popupTopMemberOtherClan.gameObject.activeSelf);
+        EngineLoop.Run(2);
+        ShowMemberInfor gus = home.popupTopMemberOtherClan.listMember.listMember.First(r => r.name.text == "Gus");
+        gus.avatar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        UIFriendLeaderboard profile = UIFriendLeaderboard.Instance;
+        Play.Until(() => profile.gameObject.activeSelf);
+        EngineLoop.Run(2);
+        Assert.Equal("Gus", profile.txtName.text);
+        Assert.Equal("Foxes", profile.nameClan.text);
+        Assert.True(profile.avatarClan.gameObject.activeSelf);
+
+        profile.clickAvatarClan.onClick.Invoke();
         UIClanInfor clan = UIClanInfor.Instance;
         Play.Until(() => clan.gameObject.activeSelf);
         Assert.Equal("Foxes", clan.clanName.text);
