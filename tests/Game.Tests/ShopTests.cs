@@ -298,7 +298,7 @@ public class ShopTests
             Play.Server.SetLiveOps(1, "LiveOpsKing", "SpaceShip8", 50);
         });
         EventController button = Play.Find<EventController>();
-        Play.Until(() => button.btnRentOrLiveOps.gameObject.activeSelf);
+        Play.Until(() => button.btnRentOrLiveOps.gameObject.activeSelf && GAMESTATE._has_rentpack == 1);
         Play.Click(button.btnRentOrLiveOps);
         UIRentGun popup = SingletonPopup<UIRentGun>.Instance;
         Play.Until(() => popup.gameObject.activeSelf);
