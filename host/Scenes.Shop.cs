@@ -23,8 +23,13 @@ public static partial class Scenes
 
     public static class ShopScenes
     {
-        // ---- the store: InAppManager's products, one VIP-point value each (InAppManager.valueVip), by index
-        public static readonly string[] Skus = Enumerable.Range(0, 115).Select(i => "com.spaceshooter.iap" + i).ToArray();
+        // ---- the store: InAppManager's products, one VIP-point value each (InAppManager.valueVip), by index. The sale
+        // products the game buys as a product's name + "sale" (the daily sale's packs, 70 to 86; a ship on sale, as
+        // ShipSku) take places no other product takes.
+        static readonly int[] onSale = Enumerable.Range(70, 17).Concat(new[] { 30, 3, 40, 21, 6, 63 }).ToArray();
+        static readonly int[] salePlaces = Enumerable.Range(48, 15).Concat(Enumerable.Range(64, 6)).Concat(new[] { 103, 104 }).ToArray();
+        public static readonly string[] Skus = Enumerable.Range(0, 115).Select(i => "com.spaceshooter.iap" +
+            (Array.IndexOf(salePlaces, i) < 0 ? i.ToString() : onSale[Array.IndexOf(salePlaces, i)] + "sale")).ToArray();
 
         // ---- small builders
         static GameObject Go(string name, Transform parent, params Type[] types)

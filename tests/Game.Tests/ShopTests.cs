@@ -137,6 +137,28 @@ public class ShopTests
     }
 
     [Fact]
+    public void DailySaleBuyFromHomeReachesTheStoreWhoseReceiptCheckRefusesAPaidSale()
+    {
+        HomeController home = Play.Home(10, () => { PlayerPrefs.SetInt("Pass3Days", 1); PlayerPrefs.SetInt("ItemSale", 3); });
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
+        InappSaleController pack = SingletonPopup<DialogSaleItem>.Instance.pack[3].GetComponent<InappSaleController>();
+        Assert.EndsWith("sale", pack.sku);
+        Play.Click(pack.btnBuy);
+        EngineLoop.Run(2);
+        Assert.Equal("Payment failed!", Message());
+
+        // Paid, the sale reaches InAppManager's receipt check, which refuses it: the pack is not granted.
+        StoreStandIn.MarkPaid(pack.sku);
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
+        Play.Click(SingletonPopup<DialogSaleItem>.Instance.pack[3].GetComponent<InappSaleController>().btnBuy);
+        EngineLoop.Run(3);
+        Assert.Contains(Debug.Lines, l => l.Contains("Invalid receipt"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Gold"));
+    }
+
+    [Fact]
     public void BestSaleCountsDownToTheEndOfItsDays()
     {
         Start();
