@@ -1,4 +1,5 @@
-// What a store purchase is for: InAppManager keeps it with the request and grants the product by it.
+// What a store purchase is for: InAppManager keeps it with the request and grants the product by it. A sale pack
+// (InappSaleController, Sale) is granted by the sale-pack table (AddItem's CoinNeed): one value under two names.
 public enum IapStatus
 {
     BuyItem,
@@ -6,8 +7,8 @@ public enum IapStatus
     StartPack,
     Card,
     BestSale,
-    Sale,
     UnLock,
     Subscription,
-    Event
+    Event,
+    Sale = CoinNeed
 }
