@@ -260,23 +260,23 @@ public class HandleAward : Singleton<HandleAward>
         if(set1.DanP != 0)
         {
             ItemManager.numSuper += set1.DanP;
-            ItemManager.Instance.UpdateNumSuper();
+            ItemManager.Instance.UpdateNumSuper(false);
         }
        
         if(set1.Heart != 0)
         {
             ItemManager.numLife+= set1.Heart;
-            ItemManager.Instance.UpdateNumLife();
+            ItemManager.Instance.UpdateNumLife(false);
         }
         if(set1.Bomb != 0)
         {
             ItemManager.numBoom +=set1.Bomb;
-            ItemManager.Instance.UpdateNumBoom();
+            ItemManager.Instance.UpdateNumBoom(false);
         }
         if(set1.Shield != 0)
         {
             ItemManager.numShield+=set1.Shield;
-            ItemManager.Instance.UpdateNumShield();
+            ItemManager.Instance.UpdateNumShield(false);
         }
         if(set1.SungDo !=0)
         {

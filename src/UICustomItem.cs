@@ -540,7 +540,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				}
 			});
 		}
-		Singleton<ItemManager>.Instance.UpdateNumPower();
+		Singleton<ItemManager>.Instance.UpdateNumPower(false);
 		txtBullet.text = $"x{ItemManager.numPower}";
 	}
 
@@ -586,7 +586,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				}
 			});
 		}
-		Singleton<ItemManager>.Instance.UpdateNumSuper();
+		Singleton<ItemManager>.Instance.UpdateNumSuper(false);
 		if (ItemManager.vip > 8)
 		{
 			txtSuper.text = "∞";
@@ -639,7 +639,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				}
 			});
 		}
-		Singleton<ItemManager>.Instance.UpdateNumLife();
+		Singleton<ItemManager>.Instance.UpdateNumLife(false);
 		if (ItemManager.vip > 9)
 		{
 			txtHealth.text = "∞";
@@ -692,7 +692,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				}
 			});
 		}
-		Singleton<ItemManager>.Instance.UpdateNumBoom();
+		Singleton<ItemManager>.Instance.UpdateNumBoom(false);
 		if (ItemManager.vip > 6)
 		{
 			txtBomb.text = "∞";
@@ -745,7 +745,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				}
 			});
 		}
-		Singleton<ItemManager>.Instance.UpdateNumShield();
+		Singleton<ItemManager>.Instance.UpdateNumShield(false);
 		if (ItemManager.vip > 7)
 		{
 			txtShield.text = "∞";
@@ -780,31 +780,31 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 				{
 					ItemManager.life = false;
 					ItemManager.numLife++;
-					Singleton<ItemManager>.Instance.UpdateNumLife();
+					Singleton<ItemManager>.Instance.UpdateNumLife(false);
 				}
 				if (ItemManager.powerUp)
 				{
 					ItemManager.powerUp = false;
 					ItemManager.numPower++;
-					Singleton<ItemManager>.Instance.UpdateNumPower();
+					Singleton<ItemManager>.Instance.UpdateNumPower(false);
 				}
 				if (ItemManager.superPower)
 				{
 					ItemManager.superPower = false;
 					ItemManager.numSuper++;
-					Singleton<ItemManager>.Instance.UpdateNumSuper();
+					Singleton<ItemManager>.Instance.UpdateNumSuper(false);
 				}
 				if (ItemManager.activeBoom)
 				{
 					ItemManager.activeBoom = false;
 					ItemManager.numBoom++;
-					Singleton<ItemManager>.Instance.UpdateNumBoom();
+					Singleton<ItemManager>.Instance.UpdateNumBoom(false);
 				}
 				if (ItemManager.activeInvi)
 				{
 					ItemManager.activeInvi = false;
 					ItemManager.numShield++;
-					Singleton<ItemManager>.Instance.UpdateNumShield();
+					Singleton<ItemManager>.Instance.UpdateNumShield(false);
 				}
 				Singleton<WaitScene>.Instance.LoadScene("Home");
 			});
@@ -817,31 +817,31 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 		{
 			ItemManager.life = false;
 			ItemManager.numLife++;
-			Singleton<ItemManager>.Instance.UpdateNumLife();
+			Singleton<ItemManager>.Instance.UpdateNumLife(false);
 		}
 		if (ItemManager.powerUp)
 		{
 			ItemManager.powerUp = false;
 			ItemManager.numPower++;
-			Singleton<ItemManager>.Instance.UpdateNumPower();
+			Singleton<ItemManager>.Instance.UpdateNumPower(false);
 		}
 		if (ItemManager.superPower)
 		{
 			ItemManager.superPower = false;
 			ItemManager.numSuper++;
-			Singleton<ItemManager>.Instance.UpdateNumSuper();
+			Singleton<ItemManager>.Instance.UpdateNumSuper(false);
 		}
 		if (ItemManager.activeBoom)
 		{
 			ItemManager.activeBoom = false;
 			ItemManager.numBoom++;
-			Singleton<ItemManager>.Instance.UpdateNumBoom();
+			Singleton<ItemManager>.Instance.UpdateNumBoom(false);
 		}
 		if (ItemManager.activeInvi)
 		{
 			ItemManager.activeInvi = false;
 			ItemManager.numShield++;
-			Singleton<ItemManager>.Instance.UpdateNumShield();
+			Singleton<ItemManager>.Instance.UpdateNumShield(false);
 		}
 		Hide();
 	}
@@ -1048,7 +1048,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 			imgBullet.sprite = sprSelect;
 			ItemManager.numPower--;
 			txtBullet.text = $"x{ItemManager.numPower}";
-			Singleton<ItemManager>.Instance.UpdateNumPower();
+			Singleton<ItemManager>.Instance.UpdateNumPower(false);
 		}
 		if (PlayerPrefs.GetInt("RecordItemSuperPower", 0) != 0 && (ItemManager.numSuper > 0 || ItemManager.vip > 8))
 		{
@@ -1058,7 +1058,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 			{
 				ItemManager.numSuper--;
 			}
-			Singleton<ItemManager>.Instance.UpdateNumSuper();
+			Singleton<ItemManager>.Instance.UpdateNumSuper(false);
 			if (ItemManager.vip > 8)
 			{
 				txtSuper.text = "∞";
@@ -1076,7 +1076,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 			{
 				ItemManager.numLife--;
 			}
-			Singleton<ItemManager>.Instance.UpdateNumLife();
+			Singleton<ItemManager>.Instance.UpdateNumLife(false);
 			if (ItemManager.vip > 9)
 			{
 				txtHealth.text = "∞";
@@ -1094,7 +1094,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 			{
 				ItemManager.numBoom--;
 			}
-			Singleton<ItemManager>.Instance.UpdateNumBoom();
+			Singleton<ItemManager>.Instance.UpdateNumBoom(false);
 			if (ItemManager.vip > 6)
 			{
 				txtBomb.text = "∞";
@@ -1112,7 +1112,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 			{
 				ItemManager.numShield--;
 			}
-			Singleton<ItemManager>.Instance.UpdateNumShield();
+			Singleton<ItemManager>.Instance.UpdateNumShield(false);
 			if (ItemManager.vip > 7)
 			{
 				txtShield.text = "∞";

@@ -167,11 +167,15 @@ public class CampaignTests : System.IDisposable
         Start(5, gold: 5000);
         for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("PassCampaign" + i, 1);
         PlayerPrefs.SetInt("NumSpaceship2", 1);
+        PlayerPrefs.SetInt("NumBoom", 2);
         Play.Scene("ChoseLevel");
         Item(3).btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
         UICustomItem picker = Shown<UICustomItem>();
         Assert.Equal(3, GameManager.levelScene);
+
+        picker.btnBomb.onClick.Invoke();   // an owned bomb taken: one fewer kept
+        Assert.Equal((1, "x1"), (PlayerPrefs.GetInt("NumBoom"), picker.txtBomb.text));
 
         picker.btnBullet.onClick.Invoke();
         EngineLoop.Run(1);

@@ -243,25 +243,27 @@ public class ServerTests
     [Fact]
     public void AGiftCodeGrantsItsAwardInTheGiftScene()
     {
-        Play.Fresh();
-        Sound();
-        _ = Singleton<DungRequestBehaviour>.Instance;
-        Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20}");
-        PlayerPrefs.SetInt("Gold", 100);
-        PlayerPrefs.SetInt("TotalCrystal", 3);
-
-        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
-        dialog.Show();
+        HomeController home = Play.Home(5, () =>
+        {
+            Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20,\"Bomb\":3}");
+            PlayerPrefs.SetInt("Gold", 100);
+            PlayerPrefs.SetInt("TotalCrystal", 3);
+        });
+        home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
+        ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+        EngineLoop.Run(2);
+        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
         dialog._InputFiled.text = "SPACE2024";
-        dialog.checkcode();
+        dialog.checkcode();   // the dialog's OK
         Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Gift"));
         EngineLoop.Run(2);
 
         Assert.Equal(5100, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(23, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(3, PlayerPrefs.GetInt("NumBoom"));
         Assert.Equal("Welcome pack", Play.Find<ManagerGift>().Tit.text);
-        Assert.Equal(new[] { "5000", "20" }, Play.Find<ManagerGift>().data1.Take(2).Select(t => t.text));
+        Assert.Equal(new[] { "5000", "20", "3" }, Play.Find<ManagerGift>().data1.Select(t => t.text));
     }
 
     [Fact]

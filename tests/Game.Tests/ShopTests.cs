@@ -207,6 +207,7 @@ public class ShopTests
         EngineLoop.Run(2);
 
         Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2, PlayerPrefs.GetInt("NumSuper"));
         Assert.Equal(2, PlayerPrefs.GetInt("CollectVip3"));
         Assert.Equal("Done", vip3.txtClaim.text);
         Assert.Equal(0, PlayerPrefs.GetInt("CollectVip4"));

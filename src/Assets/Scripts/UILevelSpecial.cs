@@ -390,31 +390,31 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 {
                     ItemManager.life = false;
                     ItemManager.numLife++;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                 }
                 if (ItemManager.powerUp)
                 {
                     ItemManager.powerUp = false;
                     ItemManager.numPower++;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                 }
                 if (ItemManager.superPower)
                 {
                     ItemManager.superPower = false;
                     ItemManager.numSuper++;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                 }
                 if (ItemManager.activeBoom)
                 {
                     ItemManager.activeBoom = false;
                     ItemManager.numBoom++;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                 }
                 if (ItemManager.activeInvi)
                 {
                     ItemManager.activeInvi = false;
                     ItemManager.numShield++;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                 }
                 Singleton<WaitScene>.Instance.LoadScene("Home");
             });
@@ -425,31 +425,31 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
             {
                 ItemManager.life = false;
                 ItemManager.numLife++;
-                Singleton<ItemManager>.Instance.UpdateNumLife();
+                Singleton<ItemManager>.Instance.UpdateNumLife(false);
             }
             if (ItemManager.powerUp)
             {
                 ItemManager.powerUp = false;
                 ItemManager.numPower++;
-                Singleton<ItemManager>.Instance.UpdateNumPower();
+                Singleton<ItemManager>.Instance.UpdateNumPower(false);
             }
             if (ItemManager.superPower)
             {
                 ItemManager.superPower = false;
                 ItemManager.numSuper++;
-                Singleton<ItemManager>.Instance.UpdateNumSuper();
+                Singleton<ItemManager>.Instance.UpdateNumSuper(false);
             }
             if (ItemManager.activeBoom)
             {
                 ItemManager.activeBoom = false;
                 ItemManager.numBoom++;
-                Singleton<ItemManager>.Instance.UpdateNumBoom();
+                Singleton<ItemManager>.Instance.UpdateNumBoom(false);
             }
             if (ItemManager.activeInvi)
             {
                 ItemManager.activeInvi = false;
                 ItemManager.numShield++;
-                Singleton<ItemManager>.Instance.UpdateNumShield();
+                Singleton<ItemManager>.Instance.UpdateNumShield(false);
             }
             Hide();
         }
@@ -492,7 +492,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 }
             });
         }
-        Singleton<ItemManager>.Instance.UpdateNumPower();
+        Singleton<ItemManager>.Instance.UpdateNumPower(false);
         txtBullet.text = string.Format("x{0}", ItemManager.numPower);
     }
 
@@ -536,7 +536,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 }
             });
         }
-        Singleton<ItemManager>.Instance.UpdateNumSuper();
+        Singleton<ItemManager>.Instance.UpdateNumSuper(false);
 
         if (ItemManager.vip > 8)
         {
@@ -588,7 +588,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 }
             });
         }
-        Singleton<ItemManager>.Instance.UpdateNumLife();
+        Singleton<ItemManager>.Instance.UpdateNumLife(false);
         if (ItemManager.vip > 9)
         {
             txtHealth.text = "∞";
@@ -639,7 +639,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 }
             });
         }
-        Singleton<ItemManager>.Instance.UpdateNumBoom();
+        Singleton<ItemManager>.Instance.UpdateNumBoom(false);
 
         if (ItemManager.vip > 6)
         {
@@ -691,7 +691,7 @@ public class UILevelSpecial : SingletonPopup<UILevelSpecial>
                 }
             });
         }
-        Singleton<ItemManager>.Instance.UpdateNumShield();
+        Singleton<ItemManager>.Instance.UpdateNumShield(false);
 
         if (ItemManager.vip > 7)
         {

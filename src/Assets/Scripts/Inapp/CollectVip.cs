@@ -63,19 +63,19 @@ public class CollectVip : MonoBehaviour
                 case 2:
                     Singleton<GoldInapp>.Instance.UpdateCrystal(2, CollectCrystal.VIPreward);
                     ItemManager.numPower += 2;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     UIRewardAll.instance.ShowItem(new int[] { 2, 3 }, new int[] { 2, 2 });
                     break;
                 case 3:
                     Singleton<GoldInapp>.Instance.UpdateGold(4000, CollectGold.VIPreward);
                     ItemManager.numSuper += 2;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     UIRewardAll.instance.ShowItem(new int[] { 1, 4 }, new int[] { 4000, 2 });
                     break;
                 case 4:
                     Singleton<GoldInapp>.Instance.UpdateCrystal(5, CollectCrystal.VIPreward);
                     ItemManager.numLife += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     UIRewardAll.instance.ShowItem(new int[] { 2, 6 }, new int[] { 5, 5 });
                     break;
                 case 5:
@@ -85,7 +85,7 @@ public class CollectVip : MonoBehaviour
                     break;
                 case 6:
                     ItemManager.numShield += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     if (PlayerPrefs.GetInt("CardSnowBullet", 0) < 1)
                     {
                         PlayerPrefs.SetInt("CardSnowBullet", 1);
@@ -95,7 +95,7 @@ public class CollectVip : MonoBehaviour
                 case 7:
                     Singleton<GoldInapp>.Instance.UpdateCrystal(30, CollectCrystal.VIPreward);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     UIRewardAll.instance.ShowItem(new int[] { 2, 5 }, new int[] { 30, 10 });
                     break;
                 case 8:

@@ -657,15 +657,15 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 1:                     
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     {
                         int[] itemTypes = new int[] { 3, 4, 6, 7,5 };
                         int[] itemValues = new int[]{10,10,10,10,10 };
@@ -675,9 +675,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 case 2:
                     PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(7), 1);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(100000, CollectGold.IAP);
                     {
                         int[] itemTypes = new int[] { 20, 7, 5,1};
@@ -687,11 +687,11 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 3:                    
                     ItemManager.numPower += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     {
                         int[] itemTypes = new int[] { 3, 4, 6, 1 };
@@ -761,9 +761,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(100, CollectCrystal.IAP);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     {
                         int[] itemTypes = new int[] { 1, 2, 33, 5 };
                         int[] itemValues = new int[] { 10000, 100, 10, 10 };
@@ -788,7 +788,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(200000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(400, CollectCrystal.IAP);
                     ItemManager.numLife += 50;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     {
                         int[] itemTypes = new int[] { 1, 2, 6 };
                         int[] itemValues = new int[] { 200000, 400, 50 };
@@ -841,7 +841,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 #endregion
                 case 101:
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     {
                         int[] itemTypes = new int[] { 3 };
                         int[] itemValues = new int[] { 10 };
@@ -850,7 +850,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 102:
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     {
                         int[] itemTypes = new int[] { 4 };
                         int[] itemValues = new int[] { 10 };
@@ -859,7 +859,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 103:
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     {
                         int[] itemTypes = new int[] { 6 };
                         int[] itemValues = new int[] { 10 };
@@ -868,7 +868,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 104:
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     {
                         int[] itemTypes = new int[] { 7 };
                         int[] itemValues = new int[] { 10 };
@@ -877,7 +877,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 105:
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     {
                         int[] itemTypes = new int[] { 5 };
                         int[] itemValues = new int[] { 10 };
@@ -1045,15 +1045,15 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 1:
                     ItemManager.numPower += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     {
                         int[] itemTypes = new int[] { 3, 4, 6, 7, 5 };
                         int[] itemValues = new int[] { 10, 10, 10, 10, 10 };
@@ -1063,9 +1063,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                 case 2:
                     PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(7), 1);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(100000, CollectGold.IAP);
                     {
                         int[] itemTypes = new int[] { 20, 7, 5, 1 };
@@ -1075,11 +1075,11 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     break;
                 case 3:
                     ItemManager.numPower += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumPower();
+                    Singleton<ItemManager>.Instance.UpdateNumPower(false);
                     ItemManager.numSuper += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumSuper();
+                    Singleton<ItemManager>.Instance.UpdateNumSuper(false);
                     ItemManager.numLife += 5;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     {
                         int[] itemTypes = new int[] { 3, 4, 6, 1 };
@@ -1154,9 +1154,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(10000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(100, CollectCrystal.IAP);
                     ItemManager.numBoom += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     {
                         int[] itemTypes = new int[] { 1, 2, 33, 5 };
                         int[] itemValues = new int[] { 10000, 100, 10, 10 };
@@ -1188,7 +1188,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(250000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(500, CollectCrystal.IAP);
                     ItemManager.numLife += 50;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     {
                         int[] itemTypes = new int[] { 1, 2, 6 };
                         int[] itemValues = new int[] { 250000, 500, 50 };
@@ -1214,9 +1214,9 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                     Singleton<GoldInapp>.Instance.UpdateGold(5000, CollectGold.IAP);
                     Singleton<GoldInapp>.Instance.UpdateCrystal(5, CollectCrystal.IAP);
                     ItemManager.numBoom += 3;
-                    Singleton<ItemManager>.Instance.UpdateNumBoom();
+                    Singleton<ItemManager>.Instance.UpdateNumBoom(false);
                     ItemManager.numShield += 3;
-                    Singleton<ItemManager>.Instance.UpdateNumShield();
+                    Singleton<ItemManager>.Instance.UpdateNumShield(false);
                     PlayerPrefs.SetInt("StartPackNew" + coin, 1);
                     {
                         int[] itemTypes = new int[] { 1,2,33,5 };
@@ -1231,7 +1231,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                         PlayerPrefs.SetInt("CardDamage", 1);
                     }
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     PlayerPrefs.SetInt("StartPackNew" + coin, 1);
                     {
                         int[] itemTypes = new int[] { 18,27,6 };
@@ -1246,7 +1246,7 @@ public class InAppManager : Singleton<InAppManager>, IStoreListener
                         PlayerPrefs.SetInt("CardPower", 1);
                     }
                     ItemManager.numLife += 10;
-                    Singleton<ItemManager>.Instance.UpdateNumLife();
+                    Singleton<ItemManager>.Instance.UpdateNumLife(false);
                     PlayerPrefs.SetInt("StartPackNew" + coin, 1);
                     {
                         int[] itemTypes = new int[] { 19, 28, 6 };
