@@ -10,17 +10,6 @@ public class ServerTests
 {
     static T Behaviour<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
-    // The sound manager that the boot scene keeps for every scene.
-    static void Sound()
-    {
-        Object.Instantiate(EngineLoop.Asset(() =>
-        {
-            var go = new GameObject("SoundManager", typeof(SoundManager));
-            EngineLoop.FillInspectorFields(new[] { go });
-            return go;
-        }));
-    }
-
     static GameObject Under(GameObject parent, GameObject child)
     {
         child.transform.SetParent(parent.transform, false);
@@ -311,33 +300,29 @@ public class ServerTests
     [Fact]
     public void ACloudSaveComesBackAfterAReinstall()
     {
-        Play.Fresh();
-        _ = Play.Server;
-        PlayerPrefs.SetInt("Level", 25);
-        PlayerPrefs.SetInt("Gold", 12345);
-        PlayerPrefs.SetInt("TotalCrystal", 77);
-        PlayerPrefs.SetInt("PassCampaign7", 3);
-        Sound();
-
-        UISetting setting = ABIPlugins.SingletonPopup<UISetting>.Instance;
-        setting.Show();
+        HomeController home = Play.Home(25, () =>
+        {
+            PlayerPrefs.SetInt("Gold", 12345);
+            PlayerPrefs.SetInt("TotalCrystal", 77);
+            PlayerPrefs.SetInt("PassCampaign7", 3);
+        });
+        home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
-        setting.btnSaveData.onClick.Invoke();
+        ABIPlugins.SingletonPopup<UIService>.Instance.btnSetting.onClick.Invoke();
+        EngineLoop.Run(2);
+        ABIPlugins.SingletonPopup<UISetting>.Instance.btnSaveData.onClick.Invoke();
         DialogConfirm.Instance.btnYes.onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => Play.Server.Handled.Contains("SAVE_GAME")));
         EngineLoop.Run(5);
 
-        // A new install on the same device: its prefs are gone, the server keeps the save.
+        // A new install on the same device, past its first level: its prefs are gone, the server keeps the save,
+        // and the level map asks for it once.
         EngineLoop.Reset();
-        bool newer = false;
-        TSingleton<SavedGameManager>.Instance.SyncOnReinstall((data, success, restore) =>
-        {
-            newer = success;
-            if (success) TordeFen.SingletonPopup<SavedGamePopup>.Instance.SetData(data, restore);
-        });
-        SavedGamePopup popup = TordeFen.SingletonPopup<SavedGamePopup>.Instance;
-        Assert.True(EngineLoop.RunUntil(() => newer && popup.gameObject.activeSelf));
+        PlayerPrefs.SetInt("Level", 1);
+        Play.ToHome().btnSingleplayer.onClick.Invoke();
+        Play.Until(() => Play.Find<SavedGamePopup>()?.gameObject.activeSelf == true);
         EngineLoop.Run(2);
+        SavedGamePopup popup = Play.Find<SavedGamePopup>();
         Assert.Equal("25", popup.oldGameStateItem.txtLevel.text);
         Assert.Equal("1", popup.currentGameStateItem.txtLevel.text);
 
@@ -345,6 +330,7 @@ public class ServerTests
         Assert.Equal(12345, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(25, PlayerPrefs.GetInt("Level"));
         Assert.Equal(3, PlayerPrefs.GetInt("PassCampaign7"));
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Music")));   // never turned off
     }
 
     [Fact]

@@ -135,7 +135,7 @@ public class SyncDataUtil
         syncData.LoseMulti2Player = PlayerPrefs.GetInt("LoseMulti2");
         syncData.LoseMulti4Player = PlayerPrefs.GetInt("LoseMulti4");
         syncData.maxStagePassEndless = PlayerPrefs.GetInt("maxStagePassEndless");
-        syncData.music = PlayerPrefs.GetInt("Music");
+        syncData.music = PlayerPrefs.GetInt("Music", 1);
         syncData.newGame = PlayerPrefs.GetInt("NewGame");
         syncData.numBoom = PlayerPrefs.GetInt("NumBoom");
         syncData.numLife = PlayerPrefs.GetInt("NumLife");
@@ -154,7 +154,7 @@ public class SyncDataUtil
         syncData.saveTypeShip = PlayerPrefs.GetInt("SaveTypeShip");
         syncData.endlessWaveIndex = PlayerPrefs.GetInt("EndlessWaveIndex");
         syncData.secFreeSpin = PlayerPrefs.GetInt("SecFreeSpinNew");
-        syncData.sound = PlayerPrefs.GetInt("Sound");
+        syncData.sound = PlayerPrefs.GetInt("Sound", 1);
 
         syncData.startPacks = new int[4];
         for (int i = 1; i <= syncData.startPacks.Length; i++)
