@@ -77,6 +77,9 @@ public static partial class Scenes
         return top.gameObject;
     }
 
+    static readonly string[] giftCards = { "CardSheildTime", "CardTimeSuper", "CardDamage", "CardPower", "CardSnowBullet",
+        "CardSnowEnemy", "CardBombDamage", "CardDroneTime", "CardQuestDrop", "CardLuckyShip" };
+
     static GameObject GiftAward()
     {
         var gift = new GameObject("Gift").AddComponent<ManagerGift>();
@@ -89,8 +92,19 @@ public static partial class Scenes
         gift.data1 = Many<Text>(gift, "Amount", 3);
         gift.sprite1 = Many<Image>(gift, "Item", 3);
         gift._set1 = Enumerable.Range(0, gift._set1.Length).Select(i => new InforSet1()).ToArray();
-        gift._set2 = Enumerable.Range(0, gift._set2.Length).Select(i => new InforSet2()).ToArray();
-        gift._set3 = Enumerable.Range(0, gift._set3.Length).Select(i => new InforSet3()).ToArray();
+        // The second set: the ten cards (CardManager's keys) at bronze, silver, then gold, each setting its card's
+        // pref to its grade; the third set: the four skins of each of the ten ships, each owned by its "Skin" pref.
+        gift._set2 = Enumerable.Range(0, gift._set2.Length).Select(i => new InforSet2
+        {
+            nameindex = giftCards[i % 10],
+            index = 1 + i / 10,
+            name = giftCards[i % 10].Substring(4) + " " + new[] { "Bronze", "Silver", "Gold" }[i / 10],
+        }).ToArray();
+        gift._set3 = Enumerable.Range(0, gift._set3.Length).Select(i => new InforSet3
+        {
+            nameindex = "Skin" + (i / 4 + 1) + (i % 4 + 1),
+            name = "Ship " + (i / 4 + 1) + " Skin " + (i % 4 + 1),
+        }).ToArray();
         return gift.gameObject;
     }
 

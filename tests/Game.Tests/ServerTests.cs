@@ -234,7 +234,7 @@ public class ServerTests
     {
         HomeController home = Play.Home(5, () =>
         {
-            Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20,\"Bomb\":3}");
+            Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20,\"Bomb\":3}", "{\"Data\":14}", "{\"Data\":6}");
             PlayerPrefs.SetInt("Gold", 100);
             PlayerPrefs.SetInt("TotalCrystal", 3);
         });
@@ -253,6 +253,9 @@ public class ServerTests
         Assert.Equal(3, PlayerPrefs.GetInt("NumBoom"));
         Assert.Equal("Welcome pack", Play.Find<ManagerGift>().Tit.text);
         Assert.Equal(new[] { "5000", "20", "3" }, Play.Find<ManagerGift>().data1.Select(t => t.text));
+        // The second set's fourteenth award, a card (the power card, silver), the third set's sixth, a skin (ship 2's second).
+        Assert.Equal(("Power Silver", 2), (Play.Find<ManagerGift>().Ten.text, PlayerPrefs.GetInt("CardPower")));
+        Assert.Equal(("Ship 2 Skin 2", 1), (Play.Find<ManagerGift>().Ten_set3.text, PlayerPrefs.GetInt("Skin22")));
     }
 
     [Fact]
