@@ -1,6 +1,6 @@
 // The scenes and popups of the server area: the legacy leaderboard "NewLeaderBoard" (global and friends rows,
 // the row's detail panel, the endless top) and the gift code's award scene "Gift"; the popups whose lists the
-// jobs index (UIFriendLeaderboard, SavedGamePopup).
+// jobs index (UIFriendLeaderboard, SavedGamePopup) and the server's message (UIDialogMessage).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,17 @@ public static partial class Scenes
             var popup = new GameObject("SavedGamePopup").AddComponent<SavedGamePopup>();
             popup.oldGameStateItem = Node<GameStateItem>(popup, "Old");
             popup.currentGameStateItem = Node<GameStateItem>(popup, "Current");
+            return popup.gameObject;
+        };
+        // The server's message: its text, OK, and the page button, hidden until Start sees a message with a page.
+        Resources.Prefabs["Popups/UIDialogMessage"] = () =>
+        {
+            var popup = new GameObject("UIDialogMessage").AddComponent<UIDialogMessage>();
+            popup.gameObject.SetActive(false);
+            popup.txtContent = Node<Text>(popup, "Content");
+            popup.btnOk = Node<Button>(popup, "Ok");
+            popup.btnGoPage = Node<Button>(popup, "GoPage");
+            popup.btnGoPage.gameObject.SetActive(false);
             return popup.gameObject;
         };
     }

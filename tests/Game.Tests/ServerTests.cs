@@ -214,18 +214,23 @@ public class ServerTests
     }
 
     [Fact]
-    public void AServerMessageOpensFromTheHomeMessageButton()
+    public void AServerMessageOpensFromTheHomeMessageButtonWithAPageButtonOnlyForAPage()
     {
-        Play.Home(5, () => Play.Server.AddMessage("Maintenance at 10:00", "https://fanpage.example", 1));
-        Giftcontrol control = Play.Find<Giftcontrol>();
-        Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
+        UIDialogMessage dialog = null;
+        foreach (string page in new[] { "", "https://fanpage.example" })
+        {
+            Play.Home(5, () => Play.Server.AddMessage("Maintenance at 10:00", page, page == "" ? 0 : 1));
+            Giftcontrol control = Play.Find<Giftcontrol>();
+            Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
 
-        control.btnMessage.onClick.Invoke();
-        EngineLoop.Run(2);
-        UIDialogMessage dialog = ABIPlugins.SingletonPopup<UIDialogMessage>.Instance;
-        Assert.True(dialog.gameObject.activeSelf);
-        Assert.Equal("Maintenance at 10:00", dialog.txtContent.text);
-        dialog.btnGoPage.onClick.Invoke();
+            control.btnMessage.onClick.Invoke();
+            EngineLoop.Run(2);
+            dialog = ABIPlugins.SingletonPopup<UIDialogMessage>.Instance;
+            Assert.True(dialog.gameObject.activeSelf);
+            Assert.Equal("Maintenance at 10:00", dialog.txtContent.text);
+            Assert.Equal(page != "", dialog.btnGoPage.gameObject.activeSelf);
+        }
+        Play.Click(dialog.btnGoPage);
         Assert.Contains("https://fanpage.example", Application.OpenedUrls);
     }
 
