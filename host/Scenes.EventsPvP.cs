@@ -337,10 +337,10 @@ public static partial class Scenes
 
     static UIPlayerElement EpPlayerRow(Component parent, string name)
     {
-        UIPlayerElement row = Node<UIPlayerElement>(parent, name);
+        UIPlayerElement row = Node<UIPlayerElement>(parent, name, typeof(ProfileBehaviour));
         row.txtName = Node<Text>(row, "Name");
         row.txtPointPVP = Node<Text>(row, "Point");
-        row.imgAvatar = Node<Image>(row, "Avatar");
+        row.imgAvatar = Node<Image>(row, "Avatar", typeof(Button));
         row.imgRank = Node<Image>(row, "Badge");
         row.imgStar = Enumerable.Range(0, 3).Select(i => Node<Image>(row, "Star" + i)).ToList();
         row.gameObject.SetActive(false);

@@ -359,7 +359,7 @@ public class ClanTests : System.IDisposable
         Assert.Equal(new[] { false, false, true }, rows.Select(r => r.leader.gameObject.activeSelf));
         Assert.False(rows[2].kich.gameObject.activeSelf);
 
-        rows[0].ClicKAvatar();
+        Play.Click(rows[0].avatar.GetComponent<UnityEngine.UI.Button>());
         Play.Until(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
         Assert.Equal("Xena", UIFriendLeaderboard.Instance.txtName.text);
 

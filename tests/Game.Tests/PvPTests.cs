@@ -248,6 +248,15 @@ public class PvPTests
         Assert.Equal("Ace", ranking.listPlayerGlobal[2].txtName.text);
         Assert.Equal("Rank: 3", ranking.txtRankUser.text);
 
+        // The top player's avatar opens the profile that player's game sent.
+        new GameObject("Top's game").AddComponent<UpdateLeaderboardBehaviour>()
+            .RequestLeaderBoardGlobal(new BraroTo.Data.UserScore { n = "Top", k = "fb-top", c = 40, h = 3 });
+        Wait(() => server.Handled.Contains("UPDATE_LEADERBOARD"));
+        Play.Click(ranking.listPlayerGlobal[0].imgAvatar.GetComponent<UnityEngine.UI.Button>());
+        Wait(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
+        Assert.Equal("Top", UIFriendLeaderboard.Instance.txtName.text);
+        UIFriendLeaderboard.Instance.Hide();
+
         // Level 3: the rewards of ranks 2 and 3, one after the other.
         Assert.True(ranking.rewardRank.activeSelf);
         Assert.Equal("1,000", ranking.txtRewardRank.text);
