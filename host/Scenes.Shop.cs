@@ -439,7 +439,7 @@ public static partial class Scenes
             gift.listBgBlack = Objects("Received", 28, go.transform);
             foreach (GameObject b in gift.listBgBlack) b.SetActive(false);
             gift.contentV9 = Objects("Vip9", 27, go.transform);
-            gift.showVip = Change(Go("Vip", go.transform), 13);
+            gift.showVip = Change(Go("Vip", go.transform, typeof(Image)), 13);
             gift.listSprReward = Sprites("Reward", 4).ToList();
             return go;
         }

@@ -281,19 +281,28 @@ public class ShopTests
     }
 
     [Fact]
-    public void DailyGiftOfTheDayIsClaimedOnce()
+    public void AVipPlayersDailyGiftOpensOnANewDayWithItsVipRowAndIsClaimedOnce()
     {
-        Start();
-        HomeController.dayReturn = 1;
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        Play.Home(10, () =>
+        {
+            PlayerPrefs.SetInt("Vip", 2);
+            PlayerPrefs.SetInt("PointVip", 3);
+            PlayerPrefs.SetInt("YearNew", yesterday.Year);
+            PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
+        });
         UIDailyGiftNew gift = SingletonPopup<UIDailyGiftNew>.Instance;
-        gift.Show(1);
-        EngineLoop.Run(2);
+        Assert.True(gift.gameObject.activeSelf);
+        Assert.Equal("Vip2", gift.showVip.GetComponent<Image>().sprite.name);
         Assert.True(gift.listDayBg[0].GetComponent<Button>().interactable);
 
-        gift.ClickGetDailyGift(0);
+        gift.ClickGetDailyGift(0);   // the day's button
         gift.ClickGetDailyGift(0);
         EngineLoop.Run(2);
-        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2000, PlayerPrefs.GetInt("Gold"));   // the day's 1000, and VIP's 1000 with a spin and a chest
+        Assert.Equal(1, PlayerPrefs.GetInt("NumSpin"));
+        Assert.Equal(1, Singleton<ItemManager>.Instance.GetNormalChest());
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
