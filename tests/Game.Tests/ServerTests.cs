@@ -10,17 +10,6 @@ public class ServerTests
 {
     static T Behaviour<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
-    // The sound manager that the boot scene keeps for every scene.
-    static void Sound()
-    {
-        Object.Instantiate(EngineLoop.Asset(() =>
-        {
-            var go = new GameObject("SoundManager", typeof(SoundManager));
-            EngineLoop.FillInspectorFields(new[] { go });
-            return go;
-        }));
-    }
-
     static GameObject Under(GameObject parent, GameObject child)
     {
         child.transform.SetParent(parent.transform, false);
@@ -227,43 +216,53 @@ public class ServerTests
     }
 
     [Fact]
-    public void AServerMessageOpensFromTheHomeMessageButton()
+    public void AServerMessageOpensFromTheHomeMessageButtonWithAPageButtonOnlyForAPage()
     {
-        Play.Home(5, () => Play.Server.AddMessage("Maintenance at 10:00", "https://fanpage.example", 1));
-        Giftcontrol control = Play.Find<Giftcontrol>();
-        Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
+        UIDialogMessage dialog = null;
+        foreach (string page in new[] { "", "https://fanpage.example" })
+        {
+            Play.Home(5, () => Play.Server.AddMessage("Maintenance at 10:00", page, page == "" ? 0 : 1));
+            Giftcontrol control = Play.Find<Giftcontrol>();
+            Assert.True(EngineLoop.RunUntil(() => control.btnMessage.gameObject.activeSelf));
 
-        control.btnMessage.onClick.Invoke();
-        EngineLoop.Run(2);
-        UIDialogMessage dialog = ABIPlugins.SingletonPopup<UIDialogMessage>.Instance;
-        Assert.True(dialog.gameObject.activeSelf);
-        Assert.Equal("Maintenance at 10:00", dialog.txtContent.text);
-        dialog.btnGoPage.onClick.Invoke();
+            control.btnMessage.onClick.Invoke();
+            EngineLoop.Run(2);
+            dialog = ABIPlugins.SingletonPopup<UIDialogMessage>.Instance;
+            Assert.True(dialog.gameObject.activeSelf);
+            Assert.Equal("Maintenance at 10:00", dialog.txtContent.text);
+            Assert.Equal(page != "", dialog.btnGoPage.gameObject.activeSelf);
+        }
+        Play.Click(dialog.btnGoPage);
         Assert.Contains("https://fanpage.example", Application.OpenedUrls);
     }
 
     [Fact]
     public void AGiftCodeGrantsItsAwardInTheGiftScene()
     {
-        Play.Fresh();
-        Sound();
-        _ = Singleton<DungRequestBehaviour>.Instance;
-        Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20}");
-        PlayerPrefs.SetInt("Gold", 100);
-        PlayerPrefs.SetInt("TotalCrystal", 3);
-
-        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
-        dialog.Show();
+        HomeController home = Play.Home(5, () =>
+        {
+            Play.Server.AddGiftCode("SPACE2024", "Welcome pack", "{\"coin\":5000,\"DanB\":20,\"Bomb\":3}", "{\"Data\":14}", "{\"Data\":6}");
+            PlayerPrefs.SetInt("Gold", 100);
+            PlayerPrefs.SetInt("TotalCrystal", 3);
+        });
+        home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
+        ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+        EngineLoop.Run(2);
+        UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
         dialog._InputFiled.text = "SPACE2024";
-        dialog.checkcode();
+        dialog.checkcode();   // the dialog's OK
         Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Gift"));
         EngineLoop.Run(2);
 
         Assert.Equal(5100, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(23, PlayerPrefs.GetInt("TotalCrystal"));
+        Assert.Equal(3, PlayerPrefs.GetInt("NumBoom"));
         Assert.Equal("Welcome pack", Play.Find<ManagerGift>().Tit.text);
-        Assert.Equal(new[] { "5000", "20" }, Play.Find<ManagerGift>().data1.Take(2).Select(t => t.text));
+        Assert.Equal(new[] { "5000", "20", "3" }, Play.Find<ManagerGift>().data1.Select(t => t.text));
+        // The second set's fourteenth award, a card (the power card, silver), the third set's sixth, a skin (ship 2's second).
+        Assert.Equal(("Power Silver", 2), (Play.Find<ManagerGift>().Ten.text, PlayerPrefs.GetInt("CardPower")));
+        Assert.Equal(("Ship 2 Skin 2", 1), (Play.Find<ManagerGift>().Ten_set3.text, PlayerPrefs.GetInt("Skin22")));
     }
 
     // From Home's service menu: a wrong code is refused; the dialog closed and opened again takes the right one.
@@ -325,33 +324,29 @@ public class ServerTests
     [Fact]
     public void ACloudSaveComesBackAfterAReinstall()
     {
-        Play.Fresh();
-        _ = Play.Server;
-        PlayerPrefs.SetInt("Level", 25);
-        PlayerPrefs.SetInt("Gold", 12345);
-        PlayerPrefs.SetInt("TotalCrystal", 77);
-        PlayerPrefs.SetInt("PassCampaign7", 3);
-        Sound();
-
-        UISetting setting = ABIPlugins.SingletonPopup<UISetting>.Instance;
-        setting.Show();
+        HomeController home = Play.Home(25, () =>
+        {
+            PlayerPrefs.SetInt("Gold", 12345);
+            PlayerPrefs.SetInt("TotalCrystal", 77);
+            PlayerPrefs.SetInt("PassCampaign7", 3);
+        });
+        home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
-        setting.btnSaveData.onClick.Invoke();
+        ABIPlugins.SingletonPopup<UIService>.Instance.btnSetting.onClick.Invoke();
+        EngineLoop.Run(2);
+        ABIPlugins.SingletonPopup<UISetting>.Instance.btnSaveData.onClick.Invoke();
         DialogConfirm.Instance.btnYes.onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => Play.Server.Handled.Contains("SAVE_GAME")));
         EngineLoop.Run(5);
 
-        // A new install on the same device: its prefs are gone, the server keeps the save.
+        // A new install on the same device, past its first level: its prefs are gone, the server keeps the save,
+        // and the level map asks for it once.
         EngineLoop.Reset();
-        bool newer = false;
-        TSingleton<SavedGameManager>.Instance.SyncOnReinstall((data, success, restore) =>
-        {
-            newer = success;
-            if (success) TordeFen.SingletonPopup<SavedGamePopup>.Instance.SetData(data, restore);
-        });
-        SavedGamePopup popup = TordeFen.SingletonPopup<SavedGamePopup>.Instance;
-        Assert.True(EngineLoop.RunUntil(() => newer && popup.gameObject.activeSelf));
+        PlayerPrefs.SetInt("Level", 1);
+        Play.ToHome().btnSingleplayer.onClick.Invoke();
+        Play.Until(() => Play.Find<SavedGamePopup>()?.gameObject.activeSelf == true);
         EngineLoop.Run(2);
+        SavedGamePopup popup = Play.Find<SavedGamePopup>();
         Assert.Equal("25", popup.oldGameStateItem.txtLevel.text);
         Assert.Equal("1", popup.currentGameStateItem.txtLevel.text);
 
@@ -359,6 +354,7 @@ public class ServerTests
         Assert.Equal(12345, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(25, PlayerPrefs.GetInt("Level"));
         Assert.Equal(3, PlayerPrefs.GetInt("PassCampaign7"));
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Music")));   // never turned off
     }
 
     [Fact]

@@ -144,6 +144,28 @@ public class ShopTests
     }
 
     [Fact]
+    public void DailySaleBuyFromHomeReachesTheStoreWhoseReceiptCheckRefusesAPaidSale()
+    {
+        HomeController home = Play.Home(10, () => { PlayerPrefs.SetInt("Pass3Days", 1); PlayerPrefs.SetInt("ItemSale", 3); });
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
+        InappSaleController pack = SingletonPopup<DialogSaleItem>.Instance.pack[3].GetComponent<InappSaleController>();
+        Assert.EndsWith("sale", pack.sku);
+        Play.Click(pack.btnBuy);
+        EngineLoop.Run(2);
+        Assert.Equal("Payment failed!", Message());
+
+        // Paid, the sale reaches InAppManager's receipt check, which refuses it: the pack is not granted.
+        StoreStandIn.MarkPaid(pack.sku);
+        Play.Click(home.btnFirsttime);
+        EngineLoop.Run(2);
+        Play.Click(SingletonPopup<DialogSaleItem>.Instance.pack[3].GetComponent<InappSaleController>().btnBuy);
+        EngineLoop.Run(3);
+        Assert.Contains(Debug.Lines, l => l.Contains("Invalid receipt"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Gold"));
+    }
+
+    [Fact]
     public void BestSaleOfTheServerShowsAtHomeCountsDownItsDaysAndEnds()
     {
         HomeController home = Play.Home(10, () => Play.Server.SetBestSale(5, 2, "2030-01-31"));
@@ -202,6 +224,7 @@ public class ShopTests
         EngineLoop.Run(2);
 
         Assert.Equal(4000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2, PlayerPrefs.GetInt("NumSuper"));
         Assert.Equal(2, PlayerPrefs.GetInt("CollectVip3"));
         Assert.Equal("Done", vip3.txtClaim.text);
         Assert.Equal(0, PlayerPrefs.GetInt("CollectVip4"));
@@ -275,19 +298,28 @@ public class ShopTests
     }
 
     [Fact]
-    public void DailyGiftOfTheDayIsClaimedOnce()
+    public void AVipPlayersDailyGiftOpensOnANewDayWithItsVipRowAndIsClaimedOnce()
     {
-        Start();
-        HomeController.dayReturn = 1;
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        Play.Home(10, () =>
+        {
+            PlayerPrefs.SetInt("Vip", 2);
+            PlayerPrefs.SetInt("PointVip", 3);
+            PlayerPrefs.SetInt("YearNew", yesterday.Year);
+            PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
+        });
         UIDailyGiftNew gift = SingletonPopup<UIDailyGiftNew>.Instance;
-        gift.Show(1);
-        EngineLoop.Run(2);
+        Assert.True(gift.gameObject.activeSelf);
+        Assert.Equal("Vip2", gift.showVip.GetComponent<Image>().sprite.name);
         Assert.True(gift.listDayBg[0].GetComponent<Button>().interactable);
 
-        gift.ClickGetDailyGift(0);
+        gift.ClickGetDailyGift(0);   // the day's button
         gift.ClickGetDailyGift(0);
         EngineLoop.Run(2);
-        Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2000, PlayerPrefs.GetInt("Gold"));   // the day's 1000, and VIP's 1000 with a spin and a chest
+        Assert.Equal(1, PlayerPrefs.GetInt("NumSpin"));
+        Assert.Equal(1, Singleton<ItemManager>.Instance.GetNormalChest());
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
