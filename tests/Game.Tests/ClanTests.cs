@@ -21,7 +21,7 @@ public class ClanTests : System.IDisposable
             PlayerPrefs.SetString("currentID", Me);
             Play.Facebook(Me, "Me");
         });
-        Play.Until(() => GAMESTATE.user_id == Me);
+        Play.Until(() => GAMESTATE.user_id == Me && Play.Server.Handled.Contains("GET_USER_SCORE"));   // the profile read too
         return Play.Server;
     }
 
