@@ -376,7 +376,7 @@ public class ClanTests : System.IDisposable
         // Closed, then the next member's profile: only that member's ship.
         EngineLoop.Run(1);
         UIFriendLeaderboard.Instance.btnClose.onClick.Invoke();
-        rows[1].ClicKAvatar();
+        Play.Click(rows[1].avatar.GetComponent<UnityEngine.UI.Button>());
         Play.Until(() => UIFriendLeaderboard.Instance.gameObject.activeSelf);
         Assert.Equal("Yuri", UIFriendLeaderboard.Instance.txtName.text);
         Assert.Equal(new[] { 5 }, Enumerable.Range(0, 10).Where(i => UIFriendLeaderboard.Instance.listSpaceshipObject[i].activeSelf));
