@@ -623,7 +623,7 @@ public static partial class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         BonusController bonus = go.AddComponent<BonusController>();
-        bonus.sprites = Sprites("Bonus", 14);
+        bonus.sprites = Sprites("Bonus", 12);
         bonus.speed = 2f;
         return go;
     });

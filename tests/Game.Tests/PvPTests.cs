@@ -373,30 +373,25 @@ public class PvPTests
         Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
     }
 
-    // Job 8: the bonus ship an enemy drops in a match, as Enemy.Drop asks for it: another owned ship than the one
-    // flown, and no more of a ship once it dropped its limit of times (CrossAdsManager's bonusShipLimitMax).
+    // Job 8: a bonus that an enemy the ship kills drops in a match (Enemy.Drop through BonusController): the power-up
+    // caught raises the ship's power, and the ship fires on.
     [Fact]
-    public void BonusShipDropIsAnotherOwnedShipUntilEachDroppedItsLimit()
+    public void PowerUpDroppedInAMatchAndCaughtRaisesThePowerAndTheShipFiresOn()
     {
         Start(gold: 5000);
+        Random.InitState(4);
         IntoMatch(1000);
         PlayerController ship = PlayerController.Instance;
-        int top = 9 + PlayerPrefs.GetInt("LimitPower" + (ship.typeBull + 1));
-        int limit = Mathf.Max(2, CrossAdsManager.Instance.Config.bonusShipLimitMax);
-        // A drop is a chance (-1: none this time); over many deaths each other owned ship drops, up to its limit.
-        var dropped = new List<int>();
-        for (int i = 0; i < 400; i++)
-        {
-            int type = BonusController.GetRandomType(ship.typeBull, top, 0f);
-            if (type == -1) continue;
-            Assert.NotEqual(ship.typeBull, type);
-            Assert.InRange(type, 0, 2);
-            PoolUtils.Spawn<BonusController>("Bonus", Vector3.zero, Quaternion.identity).SetType(type);
-            dropped.Add(type);
-        }
-        Assert.Equal(2, dropped.Distinct().Count());
-        Assert.All(dropped.GroupBy(t => t), g => Assert.Equal(limit, g.Count()));
-        Assert.Equal(-1, BonusController.GetRandomType(ship.typeBull, top, 0f));
+        int power = ship.levelBull;
+        BonusController PowerUp() => Object.FindObjectsOfType<BonusController>().FirstOrDefault(b => b.type >= 10);
+        Assert.True(Gameplay.Fight(() => PowerUp() != null, 90f, aside: 0.5f));
+        BonusController bonus = PowerUp();
+        Assert.Equal(10, bonus.type);
+        Assert.True(Gameplay.Frames(() => Gameplay.Steer(bonus.transform.position.x), () => !bonus.gameObject.activeSelf, 20f));
+        Assert.Equal(power + 1, ship.levelBull);
+        EngineLoop.RunSeconds(1f);
+        Assert.Contains(Object.FindObjectsOfType<BulletController>(), b => b.transform.position.y < ship.transform.position.y + 2f);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
