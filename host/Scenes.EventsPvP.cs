@@ -167,8 +167,10 @@ public static partial class Scenes
         List<GameObject> roots = EpPlay("BossWorldLoopy", g => g.isBossWorld = true,
             Child<BossWorldCup>("BossWorldCup", c => c.miniBoss = Enumerable.Range(0, 3).Select(i => Node<Transform>(c, "MiniBoss" + i)).ToArray()));
         GameManager game = roots.Select(r => r.GetComponent<GameManager>()).First(g => g != null);
-        game.boss1 = EpHidden(game, "WorldBoss1");
-        game.boss2 = EpHidden(game, "WorldBoss2");
+        game.boss1 = EpWorldBoss("WorldBoss1");
+        game.boss2 = EpWorldBoss("WorldBoss2");
+        roots.Add(game.boss1);
+        roots.Add(game.boss2);
         UIGameplay ui = game.uiGameplayController;
         UiLoseBossWorld lose = Node<UiLoseBossWorld>(ui, "DialogLoseBossWorld");
         lose.txtTime = Node<Text>(lose, "Time");
@@ -187,6 +189,16 @@ public static partial class Scenes
         win.gameObject.SetActive(false);
         ui.dialogOutOfTime = win.gameObject;
         return roots;
+    }
+
+    // A world boss as a boss wave holds its boss, hidden until GameManager shows the one of the server boss's type:
+    // its Enemy takes the server boss's health and counts each hit into the turn's damage (BossWorld).
+    static GameObject EpWorldBoss(string name)
+    {
+        GameObject wave = GpBossWave(name, 4, 1);
+        wave.GetComponentInChildren<Enemy>().BossWorld = true;
+        wave.SetActive(false);
+        return wave;
     }
 
     // A play scene of the gameplay's making, its GameManager set for this mode.

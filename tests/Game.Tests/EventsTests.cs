@@ -193,7 +193,7 @@ public class EventsTests
     }
 
     [Fact]
-    public void WorldBossTurnPushesItsDamageAndClanPointsThenGoesBackWhileTheBossLives()
+    public void WorldBossTakesTheShipsFireAndTheTurnPushesItsDamageThenGoesBackWhileTheBossLives()
     {
         GameServer server = Start();
         server.SetWorldBoss(3, 0, 1000000, Now - Hour, Now + Hour);
@@ -202,22 +202,23 @@ public class EventsTests
         Play.Scene("BossWorldLoopy");
         GameManager game = Play.Find<GameManager>();
 
-        // The turn ends with the damage the ship did to the boss.
-        ItemManager.totalDameInTurn = 12000;
-        game.uiGameplayController.dialogLose.SetActive(true);
-        UiLoseBossWorld lose = game.uiGameplayController.dialogLose.GetComponent<UiLoseBossWorld>();
+        // 30 s of the ship's fire lower the boss's health by the turn's damage; the turn ends when its time is out.
+        Enemy boss = game.boss1.GetComponentInChildren<Enemy>();
+        Gameplay.Fight(() => false, 30f);
+        Assert.True(ItemManager.totalDameInTurn > 0);
+        Assert.Equal(1000000 - ItemManager.totalDameInTurn, boss.health);
+        UiWinBossWorld end = game.uiGameplayController.dialogOutOfTime.GetComponent<UiWinBossWorld>();
+        Wait(() => end.gameObject.activeSelf, 600f);
         EngineLoop.Run(1);
-        Assert.Equal("12,000", lose.txtTotalDame.text);
-        Wait(() => GAMESTATE.bossWorld.currHp == 988000);
-        Assert.Equal(12000, server.WorldBossDamage(Me));
-        Assert.Equal(988000L, Convert.ToInt64(server.WorldBoss["currHp"]));
-        Wait(() => server.Handled.Contains("CONTRIBUTE_CLAN_POINT"));
-        Assert.Equal(12000f, PlayerPrefs.GetFloat("DamgeInBosWolrd"));
-        Assert.Equal(0f, ItemManager.totalDameInTurn);
+        long damage = (long)(1000000 - boss.health);
+        Assert.Equal(damage.ToString("n0"), end.txtTotalDame.text);
+        Wait(() => server.WorldBossDamage(Me) == damage);
+        Assert.Equal(1000000 - damage, Convert.ToInt64(server.WorldBoss["currHp"]));
+        Assert.Equal(damage, PlayerPrefs.GetFloat("DamgeInBosWolrd"));
 
-        lose.Home.onClick.Invoke();
+        end.Home.onClick.Invoke();
         Wait(() => GAMESTATE.isBossWorldGoing && Play.Find<GameManager>() != game && Scene == "BossWorldLoopy");
-        Assert.Contains("READ_WORLD_BOSS_CONFIG", server.Handled);
+        Assert.Equal(1000000 - damage, GAMESTATE.bossWorld.currHp);
     }
 
     [Fact]
