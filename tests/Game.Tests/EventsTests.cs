@@ -193,13 +193,25 @@ public class EventsTests
     }
 
     [Fact]
-    public void WorldBossTakesTheShipsFireAndTheTurnPushesItsDamageThenGoesBackWhileTheBossLives()
+    public void WorldBossRecommendedAtHomeTakesTheShipsFireAndTheTurnPushesItsDamageThenGoesBack()
     {
         GameServer server = Start();
         server.SetWorldBoss(3, 0, 1000000, Now - Hour, Now + Hour);
-        GAMESTATE.isBossWorld = true;
-        GAMESTATE.bossWorld = new WorldBossConfig { id = 3, startHp = 1000000, currHp = 1000000 };
-        Play.Scene("BossWorldLoopy");
+        // A player of level 16 who played PvP, back today: Home reads the boss; on the next visit to Home it
+        // recommends the world boss while one runs, and its Go leads there.
+        PlayerPrefs.SetInt("Level", 16);
+        PlayerPrefs.SetInt(GAMESTATE.FIRST_PLAY_PVP, 1);
+        PlayerPrefs.SetInt("DayReturn", 1);
+        PlayerPrefs.SetInt("DayNew", DateTime.Now.DayOfYear);
+        PlayerPrefs.SetInt("YearNew", DateTime.Now.Year);
+        Play.ToHome().btnDailyTask.onClick.Invoke();
+        Wait(() => Scene == "DailyTask" && GAMESTATE.isBossWorldGoing);
+        Input.KeysUp.Add(KeyCode.Escape);
+        EngineLoop.Run(1);
+        Input.KeysUp.Clear();
+        Wait(() => Scene == "Home" && UIRecommendPlay.Instance.gameObject.activeSelf);
+        Play.Click(UIRecommendPlay.Instance.btnGo);
+        Wait(() => Scene == "BossWorldLoopy" && Play.Find<Enemy>() != null);
         GameManager game = Play.Find<GameManager>();
 
         // 30 s of the ship's fire lower the boss's health by the turn's damage; the turn ends when its time is out.

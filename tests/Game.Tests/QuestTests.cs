@@ -47,6 +47,24 @@ public class QuestTests
         Play.Until(() => Scene != "DailyTask");
     }
 
+    // The world boss's quest (12, in the boss row) of today's saved quests: its Go leads through Home, which reads
+    // the boss, on to the world boss while one runs.
+    [Fact]
+    public void WorldBossQuestsGoLeadsThroughHomeToTheRunningWorldBoss()
+    {
+        UIDailyQuest daily = OpenDailyTask(() =>
+        {
+            Play.Server.SetWorldBoss(3, 0, 1000000, GameServerStandIn.GameServer.NowMs - 3600000, GameServerStandIn.GameServer.NowMs + 3600000);
+            foreach (var (key, value) in new[] { ("DayNew", DateTime.Now.DayOfYear), ("YearNew", DateTime.Now.Year), ("DayReturn", 1), ("IsNewDailyQuest1", 1), ("NewUpdate310", 1) })
+                PlayerPrefs.SetInt(key, value);
+            int[] quests = { 1, 12, 15, 21, 31, 35 };
+            for (int i = 0; i < quests.Length; i++) PlayerPrefs.SetInt(GAMESTATE.PREF_ITEM_QUEST_ID + (i + 1), quests[i]);
+        });
+        daily.listQuest[1].btnClaim.onClick.Invoke();
+        Play.Until(() => Scene == "BossWorldLoopy");
+        Assert.False(DailyQuestManager.isGoBossWorld);
+    }
+
     [Fact]
     public void ANewDayGivesNewQuestsAndClearsTheClaims()
     {

@@ -151,6 +151,14 @@ public class HomeController : Singleton<HomeController>
 		SetAvatarFB();
 		CheckShowAvatar(true);
 		CheckStartpackSale();
+		RaldaRia.mReadDataBossWorld.RequestDataBoss((bool callback) =>
+		{
+			if (DailyQuestManager.isGoBossWorld)
+			{
+				DailyQuestManager.isGoBossWorld = false;
+				ClickBossWorld();
+			}
+		}, null);
 		if (DailyQuestManager.isGoSpin)
 		{
 			SpinController.Instance.Show();
@@ -601,7 +609,12 @@ public class HomeController : Singleton<HomeController>
 
 	void ClickBossWorld()
 	{
-		
+		if (GAMESTATE.isBossWorldGoing)
+		{
+			ItemManager.isHome = false;
+			Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+			Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+		}
 	}
 
 	void ClickChat()
