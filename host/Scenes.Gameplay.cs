@@ -350,7 +350,7 @@ public static partial class Scenes
     static readonly string[] gpEffects =
     {
         "Explosion", "ExplosionSpecial", "ExStone", "EffBossHit", "EffHitBull7", "EffHitBull8", "EffHitBull8Skin1",
-        "EffHitBull10", "EffHitShield", "EffDie", "FxEnemyTele", "FxNotiTele", "FxEnemyBombDestroy", "BonusQuest", "fireball",
+        "EffHitBull10", "EffHitShield", "EffDie", "FxEnemyTele", "FxNotiTele", "FxEnemyBombDestroy", "fireball",
     };
 
     static List<GameObject> GpPlay(string scene)
@@ -536,7 +536,7 @@ public static partial class Scenes
         {
             GpEnemyPrefab("EnemyNew"), GpEnemyPrefab("EnemyBomb"), GpBulletPrefab("BullPlayer"), GpBulletPrefab("BullPlayerNew2"),
             GpBulletPrefab("Rocket"), GpBulletPrefab("RocketMiniShip"), GpEnemyBulletPrefab(), GpStonePrefab(),
-            GpBonusPrefab(), GpBonusMiniPrefab(),
+            GpBonusPrefab(), GpBonusMiniPrefab(), GpBonusQuestPrefab(),
         };
         prefabs.AddRange(gpEffects.Select(name => GpAsset(() =>
         {
@@ -634,6 +634,15 @@ public static partial class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         go.AddComponent<BonusMiniController>().sprites = Sprites("Drone", 7);
+        return go;
+    });
+
+    static GameObject GpBonusQuestPrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("BonusQuest");
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<BonusQuestController>();
         return go;
     });
 

@@ -107,6 +107,28 @@ public class QuestTests
         Assert.False(tabs.notiAchievement.activeSelf);
     }
 
+    // The weekly quest's item that a killed enemy drops, caught by the ship in a level started from the item
+    // picker, counts in the picker's progress.
+    [Fact]
+    public void TheWeeklyQuestItemCaughtInALevelCountsInThePicker()
+    {
+        Gameplay.Start(4);
+        UnityEngine.Random.InitState(4);
+        Play.Scene("ChoseLevel");
+        Play.Find<UIChooseLevel>().listLevel[3].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        Gameplay.Shown<UICustomItem>().btnStart.onClick.Invoke();
+        Play.Until(() => Scene == "Level" && Play.Find<LevelManager>() != null);
+        Assert.True(Gameplay.Fight(() => Play.Find<BonusQuestController>() != null, 120f, aside: 0.5f));
+        BonusQuestController item = Play.Find<BonusQuestController>();
+        Assert.True(Gameplay.Frames(() => Gameplay.Steer(item.transform.position.x), () => !item.gameObject.activeSelf, 20f));
+
+        Play.Scene("ChoseLevel");
+        Play.Find<UIChooseLevel>().listLevel[3].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal("1/5", Gameplay.Shown<UICustomItem>().txtQuestTarget.text);
+    }
+
     [Fact]
     public void TheWeeklyQuestShowsItsProgressAndItsClaimPaysTicketsAndGoldAndMovesOn()
     {
