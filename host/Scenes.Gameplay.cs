@@ -414,8 +414,7 @@ public static partial class Scenes
         ui.uiRecommend = Node<UIRecommendInGame>(canvas, "Recommend");
         ui.uiRecommend.panelRecommend = GpHidden(ui.uiRecommend.gameObject, "Panel");
         ui.uiRecommend.sprShips = Sprites("Ship", 10);
-        ui.uiDoubleGold = Node<UIDoubleGold>(canvas, "DoubleGold");
-        Node<GoldDoubleView>(canvas, "GoldDoubleView").txtGold = GpText(canvas, "TotalGold");
+        ui.uiDoubleGold = ShopScenes.DoubleGold(canvas.transform);
         ui.uiQuest = Node<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
         ui.uiQuest.listSprQuest = Sprites("Quest", 12).ToList();
 

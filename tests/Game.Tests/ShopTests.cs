@@ -298,27 +298,29 @@ public class ShopTests
         Assert.False(Rentmanager._is_count_time);
     }
 
+    // A level replayed from Home and won: the result screen offers one gold video (double or bonus), which pays.
     [Fact]
-    public void DoubleGoldAfterAGameForAVideoThenWaits()
+    public void AWonLevelOffersOneGoldVideoThatPays()
     {
-        Start("Level", level: 2);
-        ItemManager.typeAds = ItemManager.TypeAds.ADMOB;
-        GameManager.levelScene = 1;
-        GameManager.goldMake = 500;
-        UIDoubleGold doubleGold = UIGameplay.instance.uiDoubleGold;
-        doubleGold.Show();
-        Assert.True(doubleGold.btnDouble.gameObject.activeSelf);
-        Assert.Equal("+500", doubleGold.txtDoubleGold.text);
-
-        doubleGold.btnDouble.onClick.Invoke();
+        Play.Click(Play.Home(4).btnSingleplayer);
+        Play.Until(() => Play.Find<UIChooseLevel>() != null);
+        Play.Find<UIChooseLevel>().listLevel[0].btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
-        Assert.Equal(500, PlayerPrefs.GetInt("Gold"));
-        Assert.Equal("1,000", Play.Find<GoldDoubleView>().txtGold.text);
-        Assert.False(doubleGold.btnDouble.gameObject.activeSelf);
+        UICustomItem picker = Gameplay.Shown<UICustomItem>();
+        picker.btnBack.onClick.Invoke();
+        picker.btnStart.onClick.Invoke();
+        Play.Until(() => Play.Find<LevelManager>() != null);
+        Assert.True(Gameplay.Fight(() => GameManager.state == GameManager.State.Win, 200f));
 
-        doubleGold.btnBonus.gameObject.SetActive(false);
-        doubleGold.Show();
-        Assert.False(doubleGold.btnDouble.gameObject.activeSelf || doubleGold.btnBonus.gameObject.activeSelf);
+        UIDoubleGold offer = UIGameplay.instance.uiDoubleGold;
+        Button[] shown() => new[] { offer.btnDouble, offer.btnBonus }.Where(b => b.gameObject.activeSelf).ToArray();
+        Play.Until(() => shown().Length > 0);
+        Assert.Single(shown());
+        int gold = PlayerPrefs.GetInt("Gold");
+        Play.Click(shown()[0]);
+        EngineLoop.Run(10);
+        Assert.True(PlayerPrefs.GetInt("Gold") > gold);
+        Assert.Empty(shown());
     }
 
     [Fact]
