@@ -426,6 +426,7 @@ public static partial class Scenes
         ui.btnHomeLose = GpButton(ui.dialogLose, "BtnHome");
         ui.btnReplayLose = GpButton(ui.dialogLose, "BtnReplay");
         ui.btnUpgrade = GpButton(ui.dialogLose, "BtnUpgrade");
+        ShopScenes.UpgradeNotice(ui.btnUpgrade.transform, false);
         ui.btnHelp = GpButton(ui.dialogLose, "BtnHelp");
         ui.dialogEndless = GpResult(canvas, "DialogEndless", game.timeController, false);
         ui.btnHome = GpButton(ui.dialogEndless, "BtnHome");

@@ -270,11 +270,12 @@ public class CampaignTests : System.IDisposable
     }
 
     // Job 5: the ship's last life lost opens save-me; a revive beyond the crystals is refused, one by gold is paid
-    // and the ship plays on; the next loss skipped shows the lose screen with the gold of the waves passed.
+    // and the ship plays on; the next loss skipped shows the lose screen with the gold of the waves passed, its
+    // upgrade button noting the upgrade that gold pays.
     [Fact]
     public void LastLifeLostSaveMeRevivesByGoldOrShowsTheLoseScreen()
     {
-        Start(5, gold: 1000);
+        Start(5, gold: 2000);
         PlayLevel(3);
         Assert.True(Fight(() => GameManager.state == GameManager.State.GameOver, 120f));
         EngineLoop.Run(2);
@@ -291,7 +292,7 @@ public class CampaignTests : System.IDisposable
         Assert.True(ui.dialogSaveMe.activeSelf);
 
         saveMe.btnRelifeGold.onClick.Invoke();
-        Assert.Equal(1000 - cost, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2000 - cost, PlayerPrefs.GetInt("Gold"));
         Assert.False(ui.dialogSaveMe.activeSelf);
         EngineLoop.Run(2);
         Shown<DialogPauseAds>().btnResume.onClick.Invoke();
@@ -304,8 +305,9 @@ public class CampaignTests : System.IDisposable
         EngineLoop.Run(30);
         Assert.True(ui.dialogLose.activeSelf);
         int waveGold = (Play.Find<LevelManager>().GetWave() - 1) * new EndGameGoldManager().LevelToGoldReward(3, 0, 100);
-        Assert.Equal(1000 - cost + waveGold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(2000 - cost + waveGold, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(3, GAMESTATE.lastLoseLevel);
+        Assert.True(ui.btnUpgrade.GetComponentInChildren<CheckNotiUpgrade>().notiUpgrade.activeSelf);
     }
 
     // Job 6: pause stops the game's time and its sound; resume goes on; the menu button ends the level for Home
