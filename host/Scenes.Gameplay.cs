@@ -468,7 +468,6 @@ public static partial class Scenes
 
     static void GpRewardAll(List<GameObject> roots)
     {
-        if (UnityEngine.Object.FindObjectOfType<UIRewardAll>(true) != null) return;
         GameObject go = new GameObject("UIRewardAll");
         UIRewardAll reward = go.AddComponent<UIRewardAll>();
         reward.uiReward = GpHidden(go, "Reward");

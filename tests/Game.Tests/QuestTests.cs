@@ -132,10 +132,10 @@ public class QuestTests
     [Fact]
     public void TheWeeklyQuestShowsItsProgressAndItsClaimPaysTicketsAndGoldAndMovesOn()
     {
-        Gameplay.Start(10, gold: 0);
-        PlayerPrefs.SetInt("CurrentWeek", 1);
-        PlayerPrefs.SetInt("CurrentWeekyQuest", 1);
-        Play.Scene("ChoseLevel");
+        // The map reached from Home, whose reward overlay is gone with it.
+        Play.Click(Play.Home(10, () => PlayerPrefs.SetInt("Gold", 0)).btnSingleplayer);
+        Play.Until(() => Play.Find<UIChooseLevel>() != null);
+        EngineLoop.Run(2);
         Assert.Equal(12, WeekyQuestManager.instance.listWeekyQuest.Count);
         Play.Find<UIChooseLevel>().listLevel[2].btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
@@ -150,6 +150,7 @@ public class QuestTests
         picker.btnClaim.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.Equal(tickets + 1, Singleton<ItemManager>.Instance.GetTicketMiniship());
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Play.Until(() => UIRewardAll.instance.uiRewardResult.activeInHierarchy);
         Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
         Assert.Equal(0, Singleton<ItemManager>.Instance.GetItemWeekyQuest());
         Assert.False(picker.btnClaim.activeSelf);
