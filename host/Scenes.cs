@@ -96,7 +96,13 @@ public static partial class Scenes
     static List<GameObject> LoadStart()
     {
         List<GameObject> roots = Managers(waitForLoader: true);
-        roots.Add(new GameObject("StartupLanguageLoader", typeof(StartupLanguageLoader)));
+        // The loader enables the managers: this scene's, or those a scene before it kept (the debug start's).
+        roots.Add(Child<StartupLanguageLoader>("StartupLanguageLoader", l =>
+        {
+            l.achivermentManager = UnityEngine.Object.FindObjectOfType<AchivermentManager>();
+            l.itemManager = UnityEngine.Object.FindObjectOfType<ItemManager>();
+            l.dailyQuestManager = UnityEngine.Object.FindObjectOfType<DailyQuestManager>();
+        }));
         roots.Add(Root("Canvas", Child<LocalizedText>("Loading", t => t.key = "title_level", typeof(Text))));
         return roots;
     }

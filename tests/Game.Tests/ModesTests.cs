@@ -266,7 +266,7 @@ public class ModesTests : System.IDisposable
     }
 
     // Job 5: the debug build's save editor: an edit unsaved holds the start back with its warning; saved, it
-    // writes the values and the server switch, and goes on to the game's start.
+    // writes the values and the server switch, and goes on through the game's start to Home.
     [Fact]
     public void DebugSetupSavesTheEditedValuesAndGoesOn()
     {
@@ -288,7 +288,7 @@ public class ModesTests : System.IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("SpaceShip6"));
         Assert.Equal(1, PlayerPrefs.GetInt("ServerTest"));
         setup.LoadNextScene(false);
-        Wait(() => SceneManager.GetActiveScene().name == "LoadStart");
+        Wait(() => SceneManager.GetActiveScene().name == "Home");
         Assert.NotNull(MGDebugHotkey.instance);
     }
 
