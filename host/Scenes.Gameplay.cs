@@ -350,7 +350,7 @@ public static partial class Scenes
     static readonly string[] gpEffects =
     {
         "Explosion", "ExplosionSpecial", "ExStone", "EffBossHit", "EffHitBull7", "EffHitBull8", "EffHitBull8Skin1",
-        "EffHitBull10", "EffHitShield", "EffDie", "FxEnemyTele", "FxNotiTele", "FxEnemyBombDestroy", "BonusQuest", "fireball",
+        "EffHitBull10", "EffHitShield", "EffDie", "FxEnemyTele", "FxNotiTele", "FxEnemyBombDestroy", "fireball",
     };
 
     static List<GameObject> GpPlay(string scene)
@@ -414,8 +414,7 @@ public static partial class Scenes
         ui.uiRecommend = Node<UIRecommendInGame>(canvas, "Recommend");
         ui.uiRecommend.panelRecommend = GpHidden(ui.uiRecommend.gameObject, "Panel");
         ui.uiRecommend.sprShips = Sprites("Ship", 10);
-        ui.uiDoubleGold = Node<UIDoubleGold>(canvas, "DoubleGold");
-        Node<GoldDoubleView>(canvas, "GoldDoubleView").txtGold = GpText(canvas, "TotalGold");
+        ui.uiDoubleGold = ShopScenes.DoubleGold(canvas.transform);
         ui.uiQuest = Node<UIQuestProgress>(GpHidden(canvas, "QuestHolder"), "Quest");
         ui.uiQuest.listSprQuest = Sprites("Quest", 12).ToList();
 
@@ -427,6 +426,7 @@ public static partial class Scenes
         ui.btnHomeLose = GpButton(ui.dialogLose, "BtnHome");
         ui.btnReplayLose = GpButton(ui.dialogLose, "BtnReplay");
         ui.btnUpgrade = GpButton(ui.dialogLose, "BtnUpgrade");
+        ShopScenes.UpgradeNotice(ui.btnUpgrade.transform, false);
         ui.btnHelp = GpButton(ui.dialogLose, "BtnHelp");
         ui.dialogEndless = GpResult(canvas, "DialogEndless", game.timeController, false);
         ui.btnHome = GpButton(ui.dialogEndless, "BtnHome");
@@ -468,7 +468,6 @@ public static partial class Scenes
 
     static void GpRewardAll(List<GameObject> roots)
     {
-        if (UnityEngine.Object.FindObjectOfType<UIRewardAll>(true) != null) return;
         GameObject go = new GameObject("UIRewardAll");
         UIRewardAll reward = go.AddComponent<UIRewardAll>();
         reward.uiReward = GpHidden(go, "Reward");
@@ -536,7 +535,7 @@ public static partial class Scenes
         {
             GpEnemyPrefab("EnemyNew"), GpEnemyPrefab("EnemyBomb"), GpBulletPrefab("BullPlayer"), GpBulletPrefab("BullPlayerNew2"),
             GpBulletPrefab("Rocket"), GpBulletPrefab("RocketMiniShip"), GpEnemyBulletPrefab(), GpStonePrefab(),
-            GpBonusPrefab(), GpBonusMiniPrefab(),
+            GpBonusPrefab(), GpBonusMiniPrefab(), GpBonusQuestPrefab(),
         };
         prefabs.AddRange(gpEffects.Select(name => GpAsset(() =>
         {
@@ -623,7 +622,7 @@ public static partial class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         BonusController bonus = go.AddComponent<BonusController>();
-        bonus.sprites = Sprites("Bonus", 14);
+        bonus.sprites = Sprites("Bonus", 12);
         bonus.speed = 2f;
         return go;
     });
@@ -634,6 +633,15 @@ public static partial class Scenes
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().isTrigger = true;
         go.AddComponent<BonusMiniController>().sprites = Sprites("Drone", 7);
+        return go;
+    });
+
+    static GameObject GpBonusQuestPrefab() => GpAsset(() =>
+    {
+        GameObject go = new GameObject("BonusQuest");
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<BonusQuestController>();
         return go;
     });
 

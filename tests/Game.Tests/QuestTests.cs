@@ -55,6 +55,24 @@ public class QuestTests
         Play.Until(() => Scene != "DailyTask");
     }
 
+    // The world boss's quest (12, in the boss row) of today's saved quests: its Go leads through Home, which reads
+    // the boss, on to the world boss while one runs.
+    [Fact]
+    public void WorldBossQuestsGoLeadsThroughHomeToTheRunningWorldBoss()
+    {
+        UIDailyQuest daily = OpenDailyTask(() =>
+        {
+            Play.Server.SetWorldBoss(3, 0, 1000000, GameServerStandIn.GameServer.NowMs - 3600000, GameServerStandIn.GameServer.NowMs + 3600000);
+            foreach (var (key, value) in new[] { ("DayNew", DateTime.Now.DayOfYear), ("YearNew", DateTime.Now.Year), ("DayReturn", 1), ("IsNewDailyQuest1", 1), ("NewUpdate310", 1) })
+                PlayerPrefs.SetInt(key, value);
+            int[] quests = { 1, 12, 15, 21, 31, 35 };
+            for (int i = 0; i < quests.Length; i++) PlayerPrefs.SetInt(GAMESTATE.PREF_ITEM_QUEST_ID + (i + 1), quests[i]);
+        });
+        daily.listQuest[1].btnClaim.onClick.Invoke();
+        Play.Until(() => Scene == "BossWorldLoopy");
+        Assert.False(DailyQuestManager.isGoBossWorld);
+    }
+
     [Fact]
     public void ANewDayGivesNewQuestsAndClearsTheClaims()
     {
@@ -97,13 +115,35 @@ public class QuestTests
         Assert.False(tabs.notiAchievement.activeSelf);
     }
 
+    // The weekly quest's item that a killed enemy drops, caught by the ship in a level started from the item
+    // picker, counts in the picker's progress.
+    [Fact]
+    public void TheWeeklyQuestItemCaughtInALevelCountsInThePicker()
+    {
+        Gameplay.Start(4);
+        UnityEngine.Random.InitState(4);
+        Play.Scene("ChoseLevel");
+        Play.Find<UIChooseLevel>().listLevel[3].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        Gameplay.Shown<UICustomItem>().btnStart.onClick.Invoke();
+        Play.Until(() => Scene == "Level" && Play.Find<LevelManager>() != null);
+        Assert.True(Gameplay.Fight(() => Play.Find<BonusQuestController>() != null, 120f, aside: 0.5f));
+        BonusQuestController item = Play.Find<BonusQuestController>();
+        Assert.True(Gameplay.Frames(() => Gameplay.Steer(item.transform.position.x), () => !item.gameObject.activeSelf, 20f));
+
+        Play.Scene("ChoseLevel");
+        Play.Find<UIChooseLevel>().listLevel[3].btnLevel.onClick.Invoke();
+        EngineLoop.Run(2);
+        Assert.Equal("1/5", Gameplay.Shown<UICustomItem>().txtQuestTarget.text);
+    }
+
     [Fact]
     public void TheWeeklyQuestShowsItsProgressAndItsClaimPaysTicketsAndGoldAndMovesOn()
     {
-        Gameplay.Start(10, gold: 0);
-        PlayerPrefs.SetInt("CurrentWeek", 1);
-        PlayerPrefs.SetInt("CurrentWeekyQuest", 1);
-        Play.Scene("ChoseLevel");
+        // The map reached from Home, whose reward overlay is gone with it.
+        Play.Click(Play.Home(10, () => PlayerPrefs.SetInt("Gold", 0)).btnSingleplayer);
+        Play.Until(() => Play.Find<UIChooseLevel>() != null);
+        EngineLoop.Run(2);
         Assert.Equal(12, WeekyQuestManager.instance.listWeekyQuest.Count);
         Play.Find<UIChooseLevel>().listLevel[2].btnLevel.onClick.Invoke();
         EngineLoop.Run(2);
@@ -118,6 +158,7 @@ public class QuestTests
         picker.btnClaim.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.Equal(tickets + 1, Singleton<ItemManager>.Instance.GetTicketMiniship());
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
+        Play.Until(() => UIRewardAll.instance.uiRewardResult.activeInHierarchy);
         Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
         Assert.Equal(0, Singleton<ItemManager>.Instance.GetItemWeekyQuest());
         Assert.False(picker.btnClaim.activeSelf);
