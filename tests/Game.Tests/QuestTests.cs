@@ -60,14 +60,14 @@ public class QuestTests
     [Fact]
     public void WorldBossQuestsGoLeadsThroughHomeToTheRunningWorldBoss()
     {
-        UIDailyQuest daily = OpenDailyTask(() =>
+        UIDailyQuest daily = OpenDailyTask(Play.Home(5, () =>
         {
             Play.Server.SetWorldBoss(3, 0, 1000000, GameServerStandIn.GameServer.NowMs - 3600000, GameServerStandIn.GameServer.NowMs + 3600000);
             foreach (var (key, value) in new[] { ("DayNew", DateTime.Now.DayOfYear), ("YearNew", DateTime.Now.Year), ("DayReturn", 1), ("IsNewDailyQuest1", 1), ("NewUpdate310", 1) })
                 PlayerPrefs.SetInt(key, value);
             int[] quests = { 1, 12, 15, 21, 31, 35 };
             for (int i = 0; i < quests.Length; i++) PlayerPrefs.SetInt(GAMESTATE.PREF_ITEM_QUEST_ID + (i + 1), quests[i]);
-        });
+        }));
         daily.listQuest[1].btnClaim.onClick.Invoke();
         Play.Until(() => Scene == "BossWorldLoopy");
         Assert.False(DailyQuestManager.isGoBossWorld);
