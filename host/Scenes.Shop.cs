@@ -286,8 +286,12 @@ public static partial class Scenes
             items.life = icons[0]; items.powerUp = icons[1]; items.superPower = icons[2]; items.boom = icons[3]; items.shied = icons[4];
             items.spaceShip = Change(Go("Ship", Go("ShipButton", dialog.transform, typeof(SpriteRenderer)).transform), 10);
             Change(items.spaceShip.transform.parent.gameObject, 2);
-            Add<ButtonController>("Sound", root.transform, b => b.methodName = ButtonController.Method.Sound).gob = Go("SoundOff", root.transform);
-            Add<ButtonController>("Music", root.transform, b => b.methodName = ButtonController.Method.Music).gob = Go("MusicOff", root.transform);
+            foreach (var method in new[] { ButtonController.Method.Sound, ButtonController.Method.Music })
+            {
+                var offMark = Go(method + "Off", root.transform);
+                offMark.SetActive(false); // Start shows it when the setting is off
+                Add<ButtonController>(method.ToString(), root.transform, b => b.methodName = method).gob = offMark;
+            }
             Add<ButtonController>("Vip", root.transform, b => b.methodName = ButtonController.Method.Vip);
 
             var spin = Add<SpinNewSpaceShip>("PirateKingSpin", root.transform);

@@ -254,7 +254,8 @@ public class UpgradeTests
         Play.Fresh();
         ItemManager.vip = 0;
         ItemManager.activeBoom = false;
-        Context.soundSetting = 0;
+        Context.soundSetting = 1;
+        Context.musicSetting = 1;
         PlayerPrefs.SetInt("Gold", 5000);
         Assert.True(EngineLoop.RunUntil(() => TSingleton<Localization.LocalizationManager>.Instance.GetIsReady()));
         Play.Scene("LegacyMenu");
@@ -266,8 +267,17 @@ public class UpgradeTests
         Assert.True(ItemManager.activeBoom);
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
 
-        Play.Find<ButtonController>("Sound").OnMouseUpAsButton();
-        Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
+        foreach (string setting in new[] { "Sound", "Music" })
+        {
+            ButtonController button = Play.Find<ButtonController>(setting);
+            Assert.False(button.gob.activeSelf);
+            button.OnMouseUpAsButton();
+            Assert.Equal(0, PlayerPrefs.GetInt(setting));
+            Assert.True(button.gob.activeSelf);
+            button.OnMouseUpAsButton();
+            Assert.Equal(1, PlayerPrefs.GetInt(setting));
+            Assert.False(button.gob.activeSelf);
+        }
         Play.Find<ButtonController>("Vip").OnMouseUpAsButton();
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Vip"));
     }

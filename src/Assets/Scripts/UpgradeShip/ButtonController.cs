@@ -616,6 +616,7 @@ public class ButtonController : MonoBehaviour
         }
         else
         {
+            Context.soundSetting = 0;
             gob.SetActive(true);
         }
         PlayerPrefs.SetInt("Sound", Context.soundSetting);
@@ -629,6 +630,7 @@ public class ButtonController : MonoBehaviour
         }
         else
         {
+            Context.musicSetting = 0;
             gob.SetActive(true);
         }
         PlayerPrefs.SetInt("Music", Context.musicSetting);
