@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     // An object with its component, its inspector fields set, the rest filled as a scene's are.
-    static T ChatAdd<T>(Transform parent, string name, Action<T> set = null, params Type[] more) where T : Component
+    public static T ChatAdd<T>(Transform parent, string name, Action<T> set = null, params Type[] more) where T : Component
     {
         var go = new GameObject(name, more);
         go.transform.SetParent(parent, false);

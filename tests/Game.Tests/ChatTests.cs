@@ -72,17 +72,6 @@ public class ChatTests
         return o;
     }
 
-    // An object with its component, its inspector fields set, the rest filled as a scene's are.
-    static T Add<T>(Transform parent, string name, Action<T> set = null, params Type[] more) where T : Component
-    {
-        var go = new GameObject(name, more);
-        go.transform.SetParent(parent, false);
-        T c = go.AddComponent<T>();
-        set?.Invoke(c);
-        EngineLoop.FillInspectorFields(new[] { go });
-        return c;
-    }
-
     // What the first scene leaves to the others: the sound and the language table.
     static void Boot()
     {
@@ -366,12 +355,12 @@ public class ChatTests
         var root = new GameObject("PvPMatch");
         root.SetActive(false);
         Transform t = root.transform;
-        Match match = Add<Match>(t, "GameManager");
-        Button[] emotions = Enumerable.Range(1, 5).Select(i => Add<Button>(t, "Emotion" + i)).ToArray();
-        Button[] moods = Enumerable.Range(1, 3).Select(i => Add<Button>(t, "Mood" + i)).ToArray();
-        ChatMood mine = Add<ChatMood>(t, "MyMood", m => m.emotion = Add<ImageChange>(m.transform, "Emotion", null, typeof(Image)));
-        ChatMood opt = Add<ChatMood>(t, "OptMood", m => m.emotion = Add<ImageChange>(m.transform, "Emotion", null, typeof(Image)));
-        InGameChatManager chat = Add<InGameChatManager>(t, "InGameChat", c =>
+        Match match = Scenes.ChatAdd<Match>(t, "GameManager");
+        Button[] emotions = Enumerable.Range(1, 5).Select(i => Scenes.ChatAdd<Button>(t, "Emotion" + i)).ToArray();
+        Button[] moods = Enumerable.Range(1, 3).Select(i => Scenes.ChatAdd<Button>(t, "Mood" + i)).ToArray();
+        ChatMood mine = Scenes.ChatAdd<ChatMood>(t, "MyMood", m => m.emotion = Scenes.ChatAdd<ImageChange>(m.transform, "Emotion", null, typeof(Image)));
+        ChatMood opt = Scenes.ChatAdd<ChatMood>(t, "OptMood", m => m.emotion = Scenes.ChatAdd<ImageChange>(m.transform, "Emotion", null, typeof(Image)));
+        InGameChatManager chat = Scenes.ChatAdd<InGameChatManager>(t, "InGameChat", c =>
         {
             c.emotionButtons = emotions;
             c.moodMsgButtons = moods;
@@ -465,9 +454,9 @@ public class ChatTests
         fb.countFriend = 3;
         var root = new GameObject("SceneCoin");
         root.SetActive(false);
-        EventClickButton[] claims = Enumerable.Range(1, 4).Select(i => Add<EventClickButton>(root.transform, "Claim" + i, null, typeof(ImageChange))).ToArray();
-        ImageChange[] tiers = Enumerable.Range(1, 4).Select(i => Add<ImageChange>(root.transform, "Gold" + i)).ToArray();
-        FaceBookLoginButton button = Add<FaceBookLoginButton>(root.transform, "FaceBookButton", b => { b.claimGold = claims; b.listGold = tiers; }, typeof(ImageChange));
+        EventClickButton[] claims = Enumerable.Range(1, 4).Select(i => Scenes.ChatAdd<EventClickButton>(root.transform, "Claim" + i, null, typeof(ImageChange))).ToArray();
+        ImageChange[] tiers = Enumerable.Range(1, 4).Select(i => Scenes.ChatAdd<ImageChange>(root.transform, "Gold" + i)).ToArray();
+        FaceBookLoginButton button = Scenes.ChatAdd<FaceBookLoginButton>(root.transform, "FaceBookButton", b => { b.claimGold = claims; b.listGold = tiers; }, typeof(ImageChange));
         root.SetActive(true);
         EngineLoop.Run(1);
         Assert.Equal(1000, PlayerPrefs.GetInt("Gold"));
