@@ -232,7 +232,7 @@ public static partial class Scenes
         game.playerInGames = Enumerable.Range(0, players).Select(i =>
         {
             PVPPlayerInGame card = Node<PVPPlayerInGame>(game, "PlayerInGame" + i);
-            card.imgChange = Node<ImageChange>(card, "Ships");
+            card.imgChange = Node<ImageChange>(card, "Ships", typeof(Image));
             card.imgChange.listSprite = Enumerable.Range(0, 44).Select(n => EpSprite("Ship" + n)).ToArray();
             card.shipIcon = Node<Image>(card, "ShipIcon");
             card.lifes = Enumerable.Range(0, 3).Select(n => Node<Transform>(card, "Life" + n).gameObject).ToArray();
