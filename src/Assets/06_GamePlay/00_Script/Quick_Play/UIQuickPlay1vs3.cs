@@ -13,6 +13,7 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 	public Button btnCrystal2;
 	public Button btnCrystal7;
 	public Text txtTitle;
+	private bool listenersAdded;
 
 
 
@@ -41,11 +42,15 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 
 	public void Show()
 	{
-		btnGold20000.onClick.AddListener(() => ClickGoldQuickPlay(20000, 10));
-		btnCrystal2.onClick.AddListener(() => ClickOnlineCrystal(2));
-		btnCrystal7.onClick.AddListener(() => ClickOnlineCrystal(7));
-		btnHelp.onClick.AddListener(ClickHelpPvPCrazy);
-		btnHelpOK.onClick.AddListener(OnClickHelpOK);
+		if (!listenersAdded)
+		{
+			listenersAdded = true;
+			btnGold20000.onClick.AddListener(() => ClickGoldQuickPlay(20000, 10));
+			btnCrystal2.onClick.AddListener(() => ClickOnlineCrystal(2));
+			btnCrystal7.onClick.AddListener(() => ClickOnlineCrystal(7));
+			btnHelp.onClick.AddListener(ClickHelpPvPCrazy);
+			btnHelpOK.onClick.AddListener(OnClickHelpOK);
+		}
 		Show(null);
 	}
 
