@@ -190,6 +190,7 @@ public class BulletController : MonoBehaviour
         {
             CalculateCardDamage(ref dmg);
         }
+        this.dmg = dmg;
         if (ItemManager.indexSkinSpaceship7 == 2)
             dmg = dmg + (dmg * 0.5f);
         if (type == 20)
@@ -248,6 +249,7 @@ public class BulletController : MonoBehaviour
             }
             dmg += (dmg / 20f) * dameCard;
         }
+        this.dmg = dmg;
 
         mSpriteRenderer.sprite = imageBull[0];
         if (type == 20)
@@ -277,6 +279,7 @@ public class BulletController : MonoBehaviour
             }
             dmg += (dmg / 20f) * dameCard;
         }
+        this.dmg = dmg;
 
         mSpriteRenderer.sprite = imageBullMini[0];
         scaleBullet.Set(valueScale, valueScale, 1);
