@@ -58,7 +58,7 @@ public class ShowClanInfor : MonoBehaviour
         }
         if (joinOrLeaveClan != null)
         {
-            if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId&& GAMESTATE.idLeader==GAMESTATE.user_id)
+            if (GAMESTATE.memberInfo.clanId != 0 && clanid == GAMESTATE.memberInfo.clanId)
             {
                 joinOrLeaveClan.text = "Leave";
             }
