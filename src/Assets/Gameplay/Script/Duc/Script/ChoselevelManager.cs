@@ -38,7 +38,7 @@ public class ChoselevelManager : MonoBehaviour
                 HandleEventManagerOnClickBoss();
                 break;
         }
-
+        StartCoroutine(ActiveClick());
     }
     IEnumerator ActiveClick()
     {
