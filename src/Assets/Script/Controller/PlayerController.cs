@@ -2419,7 +2419,7 @@ public class PlayerController : MonoBehaviour, IPointerDownHandler, IPointerUpHa
             FireTwoSubBullet5(posFireLeft.position, posFireRight.position, levelBull);
         }
 
-        int key = PlayerPrefs.GetInt("PowerUpShip" + 10, 0);
+        int key = PlayerPrefs.GetInt("PowerUpShip" + 5, 0);
         dmg = dmg + key * 9f * dmg / 100;
         BulletController.CalculateCardDamage(ref dmg);
         if (super)
