@@ -72,6 +72,10 @@ public class UiLoseBossWorld : MonoBehaviour
     public void HomeBossWorld()
     { 
         CheckShowAdClickHome();
+    }
+
+    private void LoadLobbyOrHome()
+    {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             GAMESTATE.isBossWorld = false;
@@ -100,7 +104,9 @@ public class UiLoseBossWorld : MonoBehaviour
 
     void Error(string x)
     {
-
+        GAMESTATE.isBossWorld = false;
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Singleton<WaitScene>.Instance.LoadScene("Home");
     }
 
     public void CheckShowAdClickHome()
@@ -112,28 +118,29 @@ public class UiLoseBossWorld : MonoBehaviour
             {
                 Singleton<IronSourceManager>.Instance.ShowInterAd(() =>
                 {
-                    Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+                    LoadLobbyOrHome();
                 });
             }
             else if (ItemManager.typeAds == ItemManager.TypeAds.ADMOB)
             {
                 Singleton<AdmobManager>.Instance.ShowInterstitial(() =>
                 {
-                    Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+                    LoadLobbyOrHome();
                 });
             }
             else
             {
-                Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+                LoadLobbyOrHome();
             }
         }
         else if (actionAds == AdShowAction.InApp_Skip)
         {
             UIGameplay.instance.CheckShowInapp(4);
+            LoadLobbyOrHome();
         }
         else
         {
-            Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+            LoadLobbyOrHome();
         }
     }
     
