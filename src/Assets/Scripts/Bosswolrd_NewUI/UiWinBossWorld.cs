@@ -72,7 +72,9 @@ public class UiWinBossWorld : MonoBehaviour
     }
     void Error(string x)
     {
-
+        GAMESTATE.isBossWorld = false;
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
+        Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
     }
     void ShowTotalDame()
     {
