@@ -255,6 +255,8 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     public override void OnPhotonCreateRoomFailed(object[] codeAndMsg)
     {
         BPDebug.LogMessage("OnPhotonCreateRoomFailed");
+
+        isJoiningRoom = false;
     }
 
     public override void OnPhotonJoinRoomFailed(object[] codeAndMsg)
@@ -268,6 +270,11 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     public override void OnFailedToConnectToPhoton(DisconnectCause cause)
     {
         BPDebug.LogMessage("OnFailedToConnectToPhoton" + cause.ToString());
+
+        CheckStopCorountine(ref mIJoinRandomRoom);
+        CheckStopCorountine(ref mICreateRoomWithCode);
+        CheckStopCorountine(ref mIJoinRoomWithCode);
+        isJoiningRoom = false;
     }
 
     public override void OnCreatedRoom()
