@@ -760,7 +760,7 @@ public class ItemManager : Singleton<ItemManager> {
 
     public void SetDayPlayed()
     {
-        int dayPlayed = GetDayPlayed();
+        int dayPlayed = GetDayPlayed() + 1;
         PlayerPrefs.SetInt("DayPlayed", dayPlayed);
     }
 
