@@ -58,6 +58,7 @@ public class EnemyFly : MonoBehaviour
         mTransform.DOKill();
         CancelInvoke();
         checkHit = false;
+        checkStun = false;
         this.paths = paths;
         this.delayTimeStart = delayTimeStart;
         this.loopPath = loopPath;
