@@ -100,6 +100,7 @@ public class UIFriendLeaderboard : TordeFen.SingletonPopup<UIFriendLeaderboard>
 		if (user.h < 2) {
 			user.h = 2;
 		}
+		foreach (GameObject ship in listSpaceshipObject) ship.SetActive (false);
 		listSpaceshipObject [user.h].SetActive (true);
 		txtLimit.text = (user.f + 10).ToString ();
 		txtPower.text = (user.g + startPower [user.h]).ToString ();
