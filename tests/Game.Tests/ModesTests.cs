@@ -73,6 +73,20 @@ public class ModesTests : System.IDisposable
 
         BossTab();
         Assert.False(OnlyBossTypeManager.instance.uiRewardBoss.objReward.activeSelf);
+
+        // Level 72's special boss pays the crystals its chest shows, once; the next boss keeps its own chest.
+        PlayerPrefs.SetInt("LevelBossSee", 72);
+        PlayerPrefs.SetInt("StarBoss72", 1);
+        PlayerPrefs.SetInt("StarBoss76", 1);
+        chest = BossTab().uiRewardBoss;
+        Assert.Equal("x3", chest.txtCrystal.text);
+        chest.btnClaimReward.onClick.Invoke();
+        Assert.Equal(4, PlayerPrefs.GetInt("TotalCrystal"));
+        bosses = BossTab();
+        Assert.False(bosses.uiRewardBoss.objReward.activeSelf);
+        bosses.next.onClick.Invoke();
+        EngineLoop.Run(40);
+        Assert.True(bosses.uiRewardBoss.btnClaimReward.interactable);
     }
 
     static UICustomItem EndlessPicker()

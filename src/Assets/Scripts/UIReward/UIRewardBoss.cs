@@ -443,7 +443,7 @@ public class UIRewardBoss : MonoBehaviour
         {
             indexBoss -= 1;
         }
-        else if (OnlyBossTypeManager.instance.indexBossView == 1000)
+        else if (OnlyBossTypeManager.instance.indexBossView == 17)
         {
             indexBoss = 29;
         }
