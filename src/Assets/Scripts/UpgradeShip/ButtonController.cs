@@ -113,7 +113,10 @@ public class ButtonController : MonoBehaviour
 
     void OnDisable()
     {
-        transform.localScale = saveScale;
+        if (saveScale != Vector3.zero)
+        {
+            transform.localScale = saveScale;
+        }
     }
     void Update()
     {
@@ -711,9 +714,11 @@ public class ButtonController : MonoBehaviour
                             Singleton<WaitScene>.Instance.LoadScene("Home");
 
                         });
+                        return;
                     }
                 }
             }
+            Singleton<WaitScene>.Instance.LoadScene("Home");
 
         }
     }
@@ -749,6 +754,7 @@ public class ButtonController : MonoBehaviour
 
                                 Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
                             });
+                            return;
                         }
                         else
                         {
@@ -764,6 +770,7 @@ public class ButtonController : MonoBehaviour
                 {
                     GameManager.levelScene = GameManager.levelScene + 1;
                 }
+                Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
             }
             else
             {
@@ -797,9 +804,12 @@ public class ButtonController : MonoBehaviour
                             gob.SetActive(true);
 
                         });
+                        return;
                     }
                 }
             }
+            transform.parent.parent.gameObject.SetActive(false);
+            gob.SetActive(true);
         }
     }
 
