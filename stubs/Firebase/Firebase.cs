@@ -1,5 +1,7 @@
-// Stand-in for Firebase App and Analytics (Firebase.FirebaseApp, Firebase.Analytics, Firebase.Unity.Editor): there is
-// no Google service here; dependencies report available, events are logged and kept in a list.
+// Stand-in for Firebase App and Analytics (Firebase.FirebaseApp, Firebase.Analytics, Firebase.Unity.Editor,
+// Firebase.Extensions): there is no Google service here; dependencies report available, events are logged and kept
+// in a list.
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -25,6 +27,28 @@ namespace Firebase.Unity.Editor
     public static class FirebaseEditorExtensions
     {
         public static void SetEditorDatabaseUrl(this FirebaseApp app, string url) { app.Options.DatabaseUrl = url; }
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        // The continuation runs on the main thread: in the first frame of the engine loop after the task is done.
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+        {
+            var done = new TaskCompletionSource<bool>();
+            Action check = null;
+            check = () =>
+            {
+                if (!task.IsCompleted) return;
+                EngineLoop.BeforeUpdate -= check;
+                try { continuation(task); done.SetResult(true); }
+                catch (Exception e) { done.SetException(e); }
+            };
+            EngineLoop.BeforeUpdate += check;
+            return done.Task;
+        }
     }
 }
 

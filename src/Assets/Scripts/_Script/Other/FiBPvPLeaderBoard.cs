@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Firebase.Database;
+using Firebase.Extensions;
 using UnityEngine;
 
 public delegate void OnReceivedLeaderBoardUserEvent(PvPRankUser[] topTopScoreUsers, int minScoreLeaderboard);
@@ -220,7 +221,7 @@ public class FiBPvPLeaderBoard : TSingleton<FiBPvPLeaderBoard>
         }
         var leaderboardPath = GetPreference(pvpRankUser.badge, globalTable);
 
-        leaderboardPath.GetValueAsync().ContinueWith(task =>
+        leaderboardPath.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
