@@ -637,6 +637,8 @@ public class gamstate
         PlayerPrefs.SetInt("LimitPower6", LimitPower6);
         PlayerPrefs.SetInt("LimitPower7", LimitPower7);
         PlayerPrefs.SetInt("LimitPower8", LimitPower8);
+        PlayerPrefs.SetInt("LimitPower9", LimitPower9);
+        PlayerPrefs.SetInt("LimitPower10", LimitPower10);
         PlayerPrefs.SetInt("LoseMulti", LoseMulti);
         PlayerPrefs.SetInt("maxStagePassEndless", maxStagePassEndless);
         PlayerPrefs.SetInt("Music", Music);
@@ -723,6 +725,8 @@ public class gamstate
         PlayerPrefs.SetInt("PowerUpShip6", PowerUpShip6);
         PlayerPrefs.SetInt("PowerUpShip7", PowerUpShip7);
         PlayerPrefs.SetInt("PowerUpShip8", PowerUpShip8);
+        PlayerPrefs.SetInt("PowerUpShip9", PowerUpShip9);
+        PlayerPrefs.SetInt("PowerUpShip10", PowerUpShip10);
         PlayerPrefs.SetInt("RateGame", RateGame);
         PlayerPrefs.SetInt("RemoveAdsNew", RemoveAdsNew);
         PlayerPrefs.SetInt("SaveGameNew", SaveGame);
@@ -739,6 +743,8 @@ public class gamstate
         PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(6), SpaceShip6);
         PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(7), SpaceShip7);
         PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(8), SpaceShip8);
+        PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(9), SpaceShip9);
+        PlayerPrefs.SetInt(UpgradeWP.GetSpaceShipPrefs(10), SpaceShip10);
         PlayerPrefs.SetInt("StarBoss4", StarBoss4);
         PlayerPrefs.SetInt("StartPackNew", StartPack);
         PlayerPrefs.SetInt("SumStar", SumStar);
