@@ -407,7 +407,7 @@ public class SpinController : SingletonPopup<SpinController>
             {
                 indexQuay = 14;
             }
-            bgSpin.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - (360 * UnityEngine.Random.Range(4, 6))), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
+            bgSpin.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - bgSpin.localEulerAngles.z - (360 * UnityEngine.Random.Range(4, 6))), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
         }
         else
         {
@@ -469,7 +469,7 @@ public class SpinController : SingletonPopup<SpinController>
             {
                 indexQuay = 14;
             }
-            bgSpinVip.transform.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - (360 * UnityEngine.Random.Range(4, 6))), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
+            bgSpinVip.transform.DORotate(new Vector3(0, 0, (indexQuay - 1) * 25.714f - bgSpinVip.transform.localEulerAngles.z - (360 * UnityEngine.Random.Range(4, 6))), 5, RotateMode.LocalAxisAdd).SetEase(Ease.OutQuart).OnComplete(EndRotate);
         }
         Singleton<HomeController>.Instance.isSpinning = true;
         Debug.Log("A");
