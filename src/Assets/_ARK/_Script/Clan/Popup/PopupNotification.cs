@@ -12,6 +12,9 @@ public class PopupNotification : PopupClan
     {
         txtNotification.text = notification;
         btnYes.gameObject.SetActive(true);
+        btnNo.gameObject.SetActive(false);
+        actionYes = null;
+        actionNo = null;
         if (onYesAction != null)
         {
             actionYes = onYesAction;
