@@ -37,6 +37,7 @@ public class PopupSentListAskJoinClan : PopupClan
         {
             if ((int)joinClanReqs[i].status == 0)
             {
+                if (i >= length) continue;
                 listJoinClanRequest[i].gameObject.SetActive(true);
                 listJoinClanRequest[i].ShowInfor(joinClanReqs[i]);
             }
