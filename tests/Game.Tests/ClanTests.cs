@@ -280,6 +280,15 @@ public class ClanTests : System.IDisposable
         // The refunded request is withdrawn on the way (its answer shares the cancel request's callback).
         Play.Until(() => server.Handled.Contains("CANCEL_SENT_JOIN_CLAN"));
         Settle();
+
+        // A cancel that does not reach the server refunds nothing and leaves the request listed.
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        rows[0].btnCancelRequestJoinClan.onClick.Invoke();
+        Assert.Equal("Cancel request", Told());
+        System.Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+        Assert.True(rows[0].gameObject.activeSelf);
+        Assert.Equal(30000, Gold);
+
         rows[0].btnCancelRequestJoinClan.onClick.Invoke();
         Assert.Equal("Cancel request", Told());
         Assert.False(rows[0].gameObject.activeSelf);

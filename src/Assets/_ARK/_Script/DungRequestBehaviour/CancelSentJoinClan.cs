@@ -19,7 +19,7 @@ public class CancelSentJoinClan : ClanRequestBehaviour<CancelSentJoinClanRequest
 
     public override void OnError(string error)
     {
-        result(true);
+        result(false);
         base.OnError(error);
     }
 
