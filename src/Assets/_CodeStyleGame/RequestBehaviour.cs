@@ -62,7 +62,7 @@ public class RequestBehaviour<Req, Res> : MonoBehaviour
             uwr.SetRequestHeader("Content-Type", "application/json");
             yield return uwr.Send();
 
-            if (uwr.isNetworkError)
+            if (uwr.isNetworkError || uwr.isHttpError)
             {
                 Debug.LogError("Error While Sending: " + uwr.error);
                 loading = false;
