@@ -721,6 +721,8 @@ public class Enemy : MonoBehaviour
     if(ItemManager.isSpecialSkin) {
       maxHp = maxHp + maxHp * 0.15f;
     }
+
+    health = maxHp;
   }
 
   private IEnumerator WaitFastAttack() {
@@ -839,8 +841,8 @@ public class Enemy : MonoBehaviour
 			this.randomTimeShot = UnityEngine.Random.Range(-randomTimeShot, randomTimeShot);
 		}
 
-		if(timeLoop + randomTimeShot < 2f && randomTimeShot != 0) {
-			timeLoop = 2f - randomTimeShot;
+		if(timeLoop + this.randomTimeShot < 2f && randomTimeShot != 0) {
+			this.timeLoop = 2f - this.randomTimeShot;
 		}
   }
 
