@@ -21,6 +21,10 @@ namespace BraroTo
 		public override void OnError(string OnError)
 		{
 			base.OnError(OnError);
+			if (callback != null)
+			{
+				callback(null, null);
+			}
 		}
 		public override void Process(ReadTopPvPArenaResponse data)
 		{
