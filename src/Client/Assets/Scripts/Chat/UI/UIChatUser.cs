@@ -10,12 +10,12 @@ public class UIChatUser : MonoBehaviour {
 	protected StatusData mStatusData;
 
 	public void OnFriendStatusUpdate(object statusObj) {
-		this.mStatusData = (StatusData) statusObj;
-		if (this.mStatusData == null) {
+		StatusData status = (StatusData) statusObj;
+		if (status == null) {
 			return;
 		}
-		if (info.IsSameUser (this.mStatusData.user)) {
-
+		if (info.IsSameUser (status.user)) {
+			this.mStatusData = status;
 			this.onlineStateText.text = mStatusData.GetReadableStatus ();
 		}
 	}
