@@ -297,6 +297,10 @@ public class UIChatChannel : MonoBehaviour {
                 (betType == BetType.Crystal && Singleton<GoldInapp>.Instance.CheckCrystal (bet))) {
                 ShowLoading ();
                 ConnectPhoton (success => {
+                    if (!success) {
+                        HideLoading ();
+                        return;
+                    }
                     int currentLevel = PlayerPrefs.GetInt ("Level", 1);
                     int combatPower = PlayerPrefs.GetInt ("CombatPower", 30000);
                     mLastPWMData = new PWMData (bet, betType, currentLevel, combatPower);
