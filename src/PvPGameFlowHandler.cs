@@ -567,7 +567,7 @@ public partial class PvPGameFlowHandler : TSingleton<PvPGameFlowHandler>, IPvPEv
 		yield return new WaitForSeconds(delay);
 		if (callback != null)
 		{
-			callback(true);
+			callback(PhotonNetwork.connected);
 		}
 	}
 
