@@ -50,7 +50,8 @@ public class ArenaRewardPopup : SingletonPopup<ArenaRewardPopup>
             ArenaReward reward = mPVPArenaControler.GetReward(i, heart);
 
             listItem[i].SetData(i, win, reward.quality, reward.bonusType, canClaim);
-            listItem[i].claimButton.onClick.AddListener(() => { OnClaimClick(); });
+            listItem[i].claimButton.onClick.RemoveListener(OnClaimClick);
+            listItem[i].claimButton.onClick.AddListener(OnClaimClick);
         }
 
         base.Show(null, true, null);
