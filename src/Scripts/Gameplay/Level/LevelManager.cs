@@ -201,7 +201,7 @@ public class LevelManager : SingletonGame<LevelManager>
             if (i == waveLength)
             {
                 isBossLevel = true;
-                if (int.Parse(levelEvent[i - 1]) <= 72 || int.Parse(levelEvent[i - 1]) >= 40)
+                if (int.Parse(levelEvent[i - 1]) <= 72 && int.Parse(levelEvent[i - 1]) >= 40)
                 {
                     levelData = "DataBossCampaign/LevelBoss" + levelEvent[i - 1] + "-" + (3);
                 }
