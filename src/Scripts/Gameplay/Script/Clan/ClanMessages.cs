@@ -188,7 +188,7 @@ namespace Clan
                 uwr.downloadHandler = new DownloadHandlerBuffer();
                 uwr.SetRequestHeader("Content-Type", "application/json");
                 yield return uwr.SendWebRequest();
-                if (uwr.isNetworkError)
+                if (uwr.isNetworkError || uwr.isHttpError)
                 {
                     Debug.LogError("Error While Sending: " + uwr.error);
                     OnError(uwr.error);
