@@ -157,7 +157,7 @@ public class FBManager : SingletonGame<FBManager>
             int digit = int.Parse(binary[i].ToString());
             if (digit != 0)
             {
-                result += (int)Mathf.Pow(2f, binary.Length - 1 - i);
+                result |= 1 << (binary.Length - 1 - i);
             }
         }
         return result;
@@ -280,6 +280,11 @@ public class FBManager : SingletonGame<FBManager>
 
     public void GetInfoCallback(IGraphResult result)
     {
+        if (result.Error != null)
+        {
+            Debug.LogError(result.Error);
+            return;
+        }
         Debug.Log(result.RawResult);
         JSONNode data = JSON.Parse(result.RawResult);
         GAMESTATE.user_id = data["id"];
@@ -478,9 +483,9 @@ public class FBManager : SingletonGame<FBManager>
             Friends friend = new Friends();
             friend.name = userName;
             friend.id = id;
-            if (score > 0)
+            if (score != 0)
             {
-                string bits = Convert10to2(score, 32);
+                string bits = Convert.ToString(score, 2).PadLeft(32, '0');
                 friend.bestSpaceship = Convert2to10(bits.Substring(0, 4));
                 friend.power = Convert2to10(bits.Substring(4, 3));
                 friend.limit = Convert2to10(bits.Substring(7, 2));
