@@ -111,6 +111,10 @@ public class UIChooseSpaceship : SingletonPopup<UIChooseSpaceship>
 
     void SetStartSpaceShip(int index)
     {
+        if (ItemManager.startShip != 0)
+        {
+            PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1), 0) + 1);
+        }
         ItemManager.startShip = index + 1;
         UpdateValue(index);
         Hide();
