@@ -50,7 +50,7 @@ public class EmotionManager : Singleton<EmotionManager> {
         if (emotionCodes.ContainsKey(content)) {
             return true;
         }
-        return true;
+        return false;
     }
 
     public Sprite GetEmotionSprite(string code) {
