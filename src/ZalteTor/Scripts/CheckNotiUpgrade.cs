@@ -157,7 +157,7 @@ public class CheckNotiUpgrade : MonoBehaviour
             {
                 power = PlayerPrefs.GetInt("PowerUpShip" + i, 0);
                 //POWER
-                if (PlayerPrefs.GetInt("Level", 1) > conditionPower[(i - 1) * 10 + power] && power < 10)
+                if (power < 10 && PlayerPrefs.GetInt("Level", 1) > conditionPower[(i - 1) * 10 + power])
                 {
                     //ship10
                     if (i == 10)//piece
@@ -197,7 +197,7 @@ public class CheckNotiUpgrade : MonoBehaviour
 
                 //LIMIT
                 limit = PlayerPrefs.GetInt("LimitPower" + i, 0);
-                if (PlayerPrefs.GetInt("Level", 1) > conditionLimit[(i - 1) * 3 + limit] && limit < 3)
+                if (limit < 3 && PlayerPrefs.GetInt("Level", 1) > conditionLimit[(i - 1) * 3 + limit])
                 {
                     if (i == 10)
                     {
