@@ -159,6 +159,7 @@ public class ModesTests : System.IDisposable
         int gold = new EndGameGoldManager().TotalEndlessGoldReward(wave, EndlessLevelGenerator.Instance.PassedBosses);
         EngineLoop.Run(5);
         Assert.Equal(gold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(gold, PlayerPrefs.GetInt("DTEndless"));
     }
 
     // Job 3: a special mission from its map button: a ship not owned is refused; a booster bought spends gold; the

@@ -1023,8 +1023,6 @@ public class GameManager : PvPGameMonoBehaviour
             EndlessLevelGenerator.SaveHighestWave(LevelManager.Instance.GetWave() - 1);
             AchivermentManager.timesPlayEndless++;
             Singleton<AchivermentManager>.Instance.UpdateData();
-            DailyTaskManager.UpdateData(0, goldMake, 0, 0);
-            Singleton<AnalysticManager>.Instance.EndLess(LevelManager.Instance.GetWave());
             uiGameplayController.dialogEndless.SetActive(true);
         }
     }
