@@ -26,6 +26,8 @@ public class RandomBonusManager
 
     public ShipType GetRandomShip(int currentShip)
     {
+        mOwnedShipList.Clear();
+        mTotalPercent = 0;
         mSortedShipList = GetSortedOwnedShipList();
         float totalNotOwnedShipPercent = GetTotalNotOwnedShipPercent(ref mOwnedShipList);
         RecalculateOwnedShipsPercentage(ref mOwnedShipList, totalNotOwnedShipPercent, currentShip);
@@ -39,6 +41,7 @@ public class RandomBonusManager
     {
         int _max = CrossAdsManager.Instance.Config.bonusShipLimitMax;
         if (_max < 2) _max = 2;
+        if (_index < 1) return ShipType.NoThing;
         if (GAMESTATE.turnDropSpaceShip[_index - 1] >= _max)
         {
             return ShipType.NoThing;
