@@ -35,7 +35,7 @@ namespace BallClient
                 uwr.SetRequestHeader("Content-Type", "application/json");
                 yield return uwr.Send();
 
-                if (uwr.isNetworkError)
+                if (uwr.isNetworkError || uwr.isHttpError)
                 {
                     OnError(uwr.error);
                 }
