@@ -127,7 +127,7 @@ public class CampaignTests : System.IDisposable
     static int StarsShown(LevelItem item) =>
         new[] { "Star1", "Star2", "Star3" }.Count(s => item.GetComponentInChildren<StarOfLevel>().transform.Find(s).gameObject.activeSelf);
 
-    // Job 1: the map shows the open levels with their stars, the current one open and the next ones locked; the
+    // The map shows the open levels with their stars, the current one open and the next ones locked; the
     // tabs switch between campaign, endless and boss.
     [Fact]
     public void LevelMapShowsOpenAndLockedLevelsWithStarsAndSwitchesModes()
@@ -159,7 +159,7 @@ public class CampaignTests : System.IDisposable
         Assert.True(map.groupCampaign.activeSelf);
     }
 
-    // Job 2: a level's item picker: a booster bought spends its gold, one beyond the gold is refused; a harder
+    // A level's item picker: a booster bought spends its gold, one beyond the gold is refused; a harder
     // difficulty without the stars is refused; a start ship from the ship picker; start loads the level.
     [Fact]
     public void ItemPickerBuysBoostersChecksStarsAndStartsTheLevel()
@@ -218,7 +218,7 @@ public class CampaignTests : System.IDisposable
         Assert.Single(SceneManager.History, "Loading");
     }
 
-    // Job 3: the level's waves come; the ship follows the finger and fires by its type and power, its bullets kill
+    // The level's waves come; the ship follows the finger and fires by its type and power, its bullets kill
     // the enemies, a killed enemy drops the booster's bonus and its pick-up raises the power; an enemy bullet takes
     // the health booster's life and the ship plays on.
     [Fact]
@@ -250,7 +250,7 @@ public class CampaignTests : System.IDisposable
         Assert.Equal(GameManager.State.Playing, GameManager.state);
     }
 
-    // Job 4: the last wave cleared wins the level: the pass and the next level saved, the gold credited and shown
+    // The last wave cleared wins the level: the pass and the next level saved, the gold credited and shown
     // with the time on the win screen; next opens the map on the next level's item picker.
     [Fact]
     public void LastWaveClearedWinsSavesProgressCreditsGoldAndGoesOn()
@@ -278,7 +278,7 @@ public class CampaignTests : System.IDisposable
         Assert.Equal(2, GameManager.levelScene);
     }
 
-    // Job 5: the ship's last life lost opens save-me; a revive beyond the crystals is refused, one by gold is paid
+    // The ship's last life lost opens save-me; a revive beyond the crystals is refused, one by gold is paid
     // and the ship plays on; the next loss skipped shows the lose screen with the gold of the waves passed, its
     // upgrade button noting the upgrade that gold pays.
     [Fact]
@@ -319,7 +319,7 @@ public class CampaignTests : System.IDisposable
         Assert.True(ui.btnUpgrade.GetComponentInChildren<CheckNotiUpgrade>().notiUpgrade.activeSelf);
     }
 
-    // Job 6: pause stops the game's time and its sound; resume goes on; the menu button ends the level for Home
+    // Pause stops the game's time and its sound; resume goes on; the menu button ends the level for Home
     // and drops the boosters taken.
     [Fact]
     public void PauseStopsTimeAndSoundResumesOrGoesHome()
@@ -358,7 +358,7 @@ public class CampaignTests : System.IDisposable
         Assert.False(ItemManager.powerUp);
     }
 
-    // Job 7: a first-time player starts in "Level" with the tutorial: the first touch starts its waves and its
+    // A first-time player starts in "Level" with the tutorial: the first touch starts its waves and its
     // boss; the win screen's home button passes the tutorial (Level 1) and opens the level map.
     [Fact]
     public void FirstTimeTutorialLevelRunsToItsEnd()

@@ -1,4 +1,4 @@
-// Chat, friends and Facebook (issue 13): the chat panel built as the multiplayer menu holds it, the other chat user
+// Chat, friends and Facebook: the chat panel built as the multiplayer menu holds it, the other chat user
 // as a second Photon Chat stand-in client, the Facebook stand-in's local user.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The start, the player's state, Home, popups, back key, settings, loading and the reward overlay (issue 3).
+// The start, the player's state, Home, popups, back key, settings, loading and the reward overlay.
 using System;
 using System.Linq;
 using Localization;

@@ -19,7 +19,7 @@ public class ModesTests : System.IDisposable
         return OnlyBossTypeManager.instance;
     }
 
-    // Job 1: the boss tab shows the last boss seen with its stars, crystals and drop rates; a difficulty not yet
+    // The boss tab shows the last boss seen with its stars, crystals and drop rates; a difficulty not yet
     // earned is refused; Easy plays the boss; the win records its star; its chest is then offered, once.
     [Fact]
     public void BossModeBrowsesPlaysRecordsTheStarAndOffersTheChestOnce()
@@ -101,7 +101,7 @@ public class ModesTests : System.IDisposable
         return picker;
     }
 
-    // Job 2: endless from the item picker: a new run's waves come from the generator; pause and the menu save the
+    // Endless from the item picker: a new run's waves come from the generator; pause and the menu save the
     // run; the picker offers to continue it and it goes on at the saved wave; the stage's last wave reaches the
     // milestone, saved, and the stage win screen shows.
     [Fact]
@@ -134,7 +134,7 @@ public class ModesTests : System.IDisposable
         Assert.True(PlayerPrefs.GetInt("Gold") > 0);
     }
 
-    // Job 2: a continued endless run on its last life and out of save-mes ends on the endless screen, with the
+    // A continued endless run on its last life and out of save-mes ends on the endless screen, with the
     // highest wave reached kept and the run's gold paid.
     [Fact]
     public void EndlessRunEndsWithItsHighestWaveKept()
@@ -162,7 +162,7 @@ public class ModesTests : System.IDisposable
         Assert.Equal(gold, PlayerPrefs.GetInt("DTEndless"));
     }
 
-    // Job 3: a special mission from its map button: a ship not owned is refused; a booster bought spends gold; the
+    // A special mission from its map button: a ship not owned is refused; a booster bought spends gold; the
     // mission plays with its ship; the win records the pass and pays the first clear's reward.
     [Fact]
     public void SpecialMissionChecksTheShipPlaysAndRecordsThePassAndReward()
@@ -215,7 +215,7 @@ public class ModesTests : System.IDisposable
         Assert.Equal(1000 + 3000, PlayerPrefs.GetInt("Gold"));
     }
 
-    // Job 4: a modular boss (boss 2 in boss mode) flies in and patrols; each gun takes its own damage and passes it
+    // A modular boss (boss 2 in boss mode) flies in and patrols; each gun takes its own damage and passes it
     // on to the boss; both guns destroyed open its core's phase; the core destroyed kills the boss and wins. Its
     // egg, shot, hatches a chicken.
     [Fact]
@@ -247,7 +247,7 @@ public class ModesTests : System.IDisposable
         Assert.True(hatched);
     }
 
-    // Job 4: ship 10 hit once in campaign turns to its second life instead of dying, and its skill balls then fire
+    // Ship 10 hit once in campaign turns to its second life instead of dying, and its skill balls then fire
     // its skill shots.
     [Fact]
     public void Ship10SecondLifeFiresItsSkillBalls()
@@ -266,7 +266,7 @@ public class ModesTests : System.IDisposable
         Assert.Contains(Object.FindObjectsOfType<BulletController>(), b => b.GetComponent<SpriteRenderer>().sprite.name == "Bullet56");
     }
 
-    // Job 4: a special skin mission (SS) sends the pooled bombs of SpawnEnemyBomb at random places.
+    // A special skin mission (SS) sends the pooled bombs of SpawnEnemyBomb at random places.
     [Fact]
     public void SpecialSkinMissionSpawnsEnemyBombs()
     {
@@ -285,7 +285,7 @@ public class ModesTests : System.IDisposable
         Wait(() => Object.FindObjectsOfType<Enemy>().Any(e => e.name.StartsWith("EnemyBomb")), 20f);
     }
 
-    // Job 5: the debug build's save editor: an edit unsaved holds the start back with its warning; saved, it
+    // The debug build's save editor: an edit unsaved holds the start back with its warning; saved, it
     // writes the values and the server switch, and goes on through the game's start to Home.
     [Fact]
     public void DebugSetupSavesTheEditedValuesAndGoesOn()
@@ -312,7 +312,7 @@ public class ModesTests : System.IDisposable
         Assert.NotNull(MGDebugHotkey.instance);
     }
 
-    // Job 5: the in-game overlay over a modular boss: the bullet level slider, the boss editor whose module HP
+    // The in-game overlay over a modular boss: the bullet level slider, the boss editor whose module HP
     // slider reshares the boss's health and whose export writes it as JSON, the kill-phase and bomb buttons.
     [Fact]
     public void DebugOverlayEditsExportsAndKillsTheModularBoss()

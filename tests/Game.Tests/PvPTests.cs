@@ -398,7 +398,7 @@ public class PvPTests
         Assert.True(Play.Find<UIArenaHome>().introArena.activeSelf);
     }
 
-    // Job 8: a bonus that an enemy the ship kills drops in a match (Enemy.Drop through BonusController): the power-up
+    // A bonus that an enemy the ship kills drops in a match (Enemy.Drop through BonusController): the power-up
     // caught raises the ship's power, and the ship fires on.
     [Fact]
     public void PowerUpDroppedInAMatchAndCaughtRaisesThePowerAndTheShipFiresOn()

@@ -1,4 +1,4 @@
-// Daily quests, the weekly quest, achievements and the quest screen's tabs (issue 11).
+// Daily quests, the weekly quest, achievements and the quest screen's tabs.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

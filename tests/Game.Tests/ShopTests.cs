@@ -1,4 +1,4 @@
-// Shop and purchases (issue 10): each job from its start, through the game's own classes as the scene table joins them.
+// Shop and purchases: each job from its start, through the game's own classes as the scene table joins them.
 using System;
 using System.Linq;
 using ABIPlugins;

@@ -1,4 +1,4 @@
-// Ship upgrades, skins, drones, the ship picker and the legacy sprite buttons (issue 9).
+// Ship upgrades, skins, drones, the ship picker and the legacy sprite buttons.
 using System;
 using System.Linq;
 using ABIPlugins;
