@@ -533,7 +533,7 @@ public class ClanTests : System.IDisposable
         Play.Find<HomeController>().btnDailyTask.onClick.Invoke();
         Play.Until(() => UIDailyQuest.instance != null && UIDailyQuest.instance.goScene != null);
         UIDailyQuest.instance.listQuest[0].btnClaim.onClick.Invoke();
-        Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
+        Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, 1500);
         Play.Until(() => server.Handled.Count(t => t == "CONTRIBUTE_CLAN_POINT") == 2);
         ClanHomeManager home = Enter();
         Assert.Equal("100/600", home.dailyQuestCP.text);

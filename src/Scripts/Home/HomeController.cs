@@ -155,7 +155,7 @@ public class HomeController : Singleton<HomeController>
 		SetAvatarFB();
 		CheckShowAvatar(true);
 		CheckStartpackSale();
-		RaldaRia.mReadDataBossWorld.RequestDataBoss((bool callback) =>
+		DungRequestBehaviour.mReadDataBossWorld.RequestDataBoss((bool callback) =>
 		{
 			if (DailyQuestManager.isGoBossWorld)
 			{

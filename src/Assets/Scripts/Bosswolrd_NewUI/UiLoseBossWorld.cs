@@ -27,14 +27,14 @@ public class UiLoseBossWorld : MonoBehaviour
         if (ItemManager.totalDameInTurn <= 150000f)
         {
             var pointClan = (int)ItemManager.totalDameInTurn / 100;
-            Singleton<RaldaRia>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, pointClan);
+            Singleton<DungRequestBehaviour>.Instance.ContributeClanPoint(ClanPointSupply.BossWorld, pointClan);
             int time = PlayerPrefs.GetInt("TimePlayBossWorld", 0);
             
             if (!string.IsNullOrEmpty(GAMESTATE.user_id))
             {
                 Debug.Log($"====={(long)ItemManager.totalDameInTurn}==={GAMESTATE.bossWorld.id}==={GAMESTATE.bossWorld.id}");
                 WorldBossUser worldBoss = new WorldBossUser(GAMESTATE.user_id,GAMESTATE.name,GAMESTATE.bossWorld.id, (long)ItemManager.totalDameInTurn, (long)ItemManager.totalDameBossWorld);
-                RaldaRia.mPushDameUser.RequestDataBoss(worldBoss, (bool callback) =>
+                DungRequestBehaviour.mPushDameUser.RequestDataBoss(worldBoss, (bool callback) =>
                 {
                     
                 });
@@ -83,7 +83,7 @@ public class UiLoseBossWorld : MonoBehaviour
         }
         else
         {
-            RaldaRia.mReadDataBossWorld.RequestDataBoss((bool callback) =>
+            DungRequestBehaviour.mReadDataBossWorld.RequestDataBoss((bool callback) =>
             {
                 if (callback)
                 {

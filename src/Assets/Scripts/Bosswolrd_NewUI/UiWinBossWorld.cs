@@ -32,7 +32,7 @@ public class UiWinBossWorld : MonoBehaviour
             if (!string.IsNullOrEmpty(GAMESTATE.user_id))
             {
                 WorldBossUser worldBoss = new WorldBossUser(GAMESTATE.user_id,GAMESTATE.name,GAMESTATE.bossWorld.id, (long)ItemManager.totalDameInTurn, (long)ItemManager.totalDameBossWorld);
-                RaldaRia.mPushDameUser.RequestDataBoss(worldBoss, (bool callback) =>
+                DungRequestBehaviour.mPushDameUser.RequestDataBoss(worldBoss, (bool callback) =>
                 {
 
                 });
@@ -53,7 +53,7 @@ public class UiWinBossWorld : MonoBehaviour
     }
     public void HomeBossWorld()
     {
-        RaldaRia.mReadDataBossWorld.RequestDataBoss((bool callback) =>
+        DungRequestBehaviour.mReadDataBossWorld.RequestDataBoss((bool callback) =>
         {
             if (callback)
             {
