@@ -255,7 +255,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 		int num2 = endGameGoldManager.TotalCampainGoldReward(curentLevel, index, rate, ItemManager.vip);
 		if (PlayerPrefs.GetInt("Golden_Subscription") == 1)
 		{
-			int num3 = (int)((float)num2 * 0.2f);
+			int num3 = (int)(num2 * 0.2f);
 			txtGoldAwardBonus.text = "+" + num3.ToString("n0");
 		}
 		else

@@ -10,7 +10,7 @@ public class CountTimeBestSale : MonoBehaviour
 
 	private void Start()
 	{
-		this.startTime = GAMESTATE.timeStartBestSaleInDevice.AddDays((double)GAMESTATE.dataBestSale.totalDaySale);
+		this.startTime = GAMESTATE.timeStartBestSaleInDevice.AddDays(GAMESTATE.dataBestSale.totalDaySale);
 	}
 
 	private void Update()

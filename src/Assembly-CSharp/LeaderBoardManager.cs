@@ -66,7 +66,7 @@ public class LeaderBoardManager : Singleton<LeaderBoardManager>
     private void Update()
     {
         cu = scrollrect.content.anchoredPosition;
-        if (frend && cu.y >= (float)clampy)
+        if (frend && cu.y >= clampy)
         {
             scrollrect.StopMovement();
             scrollrect.content.anchoredPosition = new Vector2(0f, clampy);

@@ -121,7 +121,7 @@ public class LevelItem : MonoBehaviour
 	{
 		if (isFade)
 		{
-			color.a += Time.deltaTime * (float)x * 2f;
+			color.a += Time.deltaTime * x * 2f;
 			if (color.a >= 0.99f)
 			{
 				x = -1;

@@ -93,14 +93,14 @@ public class CombatPowerManager
 		{
 			count = 5;
 
-			minBound = (float)CPRanges[range - 1];
+			minBound = CPRanges[range - 1];
 			offset = 10000;
 		}
 		else
 		{
 			count = 5;
 
-			minBound = (float)CPRanges[range - 1];
+			minBound = CPRanges[range - 1];
 			offset = (CPRanges[range] - minBound) / count;
 		}
 

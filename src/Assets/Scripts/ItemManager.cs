@@ -597,7 +597,7 @@ public class ItemManager : Singleton<ItemManager> {
         }
         else
         {
-            wlPercent = (int)((winMulti * 100) / (winMulti + loseMulti));
+            wlPercent = (winMulti * 100) / (winMulti + loseMulti);
         }
     }
 
@@ -611,7 +611,7 @@ public class ItemManager : Singleton<ItemManager> {
         }
         else
         {
-            wlPercent = (int)((winMulti * 100) / (winMulti + loseMulti));
+            wlPercent = (winMulti * 100) / (winMulti + loseMulti);
         }
         return wlPercent;
     }

@@ -57,8 +57,8 @@ public class RequestBehaviour<Req, Res> : MonoBehaviour
             MsgPack.Serialize(request, stream, SerializationOptions.SuppressTypeInformation);
 
             byte[] messageBytes2 = stream.ToArray();
-            uwr.uploadHandler = (UploadHandler)new UploadHandlerRaw(messageBytes2);
-            uwr.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+            uwr.uploadHandler = new UploadHandlerRaw(messageBytes2);
+            uwr.downloadHandler = new DownloadHandlerBuffer();
             uwr.SetRequestHeader("Content-Type", "application/json");
             yield return uwr.Send();
 

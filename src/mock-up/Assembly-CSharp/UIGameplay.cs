@@ -901,7 +901,7 @@ public class UIGameplay : MonoBehaviour
             SingletonPopup<DialogPauseAds>.Instance.Show();
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			dictionary["fb_content_id"] = "Relife";
-			SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", (float)num, dictionary);
+			SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", num, dictionary);
 		}
 		else
 		{

@@ -8,7 +8,7 @@ public class SetUIForIphoneX : MonoBehaviour
 	// Use this for initialization
     void Start()
     {
-        float asp = (float)Screen.height / (float)Screen.width;
+        float asp = Screen.height / (float)Screen.width;
         if (asp > 1.8f && asp < 2.16f)
         {
             if (rectTrans2 != null && rectTrans2.Length > 0)

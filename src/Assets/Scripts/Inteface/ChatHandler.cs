@@ -542,7 +542,7 @@ public class ChatHandler : MonoBehaviour, IChatClientListener
             }
         }
 
-        return (int)ChatUserStatus.Offline;
+        return ChatUserStatus.Offline;
     }
 
     IEnumerator IDelay(float seconds, Action callback)

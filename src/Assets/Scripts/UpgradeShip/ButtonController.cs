@@ -441,7 +441,7 @@ public class ButtonController : MonoBehaviour
 
             var parameters = new Dictionary<string, object>();
             parameters["fb_content_id"] = "Relife";
-            SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", (float)goldPower, parameters as Dictionary<string, object>);
+            SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", goldPower, parameters);
         }
         else
             ShowDialog("Not enough gold.\n Buy more?", () =>
@@ -471,7 +471,7 @@ public class ButtonController : MonoBehaviour
 
         try
         {
-            SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", 1, parameters as Dictionary<string, object>);
+            SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", 1, parameters);
         }
         catch (Exception e)
         {
@@ -535,7 +535,7 @@ public class ButtonController : MonoBehaviour
             var parameters = new Dictionary<string, object>();
             parameters["fb_content_id"] = "Relife";
 
-            SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", (float)goldPower, parameters as Dictionary<string, object>);
+            SingletonGame<FBManager>.Instance.PutEventFB("fb_mobile_spent_credits", goldPower, parameters);
         }
         else
             ShowDialog("Not enough crystal.\n Buy more?", () =>
@@ -823,7 +823,7 @@ public class ButtonController : MonoBehaviour
         Singleton<GoldDoubleView>.Instance.RunDouble();
         var parameters = new Dictionary<string, object>();
         parameters["fb_content_id"] = "x2 Coin";
-        SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", GameManager.goldMake, parameters as Dictionary<string, object>);
+        SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", GameManager.goldMake, parameters);
     }
 
     public void DailyTask()
@@ -854,7 +854,7 @@ public class ButtonController : MonoBehaviour
         yield return new WaitForSeconds(0f);
         var parameters = new Dictionary<string, object>();
         parameters["fb_content_id"] = "Free Coin";
-        SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", 100f, parameters as Dictionary<string, object>);
+        SingletonGame<FBManager>.Instance.PutEventFB("TimesShowVideo", 100f, parameters);
     }
 
     public void ActiveBoom()

@@ -561,7 +561,7 @@ public class Enemy : MonoBehaviour
 	public void UpHp(int lvl)
 	{
 		int num = 10 + (lvl / 10 - 1) * 3 - lvl % 10;
-		health += (float)num;
+		health += num;
 		maxHp = health;
 	}
 
@@ -571,7 +571,7 @@ public class Enemy : MonoBehaviour
 			isFire = false;
 		}
 
-    ((ImageChange)((Transform)mTransform.GetChild(0).GetChild(0)).GetComponent(typeof(ImageChange)))
+    ((ImageChange)mTransform.GetChild(0).GetChild(0).GetComponent(typeof(ImageChange)))
     .ChangeAll(typeEnemy);
 
 		if (timeDelayAnim == 0)
@@ -646,12 +646,12 @@ public class Enemy : MonoBehaviour
 		}
 		else if (GameManager.Instance.fourPvP || GameManager.Instance.multiPlayer)
 		{
-			maxFastAttack = percentSpecialPVP[(int)ItemManager.activeTourCP - 1] * (float)waveIndex;
-			maxRandomFire = percentSpecialPVP[(int)ItemManager.activeTourCP - 1] * (float)waveIndex;
+			maxFastAttack = percentSpecialPVP[(int)ItemManager.activeTourCP - 1] * waveIndex;
+			maxRandomFire = percentSpecialPVP[(int)ItemManager.activeTourCP - 1] * waveIndex;
 		}
 		else if (GameManager.Instance.isTournament)
 		{
-			maxRandomFire = percentSpecialTour[(int)ItemManager.activeTourCP - 1] * (float)waveIndex;
+			maxRandomFire = percentSpecialTour[(int)ItemManager.activeTourCP - 1] * waveIndex;
 			if (maxRandomFire > 30f)
 			{
 				maxRandomFire = 30f;
@@ -659,12 +659,12 @@ public class Enemy : MonoBehaviour
 		}
 		else if (GameManager.Instance.endless)
 		{
-			maxFastAttack = 0.2f * (float)LevelManager.Instance.GetWave();
+			maxFastAttack = 0.2f * LevelManager.Instance.GetWave();
 			if (maxFastAttack > 20f)
 			{
 				maxFastAttack = 20f;
 			}
-			maxRandomFire = 0.2f * (float)LevelManager.Instance.GetWave();
+			maxRandomFire = 0.2f * LevelManager.Instance.GetWave();
 			if (maxRandomFire > 20f)
 			{
 				maxRandomFire = 20f;

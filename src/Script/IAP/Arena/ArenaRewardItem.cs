@@ -22,7 +22,7 @@ public class ArenaRewardItem : MonoBehaviour
         this.index.text = "Win: " + win;
         this.reward.text = reward.ToString("n0");
 
-        iconGold.ChangeImageUI((int)type == 0 ? 0 : 1, false);
+        iconGold.ChangeImageUI(type == 0 ? 0 : 1, false);
         claimButton.interactable = canClaim;
 
         int backgroundIndex = GetBackgroundIndex(index);

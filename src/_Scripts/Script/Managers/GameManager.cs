@@ -133,7 +133,7 @@ public class GameManager : PvPGameMonoBehaviour
     public static JsonData loadData(string path)
     {
         var textAsset = (TextAsset)Resources.Load(path);
-        if ((UnityEngine.Object)textAsset != (UnityEngine.Object)null)
+        if (textAsset != null)
             return JsonMapper.ToObject(textAsset.text);
         else return null;
     }

@@ -9,7 +9,7 @@ public class UIChooseLanguage : ABIPlugins.SingletonPopup<UIChooseLanguage>{
 	private int maxLanguage = 14; 
     void Start () {
         ((((this.btnClose.onClick)))).AddListener((()=>{this.ClickClose();}));
-        this.listImgSelect[((int)(TSingleton<LocalizationManager>.Instance.GetLanguage()))].SetActive(true);
+        this.listImgSelect[TSingleton<LocalizationManager>.Instance.GetLanguage()].SetActive(true);
         for(int i = 0; i < listName.Count; i ++)
         {
             listName[i].text = TSingleton<LocalizationManager>.Instance.languageName[i];

@@ -96,7 +96,7 @@ public class MGDebugHotkey : MonoBehaviour
         }
         else
         {
-            float aspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+            float aspect = Screen.currentResolution.width / (float)Screen.currentResolution.height;
             if (Screen.currentResolution.height > maxHeight)
             {
                 Screen.SetResolution(Mathf.RoundToInt(aspect * maxHeight), maxHeight, true);

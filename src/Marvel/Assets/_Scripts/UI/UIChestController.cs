@@ -223,7 +223,7 @@ public class UIChestController : MonoBehaviour
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		DailyQuestManager.UpdateData(1, TypeDailyQuest.ENDLESS, 19);
-		this._S_time_remaing_NormalChest = Singleton<TimeFromToGoogle>.Instance.Now().AddHours((double)this.timeCountDownOpenChest);
+		this._S_time_remaing_NormalChest = Singleton<TimeFromToGoogle>.Instance.Now().AddHours(this.timeCountDownOpenChest);
 		this.WriteTimestamp("CountDownNormalChest", this._S_time_remaing_NormalChest);
 		this.UpdateTime();
 		this.startCountNormal = true;
@@ -240,7 +240,7 @@ public class UIChestController : MonoBehaviour
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		DailyQuestManager.UpdateData(1, TypeDailyQuest.ENDLESS, 19);
-		this._S_time_remaing_EpicChest = Singleton<TimeFromToGoogle>.Instance.Now().AddHours((double)this.timeCountDownOpenChest);
+		this._S_time_remaing_EpicChest = Singleton<TimeFromToGoogle>.Instance.Now().AddHours(this.timeCountDownOpenChest);
 		this.WriteTimestamp("CountDownEpicChest", this._S_time_remaing_EpicChest);
 		this.UpdateTime();
 		this.startCountEpic = true;

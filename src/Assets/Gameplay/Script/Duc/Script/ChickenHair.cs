@@ -45,19 +45,19 @@ public class ChickenHair : MonoBehaviour
 		}
 		if (x2 == x1 && x == x1)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (float)(2 * x1 - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
 		}
 		if (x2 == x1 && x != x1)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (float)(2 * x1 - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
 		}
 		if (x2 != x1 && x != x1)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (float)(2 * x1 - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
 		}
 		if (x2 != x1 && x == x1)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (float)(2 * x1 - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
 		}
 		mTransform.DOMoveY(mTransform.position.y + UnityEngine.Random.Range(-2f, 0.1f), time).SetEase(Ease.Linear);
 	}

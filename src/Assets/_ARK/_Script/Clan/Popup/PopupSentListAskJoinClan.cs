@@ -35,7 +35,7 @@ public class PopupSentListAskJoinClan : PopupClan
         int refundsSum = 0;
         for (int i = 0; i < requestJoinClanLength; i++)
         {
-            if ((int)joinClanReqs[i].status == 0)
+            if (joinClanReqs[i].status == 0)
             {
                 if (i >= length) continue;
                 listJoinClanRequest[i].gameObject.SetActive(true);
