@@ -328,7 +328,7 @@ public class ButtonController : MonoBehaviour
                 {
                     if (Singleton<GoldInapp>.Instance.CheckGold(goldPower))
                     {
-                        Singleton<GoldInapp>.Instance.UpdateGold(-2000, SpendGold.ItemInGame);
+                        Singleton<GoldInapp>.Instance.UpdateGold(-goldPower, SpendGold.ItemInGame);
                         ItemManager.superPower = true;
                         img.ChangeImage(1);
 
@@ -941,7 +941,7 @@ public class ButtonController : MonoBehaviour
                {
                    if (Singleton<GoldInapp>.Instance.CheckGold(goldSuper))
                    {
-                       Singleton<GoldInapp>.Instance.UpdateGold(-3000, SpendGold.ItemInGame);
+                       Singleton<GoldInapp>.Instance.UpdateGold(-goldSuper, SpendGold.ItemInGame);
                        ItemManager.activeInvi = true;
                        img.ChangeImage(1);
                    }
