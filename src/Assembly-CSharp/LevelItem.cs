@@ -103,15 +103,15 @@ public class LevelItem : MonoBehaviour
 
 	private void ShowFriend()
 	{
-		if (TordeFen.PopupManager.Instance.popupStacks.Count == 0)
+		if (ABIPlugins.PopupManager.Instance.popupStacks.Count == 0)
 		{
-			TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show(friend[0], avatar, false, "--", "--");
+			ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show(friend[0], avatar, false, "--", "--");
 		}
 	}
 
 	private void ShowListFriend()
 	{
-		if (TordeFen.PopupManager.Instance.popupStacks.Count == 0)
+		if (ABIPlugins.PopupManager.Instance.popupStacks.Count == 0)
 		{
 			Singleton<GroupFriendsView>.Instance.Show(friend);
 		}
@@ -184,7 +184,7 @@ public class LevelItem : MonoBehaviour
 		{
 			TSingleton<GameContext>.Instance.isTutorial = false;
 		}
-		TordeFen.SingletonPopup<UICustomItem>.Instance.Show(false);
+		ABIPlugins.SingletonPopup<UICustomItem>.Instance.Show(false);
 	}
 
 	public void Setimagewithid(string id)

@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Localization;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine.Purchasing;
 using Firebase.Analytics;
 

@@ -1,7 +1,7 @@
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using TordeFen;
+using ABIPlugins;
 
 public class ManagerGift : MonoBehaviour
 {

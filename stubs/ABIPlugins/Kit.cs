@@ -1,6 +1,6 @@
-// Stand-in for the maker's plug-in kit (ABIPlugins; the same kit also goes by the name TordeFen, below): popups
-// that find or create themselves and keep PopupManager's stack, find-or-create singletons, and the cross-promotion
-// ads manager with its remote config (here: its defaults; there is no ads server).
+// Stand-in for the maker's plug-in kit (ABIPlugins): popups that find or create themselves and keep PopupManager's
+// stack, find-or-create singletons, and the cross-promotion ads manager with its remote config (here: its defaults;
+// there is no ads server).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,12 +155,4 @@ namespace ABIPlugins
 
     /// The "more games" popup of the cross-promotion: nothing to list offline.
     public class MoreAdsControllerPopup : SingletonPopup<MoreAdsControllerPopup> { }
-}
-
-namespace TordeFen
-{
-    public class SingletonPopup<T> : ABIPlugins.SingletonPopup<T> where T : MonoBehaviour { }
-    public class Singleton<T> : ABIPlugins.Singleton<T> where T : MonoBehaviour { }
-    public class PopupManager : ABIPlugins.PopupManager { }
-    public class CrossAdsManager : ABIPlugins.CrossAdsManager { }
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine.SceneManagement;
 
 public class ConfigDifficulCampaign : MonoBehaviour 

@@ -37,14 +37,14 @@ public class ConvertCrystal : MonoBehaviour
 				txtCoutCrystal.text = "x" + PlayerPrefs.GetInt("TotalCrystal", 0) ;
 			}
 			else
-			TordeFen.SingletonPopup<DialogConfirm>.Instance.Show("Warning: Pirate King is not unlocked! Exchange?",delegate() {
+			ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show("Warning: Pirate King is not unlocked! Exchange?",delegate() {
 				PlayerPrefs.SetInt("TotalCrystal", PlayerPrefs.GetInt("TotalCrystal", 0) -index);
 				txtCoutCrystal.text = "x" + PlayerPrefs.GetInt("TotalCrystal", 0) ;
 			},null,string.Empty);
 		else
 		{
-			TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue("msg_not_enough_crystal"), delegate() {
-			TordeFen.SingletonPopup<DialogInapp>.Instance.Show(3, true);
+			ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue("msg_not_enough_crystal"), delegate() {
+			ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(3, true);
 			},null,string.Empty);
 		}
 	}

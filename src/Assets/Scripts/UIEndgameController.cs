@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 
 public class UIEndgameController : Singleton<UIEndgameController>

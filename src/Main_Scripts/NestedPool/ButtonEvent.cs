@@ -107,7 +107,7 @@ public class ButtonEvent : MonoBehaviour
             if (PlayerPrefs.GetInt("Level", 1) < 4)
             {
 
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, 3));
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, 3));
                 return;
             }
 

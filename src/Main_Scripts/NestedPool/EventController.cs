@@ -130,11 +130,11 @@ public class EventController : MonoBehaviour
 	{
 		if (GAMESTATE._has_rentpack == 1)
 		{
-			TordeFen.SingletonPopup<UIRentGun>.Instance.Show();
+			ABIPlugins.SingletonPopup<UIRentGun>.Instance.Show();
 		}
 		else if (GAMESTATE.hasLiveOps == 1)
 		{
-			TordeFen.SingletonPopup<UILiveOps>.Instance.Show();
+			ABIPlugins.SingletonPopup<UILiveOps>.Instance.Show();
 		}
 
 		btnRentOrLiveOps.gameObject.SetActive(false);
@@ -158,7 +158,7 @@ public class EventController : MonoBehaviour
 				if (PlayerPrefs.GetInt("Level", 1) < 4)
 				{
 
-					TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, 3));
+					ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_x_lv_campaign_first, 3));
 					return;
 				}
 
@@ -210,7 +210,7 @@ public class EventController : MonoBehaviour
 			}
 			else
 			{
-				TordeFen.SingletonPopup<PopupLoginFB>.Instance.Show();
+				ABIPlugins.SingletonPopup<PopupLoginFB>.Instance.Show();
 			}
 		}
 	}

@@ -138,17 +138,17 @@ public class ExchangeAward : MonoBehaviour
 					exchange();
 					Singleton<ItemManager>.Instance.SetSuperWing(2, 1);
 					Singleton<ItemManager>.Instance.SetSuperWingUsing(2);
-					TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
+					ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
 					break;
 				case 9:
 					PlayerPrefs.SetInt("Skin22", 1);
 					exchange();
-					TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
+					ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
 					break;
 				case 10:
 					PlayerPrefs.SetInt("Skin81", 1);
 					exchange();
-					TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
+					ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.btn_done));
 					break;
 			}
 		}

@@ -55,12 +55,12 @@ public class Giftcontrol : Singleton<Giftcontrol>
     public void ClickMessage()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-        TordeFen.SingletonPopup<UIDialogMessage>.Instance.Show(GAMESTATE.Mes.Content);
+        ABIPlugins.SingletonPopup<UIDialogMessage>.Instance.Show(GAMESTATE.Mes.Content);
     }
 
     public void ClickSubs()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-        TordeFen.SingletonPopup<UiSubscription>.Instance.Show();
+        ABIPlugins.SingletonPopup<UiSubscription>.Instance.Show();
     }
 }

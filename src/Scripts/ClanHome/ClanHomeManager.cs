@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using Facebook.Unity;
 using Localization;

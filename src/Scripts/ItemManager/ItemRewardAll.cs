@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TordeFen;
+using ABIPlugins;
 using Facebook.Unity;
 
 public class ItemRewardAll : MonoBehaviour {

@@ -1,9 +1,9 @@
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class DialogGetVipPoint : TordeFen.SingletonPopup<DialogGetVipPoint>
+public class DialogGetVipPoint : ABIPlugins.SingletonPopup<DialogGetVipPoint>
 {
     public Button btnOk;
     public Button btnDetail;

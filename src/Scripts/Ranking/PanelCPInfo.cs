@@ -1,5 +1,5 @@
 using UnityEngine;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine.UI;
 
 public class PanelCPInfo : SingletonPopup<PanelCPInfo>

@@ -46,9 +46,9 @@ public class UISaveMe : MonoBehaviour
 
         }
         Singleton<AnalysticManager>.Instance.ShowSaveMe();
-        if (TordeFen.Singleton<TordeFen.CrossAdsManager>.Instance.Config != null)
+        if (ABIPlugins.Singleton<ABIPlugins.CrossAdsManager>.Instance.Config != null)
         {
-            if (TordeFen.Singleton<TordeFen.CrossAdsManager>.Instance.Config.offCountSaveMe)
+            if (ABIPlugins.Singleton<ABIPlugins.CrossAdsManager>.Instance.Config.offCountSaveMe)
             {
                 txtResurrect.SetActive(true);
                 obCountSave.gameObject.SetActive(false);

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -445,7 +445,7 @@ public class UIGameplay : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		ItemManager.isPvpFullSkill = false;
 		ItemManager.EnableSkinSuperLeague();
-		TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+		ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		if (TSingleton<GameContext>.Instance.isTutorial)
 		{
 			Player.PassFirstToutorial();
@@ -489,7 +489,7 @@ public class UIGameplay : MonoBehaviour
 		AudioListener.volume = 1f;
 		if (GameManager.Instance.fourPvP || GameManager.Instance.multiPlayer)
 		{
-            TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+            ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 			TSingleton<PvPGameFlowHandler>.Instance.LeaveRoom(delegate
 			{
 				Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
@@ -530,7 +530,7 @@ public class UIGameplay : MonoBehaviour
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
 		ItemManager.isPvpFullSkill = false;
 		ItemManager.EnableSkinSuperLeague();
-		TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+		ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		ItemManager.isPause = false;
 		ItemManager.activeBoom = false;
 		ItemManager.activeInvi = false;
@@ -539,7 +539,7 @@ public class UIGameplay : MonoBehaviour
 		ItemManager.superPower = false;
 		if (GameManager.Instance.fourPvP || GameManager.Instance.multiPlayer)
 		{
-            TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+            ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 			TSingleton<PvPGameFlowHandler>.Instance.LeaveRoom(delegate
 			{
 				this.LoadHomeOrEvent();
@@ -593,7 +593,7 @@ public class UIGameplay : MonoBehaviour
 		}
 		else if (GameManager.Instance.fourPvP || GameManager.Instance.multiPlayer)
 		{
-            TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+            ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 			TSingleton<PvPGameFlowHandler>.Instance.LeaveRoom(delegate
 			{
 				Singleton<WaitScene>.Instance.LoadScene("EndLessChose");
@@ -872,7 +872,7 @@ public class UIGameplay : MonoBehaviour
 	public void ClickRelifeFree()
 	{
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+        ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		Singleton<AnalysticManager>.Instance.ClickSaveMe();
 		Singleton<EventBackButton>.Instance.endGameSuccess = false;
 		this.dialogSaveMe.SetActive(false);
@@ -882,7 +882,7 @@ public class UIGameplay : MonoBehaviour
 	public void ClickRelifeGold()
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+        ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		Singleton<AnalysticManager>.Instance.ClickSaveMe();
 		int num = UISaveMe.instance.GoldCost;
 		if (GameManager.Instance.dieByBossCampaign != 0)
@@ -919,7 +919,7 @@ public class UIGameplay : MonoBehaviour
 	public void ClickRelifeCrystal()
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+        ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		Singleton<AnalysticManager>.Instance.ClickSaveMe();
 		int num = 0;
 		if (ItemManager.vip >= 12)
@@ -1004,7 +1004,7 @@ public class UIGameplay : MonoBehaviour
 	public void ClickRelifeVideo()
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-		TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+		ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		Singleton<AnalysticManager>.Instance.ClickSaveMe();
 		Singleton<ItemManager>.Instance.SetCountClickVideoReward();
 		if (PlayerPrefs.GetInt("Level", 0) >= 3 || GameManager.difficultLevelCampaign != 0)
@@ -1099,7 +1099,7 @@ public class UIGameplay : MonoBehaviour
 
 	private void ClickUpgrade()
 	{
-		TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+		ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 		ItemManager.shipRecommend = 0;
 		Singleton<SoundManager>.Instance.PlayMusic(GAMESTATE.MUSIC_MENU1, true);
 		Singleton<WaitScene>.Instance.LoadScene("Upgrade");
@@ -1181,7 +1181,7 @@ public class UIGameplay : MonoBehaviour
 		case 3:
 			if (SubscriptionManager.showSubscription != SubscriptionType.NO)
 			{
-                TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+                ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
                 SingletonPopup<UiSubscription>.Instance.Show(delegate
                 {
                     this.CheckClickClose(uiClick);

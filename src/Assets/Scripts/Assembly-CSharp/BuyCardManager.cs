@@ -89,7 +89,7 @@ public class BuyCardManager : MonoBehaviour
 
     private void OnMouseUpAsButton()
     {
-        if (TordeFen.PopupManager.Instance.popupStacks.Count > 0)
+        if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0)
         {
             return;
         }
@@ -98,7 +98,7 @@ public class BuyCardManager : MonoBehaviour
         {
             if (coutStar < requireStar)
             {
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_require_star, requireStar), null, null, string.Empty);
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_require_star, requireStar), null, null, string.Empty);
             }
             else
             {
@@ -112,9 +112,9 @@ public class BuyCardManager : MonoBehaviour
                 }
                 else
                 {
-                    TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     }, null, string.Empty);
                 }
             }
@@ -124,7 +124,7 @@ public class BuyCardManager : MonoBehaviour
         {
             if (coutStar < requireStar)
             {
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_require_star, requireStar), null, null, string.Empty);
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_require_star, requireStar), null, null, string.Empty);
             }
             else
             {
@@ -138,9 +138,9 @@ public class BuyCardManager : MonoBehaviour
                 }
                 else
                 {
-                    TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), () =>
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(3, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(3, true);
                     }, null, string.Empty);
                 }
             }
@@ -158,7 +158,7 @@ public class BuyCardManager : MonoBehaviour
                 }
                 else
                 {
-                    TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), null, null, string.Empty);
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), null, null, string.Empty);
                 }
             });
         }

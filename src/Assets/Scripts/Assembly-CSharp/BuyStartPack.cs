@@ -44,7 +44,7 @@ public class BuyStartPack : MonoBehaviour {
     {
         if(PlayerPrefs.GetInt("StartPackNew" + index, 0) == 1)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue("msg_have_got_this"), null, null, string.Empty);
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue("msg_have_got_this"), null, null, string.Empty);
         }
         else
         {
@@ -56,7 +56,7 @@ public class BuyStartPack : MonoBehaviour {
                 }
                 else
                 {
-                    TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), null, null, string.Empty);
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), null, null, string.Empty);
                 }
             });
         }

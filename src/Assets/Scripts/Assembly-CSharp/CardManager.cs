@@ -37,7 +37,7 @@ public class CardManager : Singleton<CardManager> {
     {
         if(index > 9)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_coming_soon), null, null, string.Empty);
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_coming_soon), null, null, string.Empty);
             return;
         }
         DeactiveAll();

@@ -4,7 +4,7 @@ using System.Collections;
 using Localization;
 using System;
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 
 public class UIDoubleGold : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
 using Localization;
-using TordeFen;
+using ABIPlugins;
 using Firebase.Analytics;
 
 public class EventBackButton : Singleton<EventBackButton>
@@ -163,17 +163,17 @@ public class EventBackButton : Singleton<EventBackButton>
                 return;
             }
 
-            Debug.Log("UNITYBUG VAO DAY 3" + TordeFen.PopupManager.Instance.popupStacks.Count);
-            if (TordeFen.PopupManager.Instance.popupStacks.Count > 0 && TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIPause>() == null)
+            Debug.Log("UNITYBUG VAO DAY 3" + ABIPlugins.PopupManager.Instance.popupStacks.Count);
+            if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0 && ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIPause>() == null)
             {
-                if (TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>() != null)
+                if (ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>() != null)
                 {
-                    var dialog = TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>();
+                    var dialog = ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>();
                     dialog.ClickResume();
                 }
                 else
                 {
-                    TordeFen.PopupManager.Instance.popupStacks.Peek().Hide();
+                    ABIPlugins.PopupManager.Instance.popupStacks.Peek().Hide();
                 }
                 
 
@@ -233,9 +233,9 @@ public class EventBackButton : Singleton<EventBackButton>
                         if (UIGameplay.instance.dialogSaveMe.activeInHierarchy)
                         {
                             Debug.Log("UNITYBUG VAO DAY 15");
-                            if (TordeFen.PopupManager.Instance.popupStacks.Count > 0)
+                            if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0)
                             {
-                                TordeFen.PopupManager.Instance.popupStacks.Peek().Hide();
+                                ABIPlugins.PopupManager.Instance.popupStacks.Peek().Hide();
                             }
                             UISaveMe.instance.ResumeCountDown();
                         }
@@ -313,16 +313,16 @@ public class EventBackButton : Singleton<EventBackButton>
         }
         else if (type == 11)
         {
-            if (TordeFen.PopupManager.Instance.popupStacks.Count > 0 && TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIPause>() == null)
+            if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0 && ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIPause>() == null)
             {
-                if (TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>() != null)
+                if (ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>() != null)
                 {
-                    var dialog = TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>();
+                    var dialog = ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<DialogPauseAds>();
                     dialog.ClickResume();
                 }
                 else
                 {
-                    TordeFen.PopupManager.Instance.popupStacks.Peek().Hide();
+                    ABIPlugins.PopupManager.Instance.popupStacks.Peek().Hide();
                 }
             }
             else
@@ -384,13 +384,13 @@ public class EventBackButton : Singleton<EventBackButton>
         else if (type == 16)
         {
             Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-            if (TordeFen.PopupManager.Instance.popupStacks.Count > 0 && TordeFen.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIWating>() != null)
+            if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0 && ABIPlugins.PopupManager.Instance.popupStacks.Peek().gameObject.GetComponent<UIWating>() != null)
             {
                 return; //Neu dialog waiting -> return luon ko dong
             }
-            if (TordeFen.PopupManager.Instance.popupStacks.Count > 0)
+            if (ABIPlugins.PopupManager.Instance.popupStacks.Count > 0)
             {
-                TordeFen.PopupManager.Instance.popupStacks.Peek().Hide();
+                ABIPlugins.PopupManager.Instance.popupStacks.Peek().Hide();
                 return;
             }
             Singleton<ClanHomeManager>.Instance.BackAction();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TordeFen;
+using ABIPlugins;
 
 
 public class EventClickButton : MonoBehaviour

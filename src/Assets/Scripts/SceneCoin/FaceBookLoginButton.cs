@@ -1,5 +1,5 @@
 using UnityEngine;
-using TordeFen;
+using ABIPlugins;
 using Firebase.Analytics;
 
 public class FaceBookLoginButton : MonoBehaviour {

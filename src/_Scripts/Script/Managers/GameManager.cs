@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using Firebase.Analytics;
 using LitJson;
@@ -400,7 +400,7 @@ public class GameManager : PvPGameMonoBehaviour
             Time.timeScale = 1;
             ItemManager.isPause = false;
             AudioListener.volume = 1;
-            TordeFen.SingletonPopup<UIPause>.Instance.Hide(() => { OnTournamentEvent(tstate); });
+            ABIPlugins.SingletonPopup<UIPause>.Instance.Hide(() => { OnTournamentEvent(tstate); });
             return;
         }
 
@@ -417,7 +417,7 @@ public class GameManager : PvPGameMonoBehaviour
                     this.endEvent = true;
                     PlayerController.Instance.gameObject.SetActive(false);
                     showEndTournament = true;
-                    TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
                         () => { Singleton<WaitScene>.Instance.LoadScene("Tournament"); });
                 }
             }
@@ -425,14 +425,14 @@ public class GameManager : PvPGameMonoBehaviour
             {
                 UIGameplay.instance.HideSaveMe();
                 showEndTournament = true;
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
                     () => { Singleton<WaitScene>.Instance.LoadScene("Tournament"); });
             }
             else if (UIGameplay.instance.dialogEndless.activeInHierarchy)
             {
                 UIGameplay.instance.dialogEndless.SetActive(false);
                 showEndTournament = true;
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(tMessage, null,
                     () => { Singleton<WaitScene>.Instance.LoadScene("Tournament"); });
             }
 

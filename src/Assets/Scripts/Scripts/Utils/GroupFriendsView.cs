@@ -42,27 +42,27 @@ public class GroupFriendsView : Singleton<GroupFriendsView>
 	public void Show1(){
 		if (friends.Count <= 0)
 			return;
-		TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[0], avataList [0].sprite, false, "--", "--");
+		ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[0], avataList [0].sprite, false, "--", "--");
 	}
 	public void Show2(){
 		if (friends.Count <= 1)
 			return;
-		TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[1], avataList [1].sprite, false, "--", "--");
+		ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[1], avataList [1].sprite, false, "--", "--");
 	}
 	public void Show3(){
 		if (friends.Count <= 2)
 			return;
-		TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[2], avataList [2].sprite, false, "--", "--");
+		ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[2], avataList [2].sprite, false, "--", "--");
 	}
 	public void Show4(){
 		if (friends.Count <= 3)
 			return;
-		TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[3], avataList [3].sprite, false, "--", "--");
+		ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[3], avataList [3].sprite, false, "--", "--");
 	}
 	public void Show5(){
 		if (friends.Count <= 4)
 			return;
-		TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[4], avataList [4].sprite, false, "--", "--");
+		ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show (friends[4], avataList [4].sprite, false, "--", "--");
 	}
 	public void Show(List<User> friend){
 		friends = friend;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Localization;
-using TordeFen;
+using ABIPlugins;
 using System.Collections.Generic;
 using DG.Tweening;
 
@@ -411,7 +411,7 @@ public class UpgradeWP : MonoBehaviour
             }
             else
             {
-                TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.title_you_has_unlock_spaceship), delegate
+                ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.title_you_has_unlock_spaceship), delegate
                 {
 
                     unlock = false;
@@ -746,7 +746,7 @@ public class UpgradeWP : MonoBehaviour
 
     public void ShowDialog(string mes, System.Action YesAction)
     {
-        TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction);
+        ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction);
 
     }
 

@@ -1,5 +1,5 @@
 using System;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;

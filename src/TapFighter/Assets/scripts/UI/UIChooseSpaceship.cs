@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Localization;
 using System;
-using TordeFen;
+using ABIPlugins;
 
 public class UIChooseSpaceship : SingletonPopup<UIChooseSpaceship>
 {

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Localization;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Facebook.Unity;
 
-public class UIFriendLeaderboard : TordeFen.SingletonPopup<UIFriendLeaderboard>
+public class UIFriendLeaderboard : ABIPlugins.SingletonPopup<UIFriendLeaderboard>
 {
 	public GameObject wingHalloween;
     //Clan
@@ -62,7 +62,7 @@ public class UIFriendLeaderboard : TordeFen.SingletonPopup<UIFriendLeaderboard>
     void ClickAvatarClan()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-        DungRequestBehaviour.mReadFullClanInfor.Request(user.k, TordeFen.SingletonPopup<UIClanInfor>.Instance.ShowInfor);
+        DungRequestBehaviour.mReadFullClanInfor.Request(user.k, ABIPlugins.SingletonPopup<UIClanInfor>.Instance.ShowInfor);
     }
 
     void ClickLogin(){

@@ -32,25 +32,25 @@ public class PopupExpandClan : PopupClan
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         if (GAMESTATE.expandCost > GAMESTATE.clanInfo.clanGold)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show("Not enough Clan Gold", null, null, "Clan");
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show("Not enough Clan Gold", null, null, "Clan");
         }
         else
         {
-            TordeFen.SingletonPopup<UIWating>.Instance.Show();
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
             DungRequestBehaviour.mExpandClan.Request(CallBack, CallBack);
         }
     }
 
     private void CallBack(string result)
     {
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
     }
 
     private void CallBack(bool result)
     {
         if (result)
         {
-            TordeFen.SingletonPopup<UIWating>.Instance.Hide();
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
             Singleton<DungRequestBehaviour>.Instance.InitClan();
         }
     }

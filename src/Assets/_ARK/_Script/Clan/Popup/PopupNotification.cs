@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using TordeFen;
+using ABIPlugins;
 
 public class PopupNotification : PopupClan
 {

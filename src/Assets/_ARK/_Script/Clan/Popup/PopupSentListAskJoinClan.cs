@@ -50,7 +50,7 @@ public class PopupSentListAskJoinClan : PopupClan
         base.Show();
         if (refundsSum > 0)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + refundsSum + " Gold are refunded!", null, null, string.Empty);
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + refundsSum + " Gold are refunded!", null, null, string.Empty);
             Singleton<GoldInapp>.Instance.UpdateGold(refundsSum, CollectGold.RefundJoinClan);
         }
     }

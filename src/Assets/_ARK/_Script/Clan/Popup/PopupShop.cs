@@ -26,7 +26,7 @@ public class PopupShop : PopupClan
 
     public void Purchase(int idPack, int price)
     {
-        TordeFen.SingletonPopup<UIWating>.Instance.Show();
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
         idPackPurchase = idPack;
         DungRequestBehaviour.mConsumeClanGold.Request(price, ConsumeGoldCallBack, ConsumeGoldCallBack);
     }
@@ -121,7 +121,7 @@ public class PopupShop : PopupClan
     {
         if (result)
         {
-            TordeFen.SingletonPopup<UIWating>.Instance.Hide("Done", null, "Clan");
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide("Done", null, "Clan");
             AddItem();
             Check();
         }
@@ -129,6 +129,6 @@ public class PopupShop : PopupClan
 
     private void ConsumeGoldCallBack(string result)
     {
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
     }
 }

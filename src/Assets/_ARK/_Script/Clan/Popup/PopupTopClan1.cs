@@ -1,7 +1,7 @@
 using UnityEngine;
 using Clan;
 using UnityEngine.UI;
-using TordeFen;
+using ABIPlugins;
 
 public class PopupTopClan1 : PopupClan
 {

@@ -34,7 +34,7 @@ public class PopupClanPointReward : PopupClan
 	public void ClaimAccum()
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-		TordeFen.SingletonPopup<UIWating>.Instance.Show();
+		ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
 		DungRequestBehaviour.mClaimAccumClan.Request(CallBackReQuest, CallBackReQuest);
 	}
 
@@ -127,7 +127,7 @@ public class PopupClanPointReward : PopupClan
 
 	private void CallBackReQuest(string result)
 	{
-		TordeFen.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
+		ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(result, null, "Clan");
 	}
 
 	private void CheckClaimAccum(int result)
@@ -142,6 +142,6 @@ public class PopupClanPointReward : PopupClan
 		}
 		Check();
 		Collect(result);
-		TordeFen.SingletonPopup<UIWating>.Instance.Hide();
+		ABIPlugins.SingletonPopup<UIWating>.Instance.Hide();
 	}
 }

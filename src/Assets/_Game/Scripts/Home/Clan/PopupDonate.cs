@@ -152,17 +152,17 @@ public class PopupDonate : PopupClan
 			}
 			else
 			{
-				TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), delegate
+				ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), delegate
 				{
-					TordeFen.SingletonPopup<DialogInapp>.Instance.Show(3, false);
+					ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(3, false);
 				}, null, "Clan");
 			}
 		}
 		else
 		{
-			TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
+			ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), delegate
 			{
-				TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+				ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
 			}, null, "Clan");
 		}
 	}

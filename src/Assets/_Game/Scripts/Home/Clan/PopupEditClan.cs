@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 
 public class UIMiniShip : MonoBehaviour

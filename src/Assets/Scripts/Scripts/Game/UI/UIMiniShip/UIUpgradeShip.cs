@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using TordeFen;
+using ABIPlugins;
 
 public class UIUpgradeShip : MonoBehaviour
 {
