@@ -63,11 +63,11 @@ public static partial class Scenes
     }
 
 
-    static List<GameObject> GpLoading(Action<LoadingController> flag)
+    static List<GameObject> GpLoading(Action<LoadingController> set)
     {
         var roots = new List<GameObject>();
         Managers(roots);
-        roots.Add(Root("Loading", Child<LoadingController>("Bar", flag, typeof(Image))));
+        roots.Add(Root("Loading", Child<LoadingController>("Bar", set, typeof(Image))));
         return roots;
     }
 
