@@ -10,9 +10,9 @@ public class BossMove : MonoBehaviour{
 
 	public float coutMove;
 
-	private float x1;
+	private float rightX;
 
-	private float x2;
+	private float leftX;
 
 	public bool miniboss;
 
@@ -59,8 +59,8 @@ public class BossMove : MonoBehaviour{
 		}
 		if (!NewBossMove)
 		{
-			x1 = startPoint.position.x + coutMove;
-			x2 = startPoint.position.x - coutMove;
+			rightX = startPoint.position.x + coutMove;
+			leftX = startPoint.position.x - coutMove;
 			currentMove = mTransform.DOMove(startPoint.position, speed * moveDurMult).SetEase(Ease.OutQuint).OnComplete(Move);
 		}
 		else
@@ -95,16 +95,16 @@ public class BossMove : MonoBehaviour{
 		}
 		else
 		{
-			currentMove = mTransform.DOMoveX(x1 + moveOffset.x, 3f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move2);
+			currentMove = mTransform.DOMoveX(rightX + moveOffset.x, 3f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move2);
 		}
 	}
 
 	private void Move2(){
-		currentMove = mTransform.DOMoveX(x2 + moveOffset.x, 6f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move3);
+		currentMove = mTransform.DOMoveX(leftX + moveOffset.x, 6f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move3);
 	}
 
 	private void Move3(){
-		currentMove = mTransform.DOMoveX(x1 + moveOffset.x, 6f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move2);
+		currentMove = mTransform.DOMoveX(rightX + moveOffset.x, 6f * moveDurMult).SetEase(Ease.Linear).OnComplete(Move2);
 	}
 
 	private void move2_1(){

@@ -131,10 +131,10 @@ public class Ship10Controller : MonoBehaviour {
 
 	void FireSkill (Vector3 posFire, float dmg)
 	{
-		int x2 = PlayerPrefs.GetInt ("PowerUpShip"+10, 0);
+		int levelPower = PlayerPrefs.GetInt ("PowerUpShip"+10, 0);
 		var bullet = PoolUtils.Spawn<BulletController>("BullPlayer",posFire, Quaternion.Euler(Vector3.zero));
 		float dmgPlayer = dmg;
-		dmgPlayer += x2 * 9 * dmg / 100f;
+		dmgPlayer += levelPower * 9 * dmg / 100f;
 	
 		bullet.setBull (56, 14, dmgPlayer,17);
 	}

@@ -12,11 +12,11 @@ public class ChickenHair : MonoBehaviour
 
 	private float time;
 
-	private int x;
+	private int prevDir;
 
-	private int x1;
+	private int dir;
 
-	private int x2;
+	private int nextDir;
 
 	private Transform mTransform;
 
@@ -34,38 +34,38 @@ public class ChickenHair : MonoBehaviour
 	private void AutoMove()
 	{
 		time = UnityEngine.Random.Range(2f, 2.5f);
-		x2 = UnityEngine.Random.Range(0, 2);
+		nextDir = UnityEngine.Random.Range(0, 2);
 		if (mTransform.position.x + 2f > 3.6f)
 		{
-			x2 = 0;
+			nextDir = 0;
 		}
 		if (mTransform.position.x - 2f < -3.6f)
 		{
-			x2 = 1;
+			nextDir = 1;
 		}
-		if (x2 == x1 && x == x1)
+		if (nextDir == dir && prevDir == dir)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * dir - 1), time).SetEase(Ease.Linear).OnComplete(EndMove);
 		}
-		if (x2 == x1 && x != x1)
+		if (nextDir == dir && prevDir != dir)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * dir - 1), time).SetEase(Ease.InQuad).OnComplete(EndMove);
 		}
-		if (x2 != x1 && x != x1)
+		if (nextDir != dir && prevDir != dir)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * dir - 1), time).SetEase(Ease.InOutQuad).OnComplete(EndMove);
 		}
-		if (x2 != x1 && x == x1)
+		if (nextDir != dir && prevDir == dir)
 		{
-			mTransform.DOMoveX(mTransform.position.x + (2 * x1 - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
+			mTransform.DOMoveX(mTransform.position.x + (2 * dir - 1), time).SetEase(Ease.OutQuad).OnComplete(EndMove);
 		}
 		mTransform.DOMoveY(mTransform.position.y + UnityEngine.Random.Range(-2f, 0.1f), time).SetEase(Ease.Linear);
 	}
 
 	private void EndMove()
 	{
-		x = x1;
-		x1 = x2;
+		prevDir = dir;
+		dir = nextDir;
 		AutoMove();
 	}
 
