@@ -13,7 +13,6 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 	public Button btnCrystal2;
 	public Button btnCrystal7;
 	public Text txtTitle;
-	private bool listenersAdded;
 
 
 
@@ -42,15 +41,16 @@ public class UIQuickPlay1vs3 : SingletonPopup<UIQuickPlay1vs3>
 
 	public void Show()
 	{
-		if (!listenersAdded)
-		{
-			listenersAdded = true;
-			btnGold20000.onClick.AddListener(() => ClickGoldQuickPlay(20000, 10));
-			btnCrystal2.onClick.AddListener(() => ClickOnlineCrystal(2));
-			btnCrystal7.onClick.AddListener(() => ClickOnlineCrystal(7));
-			btnHelp.onClick.AddListener(ClickHelpPvPCrazy);
-			btnHelpOK.onClick.AddListener(OnClickHelpOK);
-		}
+		btnGold20000.onClick.RemoveAllListeners();
+		btnCrystal2.onClick.RemoveAllListeners();
+		btnCrystal7.onClick.RemoveAllListeners();
+		btnHelp.onClick.RemoveAllListeners();
+		btnHelpOK.onClick.RemoveAllListeners();
+		btnGold20000.onClick.AddListener(() => ClickGoldQuickPlay(20000, 10));
+		btnCrystal2.onClick.AddListener(() => ClickOnlineCrystal(2));
+		btnCrystal7.onClick.AddListener(() => ClickOnlineCrystal(7));
+		btnHelp.onClick.AddListener(ClickHelpPvPCrazy);
+		btnHelpOK.onClick.AddListener(OnClickHelpOK);
 		Show(null);
 	}
 
