@@ -271,15 +271,18 @@ public class ClanTests : System.IDisposable
         As("fb-b", done => DungRequestBehaviour.mFetchJoinClan.Request(ok => { }, error => { }, reqs =>
             DungRequestBehaviour.mApproveJoinClan.Request(reqs[0].reqId, false, ok => done(), error => { })));
 
+        // Opened twice before the server withdraws it, the turned-down request refunds its fee once.
+        home.btnShowListSentAskJoinClan.onClick.Invoke();
         home.btnShowListSentAskJoinClan.onClick.Invoke();
         Assert.Equal("Your Clan join fees of 10000 Gold are refunded!", Told());
         JoinClanRequets[] rows = home.popupSentListAskJoinClan.listJoinClanRequest.Where(r => r.gameObject.activeSelf).ToArray();
         Assert.Equal(new[] { "Alpha Squad" }, rows.Select(r => r.name.text));
         Assert.Equal(30000, Gold);
 
-        // The refunded request is withdrawn on the way (its answer shares the cancel request's callback).
-        Play.Until(() => server.Handled.Contains("CANCEL_SENT_JOIN_CLAN"));
+        // Both withdrawals reach the server; the second finds the request gone and pays nothing.
+        Play.Until(() => server.Handled.Count(h => h == "CANCEL_SENT_JOIN_CLAN") == 2);
         Settle();
+        Assert.Equal(30000, Gold);
 
         // A cancel that does not reach the server refunds nothing and leaves the request listed.
         System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");

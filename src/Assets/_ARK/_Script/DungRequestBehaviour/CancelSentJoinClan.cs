@@ -1,15 +1,16 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Clan;
 using Newtonsoft.Json;
 
 public class CancelSentJoinClan : ClanRequestBehaviour<CancelSentJoinClanRequest, CancelSentJoinClanResponse>
 {
-    private Action<bool> result;
+    private Queue<Action<bool>> result = new Queue<Action<bool>>();
 
     public void Request(String reqId,Action<bool> result)
     {
-        this.result = result;
+        this.result.Enqueue(result);
 
         CancelSentJoinClanRequest request = new CancelSentJoinClanRequest();
         request.userId = GAMESTATE.user_id;
@@ -19,7 +20,7 @@ public class CancelSentJoinClan : ClanRequestBehaviour<CancelSentJoinClanRequest
 
     public override void OnError(string error)
     {
-        result(false);
+        result.Dequeue()(false);
         base.OnError(error);
     }
 
@@ -29,11 +30,11 @@ public class CancelSentJoinClan : ClanRequestBehaviour<CancelSentJoinClanRequest
         {
             if (data.status == 0)
             {
-                result(true);
+                result.Dequeue()(true);
             }
             else
             {
-                result(false);
+                result.Dequeue()(false);
                 try
                 {
                     string s = ((ClanStt)data.status).ToString();
@@ -44,7 +45,7 @@ public class CancelSentJoinClan : ClanRequestBehaviour<CancelSentJoinClanRequest
         }
         else
         {
-            result(false);
+            result.Dequeue()(false);
         }
     }
 

@@ -43,16 +43,17 @@ public class PopupSentListAskJoinClan : PopupClan
             }
             else
             {
-                DungRequestBehaviour.mCancelSentJoin.Request(joinClanReqs[i].reqId, delegate (bool callback){ return; });
-                refundsSum += joinClanReqs[i].fee;
+                int fee = joinClanReqs[i].fee;
+                DungRequestBehaviour.mCancelSentJoin.Request(joinClanReqs[i].reqId, delegate (bool callback)
+                {
+                    if (!callback) return;
+                    refundsSum += fee;
+                    ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + refundsSum + " Gold are refunded!", null, null, string.Empty);
+                    Singleton<GoldInapp>.Instance.UpdateGold(fee, CollectGold.RefundJoinClan);
+                });
             }
         }
         base.Show();
-        if (refundsSum > 0)
-        {
-            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show("Your Clan join fees of " + refundsSum + " Gold are refunded!", null, null, string.Empty);
-            Singleton<GoldInapp>.Instance.UpdateGold(refundsSum, CollectGold.RefundJoinClan);
-        }
     }
 
 
