@@ -1056,7 +1056,8 @@ public class GameManager : PvPGameMonoBehaviour
 
         if (!UIGameplay.instance.dialogLose.activeInHierarchy)
         {
-            GameManager.goldMake = 0;
+            if (!GameManager.relifeInlevel)
+                GameManager.goldMake = 0;
             Time.timeScale = 1;
             checkGameOver = true;
             UIGameplay.instance.HideUiObj();
