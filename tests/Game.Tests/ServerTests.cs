@@ -329,6 +329,8 @@ public class ServerTests
             PlayerPrefs.SetInt("Gold", 12345);
             PlayerPrefs.SetInt("TotalCrystal", 77);
             PlayerPrefs.SetInt("PassCampaign7", 3);
+            PlayerPrefs.SetString("SuperWing1", "100101");    // wing 1 at 1, as ItemManager.WriteCode keeps it
+            PlayerPrefs.SetString("SuperWing2", "1000101");   // wing 2 at 2
         });
         home.btnService.onClick.Invoke();
         EngineLoop.Run(2);
@@ -354,6 +356,8 @@ public class ServerTests
         Assert.Equal(12345, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(25, PlayerPrefs.GetInt("Level"));
         Assert.Equal(3, PlayerPrefs.GetInt("PassCampaign7"));
+        ItemManager items = Singleton<ItemManager>.Instance;
+        Assert.Equal((1, 2, 0), (items.GetSuperWing(1), items.GetSuperWing(2), items.GetSuperWing(3)));
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Music")));   // never turned off
     }
 

@@ -263,7 +263,7 @@ public class SyncDataUtil
         syncData.piece = PlayerPrefs.GetString(GAMESTATE.PIECE);
 
         for (int i = 1; i <= MAX_WING; i++)
-            syncData.wingSuper = PlayerPrefs.GetString("SuperWing" + i.ToString());
+            syncData.wingSuper[i - 1] = PlayerPrefs.GetString("SuperWing" + i.ToString());
         syncData.wingSuperUsing = PlayerPrefs.GetString("SuperWingUsing");
         syncData.ticketMiniship = PlayerPrefs.GetString("TicketMiniship");
         syncData.bestTimeEndless = PlayerPrefs.GetInt("BestTimeEndless", 0);
@@ -540,7 +540,7 @@ public class SyncDataUtil
         PlayerPrefs.SetString(GAMESTATE.PIECE, data.piece);
 
         for (int i = 1; i <= MAX_WING; i++)
-            PlayerPrefs.SetString("SuperWing" + i.ToString(), data.wingSuper);
+            PlayerPrefs.SetString("SuperWing" + i.ToString(), data.wingSuper[i - 1]);
         PlayerPrefs.SetString("SuperWingUsing", data.wingSuperUsing);
         PlayerPrefs.SetString("TicketMiniship", data.ticketMiniship);
         PlayerPrefs.SetInt("BestTimeEndless", data.bestTimeEndless);
