@@ -26,7 +26,7 @@ namespace BraroTo
         }
         public override void Process(SaveGameResponse data)
         {
-            callback.Invoke(true);
+            callback.Invoke(data != null && data.status == 0);
         }
     }
 }
