@@ -138,6 +138,12 @@ public class EventsTests
     public void TournamentScreenShowsTodaysTableAndPlayEntersTheGame()
     {
         GameServer server = Start();
+        // With no tournament for today the server refuses the config: the screen says so and offers no play.
+        PlayerPrefs.SetInt("CheatCP", 100000);
+        Play.Scene("Tournament");
+        Wait(() => Play.Find<UITournament>().txtState.text == "Tour unavailable");
+        Assert.False(Play.Find<UITournament>().btnPlay.interactable);
+
         server.SetTournament(Today, 2, Now - Hour, Now + Hour, Now + 2 * Hour, 500, (5000, 5));
         server.AddTournamentScore(Today, 2, "fb-zed", "Zed", 30, "05:00");
         server.AddTournamentScore(Today, 2, "fb-amy", "Amy", 12, "02:10");

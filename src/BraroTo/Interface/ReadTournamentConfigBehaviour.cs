@@ -30,6 +30,10 @@ namespace BraroTo
         public override void OnError(string error)
         {
             base.OnError(error);
+            if (callback != null)
+            {
+                callback(null, null);
+            }
         }
         public override void Process(ReadTournamentConfigResponse data)
         {
@@ -42,6 +46,10 @@ namespace BraroTo
                 {
                     callback(Config, Rewards);
                 }
+            }
+            else if (callback != null)
+            {
+                callback(null, null);
             }
         }
     }
