@@ -319,6 +319,33 @@ public class CampaignTests : System.IDisposable
         Assert.True(ui.btnUpgrade.GetComponentInChildren<CheckNotiUpgrade>().notiUpgrade.activeSelf);
     }
 
+    // Past the first sessions the ad chances run "nainan": the third, a lose screen's home, offers the next
+    // start pack to a player past the fifth; closed, it goes on home.
+    [Fact]
+    public void TheOfferOnTheLoseScreenGoesOnHomeWhenClosed()
+    {
+        Start(5);
+        PlayerPrefs.SetInt("checkAdShowFirstOpen", 0);
+        PlayerPrefs.SetInt("CurrentStartPack", 6);
+        for (int chance = 1; chance <= 3; chance++)
+        {
+            PlayLevel(3);
+            Assert.True(Fight(() => UIGameplay.instance.dialogSaveMe.activeSelf, 120f));
+            EngineLoop.Run(2);
+            UISaveMe.instance.btnSkip.onClick.Invoke();
+            Wait(() => UIGameplay.instance.dialogLose.activeSelf);
+            UIGameplay.instance.btnHomeLose.onClick.Invoke();
+            EngineLoop.Run(2);
+            if (chance < 3)
+            {
+                Wait(() => SceneManager.GetActiveScene().name == "Home");
+            }
+        }
+        Assert.Equal("Level", SceneManager.GetActiveScene().name);
+        Shown<StartPackController>().btnClose.onClick.Invoke();
+        Wait(() => SceneManager.GetActiveScene().name == "Home");
+    }
+
     // Pause stops the game's time and its sound; resume goes on; the menu button ends the level for Home
     // and drops the boosters taken.
     [Fact]

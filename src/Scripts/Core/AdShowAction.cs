@@ -3,6 +3,6 @@ public enum AdShowAction
     Nothing,
     AdmobShow,
     InappPopup,
-    InAppShow,
+    InAppShow = InappPopup,
     InApp_Skip
 }

@@ -1199,7 +1199,10 @@ public class UIGameplay : MonoBehaviour
             }, false);
 			break;
 		case 5:
-            SingletonPopup<StartPackController>.Instance.Show();
+            SingletonPopup<StartPackController>.Instance.Show(null, true, delegate
+            {
+                this.CheckClickClose(uiClick);
+            });
 			break;
 		}
 	}

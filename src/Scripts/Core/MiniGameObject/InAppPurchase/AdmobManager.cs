@@ -12,6 +12,9 @@ public class AdmobManager : Singleton<AdmobManager>
     public int pvp4 = 1111;
     readonly List<IEnumerator> rewards = new List<IEnumerator>();
 
+    // Kept across scenes, as the ad wrapper is: the ad chances run on from one level's end to the next.
+    void Awake() => DontDestroyOnLoad(gameObject);
+
     public void Init() { }
 
     public void RequestInterstitial() { }
