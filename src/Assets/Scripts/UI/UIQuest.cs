@@ -78,7 +78,7 @@ public class UIQuest : MonoBehaviour {
                     isDone = true;
                 else if (numperform[i] <= -1)
                 {
-                    int star = PlayerPrefs.GetInt("StarBoss" + nextNummax * 4, 0);
+                    int star = PlayerPrefs.GetInt("StarBoss" + (nextNummax >= 18 ? nextNummax + 1 : nextNummax) * 4, 0);
                     if (star >= numperform[i] * -1)
                         isDone = true;
                 }

@@ -67,7 +67,7 @@ public class AchivementController : Singleton<AchivementController>
                 else if (perform[i] <= -1)
                 {
                     int starCampain = 0;
-                    starCampain = PlayerPrefs.GetInt("StarBoss" + tmpNum * 4, 0);
+                    starCampain = PlayerPrefs.GetInt("StarBoss" + (tmpNum >= 18 ? tmpNum + 1 : tmpNum) * 4, 0);
                     if (starCampain >= perform[i] * -1)
                     {
                         success = true;
