@@ -17,15 +17,15 @@ public class ConfigDifficulCampaign : MonoBehaviour
 		next.OnClickButton+=ClickNext;
 		back.OnClickButton+=ClickBack;
 		startGame.OnClickButton+=ClickStartGame;
+	}
+
+	void OnEnable()
+	{
 		coutStar = 0;
 		for (int i = 1; i <= PlayerPrefs.GetInt("Level"); i++) 
 		{
 			coutStar += PlayerPrefs.GetInt("PassCampaign" + i,1);
 		}
-	}
-
-	void OnEnable()
-	{
 		int level = GameManager.levelScene;
 		int total = PlayerPrefs.GetInt("PassCampaign" + level,1);
 		index = total;
