@@ -147,7 +147,7 @@ public class SyncData
     public string epicChest;
     public string normalChest;
     public string piece;
-    public string[] wingSuper = new string[3];
+    public string[] wingSuper = new string[SyncDataUtil.MAX_WING];
     public string wingSuperUsing;
     public string ticketMiniship;
     public int bestTimeEndless;
